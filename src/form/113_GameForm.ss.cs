@@ -4,20 +4,19 @@ namespace form {
 	using data;
 	using form;
 	using game;
-	using bririlin;
-	using bririlin.common;
-	using bririlin.common.resource;
-	using bririlin.common.util;
-	using bririlin.unity;
-	using bririlin.unity.form;
-	using bririlin.unity.graph;
-	using bririlin.unity.math;
-	using bririlin.unity.sound;
-	using bririlin.unity.ui;
-	using bririlin.unity.util;
-	using bririlin.unity.xml;
+	using kairo.common;
+	using kairo.common.resource;
+	using kairo.common.util;
+	using kairo.unity;
+	using kairo.unity.form;
+	using kairo.unity.graph;
+	using kairo.unity.math;
+	using kairo.unity.sound;
+	using kairo.unity.ui;
+	using kairo.unity.util;
+	using kairo.unity.xml;
 	using main;
-	using Config = bririlin.common.cfg.Config;
+	using Config = kairo.common.cfg.Config;
 	using Vector = java.util.Vector;
 	using JInteger = java.lang.JInteger;
 	using JLong = java.lang.JLong;
@@ -539,7 +538,7 @@ namespace form {
 							// using a hit box above the figure that follows its height h_.
 							if (human.Visible() &&
 							    chara.state_==3 &&
-								BririlinMath.CheckHitPointRect(cx, cy, (int)human.x_ - GOBJTYPE_SHADOW, (int)(human.y_ - 22 - human.h_), VIEW_Y, 30)) {
+								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - GOBJTYPE_SHADOW, (int)(human.y_ - 22 - human.h_), VIEW_Y, 30)) {
 								focus_ = human;
 								break;
 							}
@@ -556,7 +555,7 @@ namespace form {
 							Character chara=human.GetCharacter();
 							if (human.Visible() &&
 							    chara.state_==3 &&
-								BririlinMath.CheckHitPointRect(cx, cy, (int)human.x_ - GOBJTYPE_SHADOW, (int)(human.y_ - 22 - human.h_), VIEW_Y, 30)) {
+								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - GOBJTYPE_SHADOW, (int)(human.y_ - 22 - human.h_), VIEW_Y, 30)) {
 								nexthuman = human;
 								break;
 							}

@@ -1,11 +1,7 @@
 using System;
 using System.Linq;
 
-using java = KairoCore.java;
-using lang = KairoCore.lang;
-using util = KairoCore.util;
 
-using kairo = KairoCore.kairo;
 
 // ゲーム画面
 namespace form

@@ -8,7 +8,6 @@ using data;
 using java.lang;
 using java.util;
 using kairo.unity.util;
-using UnityEngine;
 using System;
 using java;
 namespace form{

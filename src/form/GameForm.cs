@@ -1,17 +1,15 @@
-using bririlin;
 using game;
 using data;
 using panel;
 using tool;
 using java.util;
 using main;
-using bririlin.unity.ui;
-using UnityEngine;
-using bririlin.unity;
+using kairo.unity.ui;
+using kairo.unity;
 using java.io;
-using bririlin.unity.m3d4.util3d;
-using bririlin.unity.graphics;
-using bririlin.unity.util;
+using kairo.unity.m3d4.util3d;
+using kairo.unity.graphics;
+using kairo.unity.util;
 namespace form
 {
 	public partial class GameForm : MyFormBase

@@ -19,7 +19,7 @@ using kairo.unity.form;
 using form;
 
 namespace form {
-    public class SubForm : MyFormBase {
+    public partial class SubForm : MyFormBase {
         private void _draw(kairo.unity.ui.Graphics g) {
             if (untilActiveHide_ || wait_ > 0) return;
             if (!IsMenu() && !apdat_.IsTopForm(this)) {

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using kairo.unity.data;
 using kairo.unity.db;
 using kairo.unity.form;

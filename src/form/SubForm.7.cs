@@ -1,4 +1,3 @@
-using UnityEngine;
 using System;
 using kairo.unity.ui;
 using kairo.unity.data;

@@ -1,12 +1,12 @@
 using System;
 using java.lang;
 using java.util;
-using bririlin.common.cfg;
-using bririlin.unity.form;
-using bririlin.unity.graph;
-using bririlin.unity.io;
-using bririlin.unity.ui;
-using bririlin.unity.util;
+using kairo.common.cfg;
+using kairo.unity.form;
+using kairo.unity.graph;
+using kairo.unity.io;
+using kairo.unity.ui;
+using kairo.unity.util;
 using data;
 using main;
 using panel;
@@ -51,7 +51,7 @@ namespace form
 		private AppData apdat_; // アプリケーションデータ
 		private Canvas canvas_; // 描画用キャンバス
 		private FormManager formMan_; // フォームマネージャ
-		private bririlin.unity.ui.ResourceManager resTitle_; // タイトルリソース
+		private kairo.unity.ui.ResourceManager resTitle_; // タイトルリソース
 		private int state_; // 状態
 		private int selMenu_; // 選択項目
 		private SubForm dialog_; // ダイアログ
@@ -104,7 +104,7 @@ namespace form
 			canvas_ = Canvas.GetInstance();
 			formMan_ = FormManager.GetInstance();
 			canvas_.DecideKeyState();
-			resTitle_ = new bririlin.unity.ui.ResourceManager(null, null, null, null, null, null, null);
+			resTitle_ = new kairo.unity.ui.ResourceManager(null, null, null, null, null, null, null);
 			resTitle_.Load(RecordStore.ReadRecord(1, 2), 3);
 			newGameName_ = LT("アストロ星") + "\b";
 			ChangeState(STATE_MENU);

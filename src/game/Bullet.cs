@@ -1,4 +1,3 @@
-using UnityEngine;
 using kairo;
 using kairo.unity;
 using kairo.unity.util;

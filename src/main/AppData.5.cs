@@ -1,10 +1,10 @@
 using data;
 using game;
 using java.util;
-using bririlin.unity.form;
-using bririlin.unity.io;
-using bririlin.unity.ui;
-using bririlin.unity.util;
+using kairo.unity.form;
+using kairo.unity.io;
+using kairo.unity.ui;
+using kairo.unity.util;
 using surface;
 
 namespace main {
