@@ -1,5 +1,4 @@
 using System;
-using cv;
 using kairo;
 using kairo.unity.util;
 using java.lang;

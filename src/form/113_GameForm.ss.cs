@@ -1,20 +1,15 @@
 namespace form {
 	using System;
-	using comp;
 	using data;
 	using form;
 	using game;
 	using kairo.common;
-	using kairo.common.resource;
-	using kairo.common.util;
 	using kairo.unity;
 	using kairo.unity.form;
 	using kairo.unity.graph;
 	using kairo.unity.math;
-	using kairo.unity.sound;
 	using kairo.unity.ui;
 	using kairo.unity.util;
-	using kairo.unity.xml;
 	using main;
 	using Config = kairo.common.cfg.Config;
 	using Vector = java.util.Vector;
@@ -706,6 +701,8 @@ namespace form {
 							}
 							else {
 								BuildBefore();
+								apdat_.SubMoney(moneyCost);
+								apdat_.AddReport(1, 2, moneyCost);
 								Vector locs = GetBuildRoadList();
 								for (int i = 0; i < locs.Size(); i++) {
 									int[] loc = (int[])locs.ElementAt(i);

@@ -7,7 +7,6 @@ using java.lang;
 using java.util;
 using kairo.common.cfg;
 using main;
-using res;
 using data;
 using game;
 
@@ -40,9 +39,9 @@ namespace form
 			bool right = canvas_.CheckKeyState( Canvas.KEY_RIGHT );
 			bool edgeScroll = false;
 			// Touch edge-scrolling applies only when no direction key is held and only in the
-			// build, shop and model-house states.
+			// build, demolish and road states.
 			if( !up && !down && !left && !right ) {
-				if( state_==AppData.STATE_BUILD || state_==AppData.STATE_OMISE || state_==AppData.STATE_MODELHOUSE ) {
+				if( state_==STATE_BUILD || state_==STATE_DESTRUCT || state_==STATE_BUILD_ROAD ) {
 					if( view_.CheckFirstTouch(Canvas.KEY_FIRE) && !isBuildTrack_ && touchBuildDrag_ ) {
 						int touchX, touchY, areaW, areaH;
 						touchX = view_.lastTouchX;
@@ -90,8 +89,8 @@ namespace form
 			} else if( left ) {
 				dx = -step;
 			}
-			int prevX = apdat_.save_.ints[AppData.DATA_CURSOR_X];
-			int prevY = apdat_.save_.ints[AppData.DATA_CURSOR_Y];
+			int prevX = apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
+			int prevY = apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 			// With no input, the press count resets and any leftover touch speed is spent as
 			// inertia.
 			if( dx==0 && dy==0 ) {
@@ -114,8 +113,8 @@ namespace form
 					touchCameraDecimal_.Add(-dx,0,-dy);
 					// In the build states inertia moves the cursor, and in the other states it
 					// pans the camera.
-					if( state_==AppData.STATE_BUILD || state_==AppData.STATE_OMISE || state_==AppData.STATE_MODELHOUSE ) {
-						SetCursor( apdat_.save_.ints[AppData.DATA_CURSOR_X]+dx, apdat_.save_.ints[AppData.DATA_CURSOR_Y]+dy );
+					if( state_==STATE_BUILD || state_==STATE_DESTRUCT || state_==STATE_BUILD_ROAD ) {
+						SetCursor( apdat_.save_.ints[AppData.SAVEI_CURSOR_X]+dx, apdat_.save_.ints[AppData.SAVEI_CURSOR_Y]+dy );
 					} else {
 						SetCameraPosition( camX_+dx, camY_+dy );
 					}
@@ -123,7 +122,7 @@ namespace form
 					// moving in the main state or state 5, the timer is cleared.
 					if( touchCameraSpeed_.GetX()==0f && touchCameraSpeed_.GetZ()==0f ) {
 						cursorHideWait_ = 40;
-					} else if( state_==AppData.STATE_MAIN || state_==5 ) {
+					} else if( state_==STATE_MAIN || state_==5 ) {
 						cursorHideWait_ = 0;
 					}
 					return true;
@@ -137,18 +136,18 @@ namespace form
 					Map map = apdat_.map_;
 					int mapRight = map.viewX_+map.viewW_;
 					int mapBottom = map.viewY_+map.viewH_;
-					apdat_.save_.ints[AppData.DATA_CURSOR_X] = AppData.Clamp( apdat_.save_.ints[AppData.DATA_CURSOR_X]+dx, map.viewX_, mapRight-6 );
-					apdat_.save_.ints[AppData.DATA_CURSOR_Y] = AppData.Clamp( apdat_.save_.ints[AppData.DATA_CURSOR_Y]+dy, map.viewY_, mapBottom-6 );
+					apdat_.save_.ints[AppData.SAVEI_CURSOR_X] = AppData.Clamp( apdat_.save_.ints[AppData.SAVEI_CURSOR_X]+dx, map.viewX_, mapRight-6 );
+					apdat_.save_.ints[AppData.SAVEI_CURSOR_Y] = AppData.Clamp( apdat_.save_.ints[AppData.SAVEI_CURSOR_Y]+dy, map.viewY_, mapBottom-6 );
 					camX_ = AppData.Clamp( camX_+dx, map.viewX_, mapRight-GetGameWidth() );
 					camY_ = AppData.ClampMin( camY_+dy, map.viewY_ );
 					camY_ = AppData.ClampMax( camY_, mapBottom-GetGameHeight() );
 				} else {
-					SetCursor( apdat_.save_.ints[AppData.DATA_CURSOR_X]+dx, apdat_.save_.ints[AppData.DATA_CURSOR_Y]+dy );
+					SetCursor( apdat_.save_.ints[AppData.SAVEI_CURSOR_X]+dx, apdat_.save_.ints[AppData.SAVEI_CURSOR_Y]+dy );
 				}
 				// Key or edge input cancels any remaining touch inertia.
 				touchCameraSpeed_.Set(0f,0f,0f);
 			}
-			bool moved = prevX!=apdat_.save_.ints[AppData.DATA_CURSOR_X] || prevY!=apdat_.save_.ints[AppData.DATA_CURSOR_Y];
+			bool moved = prevX!=apdat_.save_.ints[AppData.SAVEI_CURSOR_X] || prevY!=apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 			if( moved ) {
 				cursorHideWait_ = 40;
 				return moved;
@@ -165,63 +164,63 @@ namespace form
 
 		public void UpdateOffscreenTopBar( Graphics g ) {
 			int[] sprite = apdat_.resCom_.seb[5].GetSprite( 0, 0 );
-			Image image = apdat_.resCom_.img[sprite[AppData.SEB_IMAGE]];
+			Image image = apdat_.resCom_.img[sprite[1]];
 			// バー背景描画
-			g.DrawImage( image, 0f, 0f, 0, 0, 122, sprite[AppData.SEB_HEIGHT] );
+			g.DrawImage( image, 0f, 0f, 0, 0, 122, sprite[5] );
 			int x = 122;
 			while( x<view_.GetGameWidth() ) {
 				// The middle of the bar is tiled from the sprite's centre strip. Each piece is
 				// clamped to at least 1 pixel wide so the loop always moves forward, and it never
 				// reaches past the screen width.
-				int w = AppData.Clamp( sprite[AppData.SEB_WIDTH]-7-122, 1, view_.GetGameWidth()-x );
-				g.DrawImage( image, (float)x, 0f, 122, 0, w, sprite[AppData.SEB_HEIGHT] );
+				int w = AppData.Clamp( sprite[4]-7-122, 1, view_.GetGameWidth()-x );
+				g.DrawImage( image, (float)x, 0f, 122, 0, w, sprite[5] );
 				x += w;
 			}
-			g.DrawImage( image, (float)(view_.GetGameWidth()-7), 0f, sprite[AppData.SEB_WIDTH]-7, 0, 7, sprite[AppData.SEB_HEIGHT] );
+			g.DrawImage( image, (float)(view_.GetGameWidth()-7), 0f, sprite[4]-7, 0, 7, sprite[5] );
 			Font font = g.GetFont();
 			// Outside Japanese mode, when the displayed year first reaches three digits, the
 			// cached values are set to -1 to force a full redraw. The bar background is then
 			// redrawn with a narrower left cap.
-			if( !MyFormBase.Jp() && offYear_!=apdat_.save_.ints[AppData.DATA_YEAR] &&
-				offYear_+1<100 && 100<=apdat_.save_.ints[AppData.DATA_YEAR]+1 ) {
+			if( !MyFormBase.Jp() && offYear_!=apdat_.save_.ints[AppData.SAVEI_YEAR] &&
+				offYear_+1<100 && 100<=apdat_.save_.ints[AppData.SAVEI_YEAR]+1 ) {
 				offYear_ = -1;
 				offMonth_ = -1;
 				offHour_ = -1;
 				offMoney_ = -1;
 				offSeason_ = -1;
-				g.DrawImage( image, 0f, 0f, 0, 0, 26, sprite[AppData.SEB_HEIGHT] );
+				g.DrawImage( image, 0f, 0f, 0, 0, 26, sprite[5] );
 				x = 26;
 				while( x<view_.GetGameWidth() ) {
-					int w2 = AppData.Clamp( sprite[AppData.SEB_WIDTH]-2-26, 1, view_.GetGameWidth()-x );
-					g.DrawImage( image, (float)x, 0f, 26, 0, w2, sprite[AppData.SEB_HEIGHT] );
+					int w2 = AppData.Clamp( sprite[4]-2-26, 1, view_.GetGameWidth()-x );
+					g.DrawImage( image, (float)x, 0f, 26, 0, w2, sprite[5] );
 					x += w2;
 				}
-				g.DrawImage( image, (float)(view_.GetGameWidth()-2), 0f, sprite[AppData.SEB_WIDTH]-2, 0, 2, sprite[AppData.SEB_HEIGHT] );
+				g.DrawImage( image, (float)(view_.GetGameWidth()-2), 0f, sprite[4]-2, 0, 2, sprite[5] );
 			}
 			int moneyShift = 0;
 			// Outside Japanese mode with a three-digit year, the money area shrinks by 10 pixels
 			// to make room for the wider date.
-			if( !MyFormBase.Jp() && 100<=apdat_.save_.ints[AppData.DATA_YEAR]+1 ) {
+			if( !MyFormBase.Jp() && 100<=apdat_.save_.ints[AppData.SAVEI_YEAR]+1 ) {
 				moneyShift = 10;
 			}
 			g.DrawImage( image, 4f, 4f, 4, 4, 122, 16 );
-			apdat_.resCom_.seb[AppData.SEBCOM_SEASONS].DrawFrame( g, 3f, 3f, apdat_.resCom_.img, apdat_.GetSeason(apdat_.save_.ints[AppData.DATA_MONTH]), -1 );
+			apdat_.resCom_.seb[AppData.RESCOM_SEB_SEASON].DrawFrame( g, 3f, 3f, apdat_.resCom_.img, apdat_.GetSeason(apdat_.save_.ints[AppData.SAVEI_MONTH]), -1 );
 			g.SetColor( Graphics.GetColorOfRGB(30,8,146) );
 			string dateText = MyFormBase.LT( "<0>年<1>月<2>週",
-				StringUtil.FormatString( JString.ValueOf(apdat_.save_.ints[AppData.DATA_YEAR]+1), 2, ' ' )+"\t"+
-				StringUtil.FormatString( JString.ValueOf(apdat_.save_.ints[AppData.DATA_MONTH]+1), 2, ' ', false )+"\t"+
-				JString.ValueOf(apdat_.save_.ints[AppData.DATA_WEEK]+1) );
+				StringUtil.FormatString( JString.ValueOf(apdat_.save_.ints[AppData.SAVEI_YEAR]+1), 2, ' ' )+"\t"+
+				StringUtil.FormatString( JString.ValueOf(apdat_.save_.ints[AppData.SAVEI_MONTH]+1), 2, ' ', false )+"\t"+
+				JString.ValueOf(apdat_.save_.ints[AppData.SAVEI_WEEK]+1) );
 			g.DrawString( dateText, 104f, 6f, 4 );
 			// The clock frame offset comes from the time of day over 86400 seconds. For example,
 			// at 43200 seconds the y value is 5+7*43200/86400*2-1, which is 11.
-			apdat_.resCom_.DrawSeb( g, 109f, (float)(5+7*apdat_.save_.ints[AppData.DATA_TIME]/86400*2-1), AppData.SEB_CLOCK );
+			apdat_.resCom_.DrawSeb( g, 109f, (float)(5+7*apdat_.save_.ints[AppData.SAVEI_TIME]/86400*2-1), AppData.RESCOM_SEB_AMPM );
 			g.DrawImage( image, (float)(view_.GetGameWidth()-7-100+moneyShift), 4f, 122, 4, 100-moneyShift, 16 );
-			if( apdat_.save_.lngs[AppData.DATA_MONEY]>=0 ) {
+			if( apdat_.save_.lngs[AppData.SAVEL_MONEY]>=0 ) {
 				g.SetColor( Graphics.GetColorOfRGB(30,8,146) );
 			} else {
 				g.SetColor( Graphics.GetColorOfRGB(200,0,0) );
 			}
-			string moneyText = MyFormBase.YEN( "万円", apdat_.save_.lngs[AppData.DATA_MONEY] );
+			string moneyText = MyFormBase.YEN( "万円", apdat_.save_.lngs[AppData.SAVEL_MONEY] );
 			g.DrawString( moneyText, (float)(view_.GetGameWidth()-8-font.StringWidthF(moneyText)), 6f );
 			
 		}
@@ -234,7 +233,7 @@ namespace form
 		/// every chip, resetting draw_ and drawing the ones whose block info is non-zero.
 		/// </summary>
 		public void DrawMapChip( Graphics g, int cx, int cy, int cw, int ch ) {
-			bool areaFlag = apdat_.save_.ints[AppData.DATA_AREA_FLAGC]==1;
+			bool areaFlag = apdat_.save_.ints[AppData.SAVEI_QUALITY2]==1;
 			MapChip[][] chips = apdat_.map_.mapchips_;
 			int startX = (apdat_.map_.bbViewOffsetX_+cx)/20;
 			int startY = (apdat_.map_.bbViewOffsetY_+cy-VIEW_Y)/20;
@@ -271,7 +270,7 @@ namespace form
 								// Chips are dimmed at half alpha when the block is 1 or not found,
 								// but only while area editing is on and the area flag is set.
 								bool dim = blockInfo==1 || !apdat_.map_.findMapChips_[l][m];
-								if( apdat_.save_.ints[AppData.DATA_AREAEDIT]==0 || apdat_.save_.ints[AppData.DATA_AREA_FLAGC]==0 ) {
+								if( apdat_.save_.ints[AppData.SAVEI_QUALITY]==0 || apdat_.save_.ints[AppData.SAVEI_QUALITY2]==0 ) {
 									dim = false;
 								}
 								if( dim ) {
@@ -287,7 +286,7 @@ namespace form
 								}
 							}
 						}
-						if( apdat_.save_.ints[AppData.DATA_AREA_FLAGC]==1 ) {
+						if( apdat_.save_.ints[AppData.SAVEI_QUALITY2]==1 ) {
 							// A build frame is drawn on the last row or column, or where the next
 							// chip down or to the right is empty or has block info 0.
 							bool edge = l==chips.Length-1 || m==chips[l].Length-1;
@@ -302,11 +301,11 @@ namespace form
 								}
 							}
 							if( edge ) {
-								int[] bRectSeb2 = apdat_.GetBRectSeb( apdat_.resGame_.seb[GameResource.SEB_BUILDFRAME], drawX, drawY, 0 );
+								int[] bRectSeb2 = apdat_.GetBRectSeb( apdat_.resGame_.seb[AppData.RESGAME_SEB_BASE00], drawX, drawY, 0 );
 								if( blockInfo!=2 ) {
 									g.SetRenderMode( 0, 128, 0 );
 								}
-								apdat_.resGame_.seb[GameResource.SEB_BUILDFRAME].DrawFrame( g, (float)drawX, (float)drawY, apdat_.resGame_.img, 0, -1 );
+								apdat_.resGame_.seb[AppData.RESGAME_SEB_BASE00].DrawFrame( g, (float)drawX, (float)drawY, apdat_.resGame_.img, 0, -1 );
 								if( blockInfo!=2 ) {
 									g.SetRenderMode( 0, 255, 0 );
 								}

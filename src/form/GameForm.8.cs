@@ -1,7 +1,5 @@
 using game;
 using kairo.unity.form;
-using kairo.unity.game;
-using kairo.unity.geom;
 using kairo.unity.ui;
 using main;
 using data;

@@ -1,7 +1,6 @@
 using game;
 using data;
 using panel;
-using tool;
 using java.util;
 using main;
 using kairo.unity.ui;

@@ -1,12 +1,10 @@
 using System;
 using main;
 using game;
-using ui;
 using kairo.unity.ui;
 using kairo.unity;
 using data;
 using surface;
-using app;
 using data;
 using kairo.common.cfg;
 using kairo.common;
@@ -14,7 +12,6 @@ using java.lang;
 using java.util;
 using kairo.unity.surface;
 using kairo.unity.util;
-using kairo.math.surface;
 using kairo.unity.form;
 using form;
 
@@ -126,10 +123,10 @@ namespace form {
                 if (character.resourceId_ == -1) {
                     apdat_.resCom_.seb[6].Draw(g, 186, 171, apdat_.resCom_.img, -1);
                 } else {
-                    apdat_.DrawHuman(g, 186, 179, motion, 0, CharaSeb.WD, character);
+                    apdat_.DrawHuman(g, 186, 179, motion, 0, 3, character);
                 }
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.SELECT));
-            } else if (type_ == TYPE_REPORT) {
+            } else if (type_ == TYPE_EVENT) {
                 if (!apdat_.IsTopForm(this)) return;
                 apdat_.DrawWindow(g, 200, 170, 0, "イベント");
                 apdat_.DrawBox(g, 26, 54, 212, 199);
@@ -242,11 +239,11 @@ namespace form {
                                 g.FillRect(region[0]+(region[1]-region[0])/2-26-1, rowY-1, 54, 14);
                             }
                             g.SetColor(30, 30, 30);
-                            if (i == CONFIG_SPEED && j == 0 && (int)(apdat_.sysSave_.ints[RS.CONFIG_CLEAR]) == 0) {
+                            if (i == CONFIG_SPEED && j == 0 && (int)(apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED]) == 0) {
                                 g.SetColor(128, 128, 128);
                             }
                             g.DrawString(CONFIG_VALUE_NAMES[i][j], region[0]+(region[1]-region[0])/2, rowY, kairo.unity.ui.PaintConstants.HCENTER);
-                            if (i == CONFIG_SPEED && j == 0 && (int)(apdat_.sysSave_.ints[RS.CONFIG_CLEAR]) == 0) {
+                            if (i == CONFIG_SPEED && j == 0 && (int)(apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED]) == 0) {
                                 continue;
                             }
                             int touchValue;
@@ -313,11 +310,11 @@ namespace form {
                     motion = apdat_.characters_[1].GetDefaultMotionSeb(Config.ANIME_CALL2);
                     int n;
                     n = frame2_%apdat_.resBBody_.seb[motion].GetMaxFrame();
-                    apdat_.DrawHuman(g, 113, 127, apdat_.characters_[apdat_.characters_.Length-3].GetDefaultMotionSeb(Config.ANIME_STAND), 0, CharaSeb.WD, apdat_.characters_[apdat_.characters_.Length-3]);
+                    apdat_.DrawHuman(g, 113, 127, apdat_.characters_[apdat_.characters_.Length-3].GetDefaultMotionSeb(Config.ANIME_STAND), 0, 3, apdat_.characters_[apdat_.characters_.Length-3]);
                     apdat_.resChip_.DrawSeb(g, 100, 130, apdat_.chipModels_[12].seb_, 0);
-                    apdat_.DrawHuman(g, 140, 152, apdat_.characters_[1].GetDefaultMotionSeb(Config.ANIME_CALL2), n, CharaSeb.TD, apdat_.characters_[1]);
-                    apdat_.DrawHuman(g, 92, 135, apdat_.characters_[apdat_.characters_.Length-2].GetDefaultMotionSeb(8), frame2_%apdat_.resNBody_.seb[apdat_.characters_[apdat_.characters_.Length-2].GetDefaultMotionSeb(8)].GetMaxFrame(), CharaSeb.WD, apdat_.characters_[apdat_.characters_.Length-2]);
-                    apdat_.DrawHuman(g, 90, 155, apdat_.characters_[apdat_.characters_.Length-1].GetDefaultMotionSeb(Config.ANIME_STAND), frame2_%apdat_.characters_[apdat_.characters_.Length-1].GetDefaultMotionSeb(Config.ANIME_STAND), CharaSeb.WD, apdat_.characters_[apdat_.characters_.Length-1]);
+                    apdat_.DrawHuman(g, 140, 152, apdat_.characters_[1].GetDefaultMotionSeb(Config.ANIME_CALL2), n, 0, apdat_.characters_[1]);
+                    apdat_.DrawHuman(g, 92, 135, apdat_.characters_[apdat_.characters_.Length-2].GetDefaultMotionSeb(8), frame2_%apdat_.resNBody_.seb[apdat_.characters_[apdat_.characters_.Length-2].GetDefaultMotionSeb(8)].GetMaxFrame(), 3, apdat_.characters_[apdat_.characters_.Length-2]);
+                    apdat_.DrawHuman(g, 90, 155, apdat_.characters_[apdat_.characters_.Length-1].GetDefaultMotionSeb(Config.ANIME_STAND), frame2_%apdat_.characters_[apdat_.characters_.Length-1].GetDefaultMotionSeb(Config.ANIME_STAND), 3, apdat_.characters_[apdat_.characters_.Length-1]);
                     g.DrawString(LT("アストロ探検隊")+(kairo.common.cfg.Config.TRIAL_VERSION ? " Lite" : ""), 120, 162, kairo.unity.ui.PaintConstants.HCENTER);
                     g.DrawString("(C)サンプル工房", 120, 178, kairo.unity.ui.PaintConstants.HCENTER);
                 } else {
@@ -470,7 +467,7 @@ namespace form {
                             if (apdat_.newChipModels_[(int)(model.id_)]) {
                                 apdat_.resCom_.DrawSeb(g, w+69+cellW*x+2, 53+cellH*(i/2)+3, 99);
                             }
-                            if (model.Check(ChipConstants.VIEW_UPKEEP)) {
+                            if (model.Check(8)) {
                                 iconX = w+69+cellW*x+(cellW-5);
                                 iconY = 53+cellH*(i/2);
                                 apdat_.DrawNumImage(g, 93, "<"+id[0], iconX-2, iconY+3, 2, 4);
@@ -527,7 +524,7 @@ namespace form {
                             g.DrawString("維持", barX+88+6-12, rowY);
                             g.DrawString(YEN("万", (long)(upkeep)), 148, rowY, kairo.unity.ui.PaintConstants.RIGHT);
                             g.DrawString("建設", barX+160, rowY);
-                            if (price > apdat_.save_.lngs[SaveType.MONEY]) {
+                            if (price > apdat_.save_.lngs[AppData.SAVEL_MONEY]) {
                                 g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(200, 0, 0));
                             } else {
                                 g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(0, 0, 200));
@@ -535,7 +532,7 @@ namespace form {
                             g.DrawString(YEN("万", (long)(price)), barX+232, rowY, kairo.unity.ui.PaintConstants.RIGHT);
                         } else {
                             System.String color;
-                            if (price > apdat_.save_.lngs[SaveType.MONEY]) {
+                            if (price > apdat_.save_.lngs[AppData.SAVEL_MONEY]) {
                                 color = "<co=C80000>";
                             } else {
                                 color = "<co=0000C8>";
@@ -546,7 +543,7 @@ namespace form {
                         }
                     }
                 }
-                g = apdat_.EndTempRender(g, InputConfig.NONTOUCH);
+                g = apdat_.EndTempRender(g, 0);
             } else if (type_ == TYPE_CHIPMAP) {
                 data.ChipModel model;
                 model = mapchip_.GetModel();
@@ -588,7 +585,7 @@ namespace form {
                     g.DrawString(LF("10,+5,+1"), text, win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                     y += 16;
                 }
-                if (mapchip_.Check(ChipConstants.VIEW_OWNER)) {
+                if (mapchip_.Check(32768)) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
                     g.DrawString(LF("10,-16,+1"), "住民", labelX, y);
                     System.String owner;
@@ -600,14 +597,14 @@ namespace form {
                     g.DrawString(LF("10,+5,+1"), owner, win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                     y += 16;
                 }
-                if (mapchip_.Check(ChipConstants.VIEW_GROCERY | ChipConstants.VIEW_PROCESSING | ChipConstants.VIEW_PROCESSING2_PLUS | ChipConstants.VIEW_PROCESSING2)) {
+                if (mapchip_.Check(128 | 262144 | 16777216 | 33554432)) {
                     System.String label;
                     label = "生産品";
                     int item;
                     item = mapchip_.GetPlantItem();
-                    if (mapchip_.Check(ChipConstants.VIEW_PROCESSING2)) {
+                    if (mapchip_.Check(33554432)) {
                         label = "加工品";
-                    } else if (mapchip_.Check(ChipConstants.VIEW_PROCESSING)) {
+                    } else if (mapchip_.Check(262144)) {
                         label = "製品";
                     }
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
@@ -637,7 +634,7 @@ namespace form {
                     g.DrawString(LF("10,+5,+1"), amount, win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                     y += 16;
                 }
-                if (mapchip_.Check(ChipConstants.VIEW_EXPLORE)) {
+                if (mapchip_.Check(1048576)) {
                     data.ExploreData explore;
                     explore = apdat_.SearchExploreData(2, model.id_);
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
@@ -671,7 +668,7 @@ namespace form {
                     }
                     y += 16;
                 }
-                if (mapchip_.Check(ChipConstants.VIEW_STARRESERCH)) {
+                if (mapchip_.Check(67108864)) { // star observatory: data_ = {research points x100, fee}
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
                     g.DrawString(LF("10,,+1"), "手に入る研究ﾎﾟｲﾝﾄ", labelX, y);
                     y += 16;
@@ -710,14 +707,14 @@ namespace form {
                     g.DrawString("陸地がつながっていません", 120, y, kairo.unity.ui.PaintConstants.HCENTER);
                 } else {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(0, 0, 0));
-                    if (mapchip_.Check(ChipConstants.VIEW_OWNER)) {
+                    if (mapchip_.Check(32768)) {
                         if (mapchip_.humans_.Size() == 0) {
                             g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(128, 128, 128));
                         }
                         int[] rect;
                         rect = DrawCommand(g, "住民の情報", 120, y, kairo.unity.ui.PaintConstants.HCENTER, true, 10, true);
                         surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.SELECT, rect[0]-20, rect[1]-10, rect[2]+64, rect[3]+20);
-                    } else if (mapchip_.Check(ChipConstants.VIEW_EXPLORE)) {
+                    } else if (mapchip_.Check(1048576)) {
                         g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(0, 0, 0));
                         if (apdat_.dispatchTeam_.Size() > 0 || !kairo.unity.util.BitUtil.Check(apdat_.save_.ints[Config.LICENSE], 16)) {
                             g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(128, 128, 128));
@@ -725,19 +722,19 @@ namespace form {
                         int[] rect;
                         rect = DrawCommand(g, "探索隊を向かわせる", 120, y, kairo.unity.ui.PaintConstants.HCENTER, true, 5, true);
                         surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.SELECT, rect[0], rect[1]-10, rect[2], rect[3]+20);
-                    } else if (mapchip_.Check(ChipConstants.VIEW_GROCERY)) {
+                    } else if (mapchip_.Check(128)) {
                         int[] rect;
                         rect = DrawCommand(g, "生産品の詳細", 120, y, kairo.unity.ui.PaintConstants.HCENTER, true, true);
                         surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.SELECT, rect[0]-20, rect[1]-10, rect[2]+64, rect[3]+20);
-                    } else if (mapchip_.Check(ChipConstants.VIEW_PROCESSING)) {
+                    } else if (mapchip_.Check(262144)) {
                         int[] rect;
                         rect = DrawCommand(g, "製品の変更", 120, y, kairo.unity.ui.PaintConstants.HCENTER, true, true);
                         surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.SELECT, rect[0]-20, rect[1]-10, rect[2]+64, rect[3]+20);
-                    } else if (mapchip_.Check(ChipConstants.VIEW_PROCESSING2_PLUS)) {
+                    } else if (mapchip_.Check(16777216)) {
                         int[] rect;
                         rect = DrawCommand(g, "生産品の変更", 120, y, kairo.unity.ui.PaintConstants.HCENTER, true, true);
                         surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.SELECT, rect[0]-20, rect[1]-10, rect[2]+64, rect[3]+20);
-                    } else if (mapchip_.Check(ChipConstants.VIEW_PROCESSING2)) {
+                    } else if (mapchip_.Check(33554432)) {
                         int[] rect;
                         rect = DrawCommand(g, "加工品の変更", 120, y, kairo.unity.ui.PaintConstants.HCENTER, true, true);
                         surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.SELECT, rect[0]-20, rect[1]-10, rect[2]+64, rect[3]+20);

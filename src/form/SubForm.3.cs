@@ -1,19 +1,14 @@
 using System;
 using kairo.unity;
 using kairo.unity.form;
-using kairo.lang;
 using kairo.unity.ui;
 using kairo.unity.util;
 using kairo.unity.surface;
 using kairo.unity.graph;
-using kairo.fmw;
-using kairo.external;
-using kairo.unity.audio;
 using surface;
 using main;
 using data;
 using game;
-using script;
 
 namespace form
 {

@@ -1,12 +1,8 @@
 using System;
-using kairo.unity.data;
-using kairo.unity.db;
 using kairo.unity.form;
-using kairo.unity.net;
 using kairo.unity.surface;
 using kairo.unity.ui;
 using kairo.unity.util;
-using kairo.unity.vo;
 using main;
 using java.lang;
 

@@ -1,6 +1,5 @@
 using System;
 using kairo.unity.ui;
-using kairo.unity.data;
 using StringBuilder = System.Text.StringBuilder;
 
 

@@ -802,13 +802,13 @@ namespace form {
 				
 				if ( canvas_.CheckKeyPulse( 1048576 ) ) {
 					string str = string.Empty;
-					if ( mapchip_.Check( ( int )TileBit.EXPLORE_PRODUCT ) ) {
+					if ( mapchip_.Check( 262144 ) ) {
 						str = LT( "製品" );
 					}
-					else if ( mapchip_.Check( ( int )TileBit.EXPLORE_MINE ) ) {
+					else if ( mapchip_.Check( 16777216 ) ) {
 						str = LT( "採掘" );
 					}
-					else if ( mapchip_.Check( ( int )TileBit.EXPLORE_FACTORY ) ) {
+					else if ( mapchip_.Check( 33554432 ) ) {
 						str = LT( "材料加工" );
 					}
 					else {
@@ -816,7 +816,7 @@ namespace form {
 					}
 
 					// A tile with SPECIAL_18 closes the list on confirm without a change.
-					if ( mapchip_.Check( ( int )TileBit.SPECIAL_18 ) ) {
+					if ( mapchip_.Check( 128 ) ) {
 						return Pop();
 					}
 					else if ( list1_[select_] == -1 ) {

@@ -1,15 +1,10 @@
 using System;
 using java.lang;
 using java.io;
-using kairo.common.io;
-using kairo.util;
 using kairo.common.cfg;
-using kairo.common.math;
-using kairo.common.vm;
 using java.util;
 using kairo.unity.io;
 using kairo.unity.form;
-using kairo.unity.lwjgl;
 using kairo.unity.ui;
 using kairo.unity.util;
 using data;

@@ -232,12 +232,11 @@ namespace form
 					obj[OBJ_SY] = 0;
 					obj[OBJ_FRAME] = 0;
 					obj[OBJROCKET_CREW1] = ((JInteger)tmp.ElementAt(AppData.Random(tmp.Size()))).IntValue();
-					// Keeps redrawing until the two crew members differ. If only one eligible
-					// character exists, this loop never ends.
+					// Keeps redrawing until the two crew members differ, when two can be drawn.
 					do
 					{
 						obj[OBJROCKET_CREW2] = ((JInteger)tmp.ElementAt(AppData.Random(tmp.Size()))).IntValue();
-					}while (obj[OBJROCKET_CREW1] == obj[OBJROCKET_CREW2]);
+					}while (tmp.Size() > 1 && obj[OBJROCKET_CREW1] == obj[OBJROCKET_CREW2]);
 					objects_.AddElement(obj);
 				}
 				rocketObjectWait_ = (20 + AppData.Random(20)) * 3;

@@ -984,7 +984,7 @@ namespace main
         
         public long AddMoney(int add)
         {
-            this.save_.lngs[0] = this.Clamp(this.save_.lngs[0] + add, long.MinValue, long.MaxValue);
+            this.save_.lngs[0] = Clamp(this.save_.lngs[0] + add, long.MinValue, long.MaxValue);
             // The money record and its holder string update only while ints[37] and ints[35] are
             // both 0 and the new balance beats the record. SubMoney never changes the record.
             if (this.save_.ints[37] == 0 && this.save_.ints[35] == 0 && this.save_.lngs[0] > this.GetMoneyHighScore())
@@ -997,7 +997,7 @@ namespace main
         
         public long SubMoney(int sub)
         {
-            this.save_.lngs[0] = this.Clamp(this.save_.lngs[0] - sub, long.MinValue, long.MaxValue);
+            this.save_.lngs[0] = Clamp(this.save_.lngs[0] - sub, long.MinValue, long.MaxValue);
             return this.save_.lngs[0];
         }
         
@@ -1006,13 +1006,13 @@ namespace main
             // add goes to AddReport before the 0-9999 clamp, so it is passed in full even when the
             // clamp cuts it.
             this.AddReport(0, 8, add);
-            this.save_.ints[19] = this.Clamp(this.save_.ints[19] + add, 0, 9999);
+            this.save_.ints[19] = Clamp(this.save_.ints[19] + add, 0, 9999);
             return this.save_.ints[19];
         }
         
         public long SubCulture(int sub)
         {
-            this.save_.ints[19] = this.Clamp(this.save_.ints[19] - sub, 0, 9999);
+            this.save_.ints[19] = Clamp(this.save_.ints[19] - sub, 0, 9999);
             return this.save_.ints[19];
         }
         
@@ -1043,8 +1043,21 @@ namespace main
             return this.rotatePoint_tmp;
         }
         
+        /// <summary>
+        /// Runs the first system event not yet run whose (non-empty) conditions now hold. One
+        /// event per call, so the windows it opens come in order.
+        /// </summary>
         public void UpdatePassiveScript()
         {
+            for (int i = 0; i < this.eventData_.Length; ++i)
+            {
+                data.EventData ed = this.eventData_[i];
+                if (ed != null && ed.type_ == data.EventData.TYPE_SYSTEM && this.eventNum_[i] == 0 && ed.termsScript_.Length > 0 && this.CheckTermScript(ed.termsScript_))
+                {
+                    this.ExecEvent(i, null);
+                    return;
+                }
+            }
         }
         
         public bool RemoveAllMenuForms()

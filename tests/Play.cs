@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using System.Text;
+
+namespace Tests {
+	/// <summary>
+	/// One run of the program: the host loop with the game and the framework loaded afresh, so every
+	/// run starts like a new process (the game keeps its state in statics). Saves go to SaveDir.
+	/// </summary>
+	public sealed class Play {
+		private class Fresh : AssemblyLoadContext {
+			private readonly string dir_;
+
+			public Fresh(string dir) : base(true) {
+				dir_ = dir;
+			}
+
+			protected override Assembly Load(AssemblyName name) {
+				string path = Path.Combine(dir_, name.Name + ".dll");
+				if ((name.Name == "Game" || name.Name == "Framework" || name.Name == "Host") && File.Exists(path)) {
+					return LoadFromAssemblyPath(path);
+				}
+				return null;
+			}
+		}
+
+		private readonly Fresh context_;
+		private readonly dynamic loop_;
+		public readonly string SaveDir;
+
+		public Play(string saveDir = null) {
+			SaveDir = saveDir ?? Path.Combine(Path.GetTempPath(), "colony-test-" + Guid.NewGuid().ToString("N"));
+			context_ = new Fresh(AppContext.BaseDirectory);
+			Assembly host = context_.LoadFromAssemblyName(new AssemblyName("Host"));
+			loop_ = Activator.CreateInstance(host.GetType("Host.HostLoop"), SaveDir);
+		}
+
+		/// <summary>Runs host commands, one a line; returns what the last `screen` printed.</summary>
+		public string Do(string commands) {
+			string shown = "";
+			foreach (string line in commands.Split('\n')) {
+				string output = loop_.Execute(line);
+				if (line.Trim() == "screen") {
+					shown = output;
+				}
+			}
+			return shown;
+		}
+
+		public string Screen() {
+			return loop_.Screen();
+		}
+
+		public bool Ended {
+			get { return loop_.Ended; }
+		}
+
+		/// <summary>The last address the browser stand-in was asked to open.</summary>
+		public string Browser() {
+			foreach (Assembly a in context_.Assemblies) {
+				Type canvas = a.GetType("kairo.unity.ui.Canvas");
+				if (canvas != null) {
+					object instance = canvas.GetMethod("GetInstance").Invoke(null, null);
+					return (string)canvas.GetMethod("GetBrowserUrl").Invoke(instance, null);
+				}
+			}
+			return null;
+		}
+	}
+}
