@@ -13,6 +13,7 @@ namespace form {
 		protected surface.GameView view_;
 		protected IApplication app_;
 		protected GamePad pad_;
+		private string[] softLabels_;
 
 		public MyFormBase(int id) : base(id) {
 			view_ = surface.GameView.GetInstance();
@@ -64,10 +65,19 @@ namespace form {
 			return FormManager.GetInstance().Pop(this);
 		}
 
+		// The form keeps its labels, so they come back when it is uncovered again (Resume).
 		public void SetSoftLabel(string left, string right, string sideLeft, string sideRight) {
+			softLabels_ = new string[] { left, right, sideLeft, sideRight };
 			Canvas canvas = Canvas.GetInstance();
 			canvas.SetSoftLabel(left, right, sideLeft, sideRight);
 			canvas.UpdateSoftLabel();
+		}
+
+		public override bool Resume() {
+			if (softLabels_ != null) {
+				SetSoftLabel(softLabels_[0], softLabels_[1], softLabels_[2], softLabels_[3]);
+			}
+			return base.Resume();
 		}
 
 		// A touch id is kind << 16 | value. Kinds 100 + n and 200 + n are the settings kept in

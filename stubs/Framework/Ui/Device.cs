@@ -1,7 +1,6 @@
 // Stand-ins for the device: the application (a 240x240 screen with no rotation sensor), the
 // system dialog (no user answers it: it shows on the screen record and says no) and the game pad
 // (none connected).
-using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace kairo.unity.ui {
@@ -17,8 +16,9 @@ namespace kairo.unity.ui {
 			return key == "Platform" ? RuntimeInformation.OSDescription : null;
 		}
 
+		// The installed package of this (trial) build: the full version's id plus "l".
 		public string GetPackageName() {
-			return Assembly.GetEntryAssembly().GetName().Name;
+			return "local.colonyl";
 		}
 
 		// Orientation 1 is sideways; -1 follows the device, which stands upright (0).

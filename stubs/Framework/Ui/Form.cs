@@ -138,9 +138,17 @@ namespace kairo.unity.form {
 			return true;
 		}
 
+		// Makes form the current one: a form already in the stack is uncovered and resumed;
+		// otherwise the stack is replaced by it.
 		public bool ChangeCurrentForm(FormBase form) {
-			RemoveAllForms();
-			return Push(form);
+			if (!forms_.Contains(form)) {
+				RemoveAllForms();
+				return Push(form);
+			}
+			while (GetTopForm() != form) {
+				Pop();
+			}
+			return true;
 		}
 
 		public bool RemoveAllForms() {

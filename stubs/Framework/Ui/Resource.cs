@@ -47,7 +47,7 @@ namespace kairo.unity.ui {
 			List<Seb> sebs = new List<Seb>();
 			foreach (string[] f in sections[sebName_]) {
 				if (f[0] == "seb") {
-					sebs.Add(new Seb(this, int.Parse(f[1]), int.Parse(f[2]), int.Parse(f[3]), int.Parse(f[4])));
+					sebs.Add(new Seb(this, int.Parse(f[1]), int.Parse(f[2]), int.Parse(f[3]), int.Parse(f[4]), f.Length > 5 ? f[5] : null));
 				}
 			}
 			List<Sound> sounds = new List<Sound>();
@@ -85,9 +85,12 @@ namespace kairo.unity.ui {
 		private int[][][] frames_;
 		private int[] rect_;
 		private int frame_;
+		private string label_;
 
-		internal Seb(ResourceManager manager, int frames, int w, int h, int image) {
+		// label: the placeholder art's alt text, recorded where the sprite is drawn (e.g. a cursor).
+		internal Seb(ResourceManager manager, int frames, int w, int h, int image, string label) {
 			manager_ = manager;
+			label_ = label;
 			frames_ = new int[frames][][];
 			for (int i = 0; i < frames; i++) {
 				frames_[i] = new int[][] { new int[] { 0, image, 0, 0, w, h, 0, 0, 0, 0 } };
@@ -126,6 +129,9 @@ namespace kairo.unity.ui {
 					continue;
 				}
 				g.DrawImage(imgs[sp[1]], sx, sy, sp[2], sp[3], sp[4], sp[5]);
+				if (label_ != null) {
+					g.DrawString(label_, sx, sy);
+				}
 			}
 		}
 
