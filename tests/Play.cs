@@ -57,6 +57,20 @@ namespace Tests {
 			get { return loop_.Ended; }
 		}
 
+		/// <summary>
+		/// From the title: スタート, the first empty slot, the planet name (null: already given), then the opening event's
+		/// windows closed one by one until the game screen's own soft keys show. Returns the screen.
+		/// </summary>
+		public string NewGame(string planet) {
+			if (planet != null) {
+				Do("wait 40\nkey fire 5\nkey fire 5\ntext " + planet + "\nwait 5");
+			}
+			for (int i = 0; i < 40 && !Screen().Contains("soft: セーブ | メニュー"); i++) {
+				Do("key fire 20");
+			}
+			return Screen();
+		}
+
 		/// <summary>The last address the browser stand-in was asked to open.</summary>
 		public string Browser() {
 			foreach (Assembly a in context_.Assemblies) {

@@ -24,9 +24,11 @@ namespace kairo.unity.util {
 			return src.Split(separator, StringSplitOptions.None);
 		}
 
-		// Pads src with pad up to width: on the left (right-aligned) when padLeft, else on the right.
-		public static string FormatString(string src, int width, char pad = ' ', bool padLeft = true) {
-			return padLeft ? src.PadLeft(width, pad) : src.PadRight(width, pad);
+		// Right-aligns src in width, padding on the left with pad; cut keeps only the last width
+		// characters of a longer text.
+		public static string FormatString(string src, int width, char pad = ' ', bool cut = false) {
+			src = src.PadLeft(width, pad);
+			return cut ? src.Substring(src.Length - width) : src;
 		}
 	}
 }

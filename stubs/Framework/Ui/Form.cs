@@ -102,15 +102,26 @@ namespace kairo.unity.form {
 			return forms_.Count;
 		}
 
-		// The form whose Update is running, else the top form.
+		// The form whose Update or Init is running, else the top form.
 		public FormBase GetCurrentForm() {
 			return current_ ?? GetTopForm();
 		}
 
 		public bool Push(FormBase form) {
 			forms_.Add(form);
-			form.Init();
+			Init(form);
 			return true;
+		}
+
+		// While a form initialises it is the current form, so what it pushes goes above it.
+		private void Init(FormBase form) {
+			FormBase current = current_;
+			current_ = form;
+			try {
+				form.Init();
+			} finally {
+				current_ = current;
+			}
 		}
 
 		// Puts form right above current, so forms pushed one after another show in push order.
@@ -120,7 +131,7 @@ namespace kairo.unity.form {
 				return Push(form);
 			}
 			forms_.Insert(i + 1, form);
-			form.Init();
+			Init(form);
 			return true;
 		}
 

@@ -119,8 +119,12 @@ namespace kairo.unity.ui {
 			DrawFrame(g, x, y, imgs, frame, -1);
 		}
 
-		// layer -1 draws every sprite of the frame; sprites outside the Seb clip are skipped.
+		// layer -1 draws every sprite of the frame; sprites outside the Seb clip are skipped. A
+		// negative frame draws nothing.
 		public void DrawFrame(Graphics g, float x, float y, Image[] imgs, int frame, int layer) {
+			if (frame < 0) {
+				return;
+			}
 			int[][] sprites = frames_[frame];
 			for (int i = 0; i < sprites.Length; i++) {
 				int[] sp = sprites[i];
