@@ -21,8 +21,10 @@ namespace data
 	/// </summary>
 	public class Character : BaseData
 	{
-		// state_ 0 未知, 1 出会った, 2 勧誘済み, 3 マップに住む, 4 探索中: 住人か
-		public static readonly bool[] RESIDENT = { false, false, true, true, true };
+		// state_ 0 未知, 1 出会った, 2 勧誘済み, 3 マップに住む, 4 探索中: 住人か. A recruit (2) has no
+		// Human until the rocket lands and makes it 3, and the resident windows draw every
+		// resident's Human.
+		public static readonly bool[] RESIDENT = { false, false, false, true, true };
 		private const int MAX_LEVEL = 100;
 
 		public string name_;

@@ -783,8 +783,8 @@ namespace form {
 							}
 						}
 						else {
-							// The whole line is charged once up front. Cells that fail
-							// IsBuildPossible are skipped without a refund.
+							// The line is charged once up front, only for the cells that pass
+							// IsBuildPossible; the others are skipped.
 							int moneyCost = GetBuildRoadPrice(buildNo_);
 							if (moneyCost > apdat_.save_.lngs[0]) {
 								return base.Push(

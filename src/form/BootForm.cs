@@ -51,6 +51,8 @@ namespace form {
 			sys.ints[AppData.SYSSAVEI_VER] = AppData.APPLI_VERSION;
 			sys.ints[AppData.SYSSAVEI_BGM_LEVEL] = 3;
 			sys.ints[AppData.SYSSAVEI_SE_LEVEL] = 3;
+			// 最初の住人は新規ゲームと同じキャラ1 (引き継ぎ画面の名前の初期値)
+			sys.ints[AppData.SYSSAVEI_FIRST_CHARA] = 1;
 			for (int i = AppData.SYSSAVEI_SAVE1_DATE; i <= AppData.SYSSAVEI_AUTO2_DATE; i++) {
 				sys.ints[i] = -1;
 			}
@@ -114,46 +116,38 @@ namespace form {
 			return result;
 		}
 
+		/// <summary>
+		/// A table's rows made into data rows; the id of a row is its index.
+		/// </summary>
+		private static T[] Table<T>(string file, Func<int, string, T> make) {
+			string[] rows = Rows(file);
+			T[] table = new T[rows.Length];
+			for (int i = 0; i < rows.Length; i++) {
+				table[i] = make(i, rows[i]);
+			}
+			return table;
+		}
+
 		private void LoadTables() {
 			apdat_.characterSource_ = Rows("chara.tsv");
-			string[] rows = Rows("category.tsv");
-			apdat_.categoryData_ = new CategoryData[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.categoryData_[i] = new CategoryData(i, rows[i]);
-			}
-			rows = Rows("chip.tsv");
-			apdat_.chipModels_ = new ChipModel[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.chipModels_[i] = new ChipModel(i, rows[i]);
-			}
-			rows = Rows("item.tsv");
-			apdat_.itemData_ = new ItemData[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.itemData_[i] = new ItemData(i, rows[i]);
-			}
-			rows = Rows("event.tsv");
-			EventData[] events = new EventData[rows.Length];
+			apdat_.categoryData_ = Table("category.tsv", (i, row) => new CategoryData(i, row));
+			apdat_.chipModels_ = Table("chip.tsv", (i, row) => new ChipModel(i, row));
+			apdat_.itemData_ = Table("item.tsv", (i, row) => new ItemData(i, row));
+			// イベントは行に番号を持ち、番号で引かれる
+			EventData[] events = Table("event.tsv", (i, row) => new EventData(row));
 			int eventMax = 0;
-			for (int i = 0; i < rows.Length; i++) {
-				events[i] = new EventData(rows[i]);
-				eventMax = System.Math.Max(eventMax, events[i].id_ + 1);
+			foreach (EventData e in events) {
+				eventMax = System.Math.Max(eventMax, e.id_ + 1);
 			}
 			apdat_.eventData_ = new EventData[eventMax];
 			foreach (EventData e in events) {
 				apdat_.eventData_[e.id_] = e;
 			}
-			rows = Rows("planet.tsv");
-			apdat_.planetData_ = new PlanetData[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.planetData_[i] = new PlanetData(i, rows[i]);
-			}
-			rows = Rows("explore.tsv");
-			apdat_.exploreData_ = new ExploreData[rows.Length];
+			apdat_.planetData_ = Table("planet.tsv", (i, row) => new PlanetData(i, row));
+			apdat_.exploreData_ = Table("explore.tsv", (i, row) => new ExploreData(i, row));
 			java.util.Vector roots = new java.util.Vector();
 			ExploreData root = null;
-			for (int i = 0; i < rows.Length; i++) {
-				ExploreData ed = new ExploreData(i, rows[i]);
-				apdat_.exploreData_[i] = ed;
+			foreach (ExploreData ed in apdat_.exploreData_) {
 				// 子供(type -1)は直前の親に属する
 				if (ed.type_ == -1) {
 					ed.parent_ = root;
@@ -167,39 +161,15 @@ namespace form {
 			for (int i = 0; i < apdat_.exploreTree_.Length; i++) {
 				apdat_.exploreTree_[i] = (ExploreData)roots.ElementAt(i);
 			}
-			rows = Rows("technique.tsv");
-			apdat_.techniqueData_ = new TechniqueData[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.techniqueData_[i] = new TechniqueData(i, rows[i]);
-			}
-			rows = Rows("skill.tsv");
-			apdat_.skillData_ = new SkillData[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.skillData_[i] = new SkillData(rows[i]);
-			}
-			rows = Rows("battlefield.tsv");
-			apdat_.battleFieldData_ = new BattleFieldData[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.battleFieldData_[i] = new BattleFieldData(i, rows[i]);
-			}
-			rows = Rows("bullet.tsv");
-			apdat_.bulletData_ = new BulletData[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.bulletData_[i] = new BulletData(i, rows[i]);
-			}
-			rows = Rows("motion.tsv");
-			apdat_.motionSetData_ = new MotionSetData[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.motionSetData_[i] = new MotionSetData(i, rows[i]);
-			}
-			rows = Rows("vehicle.tsv");
-			apdat_.vehicleData_ = new VehicleData[rows.Length];
-			for (int i = 0; i < rows.Length; i++) {
-				apdat_.vehicleData_[i] = new VehicleData(i, rows[i]);
-			}
+			apdat_.techniqueData_ = Table("technique.tsv", (i, row) => new TechniqueData(i, row));
+			apdat_.skillData_ = Table("skill.tsv", (i, row) => new SkillData(row));
+			apdat_.battleFieldData_ = Table("battlefield.tsv", (i, row) => new BattleFieldData(i, row));
+			apdat_.bulletData_ = Table("bullet.tsv", (i, row) => new BulletData(i, row));
+			apdat_.motionSetData_ = Table("motion.tsv", (i, row) => new MotionSetData(i, row));
+			apdat_.vehicleData_ = Table("vehicle.tsv", (i, row) => new VehicleData(i, row));
 			AppData.talks_ = Rows("talk.tsv");
 			apdat_.eventMsgs_ = Rows("eventmsg.tsv");
-			rows = Rows("news.tsv");
+			string[] rows = Rows("news.tsv");
 			apdat_.newsTypes_ = new int[rows.Length];
 			apdat_.newsTitles_ = new string[rows.Length];
 			apdat_.newsTexts_ = new string[rows.Length];

@@ -594,6 +594,34 @@ namespace form
 				}
 				apdat_.ExecuteScript(script, false, ed.GetPlaceName(), 0);
 			}
+			// The rocket lands its recruits itself (GameForm.8); a ground team's recruits walk
+			// home from where the leader is: a free house (flag 32768), else they camp out.
+			if (team.type_ != 1) {
+				Human leader = apdat_.SearchHuman(team.leader_);
+				MapChip[] houses = apdat_.map_.GetMapChips(32768);
+				for (int i = 0; i < team.result_.Size(); i++) {
+					int[] r = (int[])team.result_.ElementAt(i);
+					if (r[0] == -1 || r[1] != 1 || apdat_.exploreData_[r[0]].chara_ == -1) {
+						continue;
+					}
+					MapChip home = null;
+					for (int j = 0; j < houses.Length && home == null; j++) {
+						if (houses[j].humans_.Size() == 0) {
+							home = houses[j];
+						}
+					}
+					Human human = new Human(3, apdat_.exploreData_[r[0]].chara_);
+					human.x_ = leader.x_;
+					human.y_ = leader.y_;
+					human.home_ = home;
+					if (home != null) {
+						home.humans_.AddElement(human);
+					}
+					apdat_.humans_.AddElement(human);
+					human.AddCommandCharaState(3);
+					human.ReturnHome(false);
+				}
+			}
 			if (form.ary1_.Size() + form.ary2_.Size() > 0) {
 				Push(form);
 			}

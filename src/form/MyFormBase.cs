@@ -65,12 +65,14 @@ namespace form {
 			return FormManager.GetInstance().Pop(this);
 		}
 
-		// The form keeps its labels, so they come back when it is uncovered again (Resume).
+		// The form keeps its labels; the top form's are on the keys, so a form opened under others
+		// shows its labels when it is uncovered (Resume). They show from the next paint, so the key
+		// press that changed them is not read against them.
 		public void SetSoftLabel(string left, string right, string sideLeft, string sideRight) {
 			softLabels_ = new string[] { left, right, sideLeft, sideRight };
-			Canvas canvas = Canvas.GetInstance();
-			canvas.SetSoftLabel(left, right, sideLeft, sideRight);
-			canvas.UpdateSoftLabel();
+			if (Active()) {
+				Canvas.GetInstance().SetSoftLabel(left, right, sideLeft, sideRight);
+			}
 		}
 
 		public override bool Resume() {

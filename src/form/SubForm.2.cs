@@ -173,7 +173,8 @@ namespace form {
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.SELECT));
             } else if (type_ == TYPE_CONFIG) {
                 int[] win;
-                win = DrawWindow(g, 210, 210, "設定", 4, 4, 21+4+5+8+10+8, 80, 4);
+                // The box holds the six rows (24 px each); the two help lines go under it.
+                win = DrawWindow(g, 210, 210, "設定", 4, 4, 21+21, 80, 4);
                 int left;
                 left = win[7]+10;
                 int rowY;

@@ -392,6 +392,10 @@ namespace form {
 					v.AddElement(new JInteger(i));
 				}
 			}
+			// The equipment screen's confirm reads list1_[select_], so it needs one item at least.
+			if (v.Size() == 0) {
+				return Push(MakeDialog("装備出来る物がありません"));
+			}
 			SubForm form = new SubForm(26);
 			form.arg1_ = kind;
 			form.human_ = h;

@@ -388,6 +388,7 @@ namespace game {
 			case QUEUE_TOURIST:
 				if (q[3] == 0) {
 					ap.save_.ints[29]++;
+					ap.AddReport(AppData.REPORTTYPE_IN, AppData.REPORT_TOURIST, 1);
 					if (!ap.CheckAlreadyEvent(AppData.EVENT_START_SIGHTSEEING)) {
 						ap.ExecEvent(AppData.EVENT_START_SIGHTSEEING, null);
 					}
@@ -558,7 +559,7 @@ namespace game {
 		}
 
 		/// <summary>
-		/// The visitor pays the chip's sightseeing value as tourist income and befriends its home
+		/// The visitor pays the chip's sightseeing value (other income) and befriends its home
 		/// planet: 10 friendship fractions per unit paid, GetFriendshipDecimalMax()*100 of them make
 		/// one friendship point.
 		/// </summary>
@@ -570,7 +571,7 @@ namespace game {
 				return;
 			}
 			ap.AddMoney(value);
-			ap.AddReport(AppData.REPORTTYPE_IN, AppData.REPORT_TOURIST, value);
+			ap.AddReport(AppData.REPORTTYPE_IN, AppData.REPORT_ETC, value);
 			ap.AddEffectSurplus(chip.drawX_ + 20, chip.drawY_, value);
 			PlanetData planet = ap.planetData_[GetCharacter().hometown_];
 			planet.decimalFriendship_ += value * 10;

@@ -24,10 +24,10 @@ namespace main {
 
 		/// <summary>
 		/// Report rows by REPORT_* index, and whether a row shows income (REPORTFLAG_IN) or expense
-		/// (REPORTFLAG_OUT).
+		/// (REPORTFLAG_OUT). The report draws row 7 as the total of both.
 		/// </summary>
 		public static string[] REPORTTEXT = { "商品", "探索", "建築", "維持費", "レベルアップ", "開発", "その他", "来客", "研究" };
-		public static int[] REPORTFLAGS = { 1, 3, 2, 2, 2, 2, 3, 1, 1 };
+		public static int[] REPORTFLAGS = { 1, 3, 2, 2, 2, 2, 3, 3, 1 };
 
 		/// <summary>
 		/// Settings: the upload server and the site both point at this machine.
@@ -117,12 +117,13 @@ namespace main {
 			return instance_;
 		}
 
+		// min wins when max is below it (an empty range, e.g. a list shorter than its window).
 		public static int Clamp(int v, int min, int max) {
-			return v < min ? min : (v > max ? max : v);
+			return v > max ? (max < min ? min : max) : (v < min ? min : v);
 		}
 
 		public static long Clamp(long v, long min, long max) {
-			return v < min ? min : (v > max ? max : v);
+			return v > max ? (max < min ? min : max) : (v < min ? min : v);
 		}
 
 		public static int ClampMin(int v, int min) {
