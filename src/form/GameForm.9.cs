@@ -395,6 +395,10 @@ namespace form
 			}
 			apdat_.LoadBattleField(root.resource_);
 			ChangeState(STATE_RANKS_EDIT);
+			// The first formation explains itself (event 186).
+			if (!apdat_.CheckAlreadyEvent(186)) {
+				apdat_.ExecEvent(186, null);
+			}
 		}
 
 		/// <summary>
@@ -479,7 +483,8 @@ namespace form
 				apdat_.resBattle_ = null;
 			}
 			if (!win) {
-				apdat_.ExecEvent(116, arg);
+				// A retreat tells of the retreat (event 185), not of a defeat.
+				apdat_.ExecEvent(escape_ ? 185 : 116, arg);
 				battleTeam_.ReturnHome();
 				return;
 			}

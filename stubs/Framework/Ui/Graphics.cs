@@ -12,6 +12,7 @@ namespace kairo.unity.ui {
 		public readonly string text;
 		internal readonly int depth;
 		internal readonly int color;
+		internal int right = int.MinValue;
 
 		internal DrawnText(int x, int y, string text, int depth, int color) {
 			this.x = x;
@@ -285,6 +286,24 @@ namespace kairo.unity.ui {
 				float w = f.StringWidthF(lines[i]);
 				float[] p = GetAnchorPositionF(x, y, w, total, anchor);
 				Add(lines[i], p[0], p[1] + i * step, w, f.GetHeight(), color_);
+			}
+		}
+
+		// A labelled sprite's alt text. Labels drawn side by side on one line join into one text,
+		// so the digits of a number font read as the number.
+		internal void DrawLabel(string label, float x, float y, float w) {
+			List<DrawnText> list = image_.texts_;
+			float[] a = Map(x, y), b = Map(x + w, y);
+			DrawnText last = list.Count > 0 ? list[list.Count - 1] : null;
+			if (last != null && last.y == (int)Math.Floor(a[1]) && Math.Abs(last.right - a[0]) <= 3) {
+				list[list.Count - 1] = new DrawnText(last.x, last.y, last.text + label, last.depth, last.color);
+				list[list.Count - 1].right = (int)b[0];
+				return;
+			}
+			int count = list.Count;
+			Add(label, x, y, w, 1, color_);
+			if (list.Count > count && list[list.Count - 1].text == label) {
+				list[list.Count - 1].right = (int)b[0];
 			}
 		}
 

@@ -85,12 +85,13 @@ namespace kairo.unity.ui {
 		private int[][][] frames_;
 		private int[] rect_;
 		private int frame_;
-		private string label_;
+		private string[] labels_;
 
-		// label: the placeholder art's alt text, recorded where the sprite is drawn (e.g. a cursor).
+		// label: the placeholder art's alt text, recorded where the sprite is drawn (e.g. a cursor);
+		// "a|b|…" gives each frame its own (e.g. the digits of a number font).
 		internal Seb(ResourceManager manager, int frames, int w, int h, int image, string label) {
 			manager_ = manager;
-			label_ = label;
+			labels_ = label == null ? new string[0] : label.Split('|');
 			frames_ = new int[frames][][];
 			for (int i = 0; i < frames; i++) {
 				frames_[i] = new int[][] { new int[] { 0, image, 0, 0, w, h, 0, 0, 0, 0 } };
@@ -133,8 +134,8 @@ namespace kairo.unity.ui {
 					continue;
 				}
 				g.DrawImage(imgs[sp[1]], sx, sy, sp[2], sp[3], sp[4], sp[5]);
-				if (label_ != null) {
-					g.DrawString(label_, sx, sy);
+				if (labels_.Length == 1 || frame < labels_.Length) {
+					g.DrawLabel(labels_[labels_.Length == 1 ? 0 : frame], sx, sy, sp[4]);
 				}
 			}
 		}
