@@ -31,11 +31,11 @@ namespace form {
 			return StringUtil.Replace(text, tabArgs);
 		}
 
-		// "size,dx,dy[,...]", e.g. "10,-16,+1" or ",-10"; an empty field keeps the default
-		// (size -1, offset 0).
+		// "size,dx,dy[,anchor]", e.g. "10,-16,+1" or ",-10"; an empty field keeps the default
+		// (size -1, offset 0, the caller's anchor).
 		public TextFormat LF(string spec) {
 			string[] f = spec.Split(',');
-			return new TextFormat(Field(f, 0, -1), Field(f, 1, 0), Field(f, 2, 0));
+			return new TextFormat(Field(f, 0, -1), Field(f, 1, 0), Field(f, 2, 0), Field(f, 3, -1));
 		}
 
 		private static int Field(string[] f, int i, int def) {

@@ -961,9 +961,8 @@ namespace form
 							t += v2;
 						}
 						g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
-						// "10,-40,+1,"+1 concatenates to "10,-40,+1,1". Left-aligned at hx + 3, as the
-						// footer's 研究.
-						g.DrawString(LF("10,-40,+1,"+1), text, hx + TYPE_SORT_MENU, ey);
+						// "10,-40,+1,"+1 concatenates to "10,-40,+1,1".
+						g.DrawString(LF("10,-40,+1,"+1), text, hx + TYPE_SORT_MENU, ey, 4);
 						if(((AppData.REPORTFLAGS[i] & 1)>0))
 						{
 							g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 230));

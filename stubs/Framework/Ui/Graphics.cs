@@ -237,7 +237,7 @@ namespace kairo.unity.ui {
 			if (tf == null) {
 				DrawString(s, x, y, anchor);
 			} else {
-				Record(s, tf.GetX(x), tf.GetY(y), anchor, tf.GetFont() == -1 ? font_.GetSize() : tf.GetFont());
+				Record(s, tf.GetX(x), tf.GetY(y), tf.anchor_ == -1 ? anchor : tf.anchor_, tf.GetFont() == -1 ? font_.GetSize() : tf.GetFont());
 			}
 		}
 

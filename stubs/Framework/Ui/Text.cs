@@ -53,11 +53,17 @@ namespace kairo.unity.ui {
 
 	public class TextFormat {
 		private int font_, dx_, dy_;
+		internal int anchor_ = -1;
 
 		public TextFormat(int fontSize, int dx, int dy) {
 			font_ = fontSize;
 			dx_ = dx;
 			dy_ = dy;
+		}
+
+		// The anchor this layout draws with in place of the caller's (-1: the caller's).
+		public TextFormat(int fontSize, int dx, int dy, int anchor) : this(fontSize, dx, dy) {
+			anchor_ = anchor;
 		}
 
 		public int GetFont() {
