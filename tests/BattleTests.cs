@@ -1,7 +1,8 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests {
-	/// <summary>Battles met on an exploration: formation, auto arrange, scouting, win, loss, retreat.</summary>
+	/// <summary>Battles met on an exploration: formation, auto arrange, scouting, win, loss, retreat; the endless shaft.</summary>
 	public class BattleTests {
 		[Fact]
 		public void WonBattleGivesItsReward() {
@@ -54,6 +55,54 @@ namespace Tests {
 			Assert.Contains("soft:  | \n", after);
 			Assert.Contains("戦いから退却しました", Trip.Until(play, "退却しました"));
 			Trip.Until(play, "探索隊が帰還しました");
+		}
+
+		[Fact]
+		public void ShaftSpeedKeysChangeTheBattleSpeed() {
+			Play play = Shaft();
+			// はい: healed, the next floor; its battle opens fast (the first floor cleared unlocked it).
+			Assert.Contains("- 縦穴 2階 -", play.Do("wait 15\nkey fire 15\nscreen"));
+			Trip.Until(play, "soft: オート | 偵察");
+			Assert.Contains("soft: 通常速度 | 逃げる", play.Do("key down 5\nkey right 5\nkey right 5\nkey fire 15\nkey fire 15\nwait 25\nscreen"));
+			int fast = Enemies(play.Do("wait 50\nscreen")) - Enemies(play.Do("wait 100\nscreen"));
+			Assert.Contains("soft: 早送り | 逃げる", play.Do("key soft1 0\nscreen"));
+			int normal = Enemies(play.Screen()) - Enemies(play.Do("wait 100\nscreen"));
+			Assert.True(normal > 0 && fast > normal + 1, "fast " + fast + ", normal " + normal);
+		}
+
+		[Fact]
+		public void ShaftAnsweredNoSendsTheTeamHome() {
+			Play play = Shaft();
+			// いいえ
+			string home = play.Do("wait 15\nkey right 5\nkey fire 15\nwait 5\nscreen");
+			Assert.Contains("soft: セーブ | メニュー", home);
+			Assert.Contains("探索隊が帰還しました", home);
+		}
+
+		/// <summary>
+		/// A new game: 岩の谷 (south of the meadow) explored, then the deep shaft in it; the first
+		/// descent sends one member, who clears floor 1. The continue question is shown.
+		/// </summary>
+		private static Play Shaft() {
+			Play play = new Play();
+			play.NewGame("Aurora");
+			Assert.Contains("岩の谷", play.Do(Trip.Repeat("key 589824 1", 25) + "key fire 15\nscreen"));
+			Trip.Depart(play);
+			Trip.Until(play, "了解");
+			Trip.Until(play, "soft: セーブ | メニュー");
+			Assert.Contains("底の見えない深い縦穴", play.Do(Trip.Repeat(Trip.EAST, 5) + "key fire 15\nscreen"));
+			play.Do("key fire 15");
+			Assert.Contains("- 縦穴 1階 -", Trip.Until(play, "soft: オート | 偵察"));
+			Trip.StartBattle(play);
+			string floor = Trip.Until(play, "1階を突破しました");
+			Assert.Contains("回復して次の階へ進みますか", floor);
+			return play;
+		}
+
+		/// <summary>The enemies left, drawn right of the battle's bottom bar.</summary>
+		private static int Enemies(string screen) {
+			MatchCollection counts = Regex.Matches(screen, @"^\d+,151: (\d+)$", RegexOptions.Multiline);
+			return int.Parse(counts[counts.Count - 1].Groups[1].Value);
 		}
 	}
 }

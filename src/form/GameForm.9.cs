@@ -469,6 +469,7 @@ namespace form
 				dialog_ = SubForm.MakeDialog(StringUtil.Replace(LT("<0>階を突破しました\n回復して次の階へ進みますか"), "<0>", JString.ValueOf(ints[AppData.SAVEI_INFINITY_LEVEL])), "はい\tいいえ");
 				dialog_.dialogId_ = DLGID_INFINITY_CONTINUE;
 				Push(dialog_);
+				return;
 			} else {
 				apdat_.humans_.RemoveAllElements();
 				apdat_.soldiers_.RemoveAllElements();

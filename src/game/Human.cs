@@ -789,6 +789,7 @@ namespace game {
 				}
 				force_ = null;
 			}
+			(type_ == 0 ? ap.soldiers_ : ap.enemies_).RemoveElement(this);
 			ap.humans_.RemoveElement(this);
 		}
 

@@ -25,9 +25,6 @@ namespace game {
 		public int bbViewOffsetX_, bbViewOffsetY_;
 		public int viewX_, viewY_, viewW_, viewH_;
 
-		public Map() {
-		}
-
 		/// <summary>
 		/// text: one line per block row, comma-separated indexes into blockSource. A block row is
 		/// "name TAB state TAB c0,...,c8" with each cell "model" or "model:frame".

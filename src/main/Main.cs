@@ -11,9 +11,6 @@ namespace main {
 		private static int jingleFrames_;
 		private FormManager formMan_;
 
-		public Main() {
-		}
-
 		/// <summary>
 		/// Runs one frame. Returns false once no form is left, when the game has ended.
 		/// </summary>
