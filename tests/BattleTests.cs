@@ -86,11 +86,11 @@ namespace Tests {
 		private static Play Shaft() {
 			Play play = new Play();
 			play.NewGame("Aurora");
-			Assert.Contains("岩の谷", play.Do(Trip.Repeat("key 589824 1", 25) + "key fire 15\nscreen"));
+			Assert.Contains("岩の谷", play.Do(Play.Repeat("key 589824 1", 25) + "key fire 15\nscreen"));
 			Trip.Depart(play);
 			Trip.Until(play, "了解");
 			Trip.Until(play, "soft: セーブ | メニュー");
-			Assert.Contains("底の見えない深い縦穴", play.Do(Trip.Repeat(Trip.EAST, 5) + "key fire 15\nscreen"));
+			Assert.Contains("底の見えない深い縦穴", play.Do(Play.Repeat(Trip.EAST, 5) + "key fire 15\nscreen"));
 			play.Do("key fire 15");
 			Assert.Contains("- 縦穴 1階 -", Trip.Until(play, "soft: オート | 偵察"));
 			Trip.StartBattle(play);

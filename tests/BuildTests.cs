@@ -11,14 +11,6 @@ namespace Tests {
 		// The cursor moves 4 px right and 2 px down (or up) a press on a diagonal; 5 presses are one cell.
 		private const int RIGHT_DOWN = 786432, LEFT_UP = 196608, LEFT_DOWN = 589824, RIGHT_UP = 393216;
 
-		private static string Until(Play play, string command, string text) {
-			for (int i = 0; i < 40 && !play.Screen().Contains(text); i++) {
-				play.Do(command);
-			}
-			Assert.Contains(text, play.Screen());
-			return play.Screen();
-		}
-
 		/// <summary>Moves the map cursor dx cells along x, then dy along y; returns the screen.</summary>
 		private static string Cell(Play play, int dx, int dy) {
 			StringBuilder sb = new StringBuilder();
@@ -34,9 +26,9 @@ namespace Tests {
 		/// <summary>Menu → 建築, the first visit's talk closed; then the menu keys, fire, and map mode.</summary>
 		private static string Pick(Play play, string keys) {
 			play.Do("key soft2 5\nkey fire 15");
-			Until(play, "key fire 20", "soft:  | 戻る");
+			play.Until("soft:  | 戻る");
 			play.Do(keys + "key fire 15");
-			return Until(play, "key fire 20", "soft: ヒント");
+			return play.Until("soft: ヒント");
 		}
 
 		private static Play NewGameWithRoad() {

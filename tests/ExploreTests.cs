@@ -1,4 +1,3 @@
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -46,14 +45,14 @@ namespace Tests {
 			Trip.Until(play, "敗れてしま");
 			Trip.Until(play, "探索隊が帰還しました");
 			play.Do("wait 300");
-			Trip.Menu(play, "惑星");
+			play.Menu("惑星");
 			// The next team starts past the pirates and ends the exploration.
 			Trip.Planet(play, true);
 			string spoils = Trip.Until(play, "了解", true);
 			Assert.Contains("戦利品", spoils);
 			Assert.Contains("アオイ星", spoils);
 			Trip.Until(play, "soft: セーブ | メニュー");
-			string after = Trip.Menu(play, "惑星");
+			string after = play.Menu("惑星");
 			Assert.Contains("親交", after);
 			Assert.DoesNotContain("海賊達がいるため", after);
 		}
@@ -62,7 +61,7 @@ namespace Tests {
 		public void RecruitCostsResearchPointsAndIsRefusedWithoutThem() {
 			Play play = new Play();
 			play.NewGame("Aurora");
-			Trip.Menu(play, "惑星");
+			play.Menu("惑星");
 			Trip.Planet(play, false);
 			Assert.Contains("フジオカ", Trip.Until(play, "住民を勧誘", true));
 			Assert.Contains("研究ﾎﾟｲﾝﾄを 40 渡し\n26,124: フジオカさんを勧誘します", play.Do("key fire 15\nscreen"));
@@ -72,7 +71,7 @@ namespace Tests {
 			Trip.Until(play, "フジオカさんがやってきました");
 			Trip.Until(play, "soft: セーブ | メニュー");
 			play.Do("wait 100");
-			Trip.Menu(play, "惑星");
+			play.Menu("惑星");
 			Trip.Planet(play, true);
 			// 10 points are left, ソラ asks for 30.
 			Assert.Contains("ソラ", Trip.Until(play, "住民を勧誘", true));
@@ -89,7 +88,7 @@ namespace Tests {
 		public static Play East() {
 			Play play = new Play();
 			play.NewGame("Aurora");
-			string area = play.Do(Repeat(EAST, 20) + "key fire 15\nscreen");
+			string area = play.Do(Play.Repeat(EAST, 20) + "key fire 15\nscreen");
 			Assert.Contains("地域情報", area);
 			Assert.Contains("東の荒れ地", area);
 			Depart(play);
@@ -133,7 +132,7 @@ namespace Tests {
 		public static Play Pirates() {
 			Play play = new Play();
 			play.NewGame("Aurora");
-			string planet = Menu(play, "惑星");
+			string planet = play.Menu("惑星");
 			Assert.Contains("アオイ星", planet);
 			Assert.Contains("海賊達がいるため", planet);
 			Planet(play, false);
@@ -177,28 +176,5 @@ namespace Tests {
 			return s;
 		}
 
-		/// <summary>Opens the menu and moves its finger (6 px below the row's text) to the item.</summary>
-		public static string Menu(Play play, string item) {
-			play.Do("key soft2 10");
-			for (int i = 0; i < 8; i++) {
-				string s = play.Screen();
-				Match row = Regex.Match(s, @"^\d+,(\d+): " + item + "$", RegexOptions.Multiline);
-				Match finger = Regex.Match(s, @"^\d+,(\d+): ☜$", RegexOptions.Multiline);
-				if (row.Success && finger.Success && int.Parse(finger.Groups[1].Value) - int.Parse(row.Groups[1].Value) == 6) {
-					return play.Do("key fire 15\nscreen");
-				}
-				play.Do("key down 5");
-			}
-			Assert.Fail("no menu item " + item + "\n" + play.Screen());
-			return null;
-		}
-
-		public static string Repeat(string command, int n) {
-			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i < n; i++) {
-				sb.Append(command).Append('\n');
-			}
-			return sb.ToString();
-		}
 	}
 }

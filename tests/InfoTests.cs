@@ -22,10 +22,6 @@ namespace Tests {
 			play.Do("key soft2 5");
 		}
 
-		private static string Keys(string key, int n) {
-			return string.Join("\n", System.Linq.Enumerable.Repeat("key " + key + " 1", n));
-		}
-
 		// The texts drawn on the row of label: income (left of x 170) and expense.
 		private static string Row(string screen, string label) {
 			Match m = Regex.Match(screen, @"(?m)^(\d+),(\d+): " + label + "$");
@@ -50,8 +46,8 @@ namespace Tests {
 			Play play = new Play();
 			play.NewGame("Aurora");
 			// 畑 at (2,1), 商店 beside it at (2,2): 150万 + 400万
-			Build(play, "key right 3\nkey right 3", Keys("right", 7) + "\n" + Keys("down", 3));
-			Build(play, "key right 3\nkey right 3\nkey down 3\nkey right 3", Keys("left", 7) + "\n" + Keys("down", 3));
+			Build(play, "key right 3\nkey right 3", Play.Repeat("key right 1", 7) + "\n" + Play.Repeat("key down 1", 3));
+			Build(play, "key right 3\nkey right 3\nkey down 3\nkey right 3", Play.Repeat("key left 1", 7) + "\n" + Play.Repeat("key down 1", 3));
 			Assert.Contains("7,450万円", play.Screen());
 			for (int i = 0; i < 40 && !play.Screen().Contains("はじめての出荷"); i++) {
 				play.Do("wait 50");
@@ -80,8 +76,8 @@ namespace Tests {
 			Play play = new Play();
 			play.NewGame("Aurora");
 			// 家 (5万 a month) at (2,1), 商店 (10万) at (2,2)
-			Build(play, "", Keys("right", 7) + "\n" + Keys("down", 3));
-			Build(play, "key right 3\nkey right 3\nkey down 3\nkey right 3", Keys("left", 7) + "\n" + Keys("down", 3));
+			Build(play, "", Play.Repeat("key right 1", 7) + "\n" + Play.Repeat("key down 1", 3));
+			Build(play, "key right 3\nkey right 3\nkey down 3\nkey right 3", Play.Repeat("key left 1", 7) + "\n" + Play.Repeat("key down 1", 3));
 			string info = play.Do("key soft2 5\nkey up 5\nkey up 5\nkey fire 5\nkey fire 5\nwait 5\nscreen");
 			Assert.Contains("惑星情報", info);
 			Assert.Contains(": 15万円/月", info);

@@ -1,22 +1,8 @@
-using System.Linq;
 using Xunit;
 
 namespace Tests {
 	public class MapTests {
 		private const string RIGHT_DOWN = "786432";
-
-		private static string Keys(string key, int n) {
-			return string.Join("\n", Enumerable.Repeat("key " + key + " 1", n));
-		}
-
-		// Fire through talks, dialogs and news until the screen shows the soft keys given (by
-		// default the map's own); returns the screen.
-		private static string CloseWindows(Play play, string soft = "soft: セーブ | メニュー") {
-			for (int i = 0; i < 10 && !play.Screen().Contains(soft); i++) {
-				play.Do("key fire 20");
-			}
-			return play.Screen();
-		}
 
 		[Fact]
 		public void TimePassesAndTheMonthChargesTheUpkeep() {
@@ -24,16 +10,16 @@ namespace Tests {
 			play.NewGame("Aurora");
 			// Menu → 建築 (its talk) → 家, one cell right-down of the rocket base
 			play.Do("key soft2 5\nkey fire 15");
-			CloseWindows(play, "soft:  | 戻る");
+			play.Until("soft:  | 戻る");
 			play.Do("key fire 15");
-			CloseWindows(play, "soft: ヒント | 戻る");
-			Assert.Contains("住所(2,1)", play.Do(Keys(RIGHT_DOWN, 5) + "\nscreen"));
+			play.Until("soft: ヒント | 戻る");
+			Assert.Contains("住所(2,1)", play.Do(Play.Repeat("key " + RIGHT_DOWN + " 1", 5) + "\nscreen"));
 			Assert.Contains("7,900万円", play.Do("key fire 5\nkey soft2 5\nscreen"));
 			// The fast-forward key is locked in the trial: a week still takes 360 updates.
 			Assert.Contains(" 1年 1月1週", play.Do("key 4 1\nwait 200\nscreen"));
 			Assert.Contains(" 1年 1月2週", play.Do("wait 200\nscreen"));
 			play.Do("wait 1040");
-			string month = CloseWindows(play);
+			string month = play.Until("soft: セーブ | メニュー");
 			Assert.Contains(" 1年 2月1週", month);
 			Assert.Contains("維持費が 5万 ひかれました", month);
 			Assert.Contains("7,895万円", month);
@@ -50,20 +36,20 @@ namespace Tests {
 			Assert.Contains("開拓団のロケットが発着する基地", building);
 			Assert.DoesNotContain("type=19", play.Do("key soft2 5\nscreen"));
 			// Right-down to the found area 東の荒れ地.
-			string area = play.Do(Keys(RIGHT_DOWN, 15) + "\nkey fire 15\nscreen");
+			string area = play.Do(Play.Repeat("key " + RIGHT_DOWN + " 1", 15) + "\nkey fire 15\nscreen");
 			Assert.Contains("地域情報", area);
 			Assert.Contains("東の荒れ地", area);
 			Assert.Contains("探索率", area);
 			Assert.DoesNotContain("type=24", play.Do("key soft2 5\nscreen"));
 			// Left to the camping resident: the focus finger shows over him.
-			Assert.Contains("☟", play.Do(Keys("left", 40) + "\n" + Keys("up", 3) + "\nscreen"));
+			Assert.Contains("☟", play.Do(Play.Repeat("key left 1", 40) + "\n" + Play.Repeat("key up 1", 3) + "\nscreen"));
 			string resident = play.Do("key fire 15\nscreen");
 			Assert.Contains("住民の情報", resident);
 			Assert.Contains("ユウキ", resident);
 			Assert.Contains("野宿中", resident);
 			Assert.DoesNotContain("type=25", play.Do("key soft2 5\nscreen"));
 			// Held left, the cursor stops at the map's left edge, which is the screen's.
-			Assert.Matches(@"\n0,\d+: ◇\n", play.Do(string.Join("\n", Enumerable.Repeat("key left 0", 45)) + "\nscreen"));
+			Assert.Matches(@"\n0,\d+: ◇\n", play.Do(Play.Repeat("key left 0", 45) + "screen"));
 		}
 
 		[Fact]
@@ -87,13 +73,13 @@ namespace Tests {
 			Play play = new Play();
 			play.NewGame("Aurora");
 			play.Do("wait 1445");
-			CloseWindows(play);
+			play.Until("soft: セーブ | メニュー");
 			// Year 2: event 188 issues the news.
 			Assert.Contains("アストロ通信最新号", play.Do("wait 16000\nscreen"));
 			string news = play.Do("key fire 15\nscreen");
 			Assert.Contains("form.SubForm type=11", news);
 			Assert.Contains("開拓団、一年目を終える", news);
-			Assert.Contains(" 2年 1月1週", CloseWindows(play));
+			Assert.Contains(" 2年 1月1週", play.Until("soft: セーブ | メニュー"));
 			string end = play.Do("wait 4400\nscreen");
 			Assert.Contains(" 2年 3月4週", end);
 			Assert.Contains("ここでLite版は終了となります", end);

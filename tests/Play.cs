@@ -3,6 +3,8 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.Loader;
 using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
 
 namespace Tests {
 	/// <summary>
@@ -69,6 +71,62 @@ namespace Tests {
 				Do("key fire 20");
 			}
 			return Screen();
+		}
+
+		/// <summary>Runs the command until the screen shows the text (at most max times); returns it.</summary>
+		public string Until(string text, string command = "key fire 20", int max = 60) {
+			string s = Screen();
+			for (int i = 0; i < max && !s.Contains(text); i++) {
+				Do(command);
+				s = Screen();
+			}
+			Assert.Contains(text, s);
+			return s;
+		}
+
+		/// <summary>
+		/// Opens the menu from the map and picks each item in turn, moving the finger ☜ (drawn just
+		/// below its row's text) down to it; returns the screen after the last.
+		/// </summary>
+		public string Menu(params string[] items) {
+			Do("key soft2 10");
+			string s = null;
+			foreach (string item in items) {
+				s = Choose(item);
+			}
+			return s;
+		}
+
+		private string Choose(string item) {
+			for (int i = 0; i < 10; i++) {
+				string s = Screen();
+				int row = LastY(s, item), finger = LastY(s, "☜");
+				if (row >= 0 && finger >= row && finger <= row + 12) {
+					return Do("key fire 15\nscreen");
+				}
+				Do("key down 5");
+			}
+			Assert.Fail("no menu item " + item + "\n" + Screen());
+			return null;
+		}
+
+		private static int LastY(string screen, string text) {
+			int y = -1;
+			foreach (Match m in Regex.Matches(screen, @"^\d+,(\d+): (.*)$", RegexOptions.Multiline)) {
+				if (m.Groups[2].Value == text) {
+					y = int.Parse(m.Groups[1].Value);
+				}
+			}
+			return y;
+		}
+
+		/// <summary>The command n times, a line each.</summary>
+		public static string Repeat(string command, int n) {
+			StringBuilder sb = new StringBuilder();
+			for (int i = 0; i < n; i++) {
+				sb.Append(command).Append('\n');
+			}
+			return sb.ToString();
 		}
 
 		/// <summary>The last address the browser stand-in was asked to open.</summary>

@@ -19,23 +19,15 @@ namespace Tests {
 			return play.SaveDir;
 		}
 
-		/// <summary>Closes talk windows with confirm until the soft keys read as given.</summary>
-		private static void Until(Play play, string soft) {
-			for (int i = 0; i < 20 && !play.Screen().Contains(soft); i++) {
-				play.Do("key fire 20");
-			}
-			Assert.Contains(soft, play.Screen());
-		}
-
 		[Fact]
 		public void ASavedGameComesBackAfterTheProgramEnds() {
 			Play play = new Play();
 			play.NewGame("Aurora");
 			// Menu → 建築 (its first talks closed) → 家, one cell right of the rocket base (5 presses right-down).
 			play.Do("key soft2 5\nkey fire 15");
-			Until(play, "soft:  | 戻る");
+			play.Until("soft:  | 戻る");
 			play.Do("key fire 15");
-			Until(play, "soft: ヒント");
+			play.Until("soft: ヒント");
 			play.Do("key 786432 1\nkey 786432 1\nkey 786432 1\nkey 786432 1\nkey 786432 1\nkey fire 3\nkey soft2 5\nwait 80");
 			string house = play.Do("key fire 20\nscreen");
 			Assert.Contains(": 家", house);
