@@ -36,7 +36,6 @@ namespace kairo.unity.util {
 		public byte[] Save() {
 			ByteArrayOutputStream stream = new ByteArrayOutputStream();
 			Write(stream);
-			stream.Close();
 			return Array.ConvertAll(stream.ToByteArray(), b => (byte)b);
 		}
 

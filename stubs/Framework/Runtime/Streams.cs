@@ -13,8 +13,6 @@ namespace java.io {
 	public abstract class OutputStream {
 		// Writes the low 8 bits of b.
 		public abstract void Write(int b);
-
-		public abstract void Close();
 	}
 
 	public class ByteArrayInputStream : InputStream {
@@ -40,13 +38,8 @@ namespace java.io {
 			stream_.WriteByte((byte)b);
 		}
 
-		// Still works after Close, as in Java.
 		public sbyte[] ToByteArray() {
 			return Array.ConvertAll(stream_.ToArray(), b => (sbyte)b);
-		}
-
-		public override void Close() {
-			stream_.Close();
 		}
 	}
 }

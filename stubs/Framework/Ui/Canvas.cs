@@ -1,6 +1,7 @@
 // Stand-in for the framework canvas (the device screen, keys and soft keys under Unity): the host
 // sets the keys held for each frame; painting records texts (see Graphics) and the last painted
-// frame is kept for the host; the browser and the vibrator only print what they were asked.
+// frame is kept for the host; the browser and the vibrator print what they were asked (the
+// browser also keeps the address for the host).
 using System;
 using System.Collections.Generic;
 using kairo.unity.surface;

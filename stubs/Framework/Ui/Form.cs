@@ -38,7 +38,6 @@ namespace kairo.unity.form {
 	public class FormManagerBase {
 		private List<FormBase> forms_ = new List<FormBase>();
 		private FormBase current_;
-		private bool pause_;
 
 		// One frame; false once no form is left.
 		public bool Process() {
@@ -68,14 +67,14 @@ namespace kairo.unity.form {
 		}
 
 		public virtual void Resume() {
-			pause_ = false;
 			if (forms_.Count > 0) {
 				GetTopForm().Resume();
 			}
 		}
 
+		// The host never pauses the program.
 		public bool IsPause() {
-			return pause_;
+			return false;
 		}
 
 		protected virtual void PreUpdate() {

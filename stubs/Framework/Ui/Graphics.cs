@@ -154,8 +154,8 @@ namespace kairo.unity.ui {
 			matrices_.RemoveAt(matrices_.Count - 1);
 		}
 
-		// Turns the device point (x, y) into the coordinates of the pushed matrices and draws
-		// from there with no origin until EndLocalCoordination.
+		// Turns the point (x, y) under the current origin into the coordinates of the pushed
+		// matrices and draws from there with no origin until EndLocalCoordination.
 		public void BeginLocalCoordination(ref int x, ref int y) {
 			locals_.Add(new int[] { ox_, oy_ });
 			float px = x + ox_, py = y + oy_;
@@ -276,12 +276,12 @@ namespace kairo.unity.ui {
 			image_ = null;
 		}
 
-		// Splits the text into lines (`\n`, `<br>`), anchors each line and records it.
-		private void Record(string s, float x, float y, int anchor, int size) {
+		// Splits the text into lines (`\n`, `<br>`), anchors each line in the block and records it.
+		internal void Record(string s, float x, float y, int anchor, int size, int lineSpace = 2) {
 			Font f = new Font(size);
 			string[] lines = Font.Lines(s);
-			int step = f.GetHeight() + 2;
-			int total = lines.Length * step - 2;
+			int step = f.GetHeight() + lineSpace;
+			int total = lines.Length * step - lineSpace;
 			for (int i = 0; i < lines.Length; i++) {
 				float w = f.StringWidthF(lines[i]);
 				float[] p = GetAnchorPositionF(x, y, w, total, anchor);

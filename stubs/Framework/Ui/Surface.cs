@@ -1,6 +1,6 @@
-// The framework's touch surface. The host has no touch screen: SurfaceManagerBase only follows
-// the orientation asked of the application; TouchOption is the plain description of a touch area
-// that the game's GameView registers.
+// Stand-in for the framework's touch surface (the device's touch screen under Unity). The host has
+// no touch screen: SurfaceManagerBase only follows the orientation asked of the application;
+// TouchOption is the plain description of a touch area that the game's GameView registers.
 using kairo.unity.ui;
 
 namespace kairo.unity.surface {

@@ -1,6 +1,6 @@
-// Text for the stand-in renderer: Font has fixed metrics (full-width characters are `size`
-// wide, the rest half that); TextLayout wraps, breaks at `<br>`/`\n`, drops `<co=RRGGBB>` colour
-// tags (colour is not recorded) and reveals its text a few characters a frame.
+// Stand-in for the renderer's text (fonts and text layout): Font has fixed metrics (full-width
+// characters are `size` wide, the rest half that); TextLayout wraps, breaks at `<br>`/`\n`, drops
+// `<co=RRGGBB>` colour tags (their colour is not recorded) and reveals its text a few characters a frame.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
@@ -61,7 +61,7 @@ namespace kairo.unity.ui {
 			dy_ = dy;
 		}
 
-		// The anchor this layout draws with in place of the caller's (-1: the caller's).
+		// The anchor Graphics.DrawString uses with this format in place of the caller's (-1: the caller's).
 		public TextFormat(int fontSize, int dx, int dy, int anchor) : this(fontSize, dx, dy) {
 			anchor_ = anchor;
 		}
@@ -175,17 +175,11 @@ namespace kairo.unity.ui {
 		// Wrapped lines placed by the anchor inside the box (w, h), or around (x, y) when -1.
 		private static void Put(Graphics g, string text, float x, float y, int w, int h, int color, int lineSpace, int anchor) {
 			Font f = g.GetFont();
-			List<string> lines = Wrap(text, w, f);
-			int step = f.GetHeight() + lineSpace;
-			int block = lines.Count * step - lineSpace;
 			float ax = x + ((anchor & 2) != 0 ? w / 2f : (anchor & 4) != 0 ? w : 0) * (w < 0 ? 0 : 1);
 			float ay = y + ((anchor & 32) != 0 ? h / 2f : (anchor & 64) != 0 ? h : 0) * (h < 0 ? 0 : 1);
 			int old = g.GetColor();
 			g.SetColor(color);
-			for (int i = 0; i < lines.Count; i++) {
-				float[] p = Graphics.GetAnchorPositionF(ax, ay, f.StringWidthF(lines[i]), block, anchor);
-				g.DrawString(lines[i], p[0], p[1] + i * step);
-			}
+			g.Record(string.Join("\n", Wrap(text, w, f)), ax, ay, anchor, f.GetSize(), lineSpace);
 			g.SetColor(old);
 		}
 
