@@ -13,11 +13,11 @@ namespace kairo.common.cfg {
 		public const bool SHOW_FPS = false;
 		public const bool TRIAL_VERSION = true;
 
-		public const int FORM_SUB = 4;			// AppData.FORMID_SUB
-		public const int ALREADY = 20;			// AppData.SAVEI_DEVELOP_ITEM
-		public const int LICENSE = 18;			// AppData.SAVEI_FLAG
-		public const int MONTH = 1;				// AppData.SAVEI_MONTH
-		public const int WEEK = 2;				// AppData.SAVEI_WEEK
+		public const int FORM_SUB = main.AppData.FORMID_SUB;
+		public const int ALREADY = main.AppData.SAVEI_DEVELOP_ITEM;
+		public const int LICENSE = main.AppData.SAVEI_FLAG;
+		public const int MONTH = main.AppData.SAVEI_MONTH;
+		public const int WEEK = main.AppData.SAVEI_WEEK;
 		public const int ANIME_STAND = data.MotionSetData.MOTION_WALK_D;
 		public const int ANIME_CALL2 = data.MotionSetData.MOTION_BUSTUP;
 		public const int VIEWSIGHT = 1 << 22;	// hotel: its sightseeing comes from its neighbours

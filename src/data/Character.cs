@@ -110,11 +110,11 @@ namespace data
 
 		/// <summary>
 		/// Offence with the given weapon and armour (-1 none): baseOffence_ + fighting power / 2 +
-		/// the weapon's attack (data_[4]). The armour does not change it.
+		/// the weapon's attack. The armour does not change it.
 		/// </summary>
 		public int GetOffence(int weapon, int armor) {
 			int v = baseOffence_ + GetFightingPower() / 2;
-			if (weapon != -1) v += ItemOf(weapon)[4];
+			if (weapon != -1) v += ItemOf(weapon)[ItemData.WEAPON_ATTACK];
 			return v;
 		}
 
@@ -122,11 +122,11 @@ namespace data
 
 		/// <summary>
 		/// Defence % with the given weapon and armour: baseDefence_ + the armour's defence
-		/// (data_[1]), at most 99 (damage is scaled by 100 - defence).
+		/// (cut), at most 99 (damage is scaled by 100 - defence).
 		/// </summary>
 		public int GetDefense(int weapon, int armor) {
 			int v = baseDefence_;
-			if (armor != -1) v += ItemOf(armor)[1];
+			if (armor != -1) v += ItemOf(armor)[ItemData.ARMOR_CUT];
 			return AppData.ClampMax(v, 99);
 		}
 
@@ -138,10 +138,10 @@ namespace data
 		}
 
 		/// <summary>
-		/// The weapon's range (data_[5]); unarmed 2 (shoots bullet_) or 1 (melee, bullet_ -1).
+		/// The weapon's range; unarmed 2 (shoots bullet_) or 1 (melee, bullet_ -1).
 		/// </summary>
 		public int GetAttackRange() {
-			if (weapon_ != -1) return ItemOf(weapon_)[5];
+			if (weapon_ != -1) return ItemOf(weapon_)[ItemData.WEAPON_RANGE];
 			return bullet_ != -1 ? 2 : 1;
 		}
 
@@ -194,10 +194,10 @@ namespace data
 		}
 
 		/// <summary>
-		/// Battle move sprite: the weapon's motion (data_[1]) when armed, else motion 11.
+		/// Battle move sprite: the weapon's move motion when armed, else the motion set's.
 		/// </summary>
 		public int GetBattleMoveSeb() {
-			if (weapon_ != -1) return ItemOf(weapon_)[1];
+			if (weapon_ != -1) return ItemOf(weapon_)[ItemData.WEAPON_MOVE_MOTION];
 			return GetDefaultMotionSeb(MotionSetData.MOTION_BATTLE_MOVE);
 		}
 

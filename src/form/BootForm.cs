@@ -24,7 +24,6 @@ namespace form {
 			base.Init();
 			apdat_ = AppData.GetInstance();
 			apdat_.platform_ = IApplication.GetProperty("Platform");
-			AppData.versionVisible_ = true;
 			LoadTables();
 			LoadSystem();
 			LoadResources();
@@ -86,7 +85,6 @@ namespace form {
 			apdat_.resSound_ = Load(AppData.RSRES_SOUND);
 			apdat_.resChip_ = Load(AppData.RSRES_CHIP);
 			apdat_.resChipSeason_ = Load(AppData.RSRES_CHIP, "season", "season");
-			apdat_.loadedChipResourceSeason_ = 0;
 			apdat_.resGame_ = Load(AppData.RSRES_GAME);
 			apdat_.resPlanet_ = Load(AppData.RSRES_PLANET);
 			apdat_.resBullet_ = Load(AppData.RSRES_BATTLE, "bullet", "bullet");

@@ -120,7 +120,7 @@ namespace form {
 		}
 
 		public bool Active() {
-			return FormManager.GetInstance().GetTopForm() == this;
+			return AppData.GetInstance().IsTopForm(this);
 		}
 
 		// A window centred on the 240x240 area; returns {top, right, bottom, left} of the body under

@@ -128,7 +128,7 @@ namespace form {
 		}
 
 		// x and y place a menu; other screens centre themselves.
-		public SubForm(int type, int x, int y) : base(4) {
+		public SubForm(int type, int x, int y) : base(AppData.FORMID_SUB) {
 			type_ = type;
 			x_ = x;
 			y_ = y;

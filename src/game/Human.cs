@@ -629,7 +629,7 @@ namespace game {
 				return;
 			}
 			Bullet b = new Bullet();
-			b.model_ = c.weapon_ != -1 ? ap.itemData_[c.weapon_].data_[6] : c.bullet_;
+			b.model_ = c.weapon_ != -1 ? ap.itemData_[c.weapon_].data_[ItemData.WEAPON_BULLET] : c.bullet_;
 			b.x_ = x_;
 			b.y_ = y_;
 			b.height_ = 10;
@@ -775,7 +775,7 @@ namespace game {
 			Human a = attacker as Human;
 			if (a != null && a.type_ == 0 && c.capture_ != -1 && ap.dispatchTeam_.Size() > 0) {
 				Character ac = a.GetCharacter();
-				if (ac.armor_ != -1 && ap.itemData_[ac.armor_].data_[3] > 0 && !ac.captured_) {
+				if (ac.armor_ != -1 && ap.itemData_[ac.armor_].data_[ItemData.ARMOR_CAPTURE] > 0 && !ac.captured_) {
 					ac.captured_ = true;
 					((DispatchTeam)ap.dispatchTeam_.FirstElement()).captures_.AddElement(new java.lang.JInteger(c.capture_));
 					ap.battleLog_.AddElement(c.name_ + "を捕獲した");
@@ -839,7 +839,7 @@ namespace game {
 			Character c = GetCharacter();
 			if (type_ <= 1) {
 				if (attackFrame_ > 0) {
-					return c.weapon_ != -1 ? ap.itemData_[c.weapon_].data_[2] : c.GetDefaultMotionSeb(MotionSetData.MOTION_BATTLE_ATTACK);
+					return c.weapon_ != -1 ? ap.itemData_[c.weapon_].data_[ItemData.WEAPON_ATTACK_MOTION] : c.GetDefaultMotionSeb(MotionSetData.MOTION_BATTLE_ATTACK);
 				}
 				return c.GetBattleMoveSeb();
 			}

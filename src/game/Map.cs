@@ -1,7 +1,6 @@
 using System;
 using java.util;
 using kairo.unity.util;
-using kairo.unity.ui;
 using main;
 using data;
 
@@ -13,7 +12,6 @@ namespace game {
 	public class Map {
 		const int BUILD_WAIT = 60;
 		const int BB_MARGIN = 40;
-		static readonly int[][] DIRECT = { new int[]{ 0, -1 }, new int[]{ 1, 0 }, new int[]{ 0, 1 }, new int[]{ -1, 0 } };
 
 		AppData apdat_;
 		public MapChip[][] mapchips_;
@@ -69,9 +67,6 @@ namespace game {
 				}
 			}
 			UpdateModelTable();
-			UpdateFindMapChips();
-			UpdateViewRange();
-			MakeBBBiewList();
 		}
 
 		int DefaultFrame(int id) {
@@ -82,8 +77,7 @@ namespace game {
 			if (model.frame_ != -1) {
 				return model.frame_;
 			}
-			ResourceManager res = model.seb_ >= 100 ? apdat_.resChipSeason_ : apdat_.resChip_;
-			return AppData.Random(res.seb[model.seb_ % 100].GetMaxFrame());
+			return AppData.Random(apdat_.frmGame_.GetChipSeb(model).GetMaxFrame());
 		}
 
 		public int GetWidthNum() {
@@ -133,9 +127,9 @@ namespace game {
 		public int GetMergeFrame(int x, int y) {
 			int joint = mapchips_[y][x].GetModel().jointMapChip_;
 			int frame = 0;
-			for (int di = 0; di < DIRECT.Length; ++di) {
-				int xx = x + DIRECT[di][0];
-				int yy = y + DIRECT[di][1];
+			for (int di = 0; di < AppData.DIRECT1.Length; ++di) {
+				int xx = x + AppData.DIRECT1[di][0];
+				int yy = y + AppData.DIRECT1[di][1];
 				if (CheckRange(xx, yy) && mapchips_[yy][xx].Check(8192) && mapchips_[yy][xx].GetModel().jointMapChip_ == joint) {
 					frame |= 1 << di;
 				}
@@ -171,13 +165,10 @@ namespace game {
 				for (int xx = 0; xx < w; ++xx) {
 					int[] n = nodes[yy][xx];
 					n[AppData.NODE_COST] = int.MaxValue;
-					n[AppData.NODE_HCOST] = 0;
 					n[AppData.NODE_X] = xx;
 					n[AppData.NODE_Y] = yy;
 					n[AppData.NODE_FROM_X] = -1;
 					n[AppData.NODE_FROM_Y] = -1;
-					n[AppData.NODE_FIX] = 0;
-					n[AppData.NODE_QUEUE] = 0;
 				}
 			}
 			if (!CheckRange(x, y)) {
@@ -186,27 +177,24 @@ namespace game {
 			int[] queue = new int[w * h];
 			int head = 0, tail = 0;
 			nodes[y][x][AppData.NODE_COST] = 0;
-			nodes[y][x][AppData.NODE_QUEUE] = 1;
 			queue[tail++] = y * w + x;
 			while (head < tail) {
 				int cx = queue[head] % w;
 				int cy = queue[head++] / w;
 				int[] node = nodes[cy][cx];
-				node[AppData.NODE_FIX] = 1;
 				if (node[AppData.NODE_COST] / 10 >= depth) {
 					continue;
 				}
-				for (int di = 0; di < DIRECT.Length; ++di) {
-					int xx = cx + DIRECT[di][0];
-					int yy = cy + DIRECT[di][1];
-					if (!CheckRange(xx, yy) || !IsPassable(xx, yy) || nodes[yy][xx][AppData.NODE_QUEUE] != 0) {
+				for (int di = 0; di < AppData.DIRECT1.Length; ++di) {
+					int xx = cx + AppData.DIRECT1[di][0];
+					int yy = cy + AppData.DIRECT1[di][1];
+					if (!CheckRange(xx, yy) || !IsPassable(xx, yy) || nodes[yy][xx][AppData.NODE_COST] != int.MaxValue) {
 						continue;
 					}
 					int[] next = nodes[yy][xx];
 					next[AppData.NODE_COST] = node[AppData.NODE_COST] + 10;
 					next[AppData.NODE_FROM_X] = cx;
 					next[AppData.NODE_FROM_Y] = cy;
-					next[AppData.NODE_QUEUE] = 1;
 					queue[tail++] = yy * w + xx;
 				}
 			}
@@ -246,9 +234,9 @@ namespace game {
 					if (!findMapChips_[y][x] || !mapchips_[y][x].Check(2)) {
 						continue;
 					}
-					for (int di = 0; di < DIRECT.Length; ++di) {
-						int xx = x + DIRECT[di][0];
-						int yy = y + DIRECT[di][1];
+					for (int di = 0; di < AppData.DIRECT1.Length; ++di) {
+						int xx = x + AppData.DIRECT1[di][0];
+						int yy = y + AppData.DIRECT1[di][1];
 						if (CheckRange(xx, yy) && GetBlockInfo(xx, yy) == 0 && mapchips_[yy][xx].Check(2)) {
 							blockInfo_[yy / 3][xx / 3] = 1;
 						}
@@ -281,9 +269,9 @@ namespace game {
 			while (head < tail) {
 				int cx = queue[head] % w;
 				int cy = queue[head++] / w;
-				for (int di = 0; di < DIRECT.Length; ++di) {
-					int xx = cx + DIRECT[di][0];
-					int yy = cy + DIRECT[di][1];
+				for (int di = 0; di < AppData.DIRECT1.Length; ++di) {
+					int xx = cx + AppData.DIRECT1[di][0];
+					int yy = cy + AppData.DIRECT1[di][1];
 					if (!CheckRange(xx, yy) || find[yy][xx] || GetBlockInfo(xx, yy) != 2) {
 						continue;
 					}

@@ -32,7 +32,8 @@ namespace main {
 		}
 
 		/// <summary>
-		/// Plays the jingle over the music for the given number of frames.
+		/// The jingle about to play is stopped after the given number of frames; an earlier one
+		/// still playing is stopped now.
 		/// </summary>
 		public static void SetJingle(Sound sound, int frames) {
 			if (jingle_ != null && jingle_ != sound && jingle_.GetState() == 2) {
