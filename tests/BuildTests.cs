@@ -123,6 +123,25 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void BuildingBesideTheBaseLeavesTheBaseGroundConnected() {
+			Play play = new Play();
+			play.NewGame("Aurora");
+			Pick(play, "");
+			Cell(play, -1, 1);
+			play.Do("key fire 3\nkey soft2 5");
+			Pick(play, "key right 3\nkey right 3\n");
+			Cell(play, 2, 0);
+			// Both are finished after 60 updates on the map.
+			Assert.Contains("7,750万円", play.Do("key fire 3\nkey soft2 5\nwait 80\nscreen"));
+			// (1,0), beside the base, is reached from the base itself.
+			Pick(play, "");
+			string free = Cell(play, -1, -2);
+			Assert.Contains("費用 100万", free);
+			Assert.DoesNotContain("陸地がつながっていません", free);
+			Assert.Contains("7,650万円", play.Do("key fire 3\nscreen"));
+		}
+
+		[Fact]
 		public void BuildingOnBlockedOrUnsecuredGroundIsRefusedAndCostsNothing() {
 			Play play = new Play();
 			play.NewGame("Aurora");

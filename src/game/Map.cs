@@ -246,8 +246,8 @@ namespace game {
 		}
 
 		/// <summary>
-		/// Cells of secured blocks reached over walkable cells from the initial open block, plus
-		/// the non-walkable cells next to them.
+		/// Cells of secured blocks reached over walkable cells from the initial open block and the
+		/// colony's base, plus the non-walkable cells next to them.
 		/// </summary>
 		public void UpdateFindMapChips() {
 			int w = GetWidthNum();
@@ -264,6 +264,13 @@ namespace game {
 				if (GetBlockInfo(x, y) == 2 && mapchips_[y][x].Check(2)) {
 					find[y][x] = true;
 					queue[tail++] = y * w + x;
+				}
+			}
+			for (int i = 0; i < modelTable_[AppData.CHIP_BASE].Size(); ++i) {
+				MapChip chip = (MapChip)modelTable_[AppData.CHIP_BASE].ElementAt(i);
+				if (GetBlockInfo(chip.xi_, chip.yi_) == 2 && !find[chip.yi_][chip.xi_]) {
+					find[chip.yi_][chip.xi_] = true;
+					queue[tail++] = chip.yi_ * w + chip.xi_;
 				}
 			}
 			while (head < tail) {
