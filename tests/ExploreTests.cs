@@ -161,7 +161,7 @@ namespace Tests {
 			string s = play.Screen();
 			for (int i = 0; i < max && !s.Contains(text); i++) {
 				string top = Regex.Match(s, @"^form.*$(?![\s\S]*^form)", RegexOptions.Multiline).Value;
-				if (Regex.IsMatch(top, @"type=(0|12|29|40|46)$") || (top.EndsWith("type=1") && (s.Contains(": OK") || yes))) {
+				if (Regex.IsMatch(top, @"type=(0|12|29|40|41|46)$") || (top.EndsWith("type=1") && (s.Contains(": OK") || yes))) {
 					play.Do("key fire 20");
 				} else if (Regex.IsMatch(top, @"type=(2|11|30)$")) {
 					play.Do("key soft2 10");

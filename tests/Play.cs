@@ -131,11 +131,18 @@ namespace Tests {
 
 		/// <summary>The last address the browser stand-in was asked to open.</summary>
 		public string Browser() {
+			return (string)Type("kairo.unity.ui.Canvas").GetMethod("GetBrowserUrl").Invoke(null, null);
+		}
+
+		/// <summary>The game's AppData, for a test that sets the colony up the way the game itself does.</summary>
+		public dynamic AppData() {
+			return Type("main.AppData").GetMethod("GetInstance").Invoke(null, null);
+		}
+
+		private Type Type(string name) {
 			foreach (Assembly a in context_.Assemblies) {
-				Type canvas = a.GetType("kairo.unity.ui.Canvas");
-				if (canvas != null) {
-					object instance = canvas.GetMethod("GetInstance").Invoke(null, null);
-					return (string)canvas.GetMethod("GetBrowserUrl").Invoke(instance, null);
+				if (a.GetType(name) != null) {
+					return a.GetType(name);
 				}
 			}
 			return null;

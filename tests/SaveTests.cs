@@ -62,6 +62,35 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void AColonyWithEveryAreaExploredSavesAndLoads() {
+			Play play = new Play();
+			play.NewGame("Aurora");
+			// The four areas around the base are opened as a finished exploration opens them: 45 % cultivated.
+			dynamic map = play.AppData().map_;
+			foreach (int[] block in new[] { new[] { 1, 0 }, new[] { 1, 1 }, new[] { 2, 1 }, new[] { 0, 2 } }) {
+				map.OpenBlock(block[0], block[1]);
+				map.UpdateFindMapChips();
+				map.UpdateFindBlock();
+				map.UpdateFindMapChips();
+			}
+			map.UpdateViewRange();
+			map.MakeBBBiewList();
+			// The first talk on the cultivation ratio is closed; the others come one by one.
+			Trip.Until(play, "soft: セーブ | メニュー");
+			Assert.Contains("ゲームセーブ完了", play.Do("key soft1 5\nscreen"));
+			// The weekly autosave writes the suspend slot.
+			play.Do("key fire 5");
+			Trip.Until(play, " 1年 1月2週");
+			play.Do("quit");
+
+			Play again = new Play(play.SaveDir);
+			Assert.Matches(@"(?m)^\d+,110:  1年 1月2週$", again.Do("wait 40\nkey fire 5\nscreen"));
+			Assert.Contains(" 1年 1月1週", again.Do("key fire 15\nkey fire 5\nscreen"));
+			// The loaded colony has its areas: the talks go on up to 40 %.
+			Trip.Until(again, "開拓率が40%をこえました");
+		}
+
+		[Fact]
 		public void ADeletedSaveShowsAnEmptySlotAndStartsANewGame() {
 			string dir = SavedGame();
 			Play play = new Play(dir);

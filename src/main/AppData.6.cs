@@ -414,7 +414,6 @@ namespace main {
 			sysSave_.ints[(auto ? 8 : 6) + slot] = save_.ints[0] * 10000 + save_.ints[1] * 100 + save_.ints[2];
 			sysSave_.strs[(auto ? 8 : 2) + slot] = save_.strs[0];
 			sysSave_.strs[(auto ? 10 : 4) + slot] = JString.ValueOf(save_.lngs[0]);
-			sysSave_.strs[(auto ? 12 : 6) + slot] = GetPlanetLevelName();
 			SaveSystem();
 			saveLine_ = 14;
 		}
