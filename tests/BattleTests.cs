@@ -30,6 +30,25 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void SkillIsUsedInBattle() {
+			Play play = new Play();
+			play.NewGame("Aurora");
+			// ユウキ learns 強打 at level 5: four level ups, 700万.
+			play.Menu("住人", "レベルアップ");
+			play.Do("key fire 15\n" + Play.Repeat("key fire 15\nwait 60\nkey fire 15", 4));
+			play.Until("soft: セーブ", "key soft2 10");
+			// To 東の荒れ地: the team screen, ユウキ as the member, 出発する, はい (the fee follows his stats).
+			play.Do(Play.Repeat(Trip.EAST, 20) + "key fire 15\nkey fire 15");
+			Trip.Until(play, "soft: 初期化");
+			Assert.Contains("万円を支払い", play.Do("key fire 15\nkey fire 10\nkey soft2 10\nkey down 5\nkey fire 15\nscreen"));
+			play.Do("key fire 15");
+			Trip.Until(play, "soft: オート | 偵察");
+			Trip.StartBattle(play);
+			play.Until("ユウキの強打", "wait 10", 40);
+			Trip.Until(play, "完全勝利");
+		}
+
+		[Fact]
 		public void LostBattleSendsTheTeamHome() {
 			Play play = Trip.Pirates();
 			string scout = play.Do("key soft2 10\nscreen");

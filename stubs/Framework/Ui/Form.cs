@@ -1,5 +1,6 @@
-// The framework's forms: FormBase is one screen; FormManagerBase keeps the stack of forms and
-// runs a frame (keys, the top form's update, drawing every form, sound).
+// Stand-in for the framework's forms (kairo.unity.form over Unity): FormBase is one screen;
+// FormManagerBase keeps the stack of forms and runs a frame (keys, the top form's update, drawing
+// every form, sound).
 using System.Collections.Generic;
 using kairo.unity.ui;
 

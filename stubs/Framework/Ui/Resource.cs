@@ -1,6 +1,7 @@
 // Stand-in for the framework resource bundles (art and sound packed by the original tools): a
-// resource record is plain text listing blank images, sprite sets and sounds (format in
-// CONTRACT.md); sprites draw their blank images through Graphics.
+// resource record is plain text listing blank images, sprite sets and sounds (res/records/*.txt:
+// "img W H", "seb FRAMES W H IMAGE [ALT]", "snd FRAMES", "*N" repeats a line, "@NAME" starts a
+// named section); sprites draw their blank images through Graphics.
 using System.Collections.Generic;
 using System.Text;
 
@@ -121,9 +122,9 @@ namespace kairo.unity.ui {
 		}
 
 		// layer -1 draws every sprite of the frame; sprites outside the Seb clip are skipped. A
-		// negative frame draws nothing.
+		// frame outside the Seb's frames draws nothing.
 		public void DrawFrame(Graphics g, float x, float y, Image[] imgs, int frame, int layer) {
-			if (frame < 0) {
+			if (frame < 0 || frame >= frames_.Length) {
 				return;
 			}
 			int[][] sprites = frames_[frame];
