@@ -112,6 +112,9 @@ namespace Tests {
 			play.Until("soft: サイト");
 			play.Do("key soft2 10");
 			play.Until("『森林の伐採』の開発が完了", "wait 20", 60);
+			// Developed, it is offered no more.
+			Assert.Contains("開発出来る物がありません", play.Menu("開発", "特殊"));
+			play.Until("soft: セーブ", "key soft2 10");
 			Assert.Contains("『森』を撤去", Demolish(play));
 		}
 

@@ -436,13 +436,15 @@ namespace main {
 		}
 
 		/// <summary>
-		/// A newly found item runs its own script (e.g. a plan giving its building).
+		/// A newly found item is no longer offered for development and runs its own script (e.g. a
+		/// plan giving its building).
 		/// </summary>
 		public void SetFindItem(int itemId, bool popup) {
 			if (findItems_[itemId]) {
 				return;
 			}
 			findItems_[itemId] = true;
+			researchItems_[itemId] = false;
 			ItemData item = itemData_[itemId];
 			if (popup) {
 				AddPopupMessage(0, "『<co=000080>" + item.name_ + "</co>』を発見しました");
@@ -451,7 +453,7 @@ namespace main {
 		}
 
 		public void SetResearchItem(int itemId, bool popup) {
-			if (researchItems_[itemId]) {
+			if (researchItems_[itemId] || findItems_[itemId]) {
 				return;
 			}
 			researchItems_[itemId] = true;
