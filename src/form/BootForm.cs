@@ -101,7 +101,7 @@ namespace form {
 		private static string[] Rows(string file) {
 			string text = JString.New(Storage.Read(3, false, file));
 			java.util.Vector rows = new java.util.Vector();
-			foreach (string line in text.Split('\n')) {
+			foreach (string line in StringUtil.Split(text, "\n")) {
 				string row = line.TrimEnd('\r');
 				if (row.Length > 0 && row[0] != '#') {
 					rows.AddElement(StringUtil.Replace(row, "\\n", "\n"));

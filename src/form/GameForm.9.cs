@@ -20,7 +20,7 @@ namespace form
 			// The list doubles when full, since up to 512 chips plus humans may be visible.
 			if (n == list.Length) {
 				int[][] grown = new int[n * 2][];
-				System.Array.Copy(list, grown, n);
+				JSystem.Arraycopy(list, 0, grown, 0, n);
 				for (int i = n; i < grown.Length; i++) {
 					grown[i] = new int[GOBJP_END];
 				}

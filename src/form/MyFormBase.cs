@@ -1,4 +1,5 @@
 using System;
+using java.lang;
 using kairo.unity.form;
 using kairo.unity.ui;
 using kairo.unity.util;
@@ -34,12 +35,12 @@ namespace form {
 		// "size,dx,dy[,anchor]", e.g. "10,-16,+1" or ",-10"; an empty field keeps the default
 		// (size -1, offset 0, the caller's anchor).
 		public TextFormat LF(string spec) {
-			string[] f = spec.Split(',');
+			string[] f = StringUtil.Split(spec, ",");
 			return new TextFormat(Field(f, 0, -1), Field(f, 1, 0), Field(f, 2, 0), Field(f, 3, -1));
 		}
 
 		private static int Field(string[] f, int i, int def) {
-			return i < f.Length && f[i].Length > 0 ? int.Parse(f[i]) : def;
+			return i < f.Length && f[i].Length > 0 ? JInteger.ParseInt(f[i]) : def;
 		}
 
 		// Money: value is in units of 10,000 yen (万). The currency setting (sysSave_.ints[19])

@@ -1,4 +1,5 @@
 using System;
+using java.lang;
 using java.util;
 using kairo.unity.util;
 using main;
@@ -30,9 +31,9 @@ namespace game {
 		public void LoadMap(string text, string[] blockSource) {
 			apdat_ = AppData.GetInstance();
 			Vector lines = new Vector();
-			foreach (string line in text.Split('\n')) {
+			foreach (string line in StringUtil.Split(text, "\n")) {
 				if (line.Trim().Length > 0) {
-					lines.AddElement(line.Trim().Split(','));
+					lines.AddElement(StringUtil.Split(line.Trim(), ","));
 				}
 			}
 			int bh = lines.Size();
@@ -55,14 +56,14 @@ namespace game {
 				blockInfo_[by] = new int[bw];
 				blockName_[by] = new string[bw];
 				for (int bx = 0; bx < bw; ++bx) {
-					string[] src = blockSource[int.Parse(row[bx].Trim())].Split('\t');
+					string[] src = StringUtil.Split(blockSource[JInteger.ParseInt(row[bx].Trim())], "\t");
 					blockName_[by][bx] = src[0];
-					blockInfo_[by][bx] = int.Parse(src[1].Trim());
-					string[] cells = src[2].Split(',');
+					blockInfo_[by][bx] = JInteger.ParseInt(src[1].Trim());
+					string[] cells = StringUtil.Split(src[2], ",");
 					for (int i = 0; i < 9; ++i) {
-						string[] mf = cells[i].Split(':');
-						int model = int.Parse(mf[0].Trim());
-						mapchips_[by * 3 + i / 3][bx * 3 + i % 3].SetModelId(model, mf.Length > 1 ? int.Parse(mf[1].Trim()) : DefaultFrame(model));
+						string[] mf = StringUtil.Split(cells[i], ":");
+						int model = JInteger.ParseInt(mf[0].Trim());
+						mapchips_[by * 3 + i / 3][bx * 3 + i % 3].SetModelId(model, mf.Length > 1 ? JInteger.ParseInt(mf[1].Trim()) : DefaultFrame(model));
 					}
 				}
 			}
