@@ -33,10 +33,7 @@ namespace Tests {
 		public void SkillIsUsedInBattle() {
 			Play play = new Play();
 			play.NewGame("Aurora");
-			// ユウキ learns 強打 at level 5: four level ups, 700万.
-			play.Menu("住人", "レベルアップ");
-			play.Do("key fire 15\n" + Play.Repeat("key fire 15\nwait 60\nkey fire 15", 4));
-			play.Until("soft: セーブ", "key soft2 10");
+			ResidentTests.LearnPowerHit(play);
 			// To 東の荒れ地: the team screen, ユウキ as the member, 出発する, はい (the fee follows his stats).
 			play.Do(Play.Repeat(Trip.EAST, 20) + "key fire 15\nkey fire 15");
 			Trip.Until(play, "soft: 初期化");

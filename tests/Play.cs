@@ -141,8 +141,9 @@ namespace Tests {
 
 		private Type Type(string name) {
 			foreach (Assembly a in context_.Assemblies) {
-				if (a.GetType(name) != null) {
-					return a.GetType(name);
+				Type type = a.GetType(name);
+				if (type != null) {
+					return type;
 				}
 			}
 			return null;

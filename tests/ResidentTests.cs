@@ -57,13 +57,7 @@ namespace Tests {
 			Play play = new Play();
 			play.NewGame("Aurora");
 			ExploreEastWasteland(play);
-			// Yuuki learns 強打 at level 5.
-			play.Menu("住人", "レベルアップ");
-			play.Do("key fire 15");
-			for (int i = 0; i < 4; i++) {
-				play.Do("key fire 15\nwait 60\nkey fire 15");
-			}
-			play.Until("soft: セーブ", "key soft2 10");
+			LearnPowerHit(play);
 			play.Menu("住人", "住民の一覧");
 			string info = play.Do("key fire 15\nkey down 5\nkey down 5\nscreen");
 			Assert.Matches(@"\d+,178: 強打", info);
@@ -116,6 +110,16 @@ namespace Tests {
 			Assert.Contains("開発出来る物がありません", play.Menu("開発", "特殊"));
 			play.Until("soft: セーブ", "key soft2 10");
 			Assert.Contains("『森』を撤去", Demolish(play));
+		}
+
+		// Yuuki learns 強打 at level 5: four level ups from the menu, then back to the map.
+		internal static void LearnPowerHit(Play play) {
+			play.Menu("住人", "レベルアップ");
+			play.Do("key fire 15");
+			for (int i = 0; i < 4; i++) {
+				play.Do("key fire 15\nwait 60\nkey fire 15");
+			}
+			play.Until("soft: セーブ", "key soft2 10");
 		}
 
 		// The build menu's 撤去 (demolish) entry, its first-time talks closed; returns the demolish screen.
