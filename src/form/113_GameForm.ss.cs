@@ -555,7 +555,7 @@ namespace form {
 								break;
 							}
 						}
-						if (focus_ != null) {
+						if (nexthuman != null) {
 							focus_ = nexthuman;
 							focusWait_ = 6;
 						}

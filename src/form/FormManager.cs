@@ -108,7 +108,7 @@ namespace form {
 			// Once a second, the frames counted become the reported fps. The value is floored at 1
 			// so callers that divide by it never get 0.
 			if (JSystem.CurrentTimeMillis() - this.fpsTime_ >= 1000L) {
-				this.fps_ = this.frameCount_;
+				this.fps_ = this.frameCount_ + 1;
 				if (this.fps_ <= 0) {
 					this.fps_ = 1;
 				}

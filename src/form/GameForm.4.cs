@@ -189,7 +189,7 @@ namespace form {
 					
 					}
 					bx = 0;
-					bex = ( state_ != 3 ? 480 + 240 / 2 : AROUNDWND_WIDTH );
+					bex = ( state_ != 3 ? 480 - 240 / 2 : AROUNDWND_WIDTH );
 					while (bx < end) {
 						if (state_ == 6 || state_ == 7 || state_ == 8) {
 							apdat_.DrawSebScale (g, bex, 46, 480, 100, apdat_.resBattleField_.seb [ 0 ], 0, 0, 50, -1, 50);

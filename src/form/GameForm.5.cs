@@ -288,7 +288,7 @@ namespace form
 			}
 			public void  AddCommandBattle(int battleField)
 			{
-				script_.AddElement(new int[]{4, battleField});
+				AddCommandBattle(battleField, apdat_.scriptArgExploreEvent_);
 			}
 			public void  AddCommandBattle(int battleField, int exploreEvent)
 			{
@@ -338,8 +338,6 @@ namespace form
 
 						// バトルモード
 						case 4:
-							// BattleMode reads p[2], so a command added with one argument only has
-							// a two-element array here.
 							BattleMode(p[1], p[2]);
 							script_.RemoveElementAt(0);
 					break;
@@ -456,7 +454,7 @@ namespace form
 				Map  map = apdat_.map_;
 					int  mapRight = map.viewX_ + map.viewW_;
 					int  mapBottom = map.viewY_ + map.viewH_;
-				// The cursor is kept at least six cells inside the right and bottom view edges;
+				// The cursor is kept at least six pixels inside the right and bottom view edges;
 				// the camera then centres on it but stays within the view rectangle.
 				apdat_.save_.ints[14] = AppData.Clamp(x, map.viewX_, mapRight -6);
 				apdat_.save_.ints[15] = AppData.Clamp(y, map.viewY_, mapBottom-6);

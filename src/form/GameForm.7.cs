@@ -227,7 +227,7 @@ else if ( mc.Check( 1048576 ) ) {
 g.SetColor( Graphics.GetColorOfRGB( 0, 0, 0 ) );
 g.DrawString( LF("9,,+1"), "探索が完了すると撤去されます", ( Single )( x3 + 8 ), ( Single )( rx - 17 + 1 ) );
 }
-else if ( BitUtil.Check( mc.GetModel().flag_, 32 ) ) {
+else if ( mc.GetModel() != null && BitUtil.Check( mc.GetModel().flag_, 32 ) ) {
 i = apdat_.map_.GetBlockInfo( mc.xi_, mc.yi_ );
 ChipModel model = mc.GetModel();
 if ( ( i == 2 ) ) {

@@ -700,7 +700,7 @@ namespace form {
                 if (mapchip_.Check(0x040080)) {
                     frame = buildFrame_/100;
                 }
-                apdat_.resChip_.seb[(model.seb_)%100].DrawFrame(g, iconX, y+15, apdat_.resChip_.img, frame, -1);
+                mapchip_.GetResource().seb[(model.seb_)%100].DrawFrame(g, iconX, y+15, mapchip_.GetResource().img, frame, -1);
                 kairo.unity.ui.TextLayout.Draw(g, mapchip_.GetModel().explain_, win[7]+8, win[6]-5-28, win[5]-win[7]-16, 28, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 4, kairo.unity.ui.TextLayout.BASE_HEAD);
                 y = win[6]+4;
                 if (!apdat_.map_.findMapChips_[mapchip_.yi_][mapchip_.xi_]) {

@@ -59,8 +59,8 @@ namespace form
                 apdat_.PlayJingle(jingle_);
             }
             jingle_ = -1;
-            // Types 1 and 15 are vertical choice lists that wrap at both ends, e.g. with 3
-            // buttons, down from 2 gives 0 and up from 0 gives (0 - 1 + 3) % 3 = 2.
+            // Types 1 and 15 are choice rows, drawn side by side, that wrap at both ends, e.g. with
+            // 3 buttons, right from 2 gives 0 and left from 0 gives (0 - 1 + 3) % 3 = 2.
             if (type_ == 1 || type_ == 15)
             {
                 if (canvas_.CheckKeyRepeat(262144))

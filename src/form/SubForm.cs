@@ -410,10 +410,10 @@ namespace form
 				}
 				// Category 0 was sized one slot larger; the first model moves to slot 0 and slot 1
 				// becomes a {-1} marker entry, so readers of buildList_[0] must treat a
-				// one-element row as that marker. With no category-0 models, slot 1 does not exist
-				// and this fails.
-				buildList_[0][0] = buildList_[0][1];
-				buildList_[0][1] = new int[]{- 1};
+				// one-element row as that marker. With no category-0 models, the marker is slot 0.
+				int marker = AppData.ClampMax(1, models[0].Size());
+				buildList_[0][0] = buildList_[0][marker];
+				buildList_[0][marker] = new int[]{- 1};
 				buildCategory_ = 0;
 				if (!apdat_.CheckAlreadyEvent(101))
 				{

@@ -225,7 +225,7 @@ namespace form
 					// so the title opens with the same shot every time.
 					if (firstRocket_)
 					{
-						obj[OBJ_CHARA] = 3;
+						obj[OBJ_SEB] = obj[OBJ_CHARA] = 3;
 						obj[OBJ_Y] = 140;
 						obj[OBJ_SX] = -12;
 					}
@@ -969,8 +969,8 @@ namespace form
 				apdat_.DrawWindow(g, 198, 146, WINDOW_X, LT("セーブスロット ") + (Jp() ? "" : " ") + (selectSave_ + 1) + "/2");
 				if (Active())
 				{
-					GameView.AddTouch(g, 1, 34 - frame_ % 20 / 5, 54, apdat_.resCom_.seb[9], 3, 16);
-					GameView.AddTouch(g, 1, 203 + frame_ % 20 / 5, 54, apdat_.resCom_.seb[9], 1, 18);
+					GameView.AddTouch(g, 1, 34 - loopCounter_ % 20 / 5, 54, apdat_.resCom_.seb[9], 3, 16);
+					GameView.AddTouch(g, 1, 203 + loopCounter_ % 20 / 5, 54, apdat_.resCom_.seb[9], 1, 18);
 				}
 				int TOP_Y = WINDOW_X + 74 + 6;
 				g.SetColor(60, 100, 200);

@@ -50,13 +50,13 @@ namespace game {
 		}
 		
 		public void SetCache(int[][][] nodeMap) {
-			// The window starts up to 7 tiles left of and above this tile and spans at most 14
-			// tiles, clipped to the map. For xi_ = 3 on a wide map, X = 0 and W = 14, so it covers
-			// columns 0 to 13.
+			// The window starts up to 7 tiles left of and above this tile and spans at most 15
+			// tiles, clipped to the map. For xi_ = 3 on a wide map, X = 0 and W = 15, so it covers
+			// columns 0 to 14.
 			moveRangeCacheX_ = AppData.ClampMin(xi_ - 7, 0);
 			moveRangeCacheY_ = AppData.ClampMin(yi_ - 7, 0);
-			moveRangeCacheW_ = AppData.ClampMax(moveRangeCacheX_ + 7 * 2, apdat_.map_.GetWidthNum()) - moveRangeCacheX_;
-			moveRangeCacheH_ = AppData.ClampMax(moveRangeCacheY_ + 7 * 2, apdat_.map_.GetHeightNum()) - moveRangeCacheY_;
+			moveRangeCacheW_ = AppData.ClampMax(moveRangeCacheX_ + 7 * 2 + 1, apdat_.map_.GetWidthNum()) - moveRangeCacheX_;
+			moveRangeCacheH_ = AppData.ClampMax(moveRangeCacheY_ + 7 * 2 + 1, apdat_.map_.GetHeightNum()) - moveRangeCacheY_;
 			moveRangeCache_ = new int[moveRangeCacheH_];
 			for (int yi = 0; yi < moveRangeCacheH_; ++yi) {
 				for (int xi = 0; xi < moveRangeCacheW_; ++xi) {

@@ -25,8 +25,9 @@ namespace main
 				byte[] buf = kairo.unity.io.RecordStore.ReadRecord(0, (!auto?1:3) + currentSaveSlot_);
 				save_ = new kairo.unity.util.Property(defSaveP_, defSaveI_, defSaveL_, defSaveS_, defSaveB_);
 				save_.Load(buf);
-				// Clearing the reference here means neither finally block closes the store opened
-				// above, since the record was read through the static ReadRecord.
+				// The record was read through the static ReadRecord, so the store opened above is
+				// closed here; clearing the reference keeps the finally blocks from closing it again.
+				recordStore.CloseRecordStore();
 				recordStore = null;
 				kairo.unity.util.JarInflater jar = (kairo.unity.util.JarInflater) null;
 				try

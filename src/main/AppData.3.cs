@@ -29,10 +29,9 @@ namespace main {
       // 0 or more keeps the divisor at least 1.
       int yy = y + value * h / (maximum + 1);
       int hh = largeChange * h / (maximum + 1);
-      // The thumb is clipped to the track bottom. This compares with absolute y but subtracts yy
-      // directly, so a nonzero y shortens it further. An empty result draws nothing.
+      // The thumb is clipped to the track bottom. An empty result draws nothing.
       if (yy + hh > y + h) {
-        hh = h - yy;
+        hh = y + h - yy;
       }
       if (hh <= 0) {
         return;
@@ -69,7 +68,7 @@ namespace main {
       int yy = y + value * h / (maximum + 1);
       int hh = largeChange * h / (maximum + 1);
       if (yy + hh > y + h) {
-        hh = h - yy;
+        hh = y + h - yy;
       }
       if (hh <= 0) {
         return;
@@ -100,7 +99,7 @@ namespace main {
       int xx = x + value * w / (maximum + 1);
       int ww = largeChange * w / (maximum + 1);
       if (xx + ww > x + w) {
-        ww = w - xx;
+        ww = x + w - xx;
       }
       if (ww <= 0) {
         return;
@@ -177,6 +176,7 @@ namespace main {
       if (w < FRAME_TIME) {
         g.PushMatrix(Matrix.ScaleTemporary(w / 240f, w / 240f, 0, 0));
         g.BeginLocalCoordination(ref x, ref bottom);
+        y = bottom;
         w = FRAME_TIME;
         isPushed = true;
       }

@@ -256,7 +256,7 @@ namespace main
                 }
                 else if (obj[0] == 8)
                 {
-                    this.resBattle_.DrawSeb(g, (float)obj[3], (float)obj[4], obj[1], obj[2]);
+                    this.resBattle_.DrawSeb(g, (float)(obj[3] / 0x1000), (float)(obj[4] / 0x1000), obj[1], obj[2]);
                 }
             }
         }
@@ -780,11 +780,11 @@ namespace main
                         }
                         else if (type == 0)
                         {
+                            RecordStore recordStore = null;
                             try
                             {
-                                RecordStore recordStore = RecordStore.OpenRecordStore(0);
+                                recordStore = RecordStore.OpenRecordStore(0);
                                 data = RecordStore.ReadRecord(0, 1 + AppData.currentSaveSlot_);
-                                recordStore.CloseRecordStore();
                             }
                             catch (Exception e)
                             {
@@ -797,6 +797,11 @@ namespace main
                                 }
                                 data = ScratchPad.ReadByteArray(0, 0, ScratchPad.GetSPSize(0));
                                 flag = true;
+                            }
+                            finally
+                            {
+                                if (recordStore != null)
+                                    recordStore.CloseRecordStore();
                             }
                         }
                         string url = AppData.URL + "save.php?uid=NULLGWDOCOMO&gm=19&ver=" + 200;

@@ -300,6 +300,9 @@ namespace main {
 					team.leader_ = chara;
 				}
 				Human human = this.SearchHuman(c.id_);
+				if (human == null) {
+					continue;
+				}
 				human.hp_ = c.GetHP();
 				if (human.stock_ != null) {
 					for (int j = 0; j < human.stock_.Length; j++) {
@@ -662,7 +665,7 @@ namespace main {
 		}
 		public string GetPlanetLevelName() {
 			string[] name = new string[] { "\u539f\u59cb", "\u539f\u59cb\u60d1\u661f", "\u767a\u5c55\u60d1\u661f", "\u6587\u660e\u60d1\u661f" };
-			return name[this.GetPlanetLevel()];
+			return name[ClampMax(this.GetPlanetLevel(), name.Length - 1)];
 		}
 		public void AddReport(int type, int index, int add) {
 			// The same amount is added to every report slot.
