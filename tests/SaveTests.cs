@@ -100,6 +100,9 @@ namespace Tests {
 			string kept = play.Do("key fire 15\nscreen");
 			Assert.Contains(",138: Aurora", kept);
 			Assert.DoesNotContain("空きスロット", kept);
+			// 戻る after that closes the menu and still keeps it.
+			Assert.Contains(",138: Aurora", play.Do("key soft2 15\nscreen"));
+			play.Do("key fire 15\nkey down 3\nkey down 3");
 			Assert.Contains("空きスロット", play.Do("key fire 15\nkey left 3\nkey fire 5\nscreen"));
 
 			Play again = new Play(dir);

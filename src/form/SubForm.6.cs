@@ -488,7 +488,8 @@ namespace form
             else if (type_ == 16)
             {
                 // Dialog result 0 means the overwrite or delete question was answered yes; the pop
-                // then hands back result_, which was set when the dialog was opened.
+                // then hands back result_, which was set when the dialog was opened. Any other
+                // answer drops that choice, so backing out afterwards hands back nothing.
                 if (dialog_ != null)
                 {
                     if (dialog_.result_ == 0)
@@ -496,6 +497,7 @@ namespace form
                         return base.Pop();
                     }
                     dialog_ = null;
+                    result_ = -1;
                 }
                 int[] idx = FrameMenu();
                 if (idx != null)
