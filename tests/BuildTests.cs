@@ -12,7 +12,7 @@ namespace Tests {
 		private const int RIGHT_DOWN = 786432, LEFT_UP = 196608, LEFT_DOWN = 589824, RIGHT_UP = 393216;
 
 		/// <summary>Moves the map cursor dx cells along x, then dy along y; returns the screen.</summary>
-		private static string Cell(Play play, int dx, int dy) {
+		internal static string Cell(Play play, int dx, int dy) {
 			StringBuilder sb = new StringBuilder();
 			for (int i = 0; i < Math.Abs(dx) * 5; i++) {
 				sb.Append("key ").Append(dx > 0 ? RIGHT_DOWN : LEFT_UP).Append(" 1\n");
@@ -24,11 +24,11 @@ namespace Tests {
 		}
 
 		/// <summary>Menu → 建築, the first visit's talk closed; then the menu keys, fire, and map mode.</summary>
-		private static string Pick(Play play, string keys) {
+		internal static string Pick(Play play, string keys) {
 			play.Do("key soft2 5\nkey fire 15");
 			play.Until("soft:  | 戻る");
 			play.Do(keys + "key fire 15");
-			return play.Until("soft: ヒント");
+			return play.Until("soft: ヒント | 戻る");
 		}
 
 		private static Play NewGameWithRoad() {

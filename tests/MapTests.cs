@@ -4,20 +4,13 @@ namespace Tests {
 	public class MapTests {
 		private const string RIGHT_DOWN = "786432";
 
-		/// <summary>A new game, Menu → 建築 (its talk) → 家, the cursor one cell right-down of the rocket base.</summary>
-		private static string HouseSite(Play play) {
-			play.NewGame("Aurora");
-			play.Do("key soft2 5\nkey fire 15");
-			play.Until("soft:  | 戻る");
-			play.Do("key fire 15");
-			play.Until("soft: ヒント | 戻る");
-			return play.Do(Play.Repeat("key " + RIGHT_DOWN + " 1", 5) + "\nscreen");
-		}
-
 		[Fact]
 		public void TimePassesAndTheMonthChargesTheUpkeep() {
 			Play play = new Play();
-			Assert.Contains("住所(2,1)", HouseSite(play));
+			play.NewGame("Aurora");
+			// Menu → 建築 (its talk) → 家, one cell right-down of the rocket base
+			BuildTests.Pick(play, "");
+			Assert.Contains("住所(2,1)", BuildTests.Cell(play, 1, 0));
 			Assert.Contains("7,900万円", play.Do("key fire 5\nkey soft2 5\nscreen"));
 			// The fast-forward key is locked in the trial: a week still takes 360 updates.
 			Assert.Contains(" 1年 1月1週", play.Do("key 4 1\nwait 200\nscreen"));
@@ -59,8 +52,10 @@ namespace Tests {
 		[Fact]
 		public void AResidentWalkingUnderTheStillCursorTakesTheFocus() {
 			Play play = new Play();
-			// The cursor stays on the 家 built there.
-			HouseSite(play);
+			play.NewGame("Aurora");
+			// A 家 one cell right-down of the rocket base; the cursor stays on it.
+			BuildTests.Pick(play, "");
+			BuildTests.Cell(play, 1, 0);
 			play.Do("key fire 5\nkey soft2 5\nwait 85");
 			// Once it is finished, ユウキ walks from his camp into it, under the cursor.
 			Assert.DoesNotContain("☟", play.Do("key right 1\nkey left 0\nscreen"));
