@@ -71,7 +71,7 @@ namespace data
 		public const int SCR_ROCKET_CAPACITY = 25;
 		public const int SCR_EXPLORE_SPEED = 26;
 		public const int SCR_LIFE_UP = 27;
-		public const int SCR_FIGTING_UP = 28;
+		public const int SCR_FIGHTING_UP = 28;
 		public const int SCR_WORKING_UP = 29;
 		public const int SCR_EXPLORE_UP = 30;
 		public const int SCR_PLANET_LEVEL_UP = 31;
