@@ -186,9 +186,9 @@ namespace data
 		/// </summary>
 		/// <returns>人数</returns>
 		public int GetHumanNum() {
-			// A humanNum_ of 0 in the data means "use the value kept in save slot 12".
+			// A humanNum_ of 0 in the data means "use the rocket's capacity".
 			if (humanNum_== 0)
-				return apdat_.save_.ints[12];
+				return apdat_.save_.ints[AppData.SAVEI_ROCKET_CAPACITY];
 			return humanNum_;
 		}
 
