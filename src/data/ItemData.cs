@@ -101,16 +101,14 @@ namespace data
 		/// </summary>
 		public int GetPlantTime(int rank) {
 			// The rank argument does not change the result.
-			int plantTime = plantTime_;
-			return plantTime;
+			return plantTime_;
 		}
 
 		/// <summary>
 		/// 指定ランクでの費用を取得
 		/// </summary>
 		public int GetPrice(int rank) {
-			int price = price_;
-			return price;
+			return price_;
 		}
 
 		/// <summary>

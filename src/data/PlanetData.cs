@@ -180,8 +180,7 @@ namespace data
 			int rank = GetFriendshipRank();
 			// Indexed by rank, so it must have one entry per FRIENDSHIP_NAME.
 			int[] value = {1,2,3,4};//Rev028
-			int touristMax = value[rank];
-			return touristMax;
+			return value[rank];
 		}
 		public int GetFriendRankPoint(int rank) {
 			// Integer math. With max 50, the ranks for id 1 and above start at 0, 12, 30 and 50.
