@@ -7,7 +7,7 @@ using main;
 namespace data
 {
 	//----------------------------------------------
-	// class BattleFieldData -> 戦場データ
+	// 戦場データ
 	//----------------------------------------------
 	/// <summary>
 	/// Row: name TAB tag TAB breed TAB enemies TAB flag.

@@ -5,7 +5,7 @@ using kairo.unity.util;
 namespace data
 {
 	//----------------------------------------------
-	// class BulletData -> 弾データ
+	// 弾データ
 	//----------------------------------------------
 	/// <summary>
 	/// Row: type TAB resource TAB animation TAB shadow(0/1).

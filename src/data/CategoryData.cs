@@ -5,7 +5,7 @@ using kairo.unity.util;
 namespace data
 {
 	//----------------------------------------------
-	// class CategoryData -> 情報の分類
+	// 情報の分類
 	//----------------------------------------------
 	/// <summary>
 	/// Row: id TAB name TAB flag. Only flag is read; id_ is the row index.

@@ -7,7 +7,7 @@ using main;
 namespace data
 {
 	//----------------------------------------------
-	// class Character -> キャラクター (住人・敵) の定義と状態
+	// キャラクター (住人・敵) の定義と状態
 	//----------------------------------------------
 	/// <summary>
 	/// Row (28 columns): name TAB type TAB resourceId TAB defaultBody TAB motionSet TAB hp TAB

@@ -6,7 +6,7 @@ using main;
 namespace data
 {
 	//----------------------------------------------
-	// class ChipModel -> マップチップのモデル
+	// マップチップのモデル
 	//----------------------------------------------
 	/// <summary>
 	/// Row: name TAB category TAB seb TAB frame TAB depth TAB flag TAB price TAB upkeep TAB removal

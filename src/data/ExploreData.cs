@@ -9,7 +9,7 @@ namespace data
 {
 
 	//----------------------------------------------
-	// class ExploreData -> 探索データ
+	// 探索データ
 	//----------------------------------------------
 	public class ExploreData : BaseData
 	{

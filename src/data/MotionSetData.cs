@@ -7,7 +7,7 @@ namespace data
 {
 
 	//----------------------------------------------
-	// public class MotionSetData -> モーション設定
+	// モーション設定
 	//----------------------------------------------
 	public class MotionSetData : BaseData
 	{

@@ -10,7 +10,7 @@ namespace data
 {
 
 	//----------------------------------------------
-	// class PlanetData -> 惑星データ
+	// 惑星データ
 	//----------------------------------------------
 	public class PlanetData : BaseData
 	{

@@ -7,7 +7,7 @@ using kairo;
 namespace data
 {
 	//-------------------------------------------------------------
-	// class TechniqueData -> 技術ごとのデータ
+	// 技術ごとのデータ
 	//------------------------------------------------------------
 	public class TechniqueData : BaseData
 	{

@@ -7,7 +7,7 @@ namespace data
 {
 
 	//----------------------------------------------
-	// public class VehicleData -> 移動体データ
+	// 移動体データ
 	//----------------------------------------------
 	public class VehicleData : BaseData
 	{
