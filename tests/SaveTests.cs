@@ -74,7 +74,7 @@ namespace Tests {
 				map.UpdateFindMapChips();
 			}
 			map.UpdateViewRange();
-			map.MakeBBBiewList();
+			map.MakeBBViewList();
 			// The first talk on the cultivation ratio is closed; the others come one by one.
 			Trip.Until(play, "soft: セーブ | メニュー");
 			Assert.Contains("ゲームセーブ完了", play.Do("key soft1 5\nscreen"));

@@ -381,7 +381,7 @@ namespace form{
 								// UpdateFindBlock.
 								apdat_.map_.UpdateFindMapChips();
 								apdat_.map_.UpdateViewRange();
-								apdat_.map_.MakeBBBiewList();
+								apdat_.map_.MakeBBViewList();
 								ResetOffscreen();
 								apdat_.ExecEvent(125, apdat_.map_.blockName_[team.toY_][team.toX_]);
 								if(team.toX_ == 0 && team.toY_ == 0) {

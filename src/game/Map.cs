@@ -315,7 +315,7 @@ namespace game {
 		/// Buckets of 20x20 px: each chip is listed in every bucket its cell (40x20 at drawX_,
 		/// drawY_) touches, widened by BB_MARGIN up and down for tall sprites.
 		/// </summary>
-		public void MakeBBBiewList() {
+		public void MakeBBViewList() {
 			int w = GetWidthNum();
 			int h = GetHeightNum();
 			bbViewOffsetX_ = (h - 1) * 20;
@@ -383,7 +383,7 @@ namespace game {
 			}
 			UpdateFindMapChips();
 			UpdateViewRange();
-			MakeBBBiewList();
+			MakeBBViewList();
 		}
 	}
 }

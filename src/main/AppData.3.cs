@@ -619,7 +619,7 @@ namespace main {
               map_.blockInfo_[s[2]][s[1]] = s[3];
               map_.UpdateFindBlock();
               map_.UpdateViewRange();
-              map_.MakeBBBiewList();
+              map_.MakeBBViewList();
               frmGame_.ResetOffscreen();
               break;
             }

@@ -228,7 +228,7 @@ namespace main {
 			map_.UpdateFindBlock();
 			map_.UpdateFindMapChips();
 			map_.UpdateViewRange();
-			map_.MakeBBBiewList();
+			map_.MakeBBViewList();
 
 			int[] cursor;
 			if (map_.modelTable_[CHIP_BASE].Size() > 0) {
