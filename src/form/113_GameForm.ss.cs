@@ -113,7 +113,7 @@ namespace form {
 							}
 							// Clearing the fired-event list makes a continued expedition able to
 							// hit its random events again.
-							team.occurdRandomEvent_.RemoveAllElements();
+							team.occurredRandomEvent_.RemoveAllElements();
 						}
 						else{
 							//帰還

@@ -338,8 +338,8 @@ namespace form{
 									// The flag is true when the id is absent. The child is kept
 									// only if it has not already occurred for this team.
 									bool already_occured = true;
-									for(int j = 0; j < team.occurdRandomEvent_.Size(); j++) {
-										int onece = ((JInteger)team.occurdRandomEvent_.ElementAt(j)).IntValue();
+									for(int j = 0; j < team.occurredRandomEvent_.Size(); j++) {
+										int onece = ((JInteger)team.occurredRandomEvent_.ElementAt(j)).IntValue();
 										if(onece == child.id_) {
 											already_occured = false;
 										}
@@ -352,7 +352,7 @@ namespace form{
 								if(ok_childs.Size() > 0) {
 									int idx = AppData.Random(ok_childs.Size());
 									ExploreData child = (ExploreData)ok_childs.ElementAt(idx);
-									team.occurdRandomEvent_.AddElement(new JInteger(child.id_));
+									team.occurredRandomEvent_.AddElement(new JInteger(child.id_));
 									if(child.Check(1)) {
 										team.exploreProgress_ = progress_save;
 									}

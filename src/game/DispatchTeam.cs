@@ -73,7 +73,7 @@ public class DispatchTeam
 
 	public java.util.Vector exploreRandomEvent_;
 
-	public java.util.Vector occurdRandomEvent_;
+	public java.util.Vector occurredRandomEvent_;
 
 	/// <summary>
 	/// All lists start empty and the speed ratio starts at 100, so a new team serializes and totals
@@ -86,7 +86,7 @@ public class DispatchTeam
 		captures_ = new java.util.Vector();
 		exploreSpeedRatio_ = 100;
 		exploreArg_ = new int[0];
-		occurdRandomEvent_ = new java.util.Vector();
+		occurredRandomEvent_ = new java.util.Vector();
 		exploreRandomEvent_ = new java.util.Vector();
 	}
 
@@ -129,9 +129,9 @@ public class DispatchTeam
 		for (int i = 0; i < exploreArg_.Length; i++) {
 			StreamUtil.WriteInt(os, exploreArg_[i]);
 		}
-		StreamUtil.WriteInt(os, occurdRandomEvent_.Size());
-		for (int i = 0; i < occurdRandomEvent_.Size(); i++) {
-			int var_id = ((java.lang.JInteger)occurdRandomEvent_.ElementAt(i)).IntValue();
+		StreamUtil.WriteInt(os, occurredRandomEvent_.Size());
+		for (int i = 0; i < occurredRandomEvent_.Size(); i++) {
+			int var_id = ((java.lang.JInteger)occurredRandomEvent_.ElementAt(i)).IntValue();
 			StreamUtil.WriteInt(os, var_id);
 		}
 		StreamUtil.WriteLong(os, exploreProgress_);
@@ -187,11 +187,11 @@ public class DispatchTeam
 		for (int i = 0; i < exploreArg_.Length; i++) {
 			exploreArg_[i] = StreamUtil.ReadInt(stream);
 		}
-		occurdRandomEvent_ = new java.util.Vector();
+		occurredRandomEvent_ = new java.util.Vector();
 		num = StreamUtil.ReadInt(stream);
 		for (int i = 0; i < num; i++) {
 			int var_id = StreamUtil.ReadInt(stream);
-			occurdRandomEvent_.AddElement(new java.lang.JInteger(var_id));
+			occurredRandomEvent_.AddElement(new java.lang.JInteger(var_id));
 		}
 		exploreProgress_ = StreamUtil.ReadLong(stream);
 		exploreRandomEvent_ = new java.util.Vector();
