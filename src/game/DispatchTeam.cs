@@ -131,8 +131,8 @@ public class DispatchTeam
 		}
 		StreamUtil.WriteInt(os, occurredRandomEvent_.Size());
 		for (int i = 0; i < occurredRandomEvent_.Size(); i++) {
-			int var_id = ((java.lang.JInteger)occurredRandomEvent_.ElementAt(i)).IntValue();
-			StreamUtil.WriteInt(os, var_id);
+			int eventId = ((java.lang.JInteger)occurredRandomEvent_.ElementAt(i)).IntValue();
+			StreamUtil.WriteInt(os, eventId);
 		}
 		StreamUtil.WriteLong(os, exploreProgress_);
 		StreamUtil.WriteInt(os, exploreRandomEvent_.Size());
@@ -190,8 +190,8 @@ public class DispatchTeam
 		occurredRandomEvent_ = new java.util.Vector();
 		num = StreamUtil.ReadInt(stream);
 		for (int i = 0; i < num; i++) {
-			int var_id = StreamUtil.ReadInt(stream);
-			occurredRandomEvent_.AddElement(new java.lang.JInteger(var_id));
+			int eventId = StreamUtil.ReadInt(stream);
+			occurredRandomEvent_.AddElement(new java.lang.JInteger(eventId));
 		}
 		exploreProgress_ = StreamUtil.ReadLong(stream);
 		exploreRandomEvent_ = new java.util.Vector();
@@ -384,10 +384,10 @@ public class DispatchTeam
 	/// The third value is the day count scaled by 7, plus 1. For example, a totalTime_ of 172800
 	/// gives 172800*7/86400+1 = 15.
 	/// </summary>
-	public void AddResultEvent(int var_event, int result)
+	public void AddResultEvent(int eventId, int result)
 	{
 		int[] ary = new int[] {
-			var_event,
+			eventId,
 			result,
 			totalTime_ * 7 / 86400 + 1
 		};
