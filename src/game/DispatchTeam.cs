@@ -210,13 +210,13 @@ public class DispatchTeam
 	{
 		int kind = -1;
 		int id = -1;
-		if (type_ == 0) {
+		if (type_ == TYPE_BLOCK) {
 			kind = 1;
 			id = toId_;
-		} else if (type_ == 1) {
+		} else if (type_ == TYPE_PLANET) {
 			kind = 0;
 			id = toId_;
-		} else if (type_ == 2) {
+		} else if (type_ == TYPE_MAPCHIP) {
 			kind = 2;
 			id = toId_;
 		}
@@ -346,11 +346,11 @@ public class DispatchTeam
 	/// </summary>
 	public void ReturnHome()
 	{
-		mode_ = 4;
+		mode_ = MODE_RETURN;
 		time_ = 0;
 		totalTime_ = 0;
 		main.AppData data = main.AppData.GetInstance();
-		if (type_ == 1) {
+		if (type_ == TYPE_PLANET) {
 			data.AddPopupMessage(0, "探索隊が帰還準備に入りました");
 			return;
 		}
@@ -368,8 +368,8 @@ public class DispatchTeam
 			human.ReturnHome(false);
 			// Event 131 runs at most once. The CheckAlreadyEvent guard stops it from repeating for
 			// later members.
-			if (!data.CheckAlreadyEvent(131) && !data.characters_[no].Check(1)) {
-				data.ExecEvent(131, null);
+			if (!data.CheckAlreadyEvent(main.AppData.EVENT_FIRST_SETTLE) && !data.characters_[no].Check(1)) {
+				data.ExecEvent(main.AppData.EVENT_FIRST_SETTLE, null);
 			}
 		}
 	}
