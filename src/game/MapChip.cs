@@ -143,7 +143,7 @@ namespace game {
 				buildWait_--;
 				if (buildWait_ == 0) {
 					BuildEnd();
-					fukidashiNo_ = 12;
+					fukidashiNo_ = AppData.FUKIDASHI_KANRYOU;
 					fukidashiTime_ = 20;
 				} else {
 					// The offscreen image is redrawn only when the construction stage actually
@@ -241,12 +241,12 @@ namespace game {
 							// 30 gives 300, which pays 150.
 							gold = gold * 50 / 100;
 							apdat_.AddMoney(gold);
-							apdat_.AddReport(0, 0, gold);
+							apdat_.AddReport(AppData.REPORTTYPE_IN, AppData.REPORT_COMMODITY, gold);
 							apdat_.AddEffectSurplus(drawX_ + 20, drawY_ - 20, gold);
 							SetFrame(2);
 							apdat_.containers_.AddElement(new int[]{ drawX_ * 10000, drawY_ * 10000 + 9999, 0, 60000 * 5 });
-							if (!apdat_.CheckAlreadyEvent(130)) {
-								apdat_.ExecEvent(130, AppData.CommaSeparate(gold));
+							if (!apdat_.CheckAlreadyEvent(AppData.EVENT_FIRST_EXPORT)) {
+								apdat_.ExecEvent(AppData.EVENT_FIRST_EXPORT, AppData.CommaSeparate(gold));
 							}
 						}
 					}
@@ -373,8 +373,8 @@ namespace game {
 			}
 			MergeAround();
 
-			if (model.Check(262144) && !apdat_.CheckAlreadyEvent(138)) {
-				apdat_.ExecEvent(138, null);
+			if (model.Check(262144) && !apdat_.CheckAlreadyEvent(AppData.EVENT_FIRST_PLANT_BUILD)) {
+				apdat_.ExecEvent(AppData.EVENT_FIRST_PLANT_BUILD, null);
 				for (int i = 0; i < apdat_.itemData_.Length; ++i) {
 					if (apdat_.itemData_[i].GetCategoryData().Check(1)) {
 						plantItem_ = i;
@@ -463,8 +463,8 @@ namespace game {
 				}
 			}
 			
-			if (Check(32768) && model.data_[0] > 0 && !apdat_.CheckAlreadyEvent(162) && humans_.Size() > 0) {
-				apdat_.ExecEvent(162, ((Human)humans_.FirstElement()).GetCharacter().name_);
+			if (Check(32768) && model.data_[0] > 0 && !apdat_.CheckAlreadyEvent(AppData.EVENT_FIRST_REBUILDING) && humans_.Size() > 0) {
+				apdat_.ExecEvent(AppData.EVENT_FIRST_REBUILDING, ((Human)humans_.FirstElement()).GetCharacter().name_);
 			}
 
 			// 更新.
@@ -817,13 +817,13 @@ namespace game {
 			if (Check(50593792)) {
 				// Choosing an item ends the production-stopped bubble, and clearing the item shows
 				// it for 80 ticks.
-				if (fukidashiNo_ == 10 && item != -1) {
+				if (fukidashiNo_ == AppData.FUKIDASHI_MISETTEI && item != -1) {
 					// アイテム選択で表示リセット.
 					fukidashiTime_ = 0;
 				}
 				if (item == -1) {
 					// 生産停止.
-					fukidashiNo_ = 10;
+					fukidashiNo_ = AppData.FUKIDASHI_MISETTEI;
 					fukidashiTime_ = 80;
 				}
 			}
