@@ -387,7 +387,7 @@ namespace game {
 				break;
 			case QUEUE_TOURIST:
 				if (q[3] == 0) {
-					ap.save_.ints[29]++;
+					ap.save_.ints[AppData.SAVEI_CUSTOMERS]++;
 					ap.AddReport(AppData.REPORTTYPE_IN, AppData.REPORT_TOURIST, 1);
 					if (!ap.CheckAlreadyEvent(AppData.EVENT_START_SIGHTSEEING)) {
 						ap.ExecEvent(AppData.EVENT_START_SIGHTSEEING, null);

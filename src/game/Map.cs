@@ -227,7 +227,7 @@ namespace game {
 		/// cells touches a walkable land-connected cell.
 		/// </summary>
 		public void UpdateFindBlock() {
-			if (!BitUtil.Check(apdat_.save_.ints[18], AppData.FLAG_BLOCK_EXPLORE)) {
+			if (!BitUtil.Check(apdat_.save_.ints[AppData.SAVEI_FLAG], AppData.FLAG_BLOCK_EXPLORE)) {
 				return;
 			}
 			for (int y = 0; y < GetHeightNum(); ++y) {
