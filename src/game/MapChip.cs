@@ -189,9 +189,6 @@ namespace game {
 							continue;
 						}
 						MapChip chip = apdat_.map_.mapchips_[yy][xx];
-						// The neighbours are scanned again here because their stock may have
-						// changed during the wait. Only stock still at half capacity or more is
-						// removed and paid for.
 						if (!chip.Check(50593920)) {
 							continue;
 						}
@@ -220,6 +217,9 @@ namespace game {
 								continue;
 							}
 							MapChip chip = apdat_.map_.mapchips_[yy][xx];
+							// The neighbours are scanned again here because their stock may have
+							// changed during the wait. Only stock still at half capacity or more is
+							// removed and paid for.
 							if (!chip.Check(50593920)) {
 								continue;
 							}
