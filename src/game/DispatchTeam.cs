@@ -73,7 +73,7 @@ public class DispatchTeam
 
 	public java.util.Vector exploreRandomEvent_;
 
-	public java.util.Vector occurdRandomEvent_;
+	public java.util.Vector occurredRandomEvent_;
 
 	/// <summary>
 	/// All lists start empty and the speed ratio starts at 100, so a new team serializes and totals
@@ -86,7 +86,7 @@ public class DispatchTeam
 		captures_ = new java.util.Vector();
 		exploreSpeedRatio_ = 100;
 		exploreArg_ = new int[0];
-		occurdRandomEvent_ = new java.util.Vector();
+		occurredRandomEvent_ = new java.util.Vector();
 		exploreRandomEvent_ = new java.util.Vector();
 	}
 
@@ -129,10 +129,10 @@ public class DispatchTeam
 		for (int i = 0; i < exploreArg_.Length; i++) {
 			StreamUtil.WriteInt(os, exploreArg_[i]);
 		}
-		StreamUtil.WriteInt(os, occurdRandomEvent_.Size());
-		for (int i = 0; i < occurdRandomEvent_.Size(); i++) {
-			int var_id = ((java.lang.JInteger)occurdRandomEvent_.ElementAt(i)).IntValue();
-			StreamUtil.WriteInt(os, var_id);
+		StreamUtil.WriteInt(os, occurredRandomEvent_.Size());
+		for (int i = 0; i < occurredRandomEvent_.Size(); i++) {
+			int eventId = ((java.lang.JInteger)occurredRandomEvent_.ElementAt(i)).IntValue();
+			StreamUtil.WriteInt(os, eventId);
 		}
 		StreamUtil.WriteLong(os, exploreProgress_);
 		StreamUtil.WriteInt(os, exploreRandomEvent_.Size());
@@ -187,11 +187,11 @@ public class DispatchTeam
 		for (int i = 0; i < exploreArg_.Length; i++) {
 			exploreArg_[i] = StreamUtil.ReadInt(stream);
 		}
-		occurdRandomEvent_ = new java.util.Vector();
+		occurredRandomEvent_ = new java.util.Vector();
 		num = StreamUtil.ReadInt(stream);
 		for (int i = 0; i < num; i++) {
-			int var_id = StreamUtil.ReadInt(stream);
-			occurdRandomEvent_.AddElement(new java.lang.JInteger(var_id));
+			int eventId = StreamUtil.ReadInt(stream);
+			occurredRandomEvent_.AddElement(new java.lang.JInteger(eventId));
 		}
 		exploreProgress_ = StreamUtil.ReadLong(stream);
 		exploreRandomEvent_ = new java.util.Vector();
@@ -210,13 +210,13 @@ public class DispatchTeam
 	{
 		int kind = -1;
 		int id = -1;
-		if (type_ == 0) {
+		if (type_ == TYPE_BLOCK) {
 			kind = 1;
 			id = toId_;
-		} else if (type_ == 1) {
+		} else if (type_ == TYPE_PLANET) {
 			kind = 0;
 			id = toId_;
-		} else if (type_ == 2) {
+		} else if (type_ == TYPE_MAPCHIP) {
 			kind = 2;
 			id = toId_;
 		}
@@ -346,11 +346,11 @@ public class DispatchTeam
 	/// </summary>
 	public void ReturnHome()
 	{
-		mode_ = 4;
+		mode_ = MODE_RETURN;
 		time_ = 0;
 		totalTime_ = 0;
 		main.AppData data = main.AppData.GetInstance();
-		if (type_ == 1) {
+		if (type_ == TYPE_PLANET) {
 			data.AddPopupMessage(0, "探索隊が帰還準備に入りました");
 			return;
 		}
@@ -368,8 +368,8 @@ public class DispatchTeam
 			human.ReturnHome(false);
 			// Event 131 runs at most once. The CheckAlreadyEvent guard stops it from repeating for
 			// later members.
-			if (!data.CheckAlreadyEvent(131) && !data.characters_[no].Check(1)) {
-				data.ExecEvent(131, null);
+			if (!data.CheckAlreadyEvent(main.AppData.EVENT_FIRST_SETTLE) && !data.characters_[no].Check(1)) {
+				data.ExecEvent(main.AppData.EVENT_FIRST_SETTLE, null);
 			}
 		}
 	}
@@ -384,10 +384,10 @@ public class DispatchTeam
 	/// The third value is the day count scaled by 7, plus 1. For example, a totalTime_ of 172800
 	/// gives 172800*7/86400+1 = 15.
 	/// </summary>
-	public void AddResultEvent(int var_event, int result)
+	public void AddResultEvent(int eventId, int result)
 	{
 		int[] ary = new int[] {
-			var_event,
+			eventId,
 			result,
 			totalTime_ * 7 / 86400 + 1
 		};

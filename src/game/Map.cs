@@ -227,7 +227,7 @@ namespace game {
 		/// cells touches a walkable land-connected cell.
 		/// </summary>
 		public void UpdateFindBlock() {
-			if (!BitUtil.Check(apdat_.save_.ints[18], AppData.FLAG_BLOCK_EXPLORE)) {
+			if (!BitUtil.Check(apdat_.save_.ints[AppData.SAVEI_FLAG], AppData.FLAG_BLOCK_EXPLORE)) {
 				return;
 			}
 			for (int y = 0; y < GetHeightNum(); ++y) {
@@ -315,7 +315,7 @@ namespace game {
 		/// Buckets of 20x20 px: each chip is listed in every bucket its cell (40x20 at drawX_,
 		/// drawY_) touches, widened by BB_MARGIN up and down for tall sprites.
 		/// </summary>
-		public void MakeBBBiewList() {
+		public void MakeBBViewList() {
 			int w = GetWidthNum();
 			int h = GetHeightNum();
 			bbViewOffsetX_ = (h - 1) * 20;
@@ -383,7 +383,7 @@ namespace game {
 			}
 			UpdateFindMapChips();
 			UpdateViewRange();
-			MakeBBBiewList();
+			MakeBBViewList();
 		}
 	}
 }
