@@ -43,7 +43,7 @@ namespace form {
 		/// <summary>
 		/// コンストラクタ
 		/// </summary>
-		public DebugForm() : base(5) {
+		public DebugForm() : base(AppData.FORMID_DEBUG) {
 		}
 
 		/// <summary>

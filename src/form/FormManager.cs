@@ -44,7 +44,7 @@ namespace form {
 			base.PreUpdate();
 			kairo.unity.form.FormBase topForm = base.GetTopForm();
 			// サブフォーム誤操作回避処理
-			if (topForm.GetId() == 4) {
+			if (topForm.GetId() == AppData.FORMID_SUB) {
 				SubForm sf = (SubForm)topForm;
 				if (topForm.GetId() == this.lastTopFormId_) {
 					if (sf.type_ == 0) {
@@ -54,7 +54,7 @@ namespace form {
 					}
 				}
 				// GameOverFormからは無効化時間の設定を行う
-				if (this.lastTopFormId_ == 2) {
+				if (this.lastTopFormId_ == AppData.FORMID_GAME) {
 					if (sf.type_ == 0) {
 						sf.touchInvalidTime_ = JSystem.CurrentTimeMillis();
 					}

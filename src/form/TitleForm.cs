@@ -83,7 +83,7 @@ namespace form
 		internal int frame_;
 
 		/** コンストラクタ */
-		public TitleForm() : base(1) { }
+		public TitleForm() : base(AppData.FORMID_TITLE) { }
 
 		public override String ToString()
 		{
