@@ -219,7 +219,7 @@ namespace form
 					obj[OBJ_CHARA] = 3 + AppData.Random(2);
 					obj[OBJ_SEB] = obj[OBJ_CHARA];
 					obj[OBJ_X] = 260;
-					obj[OBJ_Y] = 120 + AppData.Random(8) * OBJECT_ROCKET_NUM;
+					obj[OBJ_Y] = 120 + AppData.Random(8) * 10;
 					obj[OBJ_SX] = -3 - AppData.Random(3);
 					// The very first rocket always uses sprite 3 at a fixed height and moves fast,
 					// so the title opens with the same shot every time.
@@ -348,9 +348,8 @@ namespace form
 					}
 					objects_.InsertElementAt(obj, pos);
 				}
-				// OBJECT_ROCKET_NUM (10) is used here only as a number: the wait is (10 + 0..19) *
-				// 3 frames, i.e. 30 to 87.
-				enemyObjectWait_ = (OBJECT_ROCKET_NUM + AppData.Random(20)) * 3;
+				// The wait is (10 + 0..19) * 3 frames, i.e. 30 to 87.
+				enemyObjectWait_ = (10 + AppData.Random(20)) * 3;
 			}
 			// Walks backwards so RemoveElementAt does not skip the element that shifts into index
 			// i.
@@ -387,10 +386,10 @@ namespace form
 				}
 				if (dialog_ != null)
 				{
-					// value1_ tags which dialog returned. STATE_MENU (0) is the quit confirmation,
+					// value1_ tags which dialog returned. 0 is the quit confirmation,
 					// and result_ 0 ("はい") removes every form. value1_ 1 opens the site. Any other
 					// answer just discards the dialog.
-					if (dialog_.value1_ == STATE_MENU && dialog_.result_ == 0)
+					if (dialog_.value1_ == 0 && dialog_.result_ == 0)
 					{
 						dialog_ = null;
 						return formMan_.RemoveAllForms();
@@ -405,7 +404,7 @@ namespace form
 				if (apdat_.IsPushSoftLabel(2))
 				{
 					dialog_ = SubForm.MakeDialog("ゲームを終了します", "はい\tいいえ");
-					dialog_.value1_ = STATE_MENU;
+					dialog_.value1_ = 0;
 					return formMan_.Push(dialog_);
 				}
 				else if (apdat_.IsPushSoftLabel(19))
@@ -529,7 +528,7 @@ namespace form
 				newGameFrame1_ = (newGameFrame1_ + 1) % 20;
 				newGameFrame2_ = (newGameFrame2_ + 1) % int.MaxValue;
 				apdat_.resCom_.seb[0].Frame();
-				int SEL_NAME = STATE_MENU;
+				int SEL_NAME = 0;
 				int SEL_RESIDENT = 1;
 				int SEL_VEL = 2;
 				int SEL_YES = 3;
