@@ -69,7 +69,7 @@ namespace form
 		private int selectSave_; // 選択中のセーブ
 		private int currentSave_; // 選択中のセーブ
 		private int firstResidentChara_; // 住人のキャラ
-		private String firsrResidentName_; // 住民の名前
+		private String firstResidentName_; // 住民の名前
 		private int copyCharaSelect_; // の住民
 		/** 新規ゲーム：選択中の惑星の名前 */
 		public String newGameName_;
@@ -161,10 +161,10 @@ namespace form
 					break;
 				}
 			}
-			firsrResidentName_ = LT(apdat_.sysSave_.strs[14]);
-			if (StringEx.Length(firsrResidentName_) == 0)
+			firstResidentName_ = LT(apdat_.sysSave_.strs[14]);
+			if (StringEx.Length(firstResidentName_) == 0)
 			{
-				firsrResidentName_ = LT(apdat_.characters_[apdat_.sysSave_.ints[11]].name_);
+				firstResidentName_ = LT(apdat_.characters_[apdat_.sysSave_.ints[11]].name_);
 			}}
 
 		}
@@ -567,10 +567,10 @@ namespace form
 					}
 					else if (newGameSelect_ == SEL_RESIDENT)
 					{
-						panel.MainPanel p = new MainPanel("住人の名前", firsrResidentName_, 12);
+						panel.MainPanel p = new MainPanel("住人の名前", firstResidentName_, 12);
 						p.Show(canvas_,  new kfw.panel.MainPanel.OnFinishMethod((string name) => {
                             if (name != null) {
-                                firsrResidentName_ = name;
+                                firstResidentName_ = name;
                             }
                             return;
                         }));
@@ -588,7 +588,7 @@ namespace form
 							// The chosen resident and its name are persisted to the system save
 							// before the game data is rebuilt.
 							apdat_.sysSave_.ints[11] = takeoverList_[firstResidentChara_];
-							apdat_.sysSave_.strs[14] = firsrResidentName_;
+							apdat_.sysSave_.strs[14] = firstResidentName_;
 							apdat_.SaveSystem();
 							canvas_.SetSoftLabel("", "", null, null);
 							canvas_.UpdateSoftLabel();
@@ -605,7 +605,7 @@ namespace form
 							Character tmp = apdat_.characters_[1];
 							Character target = apdat_.characters_[takeoverList_[firstResidentChara_]];
 							tmp.CopyFrom(target);
-							tmp.name_ = firsrResidentName_;
+							tmp.name_ = firstResidentName_;
 							tmp.flag_ |= 1;
 							apdat_.NewGame(selectSave_, newGameName_);
 							if (newGameSelect_ == SEL_OFF)
@@ -921,7 +921,7 @@ namespace form
 				}
 				GameView.AddTouch(g, 3, 100, windowX + TOP_Y - 10, 120, 30, (2 << 16) | 1);
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-				g.DrawString(LF("10,+10,+1"), firsrResidentName_, windowY + 130, windowX + TOP_Y, 2);
+				g.DrawString(LF("10,+10,+1"), firstResidentName_, windowY + 130, windowX + TOP_Y, 2);
 				TOP_Y += 16;
 				// 引き継ぎキャラ
 				g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
