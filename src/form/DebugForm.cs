@@ -36,7 +36,7 @@ namespace form {
 		private int frame_;
 		private int chara_;
 		private int bfd_;
-		private int[] battleFIeldList_;
+		private int[] battleFieldList_;
 		// 会話
 		public java.util.Vector talks_ = new java.util.Vector();
 
@@ -73,7 +73,7 @@ namespace form {
 					p.AddElement(new JInteger(i));
 				}
 			}
-			this.battleFIeldList_ = this.apdat_.IntegerVectorToIntAry(p);
+			this.battleFieldList_ = this.apdat_.IntegerVectorToIntAry(p);
 			// 会話作成
 			this.talks_ = new java.util.Vector();
 			for (int i = 0; i < AppData.talks_.Length; i++) {
@@ -295,11 +295,11 @@ namespace form {
 				if (this.canvas_.CheckKeyRepeat(KEY_UP)) {
 					// If no field has a positive spawn period, the list is empty and this modulo
 					// divides by zero.
-					this.bfd_ = (this.bfd_ - 1 + this.battleFIeldList_.Length) % this.battleFIeldList_.Length;
+					this.bfd_ = (this.bfd_ - 1 + this.battleFieldList_.Length) % this.battleFieldList_.Length;
 				} else if (this.canvas_.CheckKeyRepeat(KEY_DOWN)) {
-					this.bfd_ = (this.bfd_ + 1 + this.battleFIeldList_.Length) % this.battleFIeldList_.Length;
+					this.bfd_ = (this.bfd_ + 1 + this.battleFieldList_.Length) % this.battleFieldList_.Length;
 				}
-				BattleFieldData bfd = this.apdat_.battleFieldData_ [this.battleFIeldList_ [this.bfd_]];
+				BattleFieldData bfd = this.apdat_.battleFieldData_ [this.battleFieldList_ [this.bfd_]];
 				if (this.canvas_.CheckKeyRepeat(KEY_LEFT)) {
 					bfd.breed_ = AppData.ClampMin(bfd.breed_ - 100, 0);
 				} else if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
@@ -388,8 +388,8 @@ namespace form {
 				g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 				g.FillRect(0, 0, 240, 240);
 				g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
-				for (int i = 0; i < this.battleFIeldList_.Length; i++) {
-					BattleFieldData bfd2 = this.apdat_.battleFieldData_ [this.battleFIeldList_ [i]];
+				for (int i = 0; i < this.battleFieldList_.Length; i++) {
+					BattleFieldData bfd2 = this.apdat_.battleFieldData_ [this.battleFieldList_ [i]];
 					g.DrawString(bfd2.tag_, 20, 24 + i * 12);
 					g.DrawString("増殖帰還[" + (bfd2.breed_ / 100) + "]", 120, 24 + i * 12);
 					// A zero period is shown as 0%, which avoids dividing by zero.
