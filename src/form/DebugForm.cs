@@ -406,8 +406,8 @@ namespace form {
 			int[][] sps = res.seb [sebId].GetSprites(frame);
 			for (int i = 0; i < sps.Length; i++) {
 				Image[] img = res.img;
-				int w = sps [i] [2];
-				int h = sps [i] [3];
+				int sx = sps [i] [2];
+				int sy = sps [i] [3];
 				int id = sps [i] [1];
 				// In a sprite entry, column 1 selects the image. A negative value is skipped, 0 is
 				// swapped for the head image from resHead_, and any positive value becomes the
@@ -420,7 +420,7 @@ namespace form {
 				} else if (id >= 1) {
 					id = 1 + body;
 				}
-				g.DrawImage(img [id], x + sps [i] [6], y + sps [i] [7], w, h, sps [i] [4], sps [i] [5]);
+				g.DrawImage(img [id], x + sps [i] [6], y + sps [i] [7], sx, sy, sps [i] [4], sps [i] [5]);
 			}
 		}
 
