@@ -1030,15 +1030,14 @@ namespace form
 						apdat_.resCom_.DrawSeb(g, BOX_X + 10, TOP_Y + 6, 100, i == 0 ? 1 : 0);
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 						g.DrawString(apdat_.sysSave_.strs[(i == 0 ? 8 : 2) + selectSave_], 7 + BOX_X + 90, TOP_Y + 7, 2);
-						int nowin = inSlot;
 						// The slot value packs the in-game date as year * 10000 + month * 100 +
 						// week, each 0-based. For example 10203 is shown as year 2, month 3, week
 						// 4.
-						int nowx = nowin / 10000;
-						int nowy = (nowin % 10000) / 100;
-						int nowz = nowin % 100;
+						int year = inSlot / 10000;
+						int month = (inSlot % 10000) / 100;
+						int week = inSlot % 100;
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(LF("10,,+2"), LT("<0>年<1>月<2>週", StringUtil.FormatString(JString.ValueOf(nowx + 1), 2, ' ') + "\t" + StringUtil.FormatString(JString.ValueOf(nowy + 1), 2, ' ', false) + "\t" + JString.ValueOf(nowz + 1)), 7 + BOX_X + 70 - 72, TOP_Y + 24);
+						g.DrawString(LF("10,,+2"), LT("<0>年<1>月<2>週", StringUtil.FormatString(JString.ValueOf(year + 1), 2, ' ') + "\t" + StringUtil.FormatString(JString.ValueOf(month + 1), 2, ' ', false) + "\t" + JString.ValueOf(week + 1)), 7 + BOX_X + 70 - 72, TOP_Y + 24);
 						g.DrawString(YEN("万", JLong.ParseLong(apdat_.sysSave_.strs[(i == 0 ? 10 : 4) + selectSave_])), BOX_X + 172, TOP_Y + 24, 4);
 						if (selectSaveType_ == i && apdat_.IsTopForm(this))
 						{
