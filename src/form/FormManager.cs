@@ -144,7 +144,7 @@ namespace form {
 		}
 
 		public void StartVibrator(int ms) {
-			Canvas.Vibrator((long)ms);
+			Canvas.Vibrator(ms);
 		}
 
 		private int vibeTime_;
