@@ -105,7 +105,7 @@ namespace form
 			formMan_ = FormManager.GetInstance();
 			canvas_.DecideKeyState();
 			resTitle_ = new kairo.unity.ui.ResourceManager(null, null, null, null, null, null, null);
-			resTitle_.Load(RecordStore.ReadRecord(1, 2), 3);
+			resTitle_.Load(RecordStore.ReadRecord(AppData.RS_RESOURCE, AppData.RSRES_TITLE), 3);
 			newGameName_ = LT("アストロ星") + "\b";
 			ChangeState(STATE_MENU);
 			playerX_ = 0;
@@ -113,14 +113,14 @@ namespace form
 			titleY_ = -120;
 			sunY_ = 220;
 			selMenu_ = 0;
-			selectSave_ = apdat_.sysSave_.ints[10];
-			currentSave_ = apdat_.sysSave_.ints[10];
+			selectSave_ = apdat_.sysSave_.ints[AppData.SYSSAVEI_CURRENT_SAVE];
+			currentSave_ = apdat_.sysSave_.ints[AppData.SYSSAVEI_CURRENT_SAVE];
 			selectSaveType_ = 1;
 			SoundPlayer sp = SoundPlayer.GetInstance();
-			sp.SetVolume(0, apdat_.sysSave_.ints[3] * 51);
-			sp.SetMute(0, apdat_.sysSave_.ints[3] == 0);
-			sp.SetVolume(1, apdat_.sysSave_.ints[4] * 51);
-			sp.SetMute(1, apdat_.sysSave_.ints[4] == 0);
+			sp.SetVolume(0, apdat_.sysSave_.ints[AppData.SYSSAVEI_BGM_LEVEL] * 51);
+			sp.SetMute(0, apdat_.sysSave_.ints[AppData.SYSSAVEI_BGM_LEVEL] == 0);
+			sp.SetVolume(1, apdat_.sysSave_.ints[AppData.SYSSAVEI_SE_LEVEL] * 51);
+			sp.SetMute(1, apdat_.sysSave_.ints[AppData.SYSSAVEI_SE_LEVEL] == 0);
 			apdat_.PlayBgm(0);
 			titleFrame_ = 0;
 			rocketObjectWait_ = 28;
@@ -133,7 +133,7 @@ namespace form
 			{
 				apdat_.characters_[idx] = new Character(idx, apdat_.characterSource_[idx]);
 			}
-			apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, 2);
+			apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, AppData.DATA_CHARA);
 			MakeTakeOverList();
 			JSystem.Gc();
 			canvas_.SetLinearFilterEnable(app_.GetWidth() * app_.GetHeight() <= 409920);
@@ -146,7 +146,7 @@ namespace form
 			Vector tmp = new Vector();
 			for (int i = 0; i < apdat_.characters_.Length; ++i)
 			{
-				if (apdat_.sysSave_.bins[1][i] == 1)
+				if (apdat_.sysSave_.bins[AppData.SYSSAVEB_TAKING_OVER][i] == 1)
 				{
 					tmp.AddElement(new JInteger(i));
 				}
@@ -155,16 +155,16 @@ namespace form
 			if (takeoverList_.Length > 0) {
 			for (int i = 0; i < takeoverList_.Length; ++i)
 			{
-				if (takeoverList_[i] == apdat_.sysSave_.ints[11])
+				if (takeoverList_[i] == apdat_.sysSave_.ints[AppData.SYSSAVEI_FIRST_CHARA])
 				{
 					firstResidentChara_ = i;
 					break;
 				}
 			}
-			firstResidentName_ = LT(apdat_.sysSave_.strs[14]);
+			firstResidentName_ = LT(apdat_.sysSave_.strs[AppData.SYSSAVES_FIRST_CHARA]);
 			if (StringEx.Length(firstResidentName_) == 0)
 			{
-				firstResidentName_ = LT(apdat_.characters_[apdat_.sysSave_.ints[11]].name_);
+				firstResidentName_ = LT(apdat_.characters_[apdat_.sysSave_.ints[AppData.SYSSAVEI_FIRST_CHARA]].name_);
 			}}
 
 		}
@@ -204,7 +204,7 @@ namespace form
 				Vector tmp = new Vector();
 				for (int i = 0; i < apdat_.characters_.Length; ++i)
 				{
-					if (apdat_.sysSave_.bins[0][i] == 1 && apdat_.characters_[i].type_ == 0)
+					if (apdat_.sysSave_.bins[AppData.SYSSAVEB_TITLE_CHARAS][i] == 1 && apdat_.characters_[i].type_ == 0)
 					{
 						tmp.AddElement(new JInteger(i));
 					}
@@ -252,7 +252,7 @@ namespace form
 				Vector tmp = new Vector();
 				for (int i = 0; i < apdat_.characters_.Length; ++i)
 				{
-					if (apdat_.sysSave_.bins[0][i] == 1 && apdat_.characters_[i].type_ == 2)
+					if (apdat_.sysSave_.bins[AppData.SYSSAVEB_TITLE_CHARAS][i] == 1 && apdat_.characters_[i].type_ == 2)
 					{
 						tmp.AddElement(new JInteger(i));
 					}
@@ -309,7 +309,7 @@ namespace form
 				Vector tmp = new Vector();
 				for (int i = 0; i < apdat_.characters_.Length; ++i)
 				{
-					if (apdat_.sysSave_.bins[0][i] == 1 && apdat_.characters_[i].type_ == 1)
+					if (apdat_.sysSave_.bins[AppData.SYSSAVEB_TITLE_CHARAS][i] == 1 && apdat_.characters_[i].type_ == 1)
 					{
 						tmp.AddElement(new JInteger(i));
 					}
@@ -460,7 +460,7 @@ namespace form
 				}
 				// The suspend column (type 0) cannot stay selected when that slot has no suspend
 				// data (-1), so the selection snaps to the save column.
-				if (selectSaveType_ == 0 && apdat_.sysSave_.ints[8 + selectSave_] == -1)
+				if (selectSaveType_ == 0 && apdat_.sysSave_.ints[AppData.SYSSAVEI_AUTO1_DATE + selectSave_] == -1)
 				{
 					selectSaveType_ = 1;
 				}
@@ -479,7 +479,7 @@ namespace form
 						// sysSave_.ints index 8 + slot holds the suspend data and 6 + slot holds
 						// the save data. Setting it to -1 marks the entry empty. A failure to
 						// write is ignored, so the in-memory flag may differ from storage.
-						apdat_.sysSave_.ints[(selectSaveType_ == 0 ? 8 : 6) + selectSave_] = -1;
+						apdat_.sysSave_.ints[(selectSaveType_ == 0 ? AppData.SYSSAVEI_AUTO1_DATE : AppData.SYSSAVEI_SAVE1_DATE) + selectSave_] = -1;
 						try
 						{
 							apdat_.SaveSystem();
@@ -495,7 +495,7 @@ namespace form
 				}
 				if (canvas_.CheckKeyPulse(1048576))
 				{
-					if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? 8 : 6) + selectSave_] != -1)
+					if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? AppData.SYSSAVEI_AUTO1_DATE : AppData.SYSSAVEI_SAVE1_DATE) + selectSave_] != -1)
 					{
 						if (selectSaveType_ == 0)
 						{
@@ -537,7 +537,7 @@ namespace form
 				// sysSave_.ints[17] == 1 adds a fifth row (index 4), the bonus start that cannot
 				// enter high scores. Otherwise SEL_OFF is -1, which the wrapping selection can
 				// never reach.
-				if (apdat_.sysSave_.ints[17] == 1)
+				if (apdat_.sysSave_.ints[AppData.SYSSAVEI_OMAKE_ON] == 1)
 				{
 					SEL_OFF = 4;
 					SEL_ON = 5;
@@ -587,8 +587,8 @@ namespace form
 						{
 							// The chosen resident and its name are persisted to the system save
 							// before the game data is rebuilt.
-							apdat_.sysSave_.ints[11] = takeoverList_[firstResidentChara_];
-							apdat_.sysSave_.strs[14] = firstResidentName_;
+							apdat_.sysSave_.ints[AppData.SYSSAVEI_FIRST_CHARA] = takeoverList_[firstResidentChara_];
+							apdat_.sysSave_.strs[AppData.SYSSAVES_FIRST_CHARA] = firstResidentName_;
 							apdat_.SaveSystem();
 							canvas_.SetSoftLabel("", "", null, null);
 							canvas_.UpdateSoftLabel();
@@ -599,7 +599,7 @@ namespace form
 							{
 								apdat_.characters_[idx] = new Character(idx, apdat_.characterSource_[idx]);
 							}
-							apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, 2);
+							apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, AppData.DATA_CHARA);
 							// Slot 1 becomes the first resident: a copy of the chosen carry-over
 							// character under the new name, with flag bit 1 set.
 							Character tmp = apdat_.characters_[1];
@@ -610,13 +610,13 @@ namespace form
 							apdat_.NewGame(selectSave_, newGameName_);
 							if (newGameSelect_ == SEL_OFF)
 							{
-								apdat_.save_.ints[37] = 1;
+								apdat_.save_.ints[AppData.SAVEI_OMAKE_MODE] = 1;
 								// In bonus mode every other type 0 character from index 2 on,
 								// except the source character, is overwritten with the resident's
 								// data and has flag bit 1 cleared.
 								for (int idx = 2; idx < apdat_.characters_.Length; ++idx)
 								{
-									if (idx == apdat_.sysSave_.ints[11])
+									if (idx == apdat_.sysSave_.ints[AppData.SYSSAVEI_FIRST_CHARA])
 									{
 										continue;
 									}
@@ -684,7 +684,7 @@ namespace form
 		/** ゲームを再開します */
 		private void ContinueGame()
 		{
-			if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? 8 : 6) + selectSave_] != -1)
+			if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? AppData.SYSSAVEI_AUTO1_DATE : AppData.SYSSAVEI_SAVE1_DATE) + selectSave_] != -1)
 			{
 				try
 				{
@@ -733,7 +733,7 @@ namespace form
                         {
                             apdat_.characters_[idx] = new Character(idx, apdat_.characterSource_[idx]);
                         }
-                        apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, 2);
+                        apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, AppData.DATA_CHARA);
                         apdat_.NewGame(selectSave_, newGameName_);
                         AppData.versionVisible_ = false;
                         formMan_.ChangeCurrentForm(apdat_.frmGame_);
@@ -874,7 +874,7 @@ namespace form
 			if (state_ == STATE_NEWGAME)
 			{
 				int WINDOW_W = 0;
-				if (apdat_.sysSave_.ints[17] == 1)
+				if (apdat_.sysSave_.ints[AppData.SYSSAVEI_OMAKE_ON] == 1)
 				{
 					WINDOW_W = 16;
 				}
@@ -948,7 +948,7 @@ namespace form
 				g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 				g.DrawString("ｹﾞｰﾑをｽﾀｰﾄする", 120, TOP_Y, 2);
 				GameView.AddTouch(g, 3, 60, TOP_Y - 10, 120, 30, (2 << 16) | 3);
-				if (apdat_.sysSave_.ints[17] == 1)
+				if (apdat_.sysSave_.ints[AppData.SYSSAVEI_OMAKE_ON] == 1)
 				{
 					TOP_Y += 16;
 					if (newGameSelect_ == 4)
@@ -988,7 +988,7 @@ namespace form
 				for (int i = 0; i < 2; ++i)
 				{
 					apdat_.DrawBox(g, BOX_X, TOP_Y, BOX_X + BOX_W, TOP_Y + BOX_H);
-					int inSlot = apdat_.sysSave_.ints[(i == 0 ? 8 : 6) + selectSave_];
+					int inSlot = apdat_.sysSave_.ints[(i == 0 ? AppData.SYSSAVEI_AUTO1_DATE : AppData.SYSSAVEI_SAVE1_DATE) + selectSave_];
 					if (inSlot == -1 && i == 0)
 					{
 						apdat_.resCom_.DrawSeb(g, BOX_X + 10, TOP_Y + 15, 100, 1);
@@ -1029,7 +1029,7 @@ namespace form
 						GameView.AddTouch(g, 3, 0, TOP_Y - 5, 240, BOX_H + 10, (2 << 16) | i);
 						apdat_.resCom_.DrawSeb(g, BOX_X + 10, TOP_Y + 6, 100, i == 0 ? 1 : 0);
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(apdat_.sysSave_.strs[(i == 0 ? 8 : 2) + selectSave_], 7 + BOX_X + 90, TOP_Y + 7, 2);
+						g.DrawString(apdat_.sysSave_.strs[(i == 0 ? AppData.SYSSAVES_AUTO1_NAME : AppData.SYSSAVES_SAVE1_NAME) + selectSave_], 7 + BOX_X + 90, TOP_Y + 7, 2);
 						// The slot value packs the in-game date as year * 10000 + month * 100 +
 						// week, each 0-based. For example 10203 is shown as year 2, month 3, week
 						// 4.
@@ -1038,7 +1038,7 @@ namespace form
 						int week = inSlot % 100;
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 						g.DrawString(LF("10,,+2"), LT("<0>年<1>月<2>週", StringUtil.FormatString(JString.ValueOf(year + 1), 2, ' ') + "\t" + StringUtil.FormatString(JString.ValueOf(month + 1), 2, ' ', false) + "\t" + JString.ValueOf(week + 1)), 7 + BOX_X + 70 - 72, TOP_Y + 24);
-						g.DrawString(YEN("万", JLong.ParseLong(apdat_.sysSave_.strs[(i == 0 ? 10 : 4) + selectSave_])), BOX_X + 172, TOP_Y + 24, 4);
+						g.DrawString(YEN("万", JLong.ParseLong(apdat_.sysSave_.strs[(i == 0 ? AppData.SYSSAVES_AUTO1_MONEY : AppData.SYSSAVES_SAVE1_MONEY) + selectSave_])), BOX_X + 172, TOP_Y + 24, 4);
 						if (selectSaveType_ == i && apdat_.IsTopForm(this))
 						{
 							apdat_.resCom_.seb[0].Draw(g, 7 + BOX_X + 145, TOP_Y + 12, apdat_.resCom_.img, -1);
