@@ -374,13 +374,13 @@ namespace form
 				--playerX_;
 				--cameraX_;
 				apdat_.resCom_.seb[0].Frame();
-				if (canvas_.CheckKeyRepeat(131072))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 				{
 					// Only two menu entries are reachable even though MENU_END exists: up and down
 					// both cycle 0 and 1.
 					selMenu_ = (selMenu_ + 2 - 1) % 2;
 				}
-				if (canvas_.CheckKeyRepeat(524288))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 				{
 					selMenu_ = (selMenu_ + 1 + 2) % 2;
 				}
@@ -412,7 +412,7 @@ namespace form
 					Canvas.OpenBrowser(Config.URL_SITE);
 					return true;
 				}
-				else if (canvas_.CheckKeyPulse(1048576))
+				else if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					if (selMenu_ == MENU_START)
 					{
@@ -442,19 +442,19 @@ namespace form
 			{
 				apdat_.resCom_.seb[0].Frame();
 				int saveNum = 2;
-				if (canvas_.CheckKeyRepeat(65536))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 				{
 					selectSave_ = (selectSave_ - 1 + saveNum) % saveNum;
 				}
-				if (canvas_.CheckKeyRepeat(262144))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 				{
 					selectSave_ = (selectSave_ + 1 + saveNum) % saveNum;
 				}
-				if (canvas_.CheckKeyRepeat(131072))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 				{
 					selectSaveType_ = (selectSaveType_ - 1 + 2) % 2;
 				}
-				if (canvas_.CheckKeyRepeat(524288))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 				{
 					selectSaveType_ = (selectSaveType_ + 1 + 2) % 2;
 				}
@@ -493,7 +493,7 @@ namespace form
 					// reading the confirm key.
 					return false;
 				}
-				if (canvas_.CheckKeyPulse(1048576))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? AppData.SYSSAVEI_AUTO1_DATE : AppData.SYSSAVEI_SAVE1_DATE) + selectSave_] != -1)
 					{
@@ -542,15 +542,15 @@ namespace form
 					SEL_OFF = 4;
 					SEL_ON = 5;
 				}
-				if (canvas_.CheckKeyRepeat(131072))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 				{
 					newGameSelect_ = (newGameSelect_ - 1 + SEL_ON) % SEL_ON;
 				}
-				if (canvas_.CheckKeyRepeat(524288))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 				{
 					newGameSelect_ = (newGameSelect_ + 1) % SEL_ON;
 				}
-				if (canvas_.CheckKeyPulse(1048576))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					if (newGameSelect_ == SEL_NAME)
 					{
@@ -658,17 +658,17 @@ namespace form
 				newGameFrame1_ = (newGameFrame1_ + 1) % 20;
 				newGameFrame2_ = (newGameFrame2_ + 1) % int.MaxValue;
 				apdat_.resCom_.seb[0].Frame();
-				if (canvas_.CheckKeyRepeat(65536))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 				{
 					// takeoverList_ cannot be empty here, because NewGame only enters the new game
 					// states when the list has entries, so the modulo never divides by zero.
 					copyCharaSelect_ = (copyCharaSelect_ + takeoverList_.Length - 1) % takeoverList_.Length;
 				}
-				if (canvas_.CheckKeyRepeat(262144))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 				{
 					copyCharaSelect_ = (copyCharaSelect_ + 1) % takeoverList_.Length;
 				}
-				if (canvas_.CheckKeyPulse(1048576))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					firstResidentChara_ = copyCharaSelect_;
 					ChangeState(STATE_NEWGAME);
