@@ -130,10 +130,10 @@ namespace form {
 					if (this.canvas_.CheckKeyRepeat(KEY_LEFT)) {
 						// Money steps by 100000 and is clamped at 0 only when decreasing;
 						// increasing has no upper clamp.
-						this.apdat_.save_.lngs [0] = AppData.ClampMin(this.apdat_.save_.lngs [0] - 100000L, 0L);
+						this.apdat_.save_.lngs [AppData.SAVEL_MONEY] = AppData.ClampMin(this.apdat_.save_.lngs [AppData.SAVEL_MONEY] - 100000L, 0L);
 					}
 					if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
-						this.apdat_.save_.lngs [0] = this.apdat_.save_.lngs [0] + 100000L;
+						this.apdat_.save_.lngs [AppData.SAVEL_MONEY] = this.apdat_.save_.lngs [AppData.SAVEL_MONEY] + 100000L;
 					}
 				}
 				// 文化
@@ -142,29 +142,29 @@ namespace form {
 						// Decreasing clamps into 0..9999, but increasing does not, so values above
 						// 9999 can only be reached going up. From 12000 a single left press
 						// therefore lands on 9999, not 11000.
-						this.apdat_.save_.ints [19] = AppData.Clamp(this.apdat_.save_.ints [19] - 1000, 0, 9999);
+						this.apdat_.save_.ints [AppData.SAVEI_CULTURE_POINT] = AppData.Clamp(this.apdat_.save_.ints [AppData.SAVEI_CULTURE_POINT] - 1000, 0, 9999);
 					}
 					if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
-						this.apdat_.save_.ints [19] = this.apdat_.save_.ints [19] + 1000;
+						this.apdat_.save_.ints [AppData.SAVEI_CULTURE_POINT] = this.apdat_.save_.ints [AppData.SAVEI_CULTURE_POINT] + 1000;
 					}
 				}
 				// 年
 				if (this.select_ == 2) {
 					if (this.canvas_.CheckKeyRepeat(KEY_LEFT)) {
-						this.apdat_.save_.ints [0] = AppData.ClampMin(this.apdat_.save_.ints [0] - 1, 0);
+						this.apdat_.save_.ints [AppData.SAVEI_YEAR] = AppData.ClampMin(this.apdat_.save_.ints [AppData.SAVEI_YEAR] - 1, 0);
 					}
 					if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
-						this.apdat_.save_.ints [0] = this.apdat_.save_.ints [0] + 1;
+						this.apdat_.save_.ints [AppData.SAVEI_YEAR] = this.apdat_.save_.ints [AppData.SAVEI_YEAR] + 1;
 					}
 				}
 				// 月
 				if (this.select_ == 3) {
 					if (this.canvas_.CheckKeyRepeat(KEY_LEFT)) {
-						this.apdat_.save_.ints [1] = AppData.ClampMin(this.apdat_.save_.ints [1] - 1, 0);
+						this.apdat_.save_.ints [AppData.SAVEI_MONTH] = AppData.ClampMin(this.apdat_.save_.ints [AppData.SAVEI_MONTH] - 1, 0);
 					}
 					if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
 						// The month is stored 0-based, 0..11, and Draw shows it plus one.
-						this.apdat_.save_.ints [1] = AppData.ClampMax(this.apdat_.save_.ints [1] + 1, 11);
+						this.apdat_.save_.ints [AppData.SAVEI_MONTH] = AppData.ClampMax(this.apdat_.save_.ints [AppData.SAVEI_MONTH] + 1, 11);
 					}
 				}
 				// ﾎﾞﾃﾞｨ
@@ -255,7 +255,7 @@ namespace form {
 				if (this.select_ == 12 && this.canvas_.CheckKeyPulse(KEY_SELECT)) {
 					// This only sets the bonus-mode flag in the system save and writes it out;
 					// unlike the two talk items above, it shows no dialogue.
-					this.apdat_.sysSave_.ints [17] = 1;
+					this.apdat_.sysSave_.ints [AppData.SYSSAVEI_OMAKE_ON] = 1;
 					this.apdat_.SaveSystem();
 				}
 				// タイトルへ戻る
@@ -323,10 +323,10 @@ namespace form {
 			g.FillRect(0, 0, 240, 240);
 			if (this.state_ == 0) {
 				string[][] labels = {
-					new string[]{"資金",AppData.CommaSeparate(this.apdat_.save_.lngs[0])+" 円"},
-					new string[]{"文化",AppData.CommaSeparate(this.apdat_.save_.ints[19])+" P"},
-					new string[]{"年",""+(this.apdat_.save_.ints[0]+1)+" 年"},
-					new string[]{"月",""+(this.apdat_.save_.ints[1]+1)+" 月"},
+					new string[]{"資金",AppData.CommaSeparate(this.apdat_.save_.lngs[AppData.SAVEL_MONEY])+" 円"},
+					new string[]{"文化",AppData.CommaSeparate(this.apdat_.save_.ints[AppData.SAVEI_CULTURE_POINT])+" P"},
+					new string[]{"年",""+(this.apdat_.save_.ints[AppData.SAVEI_YEAR]+1)+" 年"},
+					new string[]{"月",""+(this.apdat_.save_.ints[AppData.SAVEI_MONTH]+1)+" 月"},
 					new string[]{"ボディ",""},
 					new string[]{"ｷｬﾗｸﾀ確認",""},
 					new string[]{"増殖期間の変更",""},
