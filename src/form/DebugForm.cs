@@ -36,14 +36,14 @@ namespace form {
 		private int frame_;
 		private int chara_;
 		private int bfd_;
-		private int[] battleFIeldList_;
+		private int[] battleFieldList_;
 		// 会話
 		public java.util.Vector talks_ = new java.util.Vector();
 
 		/// <summary>
 		/// コンストラクタ
 		/// </summary>
-		public DebugForm() : base(5) {
+		public DebugForm() : base(AppData.FORMID_DEBUG) {
 		}
 
 		/// <summary>
@@ -73,7 +73,7 @@ namespace form {
 					p.AddElement(new JInteger(i));
 				}
 			}
-			this.battleFIeldList_ = this.apdat_.IntegerVectorToIntAry(p);
+			this.battleFieldList_ = this.apdat_.IntegerVectorToIntAry(p);
 			// 会話作成
 			this.talks_ = new java.util.Vector();
 			for (int i = 0; i < AppData.talks_.Length; i++) {
@@ -130,10 +130,10 @@ namespace form {
 					if (this.canvas_.CheckKeyRepeat(KEY_LEFT)) {
 						// Money steps by 100000 and is clamped at 0 only when decreasing;
 						// increasing has no upper clamp.
-						this.apdat_.save_.lngs [0] = AppData.ClampMin(this.apdat_.save_.lngs [0] - 100000L, 0L);
+						this.apdat_.save_.lngs [AppData.SAVEL_MONEY] = AppData.ClampMin(this.apdat_.save_.lngs [AppData.SAVEL_MONEY] - 100000L, 0L);
 					}
 					if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
-						this.apdat_.save_.lngs [0] = this.apdat_.save_.lngs [0] + 100000L;
+						this.apdat_.save_.lngs [AppData.SAVEL_MONEY] = this.apdat_.save_.lngs [AppData.SAVEL_MONEY] + 100000L;
 					}
 				}
 				// 文化
@@ -142,29 +142,29 @@ namespace form {
 						// Decreasing clamps into 0..9999, but increasing does not, so values above
 						// 9999 can only be reached going up. From 12000 a single left press
 						// therefore lands on 9999, not 11000.
-						this.apdat_.save_.ints [19] = AppData.Clamp(this.apdat_.save_.ints [19] - 1000, 0, 9999);
+						this.apdat_.save_.ints [AppData.SAVEI_CULTURE_POINT] = AppData.Clamp(this.apdat_.save_.ints [AppData.SAVEI_CULTURE_POINT] - 1000, 0, 9999);
 					}
 					if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
-						this.apdat_.save_.ints [19] = this.apdat_.save_.ints [19] + 1000;
+						this.apdat_.save_.ints [AppData.SAVEI_CULTURE_POINT] = this.apdat_.save_.ints [AppData.SAVEI_CULTURE_POINT] + 1000;
 					}
 				}
 				// 年
 				if (this.select_ == 2) {
 					if (this.canvas_.CheckKeyRepeat(KEY_LEFT)) {
-						this.apdat_.save_.ints [0] = AppData.ClampMin(this.apdat_.save_.ints [0] - 1, 0);
+						this.apdat_.save_.ints [AppData.SAVEI_YEAR] = AppData.ClampMin(this.apdat_.save_.ints [AppData.SAVEI_YEAR] - 1, 0);
 					}
 					if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
-						this.apdat_.save_.ints [0] = this.apdat_.save_.ints [0] + 1;
+						this.apdat_.save_.ints [AppData.SAVEI_YEAR] = this.apdat_.save_.ints [AppData.SAVEI_YEAR] + 1;
 					}
 				}
 				// 月
 				if (this.select_ == 3) {
 					if (this.canvas_.CheckKeyRepeat(KEY_LEFT)) {
-						this.apdat_.save_.ints [1] = AppData.ClampMin(this.apdat_.save_.ints [1] - 1, 0);
+						this.apdat_.save_.ints [AppData.SAVEI_MONTH] = AppData.ClampMin(this.apdat_.save_.ints [AppData.SAVEI_MONTH] - 1, 0);
 					}
 					if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
 						// The month is stored 0-based, 0..11, and Draw shows it plus one.
-						this.apdat_.save_.ints [1] = AppData.ClampMax(this.apdat_.save_.ints [1] + 1, 11);
+						this.apdat_.save_.ints [AppData.SAVEI_MONTH] = AppData.ClampMax(this.apdat_.save_.ints [AppData.SAVEI_MONTH] + 1, 11);
 					}
 				}
 				// ﾎﾞﾃﾞｨ
@@ -255,7 +255,7 @@ namespace form {
 				if (this.select_ == 12 && this.canvas_.CheckKeyPulse(KEY_SELECT)) {
 					// This only sets the bonus-mode flag in the system save and writes it out;
 					// unlike the two talk items above, it shows no dialogue.
-					this.apdat_.sysSave_.ints [17] = 1;
+					this.apdat_.sysSave_.ints [AppData.SYSSAVEI_OMAKE_ON] = 1;
 					this.apdat_.SaveSystem();
 				}
 				// タイトルへ戻る
@@ -295,11 +295,11 @@ namespace form {
 				if (this.canvas_.CheckKeyRepeat(KEY_UP)) {
 					// If no field has a positive spawn period, the list is empty and this modulo
 					// divides by zero.
-					this.bfd_ = (this.bfd_ - 1 + this.battleFIeldList_.Length) % this.battleFIeldList_.Length;
+					this.bfd_ = (this.bfd_ - 1 + this.battleFieldList_.Length) % this.battleFieldList_.Length;
 				} else if (this.canvas_.CheckKeyRepeat(KEY_DOWN)) {
-					this.bfd_ = (this.bfd_ + 1 + this.battleFIeldList_.Length) % this.battleFIeldList_.Length;
+					this.bfd_ = (this.bfd_ + 1 + this.battleFieldList_.Length) % this.battleFieldList_.Length;
 				}
-				BattleFieldData bfd = this.apdat_.battleFieldData_ [this.battleFIeldList_ [this.bfd_]];
+				BattleFieldData bfd = this.apdat_.battleFieldData_ [this.battleFieldList_ [this.bfd_]];
 				if (this.canvas_.CheckKeyRepeat(KEY_LEFT)) {
 					bfd.breed_ = AppData.ClampMin(bfd.breed_ - 100, 0);
 				} else if (this.canvas_.CheckKeyRepeat(KEY_RIGHT)) {
@@ -323,10 +323,10 @@ namespace form {
 			g.FillRect(0, 0, 240, 240);
 			if (this.state_ == 0) {
 				string[][] labels = {
-					new string[]{"資金",AppData.CommaSeparate(this.apdat_.save_.lngs[0])+" 円"},
-					new string[]{"文化",AppData.CommaSeparate(this.apdat_.save_.ints[19])+" P"},
-					new string[]{"年",""+(this.apdat_.save_.ints[0]+1)+" 年"},
-					new string[]{"月",""+(this.apdat_.save_.ints[1]+1)+" 月"},
+					new string[]{"資金",AppData.CommaSeparate(this.apdat_.save_.lngs[AppData.SAVEL_MONEY])+" 円"},
+					new string[]{"文化",AppData.CommaSeparate(this.apdat_.save_.ints[AppData.SAVEI_CULTURE_POINT])+" P"},
+					new string[]{"年",""+(this.apdat_.save_.ints[AppData.SAVEI_YEAR]+1)+" 年"},
+					new string[]{"月",""+(this.apdat_.save_.ints[AppData.SAVEI_MONTH]+1)+" 月"},
 					new string[]{"ボディ",""},
 					new string[]{"ｷｬﾗｸﾀ確認",""},
 					new string[]{"増殖期間の変更",""},
@@ -388,8 +388,8 @@ namespace form {
 				g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 				g.FillRect(0, 0, 240, 240);
 				g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
-				for (int i = 0; i < this.battleFIeldList_.Length; i++) {
-					BattleFieldData bfd2 = this.apdat_.battleFieldData_ [this.battleFIeldList_ [i]];
+				for (int i = 0; i < this.battleFieldList_.Length; i++) {
+					BattleFieldData bfd2 = this.apdat_.battleFieldData_ [this.battleFieldList_ [i]];
 					g.DrawString(bfd2.tag_, 20, 24 + i * 12);
 					g.DrawString("増殖帰還[" + (bfd2.breed_ / 100) + "]", 120, 24 + i * 12);
 					// A zero period is shown as 0%, which avoids dividing by zero.
@@ -406,8 +406,8 @@ namespace form {
 			int[][] sps = res.seb [sebId].GetSprites(frame);
 			for (int i = 0; i < sps.Length; i++) {
 				Image[] img = res.img;
-				int w = sps [i] [2];
-				int h = sps [i] [3];
+				int sx = sps [i] [2];
+				int sy = sps [i] [3];
 				int id = sps [i] [1];
 				// In a sprite entry, column 1 selects the image. A negative value is skipped, 0 is
 				// swapped for the head image from resHead_, and any positive value becomes the
@@ -420,7 +420,7 @@ namespace form {
 				} else if (id >= 1) {
 					id = 1 + body;
 				}
-				g.DrawImage(img [id], x + sps [i] [6], y + sps [i] [7], w, h, sps [i] [4], sps [i] [5]);
+				g.DrawImage(img [id], x + sps [i] [6], y + sps [i] [7], sx, sy, sps [i] [4], sps [i] [5]);
 			}
 		}
 

@@ -69,7 +69,7 @@ namespace form
 		private int selectSave_; // 選択中のセーブ
 		private int currentSave_; // 選択中のセーブ
 		private int firstResidentChara_; // 住人のキャラ
-		private String firsrResidentName_; // 住民の名前
+		private String firstResidentName_; // 住民の名前
 		private int copyCharaSelect_; // の住民
 		/** 新規ゲーム：選択中の惑星の名前 */
 		public String newGameName_;
@@ -83,7 +83,7 @@ namespace form
 		internal int frame_;
 
 		/** コンストラクタ */
-		public TitleForm() : base(1) { }
+		public TitleForm() : base(AppData.FORMID_TITLE) { }
 
 		public override String ToString()
 		{
@@ -105,7 +105,7 @@ namespace form
 			formMan_ = FormManager.GetInstance();
 			canvas_.DecideKeyState();
 			resTitle_ = new kairo.unity.ui.ResourceManager(null, null, null, null, null, null, null);
-			resTitle_.Load(RecordStore.ReadRecord(1, 2), 3);
+			resTitle_.Load(RecordStore.ReadRecord(AppData.RS_RESOURCE, AppData.RSRES_TITLE), 3);
 			newGameName_ = LT("アストロ星") + "\b";
 			ChangeState(STATE_MENU);
 			playerX_ = 0;
@@ -113,14 +113,14 @@ namespace form
 			titleY_ = -120;
 			sunY_ = 220;
 			selMenu_ = 0;
-			selectSave_ = apdat_.sysSave_.ints[10];
-			currentSave_ = apdat_.sysSave_.ints[10];
+			selectSave_ = apdat_.sysSave_.ints[AppData.SYSSAVEI_CURRENT_SAVE];
+			currentSave_ = apdat_.sysSave_.ints[AppData.SYSSAVEI_CURRENT_SAVE];
 			selectSaveType_ = 1;
 			SoundPlayer sp = SoundPlayer.GetInstance();
-			sp.SetVolume(0, apdat_.sysSave_.ints[3] * 51);
-			sp.SetMute(0, apdat_.sysSave_.ints[3] == 0);
-			sp.SetVolume(1, apdat_.sysSave_.ints[4] * 51);
-			sp.SetMute(1, apdat_.sysSave_.ints[4] == 0);
+			sp.SetVolume(0, apdat_.sysSave_.ints[AppData.SYSSAVEI_BGM_LEVEL] * 51);
+			sp.SetMute(0, apdat_.sysSave_.ints[AppData.SYSSAVEI_BGM_LEVEL] == 0);
+			sp.SetVolume(1, apdat_.sysSave_.ints[AppData.SYSSAVEI_SE_LEVEL] * 51);
+			sp.SetMute(1, apdat_.sysSave_.ints[AppData.SYSSAVEI_SE_LEVEL] == 0);
 			apdat_.PlayBgm(0);
 			titleFrame_ = 0;
 			rocketObjectWait_ = 28;
@@ -133,7 +133,7 @@ namespace form
 			{
 				apdat_.characters_[idx] = new Character(idx, apdat_.characterSource_[idx]);
 			}
-			apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, 2);
+			apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, AppData.DATA_CHARA);
 			MakeTakeOverList();
 			JSystem.Gc();
 			canvas_.SetLinearFilterEnable(app_.GetWidth() * app_.GetHeight() <= 409920);
@@ -146,7 +146,7 @@ namespace form
 			Vector tmp = new Vector();
 			for (int i = 0; i < apdat_.characters_.Length; ++i)
 			{
-				if (apdat_.sysSave_.bins[1][i] == 1)
+				if (apdat_.sysSave_.bins[AppData.SYSSAVEB_TAKING_OVER][i] == 1)
 				{
 					tmp.AddElement(new JInteger(i));
 				}
@@ -155,16 +155,16 @@ namespace form
 			if (takeoverList_.Length > 0) {
 			for (int i = 0; i < takeoverList_.Length; ++i)
 			{
-				if (takeoverList_[i] == apdat_.sysSave_.ints[11])
+				if (takeoverList_[i] == apdat_.sysSave_.ints[AppData.SYSSAVEI_FIRST_CHARA])
 				{
 					firstResidentChara_ = i;
 					break;
 				}
 			}
-			firsrResidentName_ = LT(apdat_.sysSave_.strs[14]);
-			if (StringEx.Length(firsrResidentName_) == 0)
+			firstResidentName_ = LT(apdat_.sysSave_.strs[AppData.SYSSAVES_FIRST_CHARA]);
+			if (StringEx.Length(firstResidentName_) == 0)
 			{
-				firsrResidentName_ = LT(apdat_.characters_[apdat_.sysSave_.ints[11]].name_);
+				firstResidentName_ = LT(apdat_.characters_[apdat_.sysSave_.ints[AppData.SYSSAVEI_FIRST_CHARA]].name_);
 			}}
 
 		}
@@ -204,7 +204,7 @@ namespace form
 				Vector tmp = new Vector();
 				for (int i = 0; i < apdat_.characters_.Length; ++i)
 				{
-					if (apdat_.sysSave_.bins[0][i] == 1 && apdat_.characters_[i].type_ == 0)
+					if (apdat_.sysSave_.bins[AppData.SYSSAVEB_TITLE_CHARAS][i] == 1 && apdat_.characters_[i].type_ == 0)
 					{
 						tmp.AddElement(new JInteger(i));
 					}
@@ -219,7 +219,7 @@ namespace form
 					obj[OBJ_CHARA] = 3 + AppData.Random(2);
 					obj[OBJ_SEB] = obj[OBJ_CHARA];
 					obj[OBJ_X] = 260;
-					obj[OBJ_Y] = 120 + AppData.Random(8) * OBJECT_ROCKET_NUM;
+					obj[OBJ_Y] = 120 + AppData.Random(8) * 10;
 					obj[OBJ_SX] = -3 - AppData.Random(3);
 					// The very first rocket always uses sprite 3 at a fixed height and moves fast,
 					// so the title opens with the same shot every time.
@@ -252,7 +252,7 @@ namespace form
 				Vector tmp = new Vector();
 				for (int i = 0; i < apdat_.characters_.Length; ++i)
 				{
-					if (apdat_.sysSave_.bins[0][i] == 1 && apdat_.characters_[i].type_ == 2)
+					if (apdat_.sysSave_.bins[AppData.SYSSAVEB_TITLE_CHARAS][i] == 1 && apdat_.characters_[i].type_ == 2)
 					{
 						tmp.AddElement(new JInteger(i));
 					}
@@ -309,7 +309,7 @@ namespace form
 				Vector tmp = new Vector();
 				for (int i = 0; i < apdat_.characters_.Length; ++i)
 				{
-					if (apdat_.sysSave_.bins[0][i] == 1 && apdat_.characters_[i].type_ == 1)
+					if (apdat_.sysSave_.bins[AppData.SYSSAVEB_TITLE_CHARAS][i] == 1 && apdat_.characters_[i].type_ == 1)
 					{
 						tmp.AddElement(new JInteger(i));
 					}
@@ -348,9 +348,8 @@ namespace form
 					}
 					objects_.InsertElementAt(obj, pos);
 				}
-				// OBJECT_ROCKET_NUM (10) is used here only as a number: the wait is (10 + 0..19) *
-				// 3 frames, i.e. 30 to 87.
-				enemyObjectWait_ = (OBJECT_ROCKET_NUM + AppData.Random(20)) * 3;
+				// The wait is (10 + 0..19) * 3 frames, i.e. 30 to 87.
+				enemyObjectWait_ = (10 + AppData.Random(20)) * 3;
 			}
 			// Walks backwards so RemoveElementAt does not skip the element that shifts into index
 			// i.
@@ -375,22 +374,22 @@ namespace form
 				--playerX_;
 				--cameraX_;
 				apdat_.resCom_.seb[0].Frame();
-				if (canvas_.CheckKeyRepeat(131072))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 				{
 					// Only two menu entries are reachable even though MENU_END exists: up and down
 					// both cycle 0 and 1.
 					selMenu_ = (selMenu_ + 2 - 1) % 2;
 				}
-				if (canvas_.CheckKeyRepeat(524288))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 				{
 					selMenu_ = (selMenu_ + 1 + 2) % 2;
 				}
 				if (dialog_ != null)
 				{
-					// value1_ tags which dialog returned. STATE_MENU (0) is the quit confirmation,
+					// value1_ tags which dialog returned. 0 is the quit confirmation,
 					// and result_ 0 ("はい") removes every form. value1_ 1 opens the site. Any other
 					// answer just discards the dialog.
-					if (dialog_.value1_ == STATE_MENU && dialog_.result_ == 0)
+					if (dialog_.value1_ == 0 && dialog_.result_ == 0)
 					{
 						dialog_ = null;
 						return formMan_.RemoveAllForms();
@@ -405,7 +404,7 @@ namespace form
 				if (apdat_.IsPushSoftLabel(2))
 				{
 					dialog_ = SubForm.MakeDialog("ゲームを終了します", "はい\tいいえ");
-					dialog_.value1_ = STATE_MENU;
+					dialog_.value1_ = 0;
 					return formMan_.Push(dialog_);
 				}
 				else if (apdat_.IsPushSoftLabel(19))
@@ -413,7 +412,7 @@ namespace form
 					Canvas.OpenBrowser(Config.URL_SITE);
 					return true;
 				}
-				else if (canvas_.CheckKeyPulse(1048576))
+				else if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					if (selMenu_ == MENU_START)
 					{
@@ -443,25 +442,25 @@ namespace form
 			{
 				apdat_.resCom_.seb[0].Frame();
 				int saveNum = 2;
-				if (canvas_.CheckKeyRepeat(65536))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 				{
 					selectSave_ = (selectSave_ - 1 + saveNum) % saveNum;
 				}
-				if (canvas_.CheckKeyRepeat(262144))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 				{
 					selectSave_ = (selectSave_ + 1 + saveNum) % saveNum;
 				}
-				if (canvas_.CheckKeyRepeat(131072))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 				{
 					selectSaveType_ = (selectSaveType_ - 1 + 2) % 2;
 				}
-				if (canvas_.CheckKeyRepeat(524288))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 				{
 					selectSaveType_ = (selectSaveType_ + 1 + 2) % 2;
 				}
 				// The suspend column (type 0) cannot stay selected when that slot has no suspend
 				// data (-1), so the selection snaps to the save column.
-				if (selectSaveType_ == 0 && apdat_.sysSave_.ints[8 + selectSave_] == -1)
+				if (selectSaveType_ == 0 && apdat_.sysSave_.ints[AppData.SYSSAVEI_AUTO1_DATE + selectSave_] == -1)
 				{
 					selectSaveType_ = 1;
 				}
@@ -480,7 +479,7 @@ namespace form
 						// sysSave_.ints index 8 + slot holds the suspend data and 6 + slot holds
 						// the save data. Setting it to -1 marks the entry empty. A failure to
 						// write is ignored, so the in-memory flag may differ from storage.
-						apdat_.sysSave_.ints[(selectSaveType_ == 0 ? 8 : 6) + selectSave_] = -1;
+						apdat_.sysSave_.ints[(selectSaveType_ == 0 ? AppData.SYSSAVEI_AUTO1_DATE : AppData.SYSSAVEI_SAVE1_DATE) + selectSave_] = -1;
 						try
 						{
 							apdat_.SaveSystem();
@@ -494,9 +493,9 @@ namespace form
 					// reading the confirm key.
 					return false;
 				}
-				if (canvas_.CheckKeyPulse(1048576))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
-					if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? 8 : 6) + selectSave_] != -1)
+					if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? AppData.SYSSAVEI_AUTO1_DATE : AppData.SYSSAVEI_SAVE1_DATE) + selectSave_] != -1)
 					{
 						if (selectSaveType_ == 0)
 						{
@@ -529,7 +528,7 @@ namespace form
 				newGameFrame1_ = (newGameFrame1_ + 1) % 20;
 				newGameFrame2_ = (newGameFrame2_ + 1) % int.MaxValue;
 				apdat_.resCom_.seb[0].Frame();
-				int SEL_NAME = STATE_MENU;
+				int SEL_NAME = 0;
 				int SEL_RESIDENT = 1;
 				int SEL_VEL = 2;
 				int SEL_YES = 3;
@@ -538,20 +537,20 @@ namespace form
 				// sysSave_.ints[17] == 1 adds a fifth row (index 4), the bonus start that cannot
 				// enter high scores. Otherwise SEL_OFF is -1, which the wrapping selection can
 				// never reach.
-				if (apdat_.sysSave_.ints[17] == 1)
+				if (apdat_.sysSave_.ints[AppData.SYSSAVEI_OMAKE_ON] == 1)
 				{
 					SEL_OFF = 4;
 					SEL_ON = 5;
 				}
-				if (canvas_.CheckKeyRepeat(131072))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 				{
 					newGameSelect_ = (newGameSelect_ - 1 + SEL_ON) % SEL_ON;
 				}
-				if (canvas_.CheckKeyRepeat(524288))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
 				{
 					newGameSelect_ = (newGameSelect_ + 1) % SEL_ON;
 				}
-				if (canvas_.CheckKeyPulse(1048576))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					if (newGameSelect_ == SEL_NAME)
 					{
@@ -568,10 +567,10 @@ namespace form
 					}
 					else if (newGameSelect_ == SEL_RESIDENT)
 					{
-						panel.MainPanel p = new MainPanel("住人の名前", firsrResidentName_, 12);
+						panel.MainPanel p = new MainPanel("住人の名前", firstResidentName_, 12);
 						p.Show(canvas_,  new kfw.panel.MainPanel.OnFinishMethod((string name) => {
                             if (name != null) {
-                                firsrResidentName_ = name;
+                                firstResidentName_ = name;
                             }
                             return;
                         }));
@@ -588,8 +587,8 @@ namespace form
 						{
 							// The chosen resident and its name are persisted to the system save
 							// before the game data is rebuilt.
-							apdat_.sysSave_.ints[11] = takeoverList_[firstResidentChara_];
-							apdat_.sysSave_.strs[14] = firsrResidentName_;
+							apdat_.sysSave_.ints[AppData.SYSSAVEI_FIRST_CHARA] = takeoverList_[firstResidentChara_];
+							apdat_.sysSave_.strs[AppData.SYSSAVES_FIRST_CHARA] = firstResidentName_;
 							apdat_.SaveSystem();
 							canvas_.SetSoftLabel("", "", null, null);
 							canvas_.UpdateSoftLabel();
@@ -600,24 +599,24 @@ namespace form
 							{
 								apdat_.characters_[idx] = new Character(idx, apdat_.characterSource_[idx]);
 							}
-							apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, 2);
+							apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, AppData.DATA_CHARA);
 							// Slot 1 becomes the first resident: a copy of the chosen carry-over
 							// character under the new name, with flag bit 1 set.
 							Character tmp = apdat_.characters_[1];
 							Character target = apdat_.characters_[takeoverList_[firstResidentChara_]];
 							tmp.CopyFrom(target);
-							tmp.name_ = firsrResidentName_;
+							tmp.name_ = firstResidentName_;
 							tmp.flag_ |= 1;
 							apdat_.NewGame(selectSave_, newGameName_);
 							if (newGameSelect_ == SEL_OFF)
 							{
-								apdat_.save_.ints[37] = 1;
+								apdat_.save_.ints[AppData.SAVEI_OMAKE_MODE] = 1;
 								// In bonus mode every other type 0 character from index 2 on,
 								// except the source character, is overwritten with the resident's
 								// data and has flag bit 1 cleared.
 								for (int idx = 2; idx < apdat_.characters_.Length; ++idx)
 								{
-									if (idx == apdat_.sysSave_.ints[11])
+									if (idx == apdat_.sysSave_.ints[AppData.SYSSAVEI_FIRST_CHARA])
 									{
 										continue;
 									}
@@ -659,17 +658,17 @@ namespace form
 				newGameFrame1_ = (newGameFrame1_ + 1) % 20;
 				newGameFrame2_ = (newGameFrame2_ + 1) % int.MaxValue;
 				apdat_.resCom_.seb[0].Frame();
-				if (canvas_.CheckKeyRepeat(65536))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
 				{
 					// takeoverList_ cannot be empty here, because NewGame only enters the new game
 					// states when the list has entries, so the modulo never divides by zero.
 					copyCharaSelect_ = (copyCharaSelect_ + takeoverList_.Length - 1) % takeoverList_.Length;
 				}
-				if (canvas_.CheckKeyRepeat(262144))
+				if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
 				{
 					copyCharaSelect_ = (copyCharaSelect_ + 1) % takeoverList_.Length;
 				}
-				if (canvas_.CheckKeyPulse(1048576))
+				if (canvas_.CheckKeyPulse(Canvas.KEY_FIRE))
 				{
 					firstResidentChara_ = copyCharaSelect_;
 					ChangeState(STATE_NEWGAME);
@@ -685,7 +684,7 @@ namespace form
 		/** ゲームを再開します */
 		private void ContinueGame()
 		{
-			if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? 8 : 6) + selectSave_] != -1)
+			if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? AppData.SYSSAVEI_AUTO1_DATE : AppData.SYSSAVEI_SAVE1_DATE) + selectSave_] != -1)
 			{
 				try
 				{
@@ -734,7 +733,7 @@ namespace form
                         {
                             apdat_.characters_[idx] = new Character(idx, apdat_.characterSource_[idx]);
                         }
-                        apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, 2);
+                        apdat_.characters_ = (Character[])apdat_.AdjustDataList(apdat_.characters_, AppData.DATA_CHARA);
                         apdat_.NewGame(selectSave_, newGameName_);
                         AppData.versionVisible_ = false;
                         formMan_.ChangeCurrentForm(apdat_.frmGame_);
@@ -875,7 +874,7 @@ namespace form
 			if (state_ == STATE_NEWGAME)
 			{
 				int WINDOW_W = 0;
-				if (apdat_.sysSave_.ints[17] == 1)
+				if (apdat_.sysSave_.ints[AppData.SYSSAVEI_OMAKE_ON] == 1)
 				{
 					WINDOW_W = 16;
 				}
@@ -922,7 +921,7 @@ namespace form
 				}
 				GameView.AddTouch(g, 3, 100, windowX + TOP_Y - 10, 120, 30, (2 << 16) | 1);
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-				g.DrawString(LF("10,+10,+1"), firsrResidentName_, windowY + 130, windowX + TOP_Y, 2);
+				g.DrawString(LF("10,+10,+1"), firstResidentName_, windowY + 130, windowX + TOP_Y, 2);
 				TOP_Y += 16;
 				// 引き継ぎキャラ
 				g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
@@ -949,7 +948,7 @@ namespace form
 				g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 				g.DrawString("ｹﾞｰﾑをｽﾀｰﾄする", 120, TOP_Y, 2);
 				GameView.AddTouch(g, 3, 60, TOP_Y - 10, 120, 30, (2 << 16) | 3);
-				if (apdat_.sysSave_.ints[17] == 1)
+				if (apdat_.sysSave_.ints[AppData.SYSSAVEI_OMAKE_ON] == 1)
 				{
 					TOP_Y += 16;
 					if (newGameSelect_ == 4)
@@ -989,7 +988,7 @@ namespace form
 				for (int i = 0; i < 2; ++i)
 				{
 					apdat_.DrawBox(g, BOX_X, TOP_Y, BOX_X + BOX_W, TOP_Y + BOX_H);
-					int inSlot = apdat_.sysSave_.ints[(i == 0 ? 8 : 6) + selectSave_];
+					int inSlot = apdat_.sysSave_.ints[(i == 0 ? AppData.SYSSAVEI_AUTO1_DATE : AppData.SYSSAVEI_SAVE1_DATE) + selectSave_];
 					if (inSlot == -1 && i == 0)
 					{
 						apdat_.resCom_.DrawSeb(g, BOX_X + 10, TOP_Y + 15, 100, 1);
@@ -1030,17 +1029,16 @@ namespace form
 						GameView.AddTouch(g, 3, 0, TOP_Y - 5, 240, BOX_H + 10, (2 << 16) | i);
 						apdat_.resCom_.DrawSeb(g, BOX_X + 10, TOP_Y + 6, 100, i == 0 ? 1 : 0);
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(apdat_.sysSave_.strs[(i == 0 ? 8 : 2) + selectSave_], 7 + BOX_X + 90, TOP_Y + 7, 2);
-						int nowin = inSlot;
+						g.DrawString(apdat_.sysSave_.strs[(i == 0 ? AppData.SYSSAVES_AUTO1_NAME : AppData.SYSSAVES_SAVE1_NAME) + selectSave_], 7 + BOX_X + 90, TOP_Y + 7, 2);
 						// The slot value packs the in-game date as year * 10000 + month * 100 +
 						// week, each 0-based. For example 10203 is shown as year 2, month 3, week
 						// 4.
-						int nowx = nowin / 10000;
-						int nowy = (nowin % 10000) / 100;
-						int nowz = nowin % 100;
+						int year = inSlot / 10000;
+						int month = (inSlot % 10000) / 100;
+						int week = inSlot % 100;
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString(LF("10,,+2"), LT("<0>年<1>月<2>週", StringUtil.FormatString(JString.ValueOf(nowx + 1), 2, ' ') + "\t" + StringUtil.FormatString(JString.ValueOf(nowy + 1), 2, ' ', false) + "\t" + JString.ValueOf(nowz + 1)), 7 + BOX_X + 70 - 72, TOP_Y + 24);
-						g.DrawString(YEN("万", JLong.ParseLong(apdat_.sysSave_.strs[(i == 0 ? 10 : 4) + selectSave_])), BOX_X + 172, TOP_Y + 24, 4);
+						g.DrawString(LF("10,,+2"), LT("<0>年<1>月<2>週", StringUtil.FormatString(JString.ValueOf(year + 1), 2, ' ') + "\t" + StringUtil.FormatString(JString.ValueOf(month + 1), 2, ' ', false) + "\t" + JString.ValueOf(week + 1)), 7 + BOX_X + 70 - 72, TOP_Y + 24);
+						g.DrawString(YEN("万", JLong.ParseLong(apdat_.sysSave_.strs[(i == 0 ? AppData.SYSSAVES_AUTO1_MONEY : AppData.SYSSAVES_SAVE1_MONEY) + selectSave_])), BOX_X + 172, TOP_Y + 24, 4);
 						if (selectSaveType_ == i && apdat_.IsTopForm(this))
 						{
 							apdat_.resCom_.seb[0].Draw(g, 7 + BOX_X + 145, TOP_Y + 12, apdat_.resCom_.img, -1);
