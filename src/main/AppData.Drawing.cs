@@ -287,26 +287,26 @@ namespace main
 		{
 			kairo.unity.ui.Font fontSave = g.GetFont(null);
 			
-			// Both width and height come from the same constant, so the window is centred in a
-			// square area of that size.
-			int w = AppData.FRAME_TIME;
-			int h = AppData.FRAME_TIME;
+			// Width and height are both 240, so the window is centred in a square area of that
+			// size.
+			int w = 240;
+			int h = 240;
 			
-			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(27, 91, EVENT_PLANET_LEVELUP));
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(27, 91, 167));
 			g.DrawRect((float) (w / 2 - GWidth / 2 - 1), (float) (h / 2 - GHeight / 2 - 1 + GTop - 1), (float) (GWidth + 1), (float) (GHeight + 2));
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(174, 206, 255));
 			g.FillRect((float) (w / 2 - GWidth / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop), (float) GWidth, (float) (GHeight - 1));
 			
-			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(100, EVENT_PLANET_LEVELUP, 239));
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(100, 167, 239));
 			g.DrawRect((float) (w / 2 - GWidth / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop), (float) (GWidth - 1), (float) GHeight);
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(174, 206, 255));
 			g.DrawRect((float) (w / 2 - GWidth / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop), (float) (GWidth - 2), (float) (GHeight - 1));
 			
 			// The title bar sprite is drawn full height but stretched to GWidth - 2 wide.
-			DrawSeb(g, w / 2 - GWidth / 2 + 1, h / 2 - GHeight / 2 + GTop, resCom_.seb[10], resCom_.img, 0, FATIGUE_RELAX, FATIGUE_RELAX, GWidth - 2, -1);
+			DrawSeb(g, w / 2 - GWidth / 2 + 1, h / 2 - GHeight / 2 + GTop, resCom_.seb[10], resCom_.img, 0, 1000, 1000, GWidth - 2, -1);
 			
-			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(EVENT_START_SIGHTSEEING, EVENT_PLANET_LEVELUP8, 242));
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(140, 175, 242));
 			// Two one-pixel lines, 16 px below the window top, separate the title bar from the
 			// body.
 			g.FillRect((float) (w / 2 - GWidth / 2 + 1), (float) (h / 2 - GHeight / 2 + GTop + 16), (float) (GWidth - 2), (float) 1);
@@ -418,16 +418,16 @@ namespace main
 			return DrawSeb(g, x, y, seb, imgs, frame, w1000, h1000, -1, -1);
 		}
 		/// <summary>
-		/// w1000 and h1000 scale each sprite out of FATIGUE_RELAX after clamping into
-		/// 0..FATIGUE_RELAX; zero on either axis draws nothing. maxWidth or maxHeight of -1 keeps
+		/// w1000 and h1000 scale each sprite out of 1000 after clamping into
+		/// 0..1000; zero on either axis draws nothing. maxWidth or maxHeight of -1 keeps
 		/// the sprite's own size. Returns the rightmost x reached, or x when nothing is drawn.
 		/// </summary>
 		public int DrawSeb(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, kairo.unity.ui.Image[] imgs, int frame, int w1000, int h1000, int maxWidth, int maxHeight)
 		{
 			int maxX = x;
 			
-			w1000 = Clamp(w1000, 0, FATIGUE_RELAX);
-			h1000 = Clamp(h1000, 0, FATIGUE_RELAX);
+			w1000 = Clamp(w1000, 0, 1000);
+			h1000 = Clamp(h1000, 0, 1000);
 			if (w1000 <= 0 || h1000 <= 0)
 				return maxX;
 			
@@ -446,10 +446,9 @@ namespace main
 				}
 				
 				kairo.unity.ui.Image img = imgs[sp[1]];
-				// Example: if FATIGUE_RELAX were 1000, a 40-wide sprite at w1000 500 would draw 20
-				// wide.
-				g.DrawImage(img, (x + sp[6]), (y + sp[7]), sp[2], sp[3], (mWidth * w1000 / FATIGUE_RELAX), (mHeight * h1000 / FATIGUE_RELAX));
-				int rx = x + sp[6] + mWidth * w1000 / FATIGUE_RELAX;
+				// Example: a 40-wide sprite at w1000 500 draws 20 wide.
+				g.DrawImage(img, (x + sp[6]), (y + sp[7]), sp[2], sp[3], (mWidth * w1000 / 1000), (mHeight * h1000 / 1000));
+				int rx = x + sp[6] + mWidth * w1000 / 1000;
 				if (maxX < rx)
 				{
 					maxX = rx;

@@ -16,11 +16,11 @@ namespace main {
       if (maximum < largeChange - 1) {
         maximum = largeChange - 1;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x + 1, y, 1, h - 2);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y, w, 1);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y - 1 + h - 2, w, 1);
       if (maximum < 0) {
         maximum = 0;
@@ -36,9 +36,9 @@ namespace main {
       if (hh <= 0) {
         return;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, yy, w, hh);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x, yy, 1, 1);
       g.FillRect(x + w - 1, yy, 1, 1);
       g.FillRect(x, yy + hh - 1, 1, 1);
@@ -54,13 +54,13 @@ namespace main {
       if (maximum < largeChange - 1) {
         maximum = largeChange - 1;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_LEVEL, EVENT_PLANET_LEVELUP2, 255));
+      g.SetColor(Graphics.GetColorOfRGB(97, 169, 255));
       g.FillRect(x, y - 1, w + 2, h + 2);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x + 1, y, 1, h - 2);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y, w, 1);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y - 1 + h - 2, w, 1);
       if (maximum < 0) {
         maximum = 0;
@@ -73,9 +73,9 @@ namespace main {
       if (hh <= 0) {
         return;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, yy, w, hh);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x, yy, 1, 1);
       g.FillRect(x + w - 1, yy, 1, 1);
       g.FillRect(x, yy + hh - 1, 1, 1);
@@ -87,11 +87,11 @@ namespace main {
       if (maximum < largeChange - 1) {
         maximum = largeChange - 1;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x, y + 1, w - 2, 1);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y, 1, h);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x - 1 + w - 2, y, 1, h);
       if (maximum < 0) {
         maximum = 0;
@@ -104,9 +104,9 @@ namespace main {
       if (ww <= 0) {
         return;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(xx, y, ww, h);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(xx, y, 1, 1);
       g.FillRect(xx, y + h - 1, 1, 1);
       g.FillRect(xx + ww - 1, y, 1, 1);
@@ -171,13 +171,13 @@ namespace main {
       int x = 0;
       int w = gameView.GetGameWidth();
       bool isPushed = false;
-      // Screens narrower than FRAME_TIME are scaled so a 240-wide layout fits. w is then treated
-      // as FRAME_TIME in local coordinates.
-      if (w < FRAME_TIME) {
+      // Screens narrower than 240 are scaled so a 240-wide layout fits. w is then treated as 240
+      // in local coordinates.
+      if (w < 240) {
         g.PushMatrix(Matrix.ScaleTemporary(w / 240f, w / 240f, 0, 0));
         g.BeginLocalCoordination(ref x, ref bottom);
         y = bottom;
-        w = FRAME_TIME;
+        w = 240;
         isPushed = true;
       }
       for (int i = 0; i < popupMessages_.Size(); i++) {
@@ -211,7 +211,7 @@ namespace main {
         y -= n;
       }
       int soft_w = gameView.GetSideSoftWidth();
-      int max_w = ClampMin(gameView.GetGameWidth(), FRAME_TIME + soft_w);
+      int max_w = ClampMin(gameView.GetGameWidth(), 240 + soft_w);
       int min_y = bottom - y + 30;
       if (GamePad.GetInstance().GetMode() == 2) {
         x += soft_w;
@@ -237,7 +237,7 @@ namespace main {
         DrawSebScale(g, paneWidth - 40, y, 40, -1, resCom_.seb[20], id, 200, -1,
             40, -1);
         DrawSebScale(g, x + 10, y, paneWidth - x - 50, -1, resCom_.seb[20], id, 10, -1,
-            WINDOW14_WIDTH, -1);
+            190, -1);
         string layout = "10,,+1";
         // Texts holding color tags longer than 32 characters beyond the tag allowance use the
         // smaller layout.
@@ -320,7 +320,7 @@ namespace main {
       }
       if ((anchor & 32) != 0) {
         y -= sprite_h / 2;
-      } else if ((anchor & RESCOM_SEB_VISITOR) != 0) {
+      } else if ((anchor & 64) != 0) {
         y -= sprite_h;
       }
       for (int i = 0; i < value.Length; i++) {
@@ -568,7 +568,7 @@ namespace main {
               haveChipModels_[s[1]]++;
               // The first-jizou follow-up fires only when neither event 184 nor EVENT_FIRST_JIZOU
               // has run. That keeps the two mutually exclusive.
-              if (chipModels_[s[1]].Check(FLAG_EXPL_VSCROLL) && !CheckAlreadyEvent(EVENT_FIRST_JIZOU) &&
+              if (chipModels_[s[1]].Check(2048) && !CheckAlreadyEvent(EVENT_FIRST_JIZOU) &&
                   !CheckAlreadyEvent(184)) {
                 if (s[1] == 138) {
                   ExecEvent(EVENT_FIRST_JIZOU, null);

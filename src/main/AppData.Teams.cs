@@ -720,7 +720,7 @@ namespace main {
 		public Graphics BeginTempRender(Graphics g) {
 			GameView game = GameView.GetInstance();
 			int hw = game.GetSideSoftWidth();
-			if (game.GetGameWidth() >= FRAME_TIME + hw * 2) {
+			if (game.GetGameWidth() >= 240 + hw * 2) {
 				return g;
 			}
 			int sx = game.GetSideSoftWidth();
@@ -738,7 +738,7 @@ namespace main {
 			int hw = game.GetSideSoftWidth();
 			// Uses the same test as BeginTempRender, so the pops here match its pushes only if the
 			// screen width does not change between the two calls.
-			if (game.GetGameWidth() >= FRAME_TIME + hw * 2) {
+			if (game.GetGameWidth() >= 240 + hw * 2) {
 				return g;
 			}
 			g.PopOrigin();
