@@ -580,7 +580,7 @@ namespace game {
 				planet.decimalFriendship_ -= max;
 				int rank = planet.GetFriendshipRank();
 				planet.FriendshipUp(1);
-				ap.AddEffectFriensship(chip.drawX_ + 20, chip.drawY_ - 10, 1, 10);
+				ap.AddEffectFriendship(chip.drawX_ + 20, chip.drawY_ - 10, 1, 10);
 				if (planet.GetFriendshipRank() > rank) {
 					ap.ExecEvent(AppData.EVENT_FRIEND_UP, planet.name_);
 				}

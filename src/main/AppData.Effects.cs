@@ -11,7 +11,7 @@ namespace main
     using System;
     public partial class AppData
     {
-        public void AddEffectFriensship(int x, int y, int value, int wait)
+        public void AddEffectFriendship(int x, int y, int value, int wait)
         {
             // The layout is {kind, x, y, timer, value}. The timer starts at -wait, which holds the
             // icon back for that many updates.
@@ -683,12 +683,12 @@ namespace main
             this.sysSave_.lngs[2] = score;
         }
         
-        public long GettMoneyNetHighScore()
+        public long GetMoneyNetHighScore()
         {
             return this.sysSave_.lngs[3];
         }
         
-        public void SettMoneyNetHighScore(long score)
+        public void SetMoneyNetHighScore(long score)
         {
             this.sysSave_.lngs[3] = score;
         }
