@@ -609,41 +609,41 @@ namespace main
             return this.getCellLocation_tmp;
         }
         
-        public int TransormTopViewX(int isoX, int isoY)
+        public int TransformTopViewX(int isoX, int isoY)
         {
-            // Converts isometric to top view, and TransormIsometricView is its inverse. Even
+            // Converts isometric to top view, and TransformIsometricView is its inverse. Even
             // values round-trip exactly: (4,2) goes to (8,0) and back to (4,2). Odd values lose a
             // half in isoX/2: (3,0) goes to (3,-1) and comes back as (2,0).
             return isoX + isoY * 2;
         }
         
-        public int TransormTopViewY(int isoX, int isoY)
+        public int TransformTopViewY(int isoX, int isoY)
         {
             return isoY - (isoX / 2);
         }
         
-        public int[] TransormTopView(int isoX, int isoY)
+        public int[] TransformTopView(int isoX, int isoY)
         {
-            this.transormTopView_tmp[0] = this.TransormTopViewX(isoX, isoY);
-            this.transormTopView_tmp[1] = this.TransormTopViewY(isoX, isoY);
-            return this.transormTopView_tmp;
+            this.transformTopView_tmp[0] = this.TransformTopViewX(isoX, isoY);
+            this.transformTopView_tmp[1] = this.TransformTopViewY(isoX, isoY);
+            return this.transformTopView_tmp;
         }
         
-        public int TransormIsometricViewX(int topX, int topY)
+        public int TransformIsometricViewX(int topX, int topY)
         {
             return topX / 2 - topY;
         }
         
-        public int TransormIsometricViewY(int topX, int topY)
+        public int TransformIsometricViewY(int topX, int topY)
         {
             return (topY + topX / 2) / 2;
         }
         
-        public int[] TransormIsometricView(int topX, int topY)
+        public int[] TransformIsometricView(int topX, int topY)
         {
-            this.transormIsometricView_tmp[0] = this.TransormIsometricViewX(topX, topY);
-            this.transormIsometricView_tmp[1] = this.TransormIsometricViewY(topX, topY);
-            return this.transormIsometricView_tmp;
+            this.transformIsometricView_tmp[0] = this.TransformIsometricViewX(topX, topY);
+            this.transformIsometricView_tmp[1] = this.TransformIsometricViewY(topX, topY);
+            return this.transformIsometricView_tmp;
         }
         
         public long IntsToLong(int hi, int lo)
@@ -936,35 +936,35 @@ namespace main
             // Finds a corner of the rectangle the two points span in top view. With side true it
             // combines point 2's top-view x with point 1's y; with false, point 1's x with point
             // 2's y. The corner is then mapped back to isometric.
-            int num = this.TransormTopViewX(x1, y1);
-            int num2 = this.TransormTopViewY(x1, y1);
-            int num3 = this.TransormTopViewX(x2, y2);
-            int num4 = this.TransormTopViewY(x2, y2);
+            int num = this.TransformTopViewX(x1, y1);
+            int num2 = this.TransformTopViewY(x1, y1);
+            int num3 = this.TransformTopViewX(x2, y2);
+            int num4 = this.TransformTopViewY(x2, y2);
             if (side)
             {
-                this.crossPointTmp_[0] = this.TransormIsometricViewX(num3, num2);
-                this.crossPointTmp_[1] = this.TransormIsometricViewY(num3, num2);
+                this.crossPointTmp_[0] = this.TransformIsometricViewX(num3, num2);
+                this.crossPointTmp_[1] = this.TransformIsometricViewY(num3, num2);
             }
             else
             {
-                this.crossPointTmp_[0] = this.TransormIsometricViewX(num, num4);
-                this.crossPointTmp_[1] = this.TransormIsometricViewY(num, num4);
+                this.crossPointTmp_[0] = this.TransformIsometricViewX(num, num4);
+                this.crossPointTmp_[1] = this.TransformIsometricViewY(num, num4);
             }
             return this.crossPointTmp_;
         }
         
         public int[][] GetCrossPoint(int x1, int y1, int x2, int y2)
         {
-            int num = this.TransormTopViewX(x1, y1);
-            int num2 = this.TransormTopViewY(x1, y1);
-            int num3 = this.TransormTopViewX(x2, y2);
-            int num4 = this.TransormTopViewY(x2, y2);
+            int num = this.TransformTopViewX(x1, y1);
+            int num2 = this.TransformTopViewY(x1, y1);
+            int num3 = this.TransformTopViewX(x2, y2);
+            int num4 = this.TransformTopViewY(x2, y2);
             // [0] is the side=true corner and [1] the side=false corner of the single-result
             // overload.
-            this.crossPoint2Tmp_[0][0] = this.TransormIsometricViewX(num3, num2);
-            this.crossPoint2Tmp_[0][1] = this.TransormIsometricViewY(num3, num2);
-            this.crossPoint2Tmp_[1][0] = this.TransormIsometricViewX(num, num4);
-            this.crossPoint2Tmp_[1][1] = this.TransormIsometricViewY(num, num4);
+            this.crossPoint2Tmp_[0][0] = this.TransformIsometricViewX(num3, num2);
+            this.crossPoint2Tmp_[0][1] = this.TransformIsometricViewY(num3, num2);
+            this.crossPoint2Tmp_[1][0] = this.TransformIsometricViewX(num, num4);
+            this.crossPoint2Tmp_[1][1] = this.TransformIsometricViewY(num, num4);
             return this.crossPoint2Tmp_;
         }
         

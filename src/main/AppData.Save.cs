@@ -56,8 +56,8 @@ namespace main {
 		private int[] getIsometricView_tmp;
 		private int[] getCellCenter_tmp;
 		private int[] getCellLocation_tmp;
-		private int[] transormTopView_tmp;
-		private int[] transormIsometricView_tmp;
+		private int[] transformTopView_tmp;
+		private int[] transformIsometricView_tmp;
 		private int[] crossPointTmp_;
 		private int[][] crossPoint2Tmp_;
 		private int[] rotatePoint_tmp;
@@ -100,8 +100,8 @@ namespace main {
 			getIsometricView_tmp = new int[2];
 			getCellCenter_tmp = new int[2];
 			getCellLocation_tmp = new int[2];
-			transormTopView_tmp = new int[2];
-			transormIsometricView_tmp = new int[2];
+			transformTopView_tmp = new int[2];
+			transformIsometricView_tmp = new int[2];
 			crossPointTmp_ = new int[2];
 			crossPoint2Tmp_ = new int[][] { new int[2], new int[2] };
 			rotatePoint_tmp = new int[2];
