@@ -276,14 +276,14 @@ namespace main
 			// line.
 			destructSmokes_.RemoveAllElements();
 		}
-		public void  DrawWindow(kairo.unity.ui.Graphics g, int GWidth, int GHeight, int GTop, System.String T_S)
+		public void  DrawWindow(kairo.unity.ui.Graphics g, int width, int height, int offsetY, System.String title)
 		{
-			DrawWindow(g, GWidth, GHeight, GTop, T_S, 120);
+			DrawWindow(g, width, height, offsetY, title, 120);
 		}
 		/// <summary>
 		/// center is the x at which the title text is centred; the two-argument form uses 120.
 		/// </summary>
-		public void  DrawWindow(kairo.unity.ui.Graphics g, int GWidth, int GHeight, int GTop, System.String T_S, int center)
+		public void  DrawWindow(kairo.unity.ui.Graphics g, int width, int height, int offsetY, System.String title, int center)
 		{
 			kairo.unity.ui.Font fontSave = g.GetFont(null);
 			
@@ -293,52 +293,52 @@ namespace main
 			int h = 240;
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(27, 91, 167));
-			g.DrawRect((float) (w / 2 - GWidth / 2 - 1), (float) (h / 2 - GHeight / 2 - 1 + GTop - 1), (float) (GWidth + 1), (float) (GHeight + 2));
+			g.DrawRect((float) (w / 2 - width / 2 - 1), (float) (h / 2 - height / 2 - 1 + offsetY - 1), (float) (width + 1), (float) (height + 2));
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(174, 206, 255));
-			g.FillRect((float) (w / 2 - GWidth / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop), (float) GWidth, (float) (GHeight - 1));
+			g.FillRect((float) (w / 2 - width / 2), (float) (h / 2 - height / 2 - 1 + offsetY), (float) width, (float) (height - 1));
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(100, 167, 239));
-			g.DrawRect((float) (w / 2 - GWidth / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop), (float) (GWidth - 1), (float) GHeight);
+			g.DrawRect((float) (w / 2 - width / 2), (float) (h / 2 - height / 2 - 1 + offsetY), (float) (width - 1), (float) height);
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(174, 206, 255));
-			g.DrawRect((float) (w / 2 - GWidth / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop), (float) (GWidth - 2), (float) (GHeight - 1));
+			g.DrawRect((float) (w / 2 - width / 2), (float) (h / 2 - height / 2 - 1 + offsetY), (float) (width - 2), (float) (height - 1));
 			
-			// The title bar sprite is drawn full height but stretched to GWidth - 2 wide.
-			DrawSeb(g, w / 2 - GWidth / 2 + 1, h / 2 - GHeight / 2 + GTop, resCom_.seb[10], resCom_.img, 0, 1000, 1000, GWidth - 2, -1);
+			// The title bar sprite is drawn full height but stretched to width - 2 wide.
+			DrawSeb(g, w / 2 - width / 2 + 1, h / 2 - height / 2 + offsetY, resCom_.seb[10], resCom_.img, 0, 1000, 1000, width - 2, -1);
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(140, 175, 242));
 			// Two one-pixel lines, 16 px below the window top, separate the title bar from the
 			// body.
-			g.FillRect((float) (w / 2 - GWidth / 2 + 1), (float) (h / 2 - GHeight / 2 + GTop + 16), (float) (GWidth - 2), (float) 1);
+			g.FillRect((float) (w / 2 - width / 2 + 1), (float) (h / 2 - height / 2 + offsetY + 16), (float) (width - 2), (float) 1);
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(192, 218, 195));
-			g.FillRect((float) (w / 2 - GWidth / 2 + 1), (float) (h / 2 - GHeight / 2 + GTop + 16 + 1), (float) (GWidth - 2), (float) 1);
+			g.FillRect((float) (w / 2 - width / 2 + 1), (float) (h / 2 - height / 2 + offsetY + 16 + 1), (float) (width - 2), (float) 1);
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
-			g.DrawString(T_S, (float) (center - fontSave.StringWidth(T_S) / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop + 3));
+			g.DrawString(title, (float) (center - fontSave.StringWidth(title) / 2), (float) (h / 2 - height / 2 - 1 + offsetY + 3));
 		}
 		
-		public void  DrawBox(kairo.unity.ui.Graphics g, int BoxX1, int BoxY1, int BoxX2, int BoxY2)
+		public void  DrawBox(kairo.unity.ui.Graphics g, int left, int top, int right, int bottom)
 		{
-			DrawBox(g, BoxX1, BoxY1, BoxX2, BoxY2, 0);
+			DrawBox(g, left, top, right, bottom, 0);
 		}
 		/// <summary>
 		/// head is the first of four consecutive corner frames, drawn in the order top-left,
 		/// top-right, bottom-right, bottom-left.
 		/// </summary>
-		public void  DrawBox(kairo.unity.ui.Graphics g, int BoxX1, int BoxY1, int BoxX2, int BoxY2, int head)
+		public void  DrawBox(kairo.unity.ui.Graphics g, int left, int top, int right, int bottom, int head)
 		{
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(223, 238, 255));
-			g.FillRect(BoxX1, BoxY1, BoxX2 - BoxX1, BoxY2 - BoxY1);
+			g.FillRect(left, top, right - left, bottom - top);
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(223, 238, 255));
 			// Only the second colour takes effect; the first SetColor is overwritten.
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(128, 184, 255));
-			g.DrawRect((BoxX1 + 1), (BoxY1 + 1), (BoxX2 - BoxX1 - 3), (BoxY2 - BoxY1 - 3));
+			g.DrawRect((left + 1), (top + 1), (right - left - 3), (bottom - top - 3));
 			
-			resCom_.seb[3].DrawFrame(g, BoxX1, BoxY1, resCom_.img, head, -1);
-			resCom_.seb[3].DrawFrame(g, BoxX2, BoxY1, resCom_.img, head + 1, -1);
-			resCom_.seb[3].DrawFrame(g, BoxX2, BoxY2, resCom_.img, head + 2, -1);
-			resCom_.seb[3].DrawFrame(g, BoxX1, BoxY2, resCom_.img, head + 3, -1);
+			resCom_.seb[3].DrawFrame(g, left, top, resCom_.img, head, -1);
+			resCom_.seb[3].DrawFrame(g, right, top, resCom_.img, head + 1, -1);
+			resCom_.seb[3].DrawFrame(g, right, bottom, resCom_.img, head + 2, -1);
+			resCom_.seb[3].DrawFrame(g, left, bottom, resCom_.img, head + 3, -1);
 		}
 		/// <summary>
 		/// Straight edges stop r short of each corner and the quarter arcs fill the gaps. r should
