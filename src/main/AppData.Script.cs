@@ -555,8 +555,8 @@ namespace main {
               save_.ints[18] |= 8;
               techniqueLevel_[s[1]] = s[2];
               ExecEvent(EVENT_TEC_GET, techniqueData_[s[1]].name_ + "\t" + s[2]);
-              if (!CheckAlreadyEvent(160)) {
-                ExecEvent(160, null);
+              if (!CheckAlreadyEvent(EVENT_FIRST_TECHNIQUE)) {
+                ExecEvent(EVENT_FIRST_TECHNIQUE, null);
               }
               break;
             }
@@ -566,14 +566,14 @@ namespace main {
               }
               findChipModels_[s[1]] = true;
               haveChipModels_[s[1]]++;
-              // The first-jizou follow-up fires only when neither event 184 nor EVENT_FIRST_JIZOU
+              // The first-jizou follow-up fires only when neither EVENT_FIRST_YATAI nor EVENT_FIRST_JIZOU
               // has run. That keeps the two mutually exclusive.
               if (chipModels_[s[1]].Check(2048) && !CheckAlreadyEvent(EVENT_FIRST_JIZOU) &&
-                  !CheckAlreadyEvent(184)) {
-                if (s[1] == 138) {
+                  !CheckAlreadyEvent(EVENT_FIRST_YATAI)) {
+                if (s[1] == CHIP_JIZOU) {
                   ExecEvent(EVENT_FIRST_JIZOU, null);
-                } else if (s[1] == 143) {
-                  ExecEvent(184, null);
+                } else if (s[1] == CHIP_YATAI) {
+                  ExecEvent(EVENT_FIRST_YATAI, null);
                 }
               }
               // The unit popup is shown unless a third operand is present and not 1.
@@ -641,7 +641,7 @@ namespace main {
             }
           case 25: {   //　探索レベル伸ばす
               save_.ints[12] += s[1];
-              ExecEvent(143, JString.ValueOf(save_.ints[12]));
+              ExecEvent(EVENT_ROCKET_CAPACITY_UP, JString.ValueOf(save_.ints[12]));
               break;
             }
           // These cases dereference team without a null check. They assume a dispatch team exists,
@@ -652,7 +652,7 @@ namespace main {
                 ExecEvent(EVENT_EXPLORE_SPEED_UP, null);
               } else {
                 team.exploreSpeedRatio_ = 50;
-                ExecEvent(149, null);
+                ExecEvent(EVENT_EXPLORE_SPEED_DOWN, null);
               }
               break;
             }
@@ -685,7 +685,7 @@ namespace main {
                 Character chr = characters_[((JInteger)team.member_.ElementAt(j)).IntValue()];
                 chr.explorePower_ += s[1];
               }
-              ExecEvent(147, JString.ValueOf(s[1]));
+              ExecEvent(EVENT_EXPLORE_UP, JString.ValueOf(s[1]));
               break;
             }
           case 31: {
@@ -707,8 +707,8 @@ namespace main {
                 stock_[s[2]]++;
                 subForm.item_ = itemData_[s[2]];
                 ItemData item = itemData_[s[2]];
-                if (item.id_ == 65) {
-                  sysSave_.ints[13] = 1;
+                if (item.id_ == ITEM_CHIMPAN_SUIT) {
+                  sysSave_.ints[SYSSAVEI_TAKING_CHIMPAN] = 1;
                   // The system save flag is set first. Save failures are swallowed so the item
                   // grant still completes.
                   try {
@@ -716,8 +716,8 @@ namespace main {
                   } catch {
                   }
                 }
-                if (item.id_ == 66) {
-                  sysSave_.ints[12] = 1;
+                if (item.id_ == ITEM_KAIRO_SUIT) {
+                  sysSave_.ints[SYSSAVEI_TAKING_KAIRO] = 1;
                   try {
                     SaveSystem();
                   } catch {
@@ -725,7 +725,7 @@ namespace main {
                 }
               }
               Push(subForm);
-              if (!CheckAlreadyEvent(EVENT_FIRST_JIZOU) && !CheckAlreadyEvent(184) && s[1] == 0 && s[2] == 138) {
+              if (!CheckAlreadyEvent(EVENT_FIRST_JIZOU) && !CheckAlreadyEvent(EVENT_FIRST_YATAI) && s[1] == 0 && s[2] == CHIP_JIZOU) {
                 ExecEvent(EVENT_FIRST_JIZOU, null);
               }
               break;
