@@ -211,9 +211,9 @@ namespace main {
 		/// </summary>
 		public void NewGame(int slot, string planetName) {
 			currentSaveSlot_ = slot;
-			sysSave_.ints[10] = slot;
+			sysSave_.ints[SYSSAVEI_CURRENT_SAVE] = slot;
 			save_ = new Property(defSaveP_, defSaveI_, defSaveL_, defSaveS_, defSaveB_);
-			save_.strs[0] = planetName;
+			save_.strs[SAVES_NAME] = planetName;
 
 			JarInflater jar = new JarInflater(Storage.Read(3, false, "map.dat"));
 			try {
@@ -239,8 +239,8 @@ namespace main {
 				MapChip corner = map_.GetMapChipFromBlock(INIT_OPEN_BLOCK_X, INIT_OPEN_BLOCK_Y);
 				cursor = GetCellCenter(corner.xi_ + 1, corner.yi_ + 1);
 			}
-			save_.ints[14] = cursor[0];
-			save_.ints[15] = cursor[1];
+			save_.ints[SAVEI_CURSOR_X] = cursor[0];
+			save_.ints[SAVEI_CURSOR_Y] = cursor[1];
 
 			// 最初の住人はキャンプする
 			humans_ = new Vector();
@@ -318,69 +318,69 @@ namespace main {
 			for (int i = 0; i < characters_.Length; i++) {
 				characters_[i].Serialize(os);
 			}
-			save_.bins[6] = os.ToByteArray();
+			save_.bins[SAVEB_CHARAS] = os.ToByteArray();
 			saveLine_ = 1;
 			os = new ByteArrayOutputStream();
 			SerializeHumans(os, humans_);
-			save_.bins[0] = os.ToByteArray();
+			save_.bins[SAVEB_HUMANS] = os.ToByteArray();
 			saveLine_ = 2;
 			os = new ByteArrayOutputStream();
 			map_.Serialize(os);
-			save_.bins[4] = os.ToByteArray();
+			save_.bins[SAVEB_MAP] = os.ToByteArray();
 			saveLine_ = 3;
-			save_.pros[0].ints = eventNum_;
+			save_.pros[SAVEP_EVENT_NUM].ints = eventNum_;
 			os = new ByteArrayOutputStream();
 			StreamUtil.WriteInt(os, bullets_.Size());
 			for (int i = 0; i < bullets_.Size(); i++) {
 				((Bullet)bullets_.ElementAt(i)).Serialize(os);
 			}
-			save_.bins[5] = os.ToByteArray();
+			save_.bins[SAVEB_BULLETS] = os.ToByteArray();
 			saveLine_ = 4;
 			os = new ByteArrayOutputStream();
 			SerializeStock(os, stock_);
-			save_.bins[7] = os.ToByteArray();
-			save_.bins[8] = BooleanToSbyteArray(findItems_);
-			save_.bins[9] = BooleanToSbyteArray(researchItems_);
-			save_.bins[10] = BooleanToSbyteArray(makeEquips_);
-			save_.bins[11] = IntToSbyteArray(techniqueLevel_);
+			save_.bins[SAVEB_STOCK] = os.ToByteArray();
+			save_.bins[SAVEB_FIND_ITEMS] = BooleanToSbyteArray(findItems_);
+			save_.bins[SAVEB_RESEARCH_ITEMS] = BooleanToSbyteArray(researchItems_);
+			save_.bins[SAVEB_MAKE_EQUIPS] = BooleanToSbyteArray(makeEquips_);
+			save_.bins[SAVEB_TECHNIQUE_LEVEL] = IntToSbyteArray(techniqueLevel_);
 			saveLine_ = 5;
 			os = new ByteArrayOutputStream();
 			StreamUtil.WriteInt(os, delayEvents_.Size());
 			for (int i = 0; i < delayEvents_.Size(); i++) {
 				((DelayEvent)delayEvents_.ElementAt(i)).Serialize(os);
 			}
-			save_.bins[1] = os.ToByteArray();
-			save_.bins[2] = BooleanToSbyteArray(findChipModels_);
-			save_.bins[3] = IntToSbyteArray(haveChipModels_);
-			save_.bins[14] = IntToSbyteArray(chipVisitorsTotal_);
+			save_.bins[SAVEB_DELAY_EVENTS] = os.ToByteArray();
+			save_.bins[SAVEB_FIND_CHIPS] = BooleanToSbyteArray(findChipModels_);
+			save_.bins[SAVEB_HAVE_CHIPS] = IntToSbyteArray(haveChipModels_);
+			save_.bins[SAVEB_CHIP_VISITORS] = IntToSbyteArray(chipVisitorsTotal_);
 			saveLine_ = 6;
 			os = new ByteArrayOutputStream();
 			StreamUtil.WriteInt(os, planetData_.Length);
 			for (int i = 0; i < planetData_.Length; i++) {
 				planetData_[i].Serialize(os);
 			}
-			save_.bins[12] = os.ToByteArray();
+			save_.bins[SAVEB_COLONIES] = os.ToByteArray();
 			saveLine_ = 7;
 			os = new ByteArrayOutputStream();
 			StreamUtil.WriteInt(os, battleFieldData_.Length);
 			for (int i = 0; i < battleFieldData_.Length; i++) {
 				battleFieldData_[i].Serialize(os);
 			}
-			save_.bins[17] = os.ToByteArray();
+			save_.bins[SAVEB_BATTLE_FIELD] = os.ToByteArray();
 			saveLine_ = 8;
 			os = new ByteArrayOutputStream();
 			StreamUtil.WriteInt(os, dispatchTeam_.Size());
 			for (int i = 0; i < dispatchTeam_.Size(); i++) {
 				((DispatchTeam)dispatchTeam_.ElementAt(i)).Serialize(os);
 			}
-			save_.bins[13] = os.ToByteArray();
+			save_.bins[SAVEB_DISPATCH_TEAMS] = os.ToByteArray();
 			saveLine_ = 9;
 			os = new ByteArrayOutputStream();
 			StreamUtil.WriteInt(os, exploreData_.Length);
 			for (int i = 0; i < exploreData_.Length; i++) {
 				exploreData_[i].Serialize(os);
 			}
-			save_.bins[15] = os.ToByteArray();
+			save_.bins[SAVEB_EXPLORE_EVENT] = os.ToByteArray();
 			saveLine_ = 10;
 			os = new ByteArrayOutputStream();
 			StreamUtil.WriteInt(os, containers_.Size());
@@ -390,7 +390,7 @@ namespace main {
 					StreamUtil.WriteInt(os, datas[k]);
 				}
 			}
-			save_.bins[16] = os.ToByteArray();
+			save_.bins[SAVEB_CONTAINERS] = os.ToByteArray();
 			saveLine_ = 11;
 			os = new ByteArrayOutputStream();
 			for (int j = 0; j < recordReports_.Length; j++) {
@@ -400,26 +400,26 @@ namespace main {
 					}
 				}
 			}
-			save_.bins[19] = os.ToByteArray();
-			save_.bins[20] = BooleanToSbyteArray(newChipModels_);
-			save_.bins[21] = BooleanToSbyteArray(newDevelops_);
-			save_.bins[22] = BooleanToSbyteArray(newPlanets_);
-			save_.bins[23] = IntToSbyteArray(explorePlanetMember_);
-			save_.bins[25] = IntToSbyteArray(exploreBlockMember_);
-			save_.bins[24] = IntToSbyteArray(exploreMapChipMember_);
+			save_.bins[SAVEB_RECORD] = os.ToByteArray();
+			save_.bins[SAVEB_NEW_CHIP_MODELS] = BooleanToSbyteArray(newChipModels_);
+			save_.bins[SAVEB_NEW_DEVELOPS] = BooleanToSbyteArray(newDevelops_);
+			save_.bins[SAVEB_NEW_PLANETS] = BooleanToSbyteArray(newPlanets_);
+			save_.bins[SAVEB_PLANET_EXPLORE_MEMBER] = IntToSbyteArray(explorePlanetMember_);
+			save_.bins[SAVEB_BLOCK_EXPLORE_MEMBER] = IntToSbyteArray(exploreBlockMember_);
+			save_.bins[SAVEB_MAPCHIP_EXPLORE_MEMBER] = IntToSbyteArray(exploreMapChipMember_);
 			saveLine_ = 12;
 			int slot = currentSaveSlot_;
-			RecordStore.WriteRecord(0, (auto ? 3 : 1) + slot, save_.Save());
+			RecordStore.WriteRecord(RS_SYSTEM, (auto ? RSSYS_AUTO1 : RSSYS_SAVE1) + slot, save_.Save());
 			saveLine_ = 13;
-			sysSave_.ints[(auto ? 8 : 6) + slot] = save_.ints[0] * 10000 + save_.ints[1] * 100 + save_.ints[2];
-			sysSave_.strs[(auto ? 8 : 2) + slot] = save_.strs[0];
-			sysSave_.strs[(auto ? 10 : 4) + slot] = JString.ValueOf(save_.lngs[0]);
+			sysSave_.ints[(auto ? SYSSAVEI_AUTO1_DATE : SYSSAVEI_SAVE1_DATE) + slot] = save_.ints[0] * 10000 + save_.ints[1] * 100 + save_.ints[2];
+			sysSave_.strs[(auto ? SYSSAVES_AUTO1_NAME : SYSSAVES_SAVE1_NAME) + slot] = save_.strs[SAVES_NAME];
+			sysSave_.strs[(auto ? SYSSAVES_AUTO1_MONEY : SYSSAVES_SAVE1_MONEY) + slot] = JString.ValueOf(save_.lngs[SAVEL_MONEY]);
 			SaveSystem();
 			saveLine_ = 14;
 		}
 
 		public void SaveSystem() {
-			RecordStore.WriteRecord(0, 0, sysSave_.Save());
+			RecordStore.WriteRecord(RS_SYSTEM, RSSYS_SYSSAVE, sysSave_.Save());
 		}
 
 		/// <summary>
@@ -449,7 +449,7 @@ namespace main {
 			if (popup) {
 				AddPopupMessage(0, "『<co=000080>" + item.name_ + "</co>』を発見しました");
 			}
-			ExecuteScript(item.execsScript_, popup, save_.strs[0], 0);
+			ExecuteScript(item.execsScript_, popup, save_.strs[SAVES_NAME], 0);
 		}
 
 		public void SetResearchItem(int itemId, bool popup) {
@@ -597,13 +597,13 @@ namespace main {
 		public void StartRocket() {
 			MapChip chip = (MapChip)map_.modelTable_[CHIP_BASE].FirstElement();
 			chip.SetFrame(1);
-			save_.ints[4] = chip.drawX_ * 10000;
-			save_.ints[5] = chip.drawY_ * 10000;
-			save_.ints[6] = 0;
-			save_.ints[7] = 0;
-			save_.ints[8] = 0;
-			save_.ints[9] = 0;
-			save_.ints[10] = ROCKETMODE_START;
+			save_.ints[SAVEI_ROCKET_X] = chip.drawX_ * 10000;
+			save_.ints[SAVEI_ROCKET_Y] = chip.drawY_ * 10000;
+			save_.ints[SAVEI_ROCKET_HEIGHT] = 0;
+			save_.ints[SAVEI_ROCKET_VH] = 0;
+			save_.ints[SAVEI_ROCKET_WAIT] = 0;
+			save_.ints[SAVEI_ROCKET_FRAME] = 0;
+			save_.ints[SAVEI_ROCKET_MODE] = ROCKETMODE_START;
 		}
 
 		/// <summary>
@@ -612,13 +612,13 @@ namespace main {
 		/// </summary>
 		public void ReturnRocket() {
 			MapChip chip = (MapChip)map_.modelTable_[CHIP_BASE].FirstElement();
-			save_.ints[4] = chip.drawX_ * 10000;
-			save_.ints[5] = chip.drawY_ * 10000;
-			save_.ints[6] = save_.ints[5] + 1200000;
-			save_.ints[7] = -100000;
-			save_.ints[8] = 40;
-			save_.ints[9] = 0;
-			save_.ints[10] = ROCKETMODE_RETURN;
+			save_.ints[SAVEI_ROCKET_X] = chip.drawX_ * 10000;
+			save_.ints[SAVEI_ROCKET_Y] = chip.drawY_ * 10000;
+			save_.ints[SAVEI_ROCKET_HEIGHT] = save_.ints[SAVEI_ROCKET_Y] + 1200000;
+			save_.ints[SAVEI_ROCKET_VH] = -100000;
+			save_.ints[SAVEI_ROCKET_WAIT] = 40;
+			save_.ints[SAVEI_ROCKET_FRAME] = 0;
+			save_.ints[SAVEI_ROCKET_MODE] = ROCKETMODE_RETURN;
 		}
 
 		/// <summary>
