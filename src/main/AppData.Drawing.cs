@@ -11,18 +11,18 @@ namespace main
 			// The chosen slot is written into the system save before loading, so it is kept as the
 			// last slot even if the load below throws.
 			currentSaveSlot_ = slot;
-			sysSave_.ints[10] = slot;
+			sysSave_.ints[SYSSAVEI_CURRENT_SAVE] = slot;
 			SaveSystem();
 			
 			try
 			{
-				recordStore = kairo.unity.io.RecordStore.OpenRecordStore(0);
+				recordStore = kairo.unity.io.RecordStore.OpenRecordStore(RS_SYSTEM);
 				
 				int len;
 				// Record 0 is not read here; slots start at record 1 for manual saves and record 3
 				// for auto saves, so slot 0 reads record 1 manually or 3 automatically. Manual and
 				// auto slot ranges overlap if slot is 2 or more.
-				byte[] buf = kairo.unity.io.RecordStore.ReadRecord(0, (!auto?1:3) + currentSaveSlot_);
+				byte[] buf = kairo.unity.io.RecordStore.ReadRecord(RS_SYSTEM, (!auto?RSSYS_SAVE1:RSSYS_AUTO1) + currentSaveSlot_);
 				save_ = new kairo.unity.util.Property(defSaveP_, defSaveI_, defSaveL_, defSaveS_, defSaveB_);
 				save_.Load(buf);
 				// The record was read through the static ReadRecord, so the store opened above is
@@ -63,7 +63,7 @@ namespace main
 				// save written with another list length will misalign every later character.
 				characters_ = (data.Character[]) AdjustDataList(characters_, 2);
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[6]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_CHARAS]);
 				for (i = 0; i < characters_.Length; i++)
 				{
 					characters_[i].Deserialize(ins);
@@ -92,7 +92,7 @@ namespace main
 				// When this flag is 1, every type-0 character from index 2 on, except index 3, is
 				// overwritten with the reference human's stats and appearance. Skills are shared
 				// by reference, not copied. Flag bit 1 is cleared on the copy only.
-				if (save_.ints[37] == 1)
+				if (save_.ints[SAVEI_OMAKE_MODE] == 1)
 				{
 					for (int j = 2; j < characters_.Length; j++)
 					{
@@ -120,11 +120,11 @@ namespace main
 					}
 				}
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[0]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_HUMANS]);
 				humans_ = DeserializeHumans(ins);
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[4]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_MAP]);
 				map_.Deserialize(ins);
 				ins.Close();
 				
@@ -132,7 +132,7 @@ namespace main
 				// eventNum_ is sized from the current event table while the copy length comes from
 				// the save; a save with more entries than eventData_ makes Arraycopy throw, and
 				// fewer leaves the tail at zero.
-				java.lang.JSystem.Arraycopy(save_.pros[0].ints, 0, eventNum_, 0, save_.pros[0].ints.Length);
+				java.lang.JSystem.Arraycopy(save_.pros[SAVEP_EVENT_NUM].ints, 0, eventNum_, 0, save_.pros[SAVEP_EVENT_NUM].ints.Length);
 				// Deserialize2 is called only after the map and the human list are both loaded,
 				// since it runs as a second pass over every human.
 				for (int j = 0; j < humans_.Size(); j++)
@@ -145,7 +145,7 @@ namespace main
 				// bullets_ see the loaded list.
 				bullets_.RemoveAllElements();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[5]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_BULLETS]);
 				// Each list block starts with an int count followed by that many records; a count
 				// of 0 gives an empty list.
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
@@ -157,17 +157,17 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[7]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_STOCK]);
 				stock_ = DeserializeStock(ins);
 				ins.Close();
 				
-				findItems_ = SbyteArrayToBoolean(save_.bins[8], itemData_.Length); 
-				researchItems_ = SbyteArrayToBoolean(save_.bins[9], itemData_.Length); 
-				makeEquips_ = SbyteArrayToBoolean(save_.bins[10], itemData_.Length); 
-				techniqueLevel_ = SbyteArrayToInt(save_.bins[11], techniqueData_.Length); 
+				findItems_ = SbyteArrayToBoolean(save_.bins[SAVEB_FIND_ITEMS], itemData_.Length); 
+				researchItems_ = SbyteArrayToBoolean(save_.bins[SAVEB_RESEARCH_ITEMS], itemData_.Length); 
+				makeEquips_ = SbyteArrayToBoolean(save_.bins[SAVEB_MAKE_EQUIPS], itemData_.Length); 
+				techniqueLevel_ = SbyteArrayToInt(save_.bins[SAVEB_TECHNIQUE_LEVEL], techniqueData_.Length); 
 				
 				delayEvents_ = new java.util.Vector();
-				ins = new java.io.ByteArrayInputStream(save_.bins[1]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_DELAY_EVENTS]);
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				for (int j = 0; j < len; j++)
 				{
@@ -177,11 +177,11 @@ namespace main
 				}
 				ins.Close();
 				
-				findChipModels_ = SbyteArrayToBoolean(save_.bins[2], chipModels_.Length); 
-				haveChipModels_ = SbyteArrayToInt(save_.bins[3], chipModels_.Length);
-				chipVisitorsTotal_ = SbyteArrayToInt(save_.bins[14], chipModels_.Length);
+				findChipModels_ = SbyteArrayToBoolean(save_.bins[SAVEB_FIND_CHIPS], chipModels_.Length); 
+				haveChipModels_ = SbyteArrayToInt(save_.bins[SAVEB_HAVE_CHIPS], chipModels_.Length);
+				chipVisitorsTotal_ = SbyteArrayToInt(save_.bins[SAVEB_CHIP_VISITORS], chipModels_.Length);
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[12]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_COLONIES]);
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				// No bound against planetData_.Length here, unlike the explore loop below; a
 				// stored count larger than the table throws IndexOutOfRange.
@@ -191,7 +191,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[17]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_BATTLE_FIELD]);
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				for (int j = 0; j < len; j++)
 				{
@@ -199,7 +199,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[13]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_DISPATCH_TEAMS]);
 				dispatchTeam_ = new java.util.Vector();
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				for (int j = 0; j < len; j++)
@@ -210,7 +210,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[15]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_EXPLORE_EVENT]);
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				// Extra stored explore entries beyond exploreData_.Length are not read, and the
 				// rest of this stream is dropped.
@@ -220,7 +220,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[16]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_CONTAINERS]);
 				containers_ = new java.util.Vector();
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				for (int j = 0; j < len; j++)
@@ -235,7 +235,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[19]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_RECORD]);
 				// The reports are a fixed 3 x 2 x 9 grid of longs, 54 values read with no count
 				// prefix, so the stored block must match this shape.
 				recordReports_ = java.util.JTool.MakeArray<long[][][]>(new int[] { 3, 2, 9 });
@@ -251,15 +251,15 @@ namespace main
 				}
 				ins.Close();
 				
-				newChipModels_ = SbyteArrayToBoolean(save_.bins[20], chipModels_.Length);
-				newDevelops_ = SbyteArrayToBoolean(save_.bins[21], itemData_.Length);
-				newPlanets_ = SbyteArrayToBoolean(save_.bins[22], planetData_.Length);
+				newChipModels_ = SbyteArrayToBoolean(save_.bins[SAVEB_NEW_CHIP_MODELS], chipModels_.Length);
+				newDevelops_ = SbyteArrayToBoolean(save_.bins[SAVEB_NEW_DEVELOPS], itemData_.Length);
+				newPlanets_ = SbyteArrayToBoolean(save_.bins[SAVEB_NEW_PLANETS], planetData_.Length);
 				
 				// Bins 23, 25 and 24 are read in that order on purpose; the index does not follow
 				// the field order.
-				explorePlanetMember_ = SbyteArrayToInt(save_.bins[23], characters_.Length);
-				exploreBlockMember_ = SbyteArrayToInt(save_.bins[25], characters_.Length);
-				exploreMapChipMember_ = SbyteArrayToInt(save_.bins[24], characters_.Length);
+				explorePlanetMember_ = SbyteArrayToInt(save_.bins[SAVEB_PLANET_EXPLORE_MEMBER], characters_.Length);
+				exploreBlockMember_ = SbyteArrayToInt(save_.bins[SAVEB_BLOCK_EXPLORE_MEMBER], characters_.Length);
+				exploreMapChipMember_ = SbyteArrayToInt(save_.bins[SAVEB_MAPCHIP_EXPLORE_MEMBER], characters_.Length);
 			}
 			finally
 			{
