@@ -29,7 +29,7 @@ namespace main
 				// closed here; clearing the reference keeps the finally blocks from closing it again.
 				recordStore.CloseRecordStore();
 				recordStore = null;
-				kairo.unity.util.JarInflater jar = (kairo.unity.util.JarInflater) null;
+				kairo.unity.util.JarInflater jar = null;
 				try
 				{
 					jar = new kairo.unity.util.JarInflater(kairo.unity.io.Storage.Read(3, false, "map.dat"));
@@ -411,7 +411,7 @@ namespace main
 		public bool IsTopForm(kairo.unity.form.FormBase formBase)
 		{
 			form.FormManager fm = form.FormManager.GetInstance();
-			return (object) formBase == (object) fm.GetTopForm();
+			return formBase == fm.GetTopForm();
 		}
 		public int DrawSeb(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, kairo.unity.ui.Image[] imgs, int frame, int w1000, int h1000)
 		{

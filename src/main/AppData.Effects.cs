@@ -349,7 +349,7 @@ namespace main
         /// </summary>
         public void SerializeHumans(OutputStream os, Vector humans)
         {
-            if (humans == (Vector)null)
+            if (humans == null)
             {
                 StreamUtil.WriteInt(os, -1);
             }
@@ -463,7 +463,7 @@ namespace main
             for (int i = 0; i < num; ++i)
             {
                 int num2 = StreamUtil.ReadByte(stream);
-                array[num2] = (int)StreamUtil.ReadShort(stream);
+                array[num2] = StreamUtil.ReadShort(stream);
             }
             return array;
         }
@@ -706,7 +706,7 @@ namespace main
         
         public void SendSaveData(string text, int type)
         {
-            text = "dev=" + this.platform_ + "\nver" + 200 + "\n" + text;
+            text = "dev=" + this.platform_ + "\nver" + APPLI_VERSION + "\n" + text;
             Canvas instance = Canvas.GetInstance();
             AppData instance2 = AppData.GetInstance();
             instance.SetSoftLabel(0, string.Empty);
@@ -804,7 +804,7 @@ namespace main
                                     recordStore.CloseRecordStore();
                             }
                         }
-                        string url = AppData.URL + "save.php?uid=NULLGWDOCOMO&gm=19&ver=" + 200;
+                        string url = AppData.URL + "save.php?uid=NULLGWDOCOMO&gm=19&ver=" + APPLI_VERSION;
                         int num = 0xc800;
                         // Part 0 holds the text header. The data follows in chunks of 0xc800
                         // (51200) bytes. For example, 120000 bytes makes (120000+51199)/51200 = 3
