@@ -150,8 +150,8 @@ namespace main {
 
     public void RemovePopupMessages(int key) {
       for (int i = popupMessages_.Size() - 1; i >= 0; i--) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         if (buffer[3] == key) {
           popupMessages_.RemoveElementAt(i);
         }
@@ -181,8 +181,8 @@ namespace main {
         isPushed = true;
       }
       for (int i = 0; i < popupMessages_.Size(); i++) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         if (buffer[4] > 0) {
           continue;
         }
@@ -223,13 +223,13 @@ namespace main {
         padding = 1;
       }
       for (int i = popupMessages_.Size() - 1; i >= 0; i--) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         if (buffer[4] > 0) {
           continue;
         }
         int id = buffer[1];
-        TextLayout tl = (TextLayout)@object[0];
+        TextLayout tl = (TextLayout)entry[0];
         if (ww[i] <= 0) {
           continue;
         }
@@ -265,8 +265,8 @@ namespace main {
     public void UpdatePopupMessage() {
       // The loop runs in reverse so RemoveElementAt does not skip entries.
       for (int i = popupMessages_.Size() - 1; i >= 0; i--) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         --buffer[4];
         if (buffer[4] > 0) {
           continue;
@@ -285,10 +285,10 @@ namespace main {
     /// </summary>
     public object[] GetPopupMessage(int key) {
       for (int i = popupMessages_.Size() - 1; i >= 0; i--) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         if (buffer[3] == key) {
-          return @object;
+          return entry;
         }
       }
       return null;
