@@ -575,14 +575,14 @@ namespace main
 			}
 			// The weapon frame is read from column 2 of layer 0 at first and from column 3 after
 			// the first weapon layer, or from column 3 at once when drawing starts past layer 0.
-			int headLayer = 2;
+			int weaponFrameColumn = 2;
 			if (startLayer == 0)
 			{
-				headLayer = 2;
+				weaponFrameColumn = 2;
 			}
 			else
 			{
-				headLayer = 3;
+				weaponFrameColumn = 3;
 			}
 			for (int i = 0; i < layerLength; i++)
 			{
@@ -616,13 +616,13 @@ namespace main
 							}
 							if (reverse)
 							{
-								DrawSebReverse(g, x - sp[6], y + sp[7], resWeapon_.seb[itemData_[chara.weapon_].data_[0]], spEd[0][headLayer], resWeapon_.img);
+								DrawSebReverse(g, x - sp[6], y + sp[7], resWeapon_.seb[itemData_[chara.weapon_].data_[0]], spEd[0][weaponFrameColumn], resWeapon_.img);
 							}
 							else
 							{
-								resWeapon_.DrawSeb(g, x + sp[6], y + sp[7], itemData_[chara.weapon_].data_[0], spEd[0][headLayer]);
+								resWeapon_.DrawSeb(g, x + sp[6], y + sp[7], itemData_[chara.weapon_].data_[0], spEd[0][weaponFrameColumn]);
 							}
-							headLayer = 3;
+							weaponFrameColumn = 3;
 							continue;
 						}
 						else if (imgId >= 3)
