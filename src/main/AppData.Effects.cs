@@ -708,7 +708,6 @@ namespace main
         {
             text = "dev=" + this.platform_ + "\nver" + APPLI_VERSION + "\n" + text;
             Canvas instance = Canvas.GetInstance();
-            AppData instance2 = AppData.GetInstance();
             instance.SetSoftLabel(0, string.Empty);
             instance.SetSoftLabel(1, string.Empty);
             JCalendar instance3 = JCalendar.GetInstance();

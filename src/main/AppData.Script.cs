@@ -783,7 +783,6 @@ namespace main {
     /// </summary>
     public bool CheckTermScript(int[] terms) {
       long value = 0;
-      value = 0;
       int[] term = terms;
       int type = term[1];
       int j = 2;
