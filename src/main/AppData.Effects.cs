@@ -744,22 +744,22 @@ namespace main
             bool flag = false;
             // State 0 waits on the prompt screen for key pulse 0x100000, and state 1 performs the
             // upload. Draw() also checks that pulse in state 0.
-            this.sendState_ = 0;
+            this.sendState_ = SENDSTATE_WAIT;
             instance.ClearKeyBuffer();
             while (true)
             {
                 instance.DecideKeyState();
                 try
                 {
-                    if (this.sendState_ == 0)
+                    if (this.sendState_ == SENDSTATE_WAIT)
                     {
                         this.Draw();
                         if (instance.CheckKeyPulse(0x100000))
                         {
-                            this.sendState_ = 1;
+                            this.sendState_ = SENDSTATE_CONNECTING;
                         }
                     }
-                    else if (this.sendState_ == 1)
+                    else if (this.sendState_ == SENDSTATE_CONNECTING)
                     {
                         this.Draw();
                         byte[] data = null;
@@ -893,7 +893,7 @@ namespace main
         private void Draw()
         {
             Canvas instance = Canvas.GetInstance();
-            if (this.sendState_ == 0)
+            if (this.sendState_ == SENDSTATE_WAIT)
             {
                 Graphics graphics = instance.BeginPaint();
                 Font font = graphics.GetFont(null);
@@ -905,10 +905,10 @@ namespace main
                 instance.EndPaint();
                 if (instance.CheckKeyPulse(0x100000))
                 {
-                    this.sendState_ = 1;
+                    this.sendState_ = SENDSTATE_CONNECTING;
                 }
             }
-            else if (this.sendState_ == 1)
+            else if (this.sendState_ == SENDSTATE_CONNECTING)
             {
                 Graphics graphics2 = instance.BeginPaint();
                 Font font2 = graphics2.GetFont(null);
