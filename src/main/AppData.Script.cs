@@ -16,11 +16,11 @@ namespace main {
       if (maximum < largeChange - 1) {
         maximum = largeChange - 1;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x + 1, y, 1, h - 2);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y, w, 1);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y - 1 + h - 2, w, 1);
       if (maximum < 0) {
         maximum = 0;
@@ -36,9 +36,9 @@ namespace main {
       if (hh <= 0) {
         return;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, yy, w, hh);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x, yy, 1, 1);
       g.FillRect(x + w - 1, yy, 1, 1);
       g.FillRect(x, yy + hh - 1, 1, 1);
@@ -54,13 +54,13 @@ namespace main {
       if (maximum < largeChange - 1) {
         maximum = largeChange - 1;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_LEVEL, EVENT_PLANET_LEVELUP2, 255));
+      g.SetColor(Graphics.GetColorOfRGB(97, 169, 255));
       g.FillRect(x, y - 1, w + 2, h + 2);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x + 1, y, 1, h - 2);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y, w, 1);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y - 1 + h - 2, w, 1);
       if (maximum < 0) {
         maximum = 0;
@@ -73,25 +73,25 @@ namespace main {
       if (hh <= 0) {
         return;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, yy, w, hh);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x, yy, 1, 1);
       g.FillRect(x + w - 1, yy, 1, 1);
       g.FillRect(x, yy + hh - 1, 1, 1);
       g.FillRect(x + w - 1, yy + hh - 1, 1, 1);
     }
 
-    public void DrawHorizontallScroll(Graphics g, int x, int y, int w, int h,
+    public void DrawHorizontalScroll(Graphics g, int x, int y, int w, int h,
         int value, int maximum, int largeChange) {
       if (maximum < largeChange - 1) {
         maximum = largeChange - 1;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(x, y + 1, w - 2, 1);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x, y, 1, h);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(x - 1 + w - 2, y, 1, h);
       if (maximum < 0) {
         maximum = 0;
@@ -104,9 +104,9 @@ namespace main {
       if (ww <= 0) {
         return;
       }
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_MINI_BAR, 23, 216));
+      g.SetColor(Graphics.GetColorOfRGB(53, 23, 216));
       g.FillRect(xx, y, ww, h);
-      g.SetColor(Graphics.GetColorOfRGB(RESCOM_SEB_SMOKE, RESCOM_SEB_NUM15, 205));
+      g.SetColor(Graphics.GetColorOfRGB(78, 85, 205));
       g.FillRect(xx, y, 1, 1);
       g.FillRect(xx, y + h - 1, 1, 1);
       g.FillRect(xx + ww - 1, y, 1, 1);
@@ -150,8 +150,8 @@ namespace main {
 
     public void RemovePopupMessages(int key) {
       for (int i = popupMessages_.Size() - 1; i >= 0; i--) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         if (buffer[3] == key) {
           popupMessages_.RemoveElementAt(i);
         }
@@ -171,18 +171,18 @@ namespace main {
       int x = 0;
       int w = gameView.GetGameWidth();
       bool isPushed = false;
-      // Screens narrower than FRAME_TIME are scaled so a 240-wide layout fits. w is then treated
-      // as FRAME_TIME in local coordinates.
-      if (w < FRAME_TIME) {
+      // Screens narrower than 240 are scaled so a 240-wide layout fits. w is then treated as 240
+      // in local coordinates.
+      if (w < 240) {
         g.PushMatrix(Matrix.ScaleTemporary(w / 240f, w / 240f, 0, 0));
         g.BeginLocalCoordination(ref x, ref bottom);
         y = bottom;
-        w = FRAME_TIME;
+        w = 240;
         isPushed = true;
       }
       for (int i = 0; i < popupMessages_.Size(); i++) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         if (buffer[4] > 0) {
           continue;
         }
@@ -211,7 +211,7 @@ namespace main {
         y -= n;
       }
       int soft_w = gameView.GetSideSoftWidth();
-      int max_w = ClampMin(gameView.GetGameWidth(), FRAME_TIME + soft_w);
+      int max_w = ClampMin(gameView.GetGameWidth(), 240 + soft_w);
       int min_y = bottom - y + 30;
       if (GamePad.GetInstance().GetMode() == 2) {
         x += soft_w;
@@ -223,13 +223,13 @@ namespace main {
         padding = 1;
       }
       for (int i = popupMessages_.Size() - 1; i >= 0; i--) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         if (buffer[4] > 0) {
           continue;
         }
         int id = buffer[1];
-        TextLayout tl = (TextLayout)@object[0];
+        TextLayout tl = (TextLayout)entry[0];
         if (ww[i] <= 0) {
           continue;
         }
@@ -237,7 +237,7 @@ namespace main {
         DrawSebScale(g, paneWidth - 40, y, 40, -1, resCom_.seb[20], id, 200, -1,
             40, -1);
         DrawSebScale(g, x + 10, y, paneWidth - x - 50, -1, resCom_.seb[20], id, 10, -1,
-            WINDOW14_WIDTH, -1);
+            190, -1);
         string layout = "10,,+1";
         // Texts holding color tags longer than 32 characters beyond the tag allowance use the
         // smaller layout.
@@ -265,8 +265,8 @@ namespace main {
     public void UpdatePopupMessage() {
       // The loop runs in reverse so RemoveElementAt does not skip entries.
       for (int i = popupMessages_.Size() - 1; i >= 0; i--) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         --buffer[4];
         if (buffer[4] > 0) {
           continue;
@@ -285,10 +285,10 @@ namespace main {
     /// </summary>
     public object[] GetPopupMessage(int key) {
       for (int i = popupMessages_.Size() - 1; i >= 0; i--) {
-        object[] @object = (object[])popupMessages_.ElementAt(i);
-        int[] buffer = (int[])@object[1];
+        object[] entry = (object[])popupMessages_.ElementAt(i);
+        int[] buffer = (int[])entry[1];
         if (buffer[3] == key) {
-          return @object;
+          return entry;
         }
       }
       return null;
@@ -320,7 +320,7 @@ namespace main {
       }
       if ((anchor & 32) != 0) {
         y -= sprite_h / 2;
-      } else if ((anchor & RESCOM_SEB_VISITOR) != 0) {
+      } else if ((anchor & 64) != 0) {
         y -= sprite_h;
       }
       for (int i = 0; i < value.Length; i++) {
@@ -555,8 +555,8 @@ namespace main {
               save_.ints[18] |= 8;
               techniqueLevel_[s[1]] = s[2];
               ExecEvent(EVENT_TEC_GET, techniqueData_[s[1]].name_ + "\t" + s[2]);
-              if (!CheckAlreadyEvent(160)) {
-                ExecEvent(160, null);
+              if (!CheckAlreadyEvent(EVENT_FIRST_TECHNIQUE)) {
+                ExecEvent(EVENT_FIRST_TECHNIQUE, null);
               }
               break;
             }
@@ -566,14 +566,14 @@ namespace main {
               }
               findChipModels_[s[1]] = true;
               haveChipModels_[s[1]]++;
-              // The first-jizou follow-up fires only when neither event 184 nor EVENT_FIRST_JIZOU
+              // The first-jizou follow-up fires only when neither EVENT_FIRST_YATAI nor EVENT_FIRST_JIZOU
               // has run. That keeps the two mutually exclusive.
-              if (chipModels_[s[1]].Check(FLAG_EXPL_VSCROLL) && !CheckAlreadyEvent(EVENT_FIRST_JIZOU) &&
-                  !CheckAlreadyEvent(184)) {
-                if (s[1] == 138) {
+              if (chipModels_[s[1]].Check(2048) && !CheckAlreadyEvent(EVENT_FIRST_JIZOU) &&
+                  !CheckAlreadyEvent(EVENT_FIRST_YATAI)) {
+                if (s[1] == CHIP_JIZOU) {
                   ExecEvent(EVENT_FIRST_JIZOU, null);
-                } else if (s[1] == 143) {
-                  ExecEvent(184, null);
+                } else if (s[1] == CHIP_YATAI) {
+                  ExecEvent(EVENT_FIRST_YATAI, null);
                 }
               }
               // The unit popup is shown unless a third operand is present and not 1.
@@ -641,7 +641,7 @@ namespace main {
             }
           case 25: {   //　探索レベル伸ばす
               save_.ints[12] += s[1];
-              ExecEvent(143, JString.ValueOf(save_.ints[12]));
+              ExecEvent(EVENT_ROCKET_CAPACITY_UP, JString.ValueOf(save_.ints[12]));
               break;
             }
           // These cases dereference team without a null check. They assume a dispatch team exists,
@@ -652,7 +652,7 @@ namespace main {
                 ExecEvent(EVENT_EXPLORE_SPEED_UP, null);
               } else {
                 team.exploreSpeedRatio_ = 50;
-                ExecEvent(149, null);
+                ExecEvent(EVENT_EXPLORE_SPEED_DOWN, null);
               }
               break;
             }
@@ -685,7 +685,7 @@ namespace main {
                 Character chr = characters_[((JInteger)team.member_.ElementAt(j)).IntValue()];
                 chr.explorePower_ += s[1];
               }
-              ExecEvent(147, JString.ValueOf(s[1]));
+              ExecEvent(EVENT_EXPLORE_UP, JString.ValueOf(s[1]));
               break;
             }
           case 31: {
@@ -707,8 +707,8 @@ namespace main {
                 stock_[s[2]]++;
                 subForm.item_ = itemData_[s[2]];
                 ItemData item = itemData_[s[2]];
-                if (item.id_ == 65) {
-                  sysSave_.ints[13] = 1;
+                if (item.id_ == ITEM_CHIMPAN_SUIT) {
+                  sysSave_.ints[SYSSAVEI_TAKING_CHIMPAN] = 1;
                   // The system save flag is set first. Save failures are swallowed so the item
                   // grant still completes.
                   try {
@@ -716,8 +716,8 @@ namespace main {
                   } catch {
                   }
                 }
-                if (item.id_ == 66) {
-                  sysSave_.ints[12] = 1;
+                if (item.id_ == ITEM_KAIRO_SUIT) {
+                  sysSave_.ints[SYSSAVEI_TAKING_KAIRO] = 1;
                   try {
                     SaveSystem();
                   } catch {
@@ -725,7 +725,7 @@ namespace main {
                 }
               }
               Push(subForm);
-              if (!CheckAlreadyEvent(EVENT_FIRST_JIZOU) && !CheckAlreadyEvent(184) && s[1] == 0 && s[2] == 138) {
+              if (!CheckAlreadyEvent(EVENT_FIRST_JIZOU) && !CheckAlreadyEvent(EVENT_FIRST_YATAI) && s[1] == 0 && s[2] == CHIP_JIZOU) {
                 ExecEvent(EVENT_FIRST_JIZOU, null);
               }
               break;
@@ -783,7 +783,6 @@ namespace main {
     /// </summary>
     public bool CheckTermScript(int[] terms) {
       long value = 0;
-      value = 0;
       int[] term = terms;
       int type = term[1];
       int j = 2;

@@ -11,25 +11,25 @@ namespace main
 			// The chosen slot is written into the system save before loading, so it is kept as the
 			// last slot even if the load below throws.
 			currentSaveSlot_ = slot;
-			sysSave_.ints[10] = slot;
+			sysSave_.ints[SYSSAVEI_CURRENT_SAVE] = slot;
 			SaveSystem();
 			
 			try
 			{
-				recordStore = kairo.unity.io.RecordStore.OpenRecordStore(0);
+				recordStore = kairo.unity.io.RecordStore.OpenRecordStore(RS_SYSTEM);
 				
 				int len;
 				// Record 0 is not read here; slots start at record 1 for manual saves and record 3
 				// for auto saves, so slot 0 reads record 1 manually or 3 automatically. Manual and
 				// auto slot ranges overlap if slot is 2 or more.
-				byte[] buf = kairo.unity.io.RecordStore.ReadRecord(0, (!auto?1:3) + currentSaveSlot_);
+				byte[] buf = kairo.unity.io.RecordStore.ReadRecord(RS_SYSTEM, (!auto?RSSYS_SAVE1:RSSYS_AUTO1) + currentSaveSlot_);
 				save_ = new kairo.unity.util.Property(defSaveP_, defSaveI_, defSaveL_, defSaveS_, defSaveB_);
 				save_.Load(buf);
 				// The record was read through the static ReadRecord, so the store opened above is
 				// closed here; clearing the reference keeps the finally blocks from closing it again.
 				recordStore.CloseRecordStore();
 				recordStore = null;
-				kairo.unity.util.JarInflater jar = (kairo.unity.util.JarInflater) null;
+				kairo.unity.util.JarInflater jar = null;
 				try
 				{
 					jar = new kairo.unity.util.JarInflater(kairo.unity.io.Storage.Read(3, false, "map.dat"));
@@ -63,7 +63,7 @@ namespace main
 				// save written with another list length will misalign every later character.
 				characters_ = (data.Character[]) AdjustDataList(characters_, 2);
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[6]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_CHARAS]);
 				for (i = 0; i < characters_.Length; i++)
 				{
 					characters_[i].Deserialize(ins);
@@ -92,7 +92,7 @@ namespace main
 				// When this flag is 1, every type-0 character from index 2 on, except index 3, is
 				// overwritten with the reference human's stats and appearance. Skills are shared
 				// by reference, not copied. Flag bit 1 is cleared on the copy only.
-				if (save_.ints[37] == 1)
+				if (save_.ints[SAVEI_OMAKE_MODE] == 1)
 				{
 					for (int j = 2; j < characters_.Length; j++)
 					{
@@ -120,11 +120,11 @@ namespace main
 					}
 				}
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[0]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_HUMANS]);
 				humans_ = DeserializeHumans(ins);
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[4]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_MAP]);
 				map_.Deserialize(ins);
 				ins.Close();
 				
@@ -132,7 +132,7 @@ namespace main
 				// eventNum_ is sized from the current event table while the copy length comes from
 				// the save; a save with more entries than eventData_ makes Arraycopy throw, and
 				// fewer leaves the tail at zero.
-				java.lang.JSystem.Arraycopy(save_.pros[0].ints, 0, eventNum_, 0, save_.pros[0].ints.Length);
+				java.lang.JSystem.Arraycopy(save_.pros[SAVEP_EVENT_NUM].ints, 0, eventNum_, 0, save_.pros[SAVEP_EVENT_NUM].ints.Length);
 				// Deserialize2 is called only after the map and the human list are both loaded,
 				// since it runs as a second pass over every human.
 				for (int j = 0; j < humans_.Size(); j++)
@@ -145,7 +145,7 @@ namespace main
 				// bullets_ see the loaded list.
 				bullets_.RemoveAllElements();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[5]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_BULLETS]);
 				// Each list block starts with an int count followed by that many records; a count
 				// of 0 gives an empty list.
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
@@ -157,17 +157,17 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[7]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_STOCK]);
 				stock_ = DeserializeStock(ins);
 				ins.Close();
 				
-				findItems_ = SbyteArrayToBoolean(save_.bins[8], itemData_.Length); 
-				researchItems_ = SbyteArrayToBoolean(save_.bins[9], itemData_.Length); 
-				makeEquips_ = SbyteArrayToBoolean(save_.bins[10], itemData_.Length); 
-				techniqueLevel_ = SbyteArrayToInt(save_.bins[11], techniqueData_.Length); 
+				findItems_ = SbyteArrayToBoolean(save_.bins[SAVEB_FIND_ITEMS], itemData_.Length); 
+				researchItems_ = SbyteArrayToBoolean(save_.bins[SAVEB_RESEARCH_ITEMS], itemData_.Length); 
+				makeEquips_ = SbyteArrayToBoolean(save_.bins[SAVEB_MAKE_EQUIPS], itemData_.Length); 
+				techniqueLevel_ = SbyteArrayToInt(save_.bins[SAVEB_TECHNIQUE_LEVEL], techniqueData_.Length); 
 				
 				delayEvents_ = new java.util.Vector();
-				ins = new java.io.ByteArrayInputStream(save_.bins[1]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_DELAY_EVENTS]);
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				for (int j = 0; j < len; j++)
 				{
@@ -177,11 +177,11 @@ namespace main
 				}
 				ins.Close();
 				
-				findChipModels_ = SbyteArrayToBoolean(save_.bins[2], chipModels_.Length); 
-				haveChipModels_ = SbyteArrayToInt(save_.bins[3], chipModels_.Length);
-				chipVisitorsTotal_ = SbyteArrayToInt(save_.bins[14], chipModels_.Length);
+				findChipModels_ = SbyteArrayToBoolean(save_.bins[SAVEB_FIND_CHIPS], chipModels_.Length); 
+				haveChipModels_ = SbyteArrayToInt(save_.bins[SAVEB_HAVE_CHIPS], chipModels_.Length);
+				chipVisitorsTotal_ = SbyteArrayToInt(save_.bins[SAVEB_CHIP_VISITORS], chipModels_.Length);
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[12]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_COLONIES]);
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				// No bound against planetData_.Length here, unlike the explore loop below; a
 				// stored count larger than the table throws IndexOutOfRange.
@@ -191,7 +191,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[17]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_BATTLE_FIELD]);
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				for (int j = 0; j < len; j++)
 				{
@@ -199,7 +199,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[13]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_DISPATCH_TEAMS]);
 				dispatchTeam_ = new java.util.Vector();
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				for (int j = 0; j < len; j++)
@@ -210,7 +210,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[15]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_EXPLORE_EVENT]);
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				// Extra stored explore entries beyond exploreData_.Length are not read, and the
 				// rest of this stream is dropped.
@@ -220,7 +220,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[16]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_CONTAINERS]);
 				containers_ = new java.util.Vector();
 				len = kairo.unity.util.StreamUtil.ReadInt(ins);
 				for (int j = 0; j < len; j++)
@@ -235,7 +235,7 @@ namespace main
 				}
 				ins.Close();
 				
-				ins = new java.io.ByteArrayInputStream(save_.bins[19]);
+				ins = new java.io.ByteArrayInputStream(save_.bins[SAVEB_RECORD]);
 				// The reports are a fixed 3 x 2 x 9 grid of longs, 54 values read with no count
 				// prefix, so the stored block must match this shape.
 				recordReports_ = java.util.JTool.MakeArray<long[][][]>(new int[] { 3, 2, 9 });
@@ -251,15 +251,15 @@ namespace main
 				}
 				ins.Close();
 				
-				newChipModels_ = SbyteArrayToBoolean(save_.bins[20], chipModels_.Length);
-				newDevelops_ = SbyteArrayToBoolean(save_.bins[21], itemData_.Length);
-				newPlanets_ = SbyteArrayToBoolean(save_.bins[22], planetData_.Length);
+				newChipModels_ = SbyteArrayToBoolean(save_.bins[SAVEB_NEW_CHIP_MODELS], chipModels_.Length);
+				newDevelops_ = SbyteArrayToBoolean(save_.bins[SAVEB_NEW_DEVELOPS], itemData_.Length);
+				newPlanets_ = SbyteArrayToBoolean(save_.bins[SAVEB_NEW_PLANETS], planetData_.Length);
 				
 				// Bins 23, 25 and 24 are read in that order on purpose; the index does not follow
 				// the field order.
-				explorePlanetMember_ = SbyteArrayToInt(save_.bins[23], characters_.Length);
-				exploreBlockMember_ = SbyteArrayToInt(save_.bins[25], characters_.Length);
-				exploreMapChipMember_ = SbyteArrayToInt(save_.bins[24], characters_.Length);
+				explorePlanetMember_ = SbyteArrayToInt(save_.bins[SAVEB_PLANET_EXPLORE_MEMBER], characters_.Length);
+				exploreBlockMember_ = SbyteArrayToInt(save_.bins[SAVEB_BLOCK_EXPLORE_MEMBER], characters_.Length);
+				exploreMapChipMember_ = SbyteArrayToInt(save_.bins[SAVEB_MAPCHIP_EXPLORE_MEMBER], characters_.Length);
 			}
 			finally
 			{
@@ -276,69 +276,69 @@ namespace main
 			// line.
 			destructSmokes_.RemoveAllElements();
 		}
-		public void  DrawWindow(kairo.unity.ui.Graphics g, int GWidth, int GHeight, int GTop, System.String T_S)
+		public void  DrawWindow(kairo.unity.ui.Graphics g, int width, int height, int offsetY, System.String title)
 		{
-			DrawWindow(g, GWidth, GHeight, GTop, T_S, 120);
+			DrawWindow(g, width, height, offsetY, title, 120);
 		}
 		/// <summary>
 		/// center is the x at which the title text is centred; the two-argument form uses 120.
 		/// </summary>
-		public void  DrawWindow(kairo.unity.ui.Graphics g, int GWidth, int GHeight, int GTop, System.String T_S, int center)
+		public void  DrawWindow(kairo.unity.ui.Graphics g, int width, int height, int offsetY, System.String title, int center)
 		{
 			kairo.unity.ui.Font fontSave = g.GetFont(null);
 			
-			// Both width and height come from the same constant, so the window is centred in a
-			// square area of that size.
-			int w = AppData.FRAME_TIME;
-			int h = AppData.FRAME_TIME;
+			// Width and height are both 240, so the window is centred in a square area of that
+			// size.
+			int w = 240;
+			int h = 240;
 			
-			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(27, 91, EVENT_PLANET_LEVELUP));
-			g.DrawRect((float) (w / 2 - GWidth / 2 - 1), (float) (h / 2 - GHeight / 2 - 1 + GTop - 1), (float) (GWidth + 1), (float) (GHeight + 2));
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(27, 91, 167));
+			g.DrawRect((float) (w / 2 - width / 2 - 1), (float) (h / 2 - height / 2 - 1 + offsetY - 1), (float) (width + 1), (float) (height + 2));
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(174, 206, 255));
-			g.FillRect((float) (w / 2 - GWidth / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop), (float) GWidth, (float) (GHeight - 1));
+			g.FillRect((float) (w / 2 - width / 2), (float) (h / 2 - height / 2 - 1 + offsetY), (float) width, (float) (height - 1));
 			
-			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(100, EVENT_PLANET_LEVELUP, 239));
-			g.DrawRect((float) (w / 2 - GWidth / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop), (float) (GWidth - 1), (float) GHeight);
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(100, 167, 239));
+			g.DrawRect((float) (w / 2 - width / 2), (float) (h / 2 - height / 2 - 1 + offsetY), (float) (width - 1), (float) height);
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(174, 206, 255));
-			g.DrawRect((float) (w / 2 - GWidth / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop), (float) (GWidth - 2), (float) (GHeight - 1));
+			g.DrawRect((float) (w / 2 - width / 2), (float) (h / 2 - height / 2 - 1 + offsetY), (float) (width - 2), (float) (height - 1));
 			
-			// The title bar sprite is drawn full height but stretched to GWidth - 2 wide.
-			DrawSeb(g, w / 2 - GWidth / 2 + 1, h / 2 - GHeight / 2 + GTop, resCom_.seb[10], resCom_.img, 0, FATIGUE_RELAX, FATIGUE_RELAX, GWidth - 2, -1);
+			// The title bar sprite is drawn full height but stretched to width - 2 wide.
+			DrawSeb(g, w / 2 - width / 2 + 1, h / 2 - height / 2 + offsetY, resCom_.seb[10], resCom_.img, 0, 1000, 1000, width - 2, -1);
 			
-			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(EVENT_START_SIGHTSEEING, EVENT_PLANET_LEVELUP8, 242));
+			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(140, 175, 242));
 			// Two one-pixel lines, 16 px below the window top, separate the title bar from the
 			// body.
-			g.FillRect((float) (w / 2 - GWidth / 2 + 1), (float) (h / 2 - GHeight / 2 + GTop + 16), (float) (GWidth - 2), (float) 1);
+			g.FillRect((float) (w / 2 - width / 2 + 1), (float) (h / 2 - height / 2 + offsetY + 16), (float) (width - 2), (float) 1);
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(192, 218, 195));
-			g.FillRect((float) (w / 2 - GWidth / 2 + 1), (float) (h / 2 - GHeight / 2 + GTop + 16 + 1), (float) (GWidth - 2), (float) 1);
+			g.FillRect((float) (w / 2 - width / 2 + 1), (float) (h / 2 - height / 2 + offsetY + 16 + 1), (float) (width - 2), (float) 1);
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 255, 255));
-			g.DrawString(T_S, (float) (center - fontSave.StringWidth(T_S) / 2), (float) (h / 2 - GHeight / 2 - 1 + GTop + 3));
+			g.DrawString(title, (float) (center - fontSave.StringWidth(title) / 2), (float) (h / 2 - height / 2 - 1 + offsetY + 3));
 		}
 		
-		public void  DrawBox(kairo.unity.ui.Graphics g, int BoxX1, int BoxY1, int BoxX2, int BoxY2)
+		public void  DrawBox(kairo.unity.ui.Graphics g, int left, int top, int right, int bottom)
 		{
-			DrawBox(g, BoxX1, BoxY1, BoxX2, BoxY2, 0);
+			DrawBox(g, left, top, right, bottom, 0);
 		}
 		/// <summary>
 		/// head is the first of four consecutive corner frames, drawn in the order top-left,
 		/// top-right, bottom-right, bottom-left.
 		/// </summary>
-		public void  DrawBox(kairo.unity.ui.Graphics g, int BoxX1, int BoxY1, int BoxX2, int BoxY2, int head)
+		public void  DrawBox(kairo.unity.ui.Graphics g, int left, int top, int right, int bottom, int head)
 		{
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(223, 238, 255));
-			g.FillRect(BoxX1, BoxY1, BoxX2 - BoxX1, BoxY2 - BoxY1);
+			g.FillRect(left, top, right - left, bottom - top);
 			
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(223, 238, 255));
 			// Only the second colour takes effect; the first SetColor is overwritten.
 			g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(128, 184, 255));
-			g.DrawRect((BoxX1 + 1), (BoxY1 + 1), (BoxX2 - BoxX1 - 3), (BoxY2 - BoxY1 - 3));
+			g.DrawRect((left + 1), (top + 1), (right - left - 3), (bottom - top - 3));
 			
-			resCom_.seb[3].DrawFrame(g, BoxX1, BoxY1, resCom_.img, head, -1);
-			resCom_.seb[3].DrawFrame(g, BoxX2, BoxY1, resCom_.img, head + 1, -1);
-			resCom_.seb[3].DrawFrame(g, BoxX2, BoxY2, resCom_.img, head + 2, -1);
-			resCom_.seb[3].DrawFrame(g, BoxX1, BoxY2, resCom_.img, head + 3, -1);
+			resCom_.seb[3].DrawFrame(g, left, top, resCom_.img, head, -1);
+			resCom_.seb[3].DrawFrame(g, right, top, resCom_.img, head + 1, -1);
+			resCom_.seb[3].DrawFrame(g, right, bottom, resCom_.img, head + 2, -1);
+			resCom_.seb[3].DrawFrame(g, left, bottom, resCom_.img, head + 3, -1);
 		}
 		/// <summary>
 		/// Straight edges stop r short of each corner and the quarter arcs fill the gaps. r should
@@ -411,23 +411,23 @@ namespace main
 		public bool IsTopForm(kairo.unity.form.FormBase formBase)
 		{
 			form.FormManager fm = form.FormManager.GetInstance();
-			return (object) formBase == (object) fm.GetTopForm();
+			return formBase == fm.GetTopForm();
 		}
 		public int DrawSeb(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, kairo.unity.ui.Image[] imgs, int frame, int w1000, int h1000)
 		{
 			return DrawSeb(g, x, y, seb, imgs, frame, w1000, h1000, -1, -1);
 		}
 		/// <summary>
-		/// w1000 and h1000 scale each sprite out of FATIGUE_RELAX after clamping into
-		/// 0..FATIGUE_RELAX; zero on either axis draws nothing. maxWidth or maxHeight of -1 keeps
+		/// w1000 and h1000 scale each sprite out of 1000 after clamping into
+		/// 0..1000; zero on either axis draws nothing. maxWidth or maxHeight of -1 keeps
 		/// the sprite's own size. Returns the rightmost x reached, or x when nothing is drawn.
 		/// </summary>
 		public int DrawSeb(kairo.unity.ui.Graphics g, int x, int y, kairo.unity.ui.Seb seb, kairo.unity.ui.Image[] imgs, int frame, int w1000, int h1000, int maxWidth, int maxHeight)
 		{
 			int maxX = x;
 			
-			w1000 = Clamp(w1000, 0, FATIGUE_RELAX);
-			h1000 = Clamp(h1000, 0, FATIGUE_RELAX);
+			w1000 = Clamp(w1000, 0, 1000);
+			h1000 = Clamp(h1000, 0, 1000);
 			if (w1000 <= 0 || h1000 <= 0)
 				return maxX;
 			
@@ -446,10 +446,9 @@ namespace main
 				}
 				
 				kairo.unity.ui.Image img = imgs[sp[1]];
-				// Example: if FATIGUE_RELAX were 1000, a 40-wide sprite at w1000 500 would draw 20
-				// wide.
-				g.DrawImage(img, (x + sp[6]), (y + sp[7]), sp[2], sp[3], (mWidth * w1000 / FATIGUE_RELAX), (mHeight * h1000 / FATIGUE_RELAX));
-				int rx = x + sp[6] + mWidth * w1000 / FATIGUE_RELAX;
+				// Example: a 40-wide sprite at w1000 500 draws 20 wide.
+				g.DrawImage(img, (x + sp[6]), (y + sp[7]), sp[2], sp[3], (mWidth * w1000 / 1000), (mHeight * h1000 / 1000));
+				int rx = x + sp[6] + mWidth * w1000 / 1000;
 				if (maxX < rx)
 				{
 					maxX = rx;
@@ -576,14 +575,14 @@ namespace main
 			}
 			// The weapon frame is read from column 2 of layer 0 at first and from column 3 after
 			// the first weapon layer, or from column 3 at once when drawing starts past layer 0.
-			int headLayer = 2;
+			int weaponFrameColumn = 2;
 			if (startLayer == 0)
 			{
-				headLayer = 2;
+				weaponFrameColumn = 2;
 			}
 			else
 			{
-				headLayer = 3;
+				weaponFrameColumn = 3;
 			}
 			for (int i = 0; i < layerLength; i++)
 			{
@@ -617,13 +616,13 @@ namespace main
 							}
 							if (reverse)
 							{
-								DrawSebReverse(g, x - sp[6], y + sp[7], resWeapon_.seb[itemData_[chara.weapon_].data_[0]], spEd[0][headLayer], resWeapon_.img);
+								DrawSebReverse(g, x - sp[6], y + sp[7], resWeapon_.seb[itemData_[chara.weapon_].data_[0]], spEd[0][weaponFrameColumn], resWeapon_.img);
 							}
 							else
 							{
-								resWeapon_.DrawSeb(g, x + sp[6], y + sp[7], itemData_[chara.weapon_].data_[0], spEd[0][headLayer]);
+								resWeapon_.DrawSeb(g, x + sp[6], y + sp[7], itemData_[chara.weapon_].data_[0], spEd[0][weaponFrameColumn]);
 							}
-							headLayer = 3;
+							weaponFrameColumn = 3;
 							continue;
 						}
 						else if (imgId >= 3)
