@@ -39,7 +39,7 @@ namespace form
 					for(int t9 = 0; t9 < 3; t9++)
 					{
 						MapChip t10 = this.apdat_.map_.mapchips_[this.mapchip_.yi_ + t8][this.mapchip_.xi_ + t9];
-						t5 = t4 + ((t9-t8) * 20 + TYPE_CANVASS_RESIDENT);
+						t5 = t4 + ((t9-t8) * 20 + 35);
 						t6x = t6 + ((t9+t8) * 10 + 10);
 						ResourceManager t11 = t10.GetResource();
 						t11.DrawSeb(g,t5,t6x,(t10.GetModel().seb_ % 100),t10.GetFrame());
@@ -70,7 +70,7 @@ namespace form
 					} else {
 						break;
 					}
-					this.apdat_.resCom_.DrawSeb(g,t3[5]-10-12-t13*13,t6-1,TYPE_PLANT_CHANGE,t14);
+					this.apdat_.resCom_.DrawSeb(g,t3[5]-10-12-t13*13,t6-1,39,t14);
 				}
 				t6 = t6 + 16;
 				
@@ -91,7 +91,7 @@ namespace form
 					g.SetColor(Graphics.GetColorOfRGB(128,128,128));
 				}
 				int[] t16 = DrawCommand(g,("探索隊を向かわせる"),120,t6,2,true,5,true);
-				GameView.AddTouch(g,2,t16[0],t16[1]-10,t16[2],t16[3]+TYPE_NEW_RESIDENT);
+				GameView.AddTouch(g,2,t16[0],t16[1]-10,t16[2],t16[3]+40);
 			}
 			else if(this.type_ == 30)
 			{
@@ -162,7 +162,7 @@ namespace form
 					if(select_ == 0)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(175,175,255));
-						g.FillRect(t3[5]-10-TYPE_NEW_RESIDENT-1,t6-1,42,14);
+						g.FillRect(t3[5]-10-40-1,t6-1,42,14);
 					}
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
 					int[] t15 = DrawCommand(g,LT("<0>人").Replace("<0>",""+t13),t3[5]-10,t6,4,false,(select_==0));
@@ -175,7 +175,7 @@ namespace form
 				}
 				bool t16 = (t7.state_ == 1 || this.select_ == 1);
 				int[] t17 = DrawCommand(g,("探索隊を向かわせる"),120,t6,2,t16,5,t16);
-				GameView.AddTouch(g,3,t17[0]-20,t17[1]-10,t17[2]+TYPE_NEW_RESIDENT,t17[3]+TYPE_RESIDENT_LVUP,(131072 | 1));
+				GameView.AddTouch(g,3,t17[0]-20,t17[1]-10,t17[2]+40,t17[3]+34,(131072 | 1));
 			}
 			else
 			{
@@ -235,7 +235,7 @@ namespace form
 					}
 					int t9x2 = 200;
 					if(this.type_ == TYPE_RESIDENT_LVUP || this.type_ == TYPE_CANVASS_RESIDENT){
-						t9x2 -= TYPE_YET_CANVAS;
+						t9x2 -= 32;
 					}
 					t11 = this.DrawWindow(g,218,t9x2,t5,8,10,21,80,t8);
 					t12 = t11[7] + 10;
@@ -243,7 +243,7 @@ namespace form
 					t13 = t11[4] + 7;
 					t14 = t12 + 120;
 					t15 = t11[7] + 28;
-					t16 = t11[4] + TYPE_CANVASS_RESIDENT;
+					t16 = t11[4] + 35;
 					if(this.type_ == 25 || this.type_ == TYPE_RESIDENT_LVUP){
 						if(t7.home_ != null){
 							t17 = t7.home_.GetModel();
@@ -258,19 +258,19 @@ namespace form
 					this.apdat_.DrawHuman(g,t15+30,t16-5,t19,frame_ % this.apdat_.resBBody_.seb[t19].GetMaxFrame(),0,t6);
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
 					g.DrawString(LF("10,+2,+1"),t6.name_,130f,t13+12,2);
-					this.apdat_.resCom_.DrawSeb(g,t11[5]-TYPE_RESIDENT_LVUP,t13+12-1,97);
+					this.apdat_.resCom_.DrawSeb(g,t11[5]-34,t13+12-1,97);
 					if(t6.level_ >= 100){
 						this.apdat_.DrawNumImage(g,24,""+t6.level_,t11[5]-3,t13+12-1,1,4);
 					} else {
 						this.apdat_.DrawNumImage(g,24,""+t6.level_,t11[5]-10,t13+12-1,1,4);
 					}
 					g.SetColor(Graphics.GetColorOfRGB(193,230,245));
-					g.FillRect(t11[7]+6,t11[4]+TYPE_SKILL,190,52);
+					g.FillRect(t11[7]+6,t11[4]+38,190,52);
 					g.SetColor(Graphics.GetColorOfRGB(252,253,254));
-					g.FillRect(t11[7]+7,t11[4]+TYPE_NEW_RESIDENT,188,32);
+					g.FillRect(t11[7]+7,t11[4]+40,188,32);
 					g.FillRect(t11[7]+7,t11[4]+73,188,17);
 					t12 = t11[7] + 7;
-					t13 = t11[4] + TYPE_NEW_RESIDENT + 2;
+					t13 = t11[4] + 40 + 2;
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
 					g.DrawString(LF("10,-10,+1"),"体力",t12+25,t13);
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
@@ -297,7 +297,7 @@ namespace form
 					this.apdat_.DrawNumImage(g,24,""+t6.GetDefense(),t12+108+60+((!Jp())?10:0),t13-1,1,4);
 					t13 += 24;
 					if(this.type_ == 25){
-						t12 = t11[7] + TYPE_REPORT;
+						t12 = t11[7] + 49;
 						g.SetColor(Graphics.GetColorOfRGB(60,100,200));
 						g.DrawString(LF(",-20"),"武器",t12,t13);
 						if(t6.Check(8) == false){
@@ -305,10 +305,10 @@ namespace form
 							this.apdat_.DrawCommand(g,"不可",t12+90,t13,70,2,(this.select_==t2),(this.select_==t2),this,loopCounter_);
 						} else {
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							this.apdat_.DrawCommand(g,((t6.weapon_ != -1)?this.apdat_.itemData_[t6.weapon_].name_:"----------"),t12+90,t13,70+((!Jp())?TYPE_YET_CANVAS:0),2,(this.select_==t2),(this.select_==t2),this,loopCounter_);
+							this.apdat_.DrawCommand(g,((t6.weapon_ != -1)?this.apdat_.itemData_[t6.weapon_].name_:"----------"),t12+90,t13,70+((!Jp())?32:0),2,(this.select_==t2),(this.select_==t2),this,loopCounter_);
 						}
-						t84 = t12+TYPE_REPORT+((!Jp())?(-16):0);
-						t87 = 90+((!Jp())?TYPE_YET_CANVAS:0);
+						t84 = t12+49+((!Jp())?(-16):0);
+						t87 = 90+((!Jp())?32:0);
 						GameView.AddTouch(g,3,t84-10,t13-1-5,t87+20,24,(131072 | 0));
 						t13 += 16;
 						g.SetColor(Graphics.GetColorOfRGB(60,100,200));
@@ -318,14 +318,14 @@ namespace form
 							this.apdat_.DrawCommand(g,"不可",t12+90,t13,70,2,(this.select_==t3),(this.select_==t3),this,loopCounter_);
 						} else {
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							this.apdat_.DrawCommand(g,((t6.armor_ != -1)?this.apdat_.itemData_[t6.armor_].name_:"----------"),t12+90,t13,70+((!Jp())?TYPE_YET_CANVAS:0),2,(this.select_==t3),(this.select_==t3),this,loopCounter_);
+							this.apdat_.DrawCommand(g,((t6.armor_ != -1)?this.apdat_.itemData_[t6.armor_].name_:"----------"),t12+90,t13,70+((!Jp())?32:0),2,(this.select_==t3),(this.select_==t3),this,loopCounter_);
 						}
 						GameView.AddTouch(g,3,t84-10,t13-1-5,t87+20,24,(131072 | 1));
 						t13 += 16;
 						g.SetColor(Graphics.GetColorOfRGB(60,100,200));
 						g.DrawString(LF(",-20"),"ｽｷﾙ",t12,t13);
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						this.apdat_.DrawCommand(g,((t6.GetSkill() != -1)?this.apdat_.skillData_[t6.GetSkill()].name_:"----------"),t12+90,t13,70+((!Jp())?TYPE_YET_CANVAS:0),2,(this.select_==t4),(this.select_==t4),this,loopCounter_);
+						this.apdat_.DrawCommand(g,((t6.GetSkill() != -1)?this.apdat_.skillData_[t6.GetSkill()].name_:"----------"),t12+90,t13,70+((!Jp())?32:0),2,(this.select_==t4),(this.select_==t4),this,loopCounter_);
 						GameView.AddTouch(g,3,t84-10,t13-1,t87+20,24,(131072 | 2));
 					} else if(this.type_ == TYPE_RESIDENT_LVUP){
 						int t22x = t6.GetLevelUpCost();
@@ -334,11 +334,11 @@ namespace form
 							g.DrawString("最大レベルに達しています",120f,t13,2);
 						} else {
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("費用",t11[7]+TYPE_RESIDENT_LVUP,t13);
+							g.DrawString("費用",t11[7]+34,t13);
 							if(this.apdat_.save_.lngs[0] < t22x){
 								g.SetColor(Graphics.GetColorOfRGB(200,0,0));
 							}
-							g.DrawString(YEN("万円",t22x),t11[5]-TYPE_RESIDENT_LVUP,t13,4);
+							g.DrawString(YEN("万円",t22x),t11[5]-34,t13,4);
 						}
 					} else if(this.type_ == TYPE_CANVASS_RESIDENT){
 						t12 = t11[7] + 90;
@@ -369,7 +369,7 @@ namespace form
 						}
 					} else if(this.type_ == TYPE_CANVASS_RESIDENT){
 						int[] t27x = DrawCommand(g,"勧誘する",120,t13,2,true,10,true);
-						GameView.AddTouch(g,2,t27x[0]-20,t27x[1]-10,t27x[2]+TYPE_NEW_RESIDENT,t27x[3]+30);
+						GameView.AddTouch(g,2,t27x[0]-20,t27x[1]-10,t27x[2]+40,t27x[3]+30);
 					}
 				}
 				else if(this.type_ == 26)
@@ -392,10 +392,10 @@ namespace form
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
 					g.DrawString("数量",t29[5]-10,t31,4);
 					if(this.arg1_ == 3){
-						g.DrawString("攻撃力",t29[5]-TYPE_PAY,t31,4);
+						g.DrawString("攻撃力",t29[5]-46,t31,4);
 					}
 					else if(this.arg1_ == 4){
-						g.DrawString("防御力",t29[5]-TYPE_PAY,t31,4);
+						g.DrawString("防御力",t29[5]-46,t31,4);
 					}
 					t31 = t29[4] + 7;
 					for(int t34x = this.scrollValue_ ; t34x < this.scrollValue_ + 5 ; t34x++){
@@ -421,10 +421,10 @@ namespace form
 						}
 						g.DrawString(t36.name_,t30+10+20,t31);
 						if(this.arg1_ == 3){
-							g.DrawString(""+t36.data_[4],t29[5]-TYPE_PAY,t31,4);
+							g.DrawString(""+t36.data_[4],t29[5]-46,t31,4);
 						}
 						else if(this.arg1_ == 4){
-							g.DrawString(""+t36.data_[1],t29[5]-TYPE_PAY,t31,4);
+							g.DrawString(""+t36.data_[1],t29[5]-46,t31,4);
 						}
 						g.DrawString(LT("<0>個").Replace("<0>",""+t37),t29[5]-10,t31,4);
 						if(this.select_ == t34x){
@@ -432,7 +432,7 @@ namespace form
 						}
 						t31 = t31 + 16;
 					}
-					t31 = t29[6] - TYPE_EXPLORE_GROUP;
+					t31 = t29[6] - 37;
 					g.SetColor(Graphics.GetColorOfRGB(128,184,255));
 					g.DrawLine(t29[7]+2,t31,t29[5]-3,t31);
 					t31 += 4;
@@ -450,9 +450,9 @@ namespace form
 							g.DrawString(""+t33.GetOffence(t38.id_,t33.armor_),t29[5]-10,t31,4);
 							t31 += 16;
 							if(t39[5] > 1){
-								this.apdat_.DrawIcon(g,t29[7]+TYPE_REPORT - 20,t31-3,12);
+								this.apdat_.DrawIcon(g,t29[7]+49 - 20,t31-3,12);
 								g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-								g.DrawString(LF("10,,+1"),"2列目からでも攻撃可能",t29[7]+TYPE_REPORT,t31);
+								g.DrawString(LF("10,,+1"),"2列目からでも攻撃可能",t29[7]+49,t31);
 							}
 						} else {
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
@@ -509,7 +509,7 @@ namespace form
 					}
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
 					g.DrawString(LF("10,-6,+1"),"レベル",120f,t44);
-					apdat_.DrawNumImage(g,24,""+t33.level_,t42[5]-TYPE_EXPLORE_RESULT,t44,0,4);
+					apdat_.DrawNumImage(g,24,""+t33.level_,t42[5]-18,t44,0,4);
 					t44 += 16;
 					
 					t45 = new String[]{"体力","熟練","労働","探索"};
@@ -538,11 +538,11 @@ namespace form
 							{
 								t51 = "+"+t51;
 							}
-							g.DrawString(LF(",+10"),t51,t42[5]-TYPE_NEW_RESIDENT+5,Graph.Easing(t44-14,t44,8,t50-t48*9-1,-50));
+							g.DrawString(LF(",+10"),t51,t42[5]-40+5,Graph.Easing(t44-14,t44,8,t50-t48*9-1,-50));
 							g.ClearClip();
 						}
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						g.DrawString(LF(",+10"),""+t49,t42[5]-TYPE_NEW_RESIDENT,t44,4);
+						g.DrawString(LF(",+10"),""+t49,t42[5]-40,t44,4);
 						t44 += 16;
 					}
 					t52 = "";
@@ -563,7 +563,7 @@ namespace form
 						}
 						g.SetClip(0,t44,240,14);
 						g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-						g.DrawString2(t52,120f,Graph.Easing(t44-14,t44,8,t53-TYPE_PLANT_CHANGE-1,-50),2);
+						g.DrawString2(t52,120f,Graph.Easing(t44-14,t44,8,t53-39-1,-50),2);
 						g.ClearClip();
 					}
 					t44 += 4;
@@ -691,7 +691,7 @@ namespace form
 					if(t80x.Length == 0)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						g.DrawString("開発出来る物はありません",120f,t79x+TYPE_YET_CANVAS,TYPE_EXPLORE_RESULT);
+						g.DrawString("開発出来る物はありません",120f,t79x+32,18);
 					}
 					t79x = t77x[6] - 21 - 16;
 					g.SetColor(Graphics.GetColorOfRGB(128,184,255));
@@ -736,9 +736,9 @@ namespace form
 							g.DrawString(LT("<0>個").Replace("<0>",""+this.apdat_.stock_[t101.id_]),t77x[5]-10,t79x,4);
 							t79x = t79x + 16;
 							if(t86x[5] > 1){
-								this.apdat_.DrawIcon(g,t77x[7]+TYPE_REPORT - 20 - ((!Jp())?20:0),t79x - 3,12);
+								this.apdat_.DrawIcon(g,t77x[7]+49 - 20 - ((!Jp())?20:0),t79x - 3,12);
 								g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-								g.DrawString("2列目からでも攻撃可能",t77x[7] + TYPE_REPORT - ((!Jp())?20:0),t79x);
+								g.DrawString("2列目からでも攻撃可能",t77x[7] + 49 - ((!Jp())?20:0),t79x);
 							}
 						}
 						else if(t82.id_ == 4){
@@ -803,8 +803,8 @@ namespace form
 						if(t86x.category_ == 2 && t86x.execsScript_[0][0] == 17)
 						{
 							ChipModel t87x = apdat_.chipModels_[t86x.execsScript_[0][1]];
-							g.SetClip(0,0,240,t84x+TYPE_YET_CANVAS-5+2);
-							this.apdat_.resChip_.DrawSeb(g,t83x-20+30+((!Jp())?-8:0),t84x-19+TYPE_YET_CANVAS-8+AppData.ClampMin(28-frame_*2,0),t87x.seb_,AppData.ClampMin(t87x.frame_,0));
+							g.SetClip(0,0,240,t84x+32-5+2);
+							this.apdat_.resChip_.DrawSeb(g,t83x-20+30+((!Jp())?-8:0),t84x-19+32-8+AppData.ClampMin(28-frame_*2,0),t87x.seb_,AppData.ClampMin(t87x.frame_,0));
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
 							g.DrawString(LF("10,-16,-4"),t87x.name_,t83x+68,t84x+AppData.ClampMin(60-frame_*2,0));
 							g.DrawString(LF("10,-16,-4"),LT("が開発出来ます"),t83x+68,t84x+16+AppData.ClampMin(60-frame_*2,0));

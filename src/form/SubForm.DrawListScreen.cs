@@ -104,7 +104,7 @@ namespace form
 					}
 					else
 					{
-						g.DrawLine(ex + TYPE_NEW_PLANET, ey - 4, ex + TYPE_NEW_PLANET, ey - 4 + 18, 1f);
+						g.DrawLine(ex + 42, ey - 4, ex + 42, ey - 4 + 18, 1f);
 					}
 					// When the cost text is longer than 7 characters, the whole totals row shifts
 					// 6 pixels left per extra character so the text fits.
@@ -273,7 +273,7 @@ namespace form
 					for (int i = 0; i < item.materials_.Length; i++)
 					{
 						// Each material entry is {item index, count}, listed one per 16-pixel row.
-						g.DrawString(apdat_.itemData_[item.materials_[i][0]].name_, r[5] - TYPE_PAY, (hy + i * 16), 4);
+						g.DrawString(apdat_.itemData_[item.materials_[i][0]].name_, r[5] - 46, (hy + i * 16), 4);
 						g.DrawString(StringUtil.Replace(LT("<0>個"), "<0>", string.Empty + item.materials_[i][1]), r[5] - 10, (hy + i * 16), 4);
 					}
 				}
@@ -387,11 +387,11 @@ namespace form
 				g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
 				if (Jp())
 				{
-					g.DrawString("行き先", cx + TYPE_EXPLORE_RESULT, cy, 2);
+					g.DrawString("行き先", cx + 18, cy, 2);
 				}
 				else
 				{
-					g.DrawString("行き先", cx + TYPE_EXPLORE_RESULT, cy - 4, 2);
+					g.DrawString("行き先", cx + 18, cy - 4, 2);
 				}
 				
 				g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
@@ -434,11 +434,11 @@ namespace form
 				g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
 				if (Jp())
 				{
-					g.DrawString("予想期間", cx + TYPE_EXPLORE_RESULT, cy, 2);
+					g.DrawString("予想期間", cx + 18, cy, 2);
 				}
 				else
 				{
-					g.DrawString("予想期間", cx + TYPE_EXPLORE_RESULT, cy + 6, 2);
+					g.DrawString("予想期間", cx + 18, cy + 6, 2);
 				}
 				int power = game.DispatchTeam.GetExplorePower(list2_);
 
@@ -461,11 +461,11 @@ namespace form
 				g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
 				if (Jp())
 				{
-					g.DrawString("出発費用", cx + TYPE_EXPLORE_RESULT, cy, 2);
+					g.DrawString("出発費用", cx + 18, cy, 2);
 				}
 				else
 				{
-					g.DrawString("出発費用", cx + TYPE_EXPLORE_RESULT, cy + 6, 2);
+					g.DrawString("出発費用", cx + 18, cy + 6, 2);
 				}
 				g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
 				// Red when the departure cost exceeds the money held in save_.lngs[0].
@@ -543,8 +543,8 @@ namespace form
 				text = LT("<0>/<1>人");
 				text = StringUtil.Replace(text, "<0>", string.Empty + list2_.Length);
 				text = StringUtil.Replace(text, "<1>", string.Empty + explore_.GetHumanNum());
-				int[] ec = DrawCommand(g, text, r[5] - TYPE_RESIDENT_LVUP, cy, 4, select_ == cmdHOthers, 1, select_ == cmdHOthers);
-				surface.GameView.AddTouch(g, 3, ec[0] - TYPE_NEW_RESIDENT, ec[1] - 10, ec[2] + 60, ec[3] + 30, 131072 | cmdHOthers);
+				int[] ec = DrawCommand(g, text, r[5] - 34, cy, 4, select_ == cmdHOthers, 1, select_ == cmdHOthers);
+				surface.GameView.AddTouch(g, 3, ec[0] - 40, ec[1] - 10, ec[2] + 60, ec[3] + 30, 131072 | cmdHOthers);
 				cx = wl + 4 + 8;
 				cy = wb - 5;
 
@@ -552,7 +552,7 @@ namespace form
 				{
 					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(255, 169, 67));
 					g.DrawRect((cx - 6), (cy - 3), 11, 4);
-					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(220, 72, TYPE_EXPLORE_MEMBER));
+					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(220, 72, 36));
 					g.DrawRect((cx - 6 + 1), (cy - 3 + 1), 9, 2);
 					if (i < list2_.Length)
 					{
@@ -566,7 +566,7 @@ namespace form
 				cy = GetBoxFooterY(r[6]);
 				g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(0, 0, 0));
 				ec = DrawCommand(g, "出発する", 120, cy, 2, select_ == cmdHExit, 10, select_ == cmdHExit);
-				surface.GameView.AddTouch(g, 3, ec[0] - 30, (ec[1] - 10), ec[2] + 60, ec[3] + TYPE_NEW_RESIDENT, 131072 | cmdHExit);
+				surface.GameView.AddTouch(g, 3, ec[0] - 30, (ec[1] - 10), ec[2] + 60, ec[3] + 40, 131072 | cmdHExit);
 			}
 			else if (type_ == TYPE_EXPLORE_DESCENT)
 			{
@@ -576,7 +576,7 @@ namespace form
 				int hy = GetBoxHeaderY(r[4]);
 				DrawScroll(g, r, list1_.Length, 7, 0, 131072);
 				g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
-				g.DrawString("場所", r[7] + TYPE_YET_CANVAS + (Jp() ? 0 : 20), hy, 4);
+				g.DrawString("場所", r[7] + 32 + (Jp() ? 0 : 20), hy, 4);
 
 				hy = r[4] + 7;
 				// Same sentinels as the team window: -1 is the beginning, -2 is continue, and
@@ -612,9 +612,9 @@ namespace form
 						g.FillRect(hx - 1, hy - 1, r[5] - 10 - hx + 1, 14f);
 					}
 					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
-					g.DrawString(researchRatio + "%", hx + TYPE_YET_CANVAS, hy, 4);
+					g.DrawString(researchRatio + "%", hx + 32, hy, 4);
 					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
-					g.DrawString(prefix, hx + TYPE_YET_CANVAS + 12, hy);
+					g.DrawString(prefix, hx + 32 + 12, hy);
 					surface.GameView.AddTouch(g, 11, hx, hy, r[5] - 5 - hx + 1, 14, 131072 | i, TouchOption.Create(16));
 					if (select_ == i)
 					{
@@ -692,7 +692,7 @@ namespace form
 					{
 						kairo.unity.ui.TextLayout.Draw(g, skillData.explain_, r[7] + 10, hy, r[5] - r[7] - 20, 48, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 4, 0);
 					}
-					hy += TYPE_UPKEEP;
+					hy += 48;
 					System.String text = System.String.Empty;
 					if (skillData != null)
 					{
@@ -807,9 +807,9 @@ namespace form
 					// The text clip height grows 3 pixels per frame and is capped, which reveals
 					// the message line by line.
 					int tw = frame_ * 3;
-					if (tw >= TYPE_RESIDENTS_LVUP)
+					if (tw >= 50)
 					{
-						tw = TYPE_RESIDENTS_LVUP;
+						tw = 50;
 					}
 
 					if (type_ == TYPE_NEW_RESIDENT)
@@ -861,7 +861,7 @@ namespace form
 					{
 						text = StringUtil.Replace(LT("新たに<co=3c64c8><0></co>が\n探索出来るようになりました!!"), "<0>", planet_.name_);
 					}
-					kairo.unity.ui.TextLayout.Draw(g, text, 26 + 2, ey + 94, 182, 49, kairo.unity.ui.Graphics.GetColorOfRGB(TYPE_EXPLORE_GROUP, TYPE_CANVASS_RESIDENT, 54), 4, 2);
+					kairo.unity.ui.TextLayout.Draw(g, text, 26 + 2, ey + 94, 182, 49, kairo.unity.ui.Graphics.GetColorOfRGB(37, 35, 54), 4, 2);
 					g.ClearClip();
 					// The continue marker appears from frame 17 on, once the text has mostly been
 					// revealed.
@@ -888,9 +888,9 @@ namespace form
 					frame2_ = (frame2_ + 1) % resEvents_[id].seb[0].GetMaxFrame();
 					frame_++;
 					int tw = frame_ * 3;
-					if (tw >= TYPE_RESIDENTS_LVUP)
+					if (tw >= 50)
 					{
-						tw = TYPE_RESIDENTS_LVUP;
+						tw = 50;
 					}
 					
 					// The reward shows the item if one is set, otherwise the chip model. If
@@ -913,7 +913,7 @@ namespace form
 					{
 						text = StringUtil.Replace(LT("<co=3c64c8><0></co>を\n報酬に貰いました!!"), "<0>", chipModel_.name_);
 					}
-					kairo.unity.ui.TextLayout.Draw(g, text, 26 + 2, em + 94, 182, 49, kairo.unity.ui.Graphics.GetColorOfRGB(TYPE_EXPLORE_GROUP, TYPE_CANVASS_RESIDENT, 54), 4, 2);
+					kairo.unity.ui.TextLayout.Draw(g, text, 26 + 2, em + 94, 182, 49, kairo.unity.ui.Graphics.GetColorOfRGB(37, 35, 54), 4, 2);
 					g.ClearClip();
 					if (frame_ >= 17)
 					{
@@ -962,7 +962,7 @@ namespace form
 						}
 						g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
 						// "10,-40,+1,"+1 concatenates to "10,-40,+1,1".
-						g.DrawString(LF("10,-40,+1,"+1), text, hx + TYPE_SORT_MENU, ey, 4);
+						g.DrawString(LF("10,-40,+1,"+1), text, hx + 43, ey, 4);
 						if(((AppData.REPORTFLAGS[i] & 1)>0))
 						{
 							g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 230));
@@ -977,7 +977,7 @@ namespace form
 						g.DrawLine(hx + 24, ey + 12, r[5] - 6, ey + 12, 1f);
 					}
 					hy = GetBoxFooterY(r[6]);
-					if(BitUtil.Check(apdat_.save_.ints[18], TYPE_YET_CANVAS))
+					if(BitUtil.Check(apdat_.save_.ints[18], 32))
 					{
 						g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30,30,30));
 						g.DrawString(LF("10,-16,+1"), "研究", hx + 19, hy);
@@ -1012,7 +1012,7 @@ namespace form
 						{
 							p = 1;
 						}
-						apdat_.resCom_.DrawSeb(g, x, hy - 1, TYPE_PLANT_CHANGE, p);
+						apdat_.resCom_.DrawSeb(g, x, hy - 1, 39, p);
 						x -= 13;
 					}
 					hy += 16;

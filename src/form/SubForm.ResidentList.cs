@@ -57,13 +57,13 @@ namespace form
 				                  "10,-2,+1","10,+7,+1"};
 				g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 				int stX = begX+163;
-				// Headers are drawn from right to left, each one TYPE_CANVASS_RESIDENT further
+				// Headers are drawn from right to left, each one 35 pixels further
 				// left, so the rightmost column is anchored at begX+163. The value loop below
 				// follows the same order so values line up with their headers.
 				for(int i = st.Length - 1; i >= 0 ; i--)
 				{
 					g.DrawString(LF(reiLf[i]),st[i],stX,begY,2);
-					stX-=TYPE_CANVASS_RESIDENT;
+					stX-=35;
 				}
 			}
 			else if (infoType == 3 || infoType == 4)
@@ -182,7 +182,7 @@ namespace form
 						g.DrawString(JString.ValueOf(
 							ri[j]),rsX+6,begY,
 						             4);
-						rsX -= TYPE_CANVASS_RESIDENT;
+						rsX -= 35;
 					}
 				}
 				else if (infoType == 3 || infoType == 4)

@@ -880,9 +880,9 @@ namespace form
                             }
                         }
                         apdat_.SaveSystem();
-                        // save_.ints[TYPE_EXPLORE_GROUP] is zero in normal mode; otherwise the
+                        // save_.ints[SAVEI_OMAKE_MODE] is zero in normal mode; otherwise the
                         // bonus mode only reports the total and does not update the high score.
-                        if (apdat_.save_.ints[TYPE_EXPLORE_GROUP] == 0)
+                        if (apdat_.save_.ints[main.AppData.SAVEI_OMAKE_MODE] == 0)
                         {
                             int id = 154;
                             // edPoints_[11] is the total score; a new high score also copies

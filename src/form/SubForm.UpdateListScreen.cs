@@ -66,7 +66,7 @@ namespace form {
 				else if ( apdat_.IsPushSoftLabel( 3 ) ) {
 					return Pop();
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_BUILD ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_SORT ) ) {
 					// The sort menu receives the same list1_ and selectList_ arrays, so the sort
 					// it applies is seen here without copying back.
 					SubForm form = new SubForm( TYPE_SORT_MENU );
@@ -119,7 +119,7 @@ namespace form {
 				else if ( apdat_.IsPushSoftLabel( 3 ) ) {
 					return Pop();
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_BUILD ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_SORT ) ) {
 					SubForm form = new SubForm( TYPE_SORT_MENU );
 					form.list1_ = list1_;
 					form.selectList_ = selectList_;
@@ -215,7 +215,7 @@ namespace form {
 					// The "go to home" soft label is only offered on the main game state when the
 					// resident has a home; the handler below checks the state again.
 					if ( apdat_.frmGame_.state_ == 0 && human != null && human.home_ != null ) {
-						SetSoftLabel( AppData.softLabels_[ TYPE_NEW_PLANET ], AppData.softLabels_[configData_[ type_ ][1]], null, null );
+						SetSoftLabel( AppData.softLabels_[ 42 ], AppData.softLabels_[configData_[ type_ ][1]], null, null );
 					}
 					else {
 						SetSoftLabel( AppData.softLabels_[configData_[ type_ ][0]], AppData.softLabels_[configData_[ type_ ][1]], null, null );
@@ -301,7 +301,7 @@ namespace form {
 						}
 					}
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_PLANET ) ) {
+				else if ( apdat_.IsPushSoftLabel( 42 ) ) {
 					if ( apdat_.frmGame_.state_ == 0 ) {
 						Human human = apdat_.SearchHuman( character.id_ );
 						
@@ -448,8 +448,7 @@ namespace form {
 					}
 				}
 				else if ( trainingMode_ == 1 ) {
-					// TYPE_REPORT serves here as the frame count for phase 1.
-					if ( frame_ >= TYPE_REPORT ) {
+					if ( frame_ >= 49 ) {
 						trainingMode_ = 2;
 						frame_ = 0;
 					}
@@ -611,7 +610,7 @@ namespace form {
 						
 						ItemData item = apdat_.itemData_[samples[0]];
 						if ( item.category_ == 2 && item.execsScript_[0][0] == 17 ) {
-							time = TYPE_YET_CANVAS;
+							time = 32;
 						}
 						else {
 							time = 16;
@@ -753,7 +752,7 @@ namespace form {
 				else if ( apdat_.IsPushSoftLabel( 1 ) ) {
 					return Pop();
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_BUILD ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_SORT ) ) {
 					SubForm form = new SubForm( TYPE_SORT_MENU );
 					form.list1_ = list1_;
 					form.selectList_ = selectList_;
@@ -775,7 +774,7 @@ namespace form {
 				if ( apdat_.IsPushSoftLabel( 3 ) ) {
 					return Pop();
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_BUILD ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_SORT ) ) {
 					SubForm form = new SubForm( TYPE_SORT_MENU );
 					form.list1_ = list1_;
 					form.selectList_ = selectList_;
@@ -985,7 +984,7 @@ namespace form {
 						return Push( dialog_ );
 					}
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_SORT_MENU ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_INIT ) ) {
 					// This soft label clears the chosen members.
 					list2_ = new int[0];
 				}

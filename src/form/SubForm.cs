@@ -16,8 +16,7 @@ namespace form {
 	/// the other parts use.
 	/// </summary>
 	public partial class SubForm : MyFormBase {
-		// Screen types. Some names also serve the draw code as layout numbers (pixel offsets,
-		// sprite 39, frame counts, bit 32, soft labels 41-43), so the values keep those.
+		// Screen types.
 		public const int TYPE_DISPATCH = 0;			// talk (MakeTalkForm)
 		public const int TYPE_CONFIRM = 1;			// dialog (MakeDialog)
 		public const int TYPE_SETTLE = 2;			// main menu
@@ -37,7 +36,6 @@ namespace form {
 		public const int TYPE_EXTRACT = 16;			// title save-slot menu
 		public const int TYPE_BUILD = 17;
 		public const int TYPE_SUBWINDOW = 18;
-		public const int TYPE_EXPLORE_RESULT = 18;	// layout number only (an anchor: centred)
 		public const int TYPE_CHIPMAP = 19;
 		public const int TYPE_TECHNIQUE = 22;
 		public const int TYPE_POWER = 23;
@@ -47,13 +45,13 @@ namespace form {
 		public const int TYPE_RESIDENT_LVUP = 34;
 		public const int TYPE_CANVASS_RESIDENT = 35;
 		public const int TYPE_EXPLORE_MEMBER = 36;
-		public const int TYPE_EXPLORE_GROUP = 37;	// also save_.ints[37], the bonus-mode flag
+		public const int TYPE_EXPLORE_GROUP = 37;
 		public const int TYPE_SKILL = 38;
 		public const int TYPE_PLANT_CHANGE = 39;
 		public const int TYPE_NEW_RESIDENT = 40;
-		public const int TYPE_NEW_BUILD = 41;		// also the sort soft label
-		public const int TYPE_NEW_PLANET = 42;		// also the go-home soft label
-		public const int TYPE_SORT_MENU = 43;		// also the clear-members soft label
+		public const int TYPE_NEW_BUILD = 41;
+		public const int TYPE_NEW_PLANET = 42;
+		public const int TYPE_SORT_MENU = 43;
 		public const int TYPE_EXPLORE_DESCENT = 44;
 		public const int TYPE_ALREADY_CANVASS = 45;
 		public const int TYPE_PAY = 46;
