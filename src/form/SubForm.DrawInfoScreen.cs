@@ -14,7 +14,7 @@ namespace form
 {
 	public partial class SubForm : MyFormBase
 	{
-		void _draw2(Graphics g)
+		void DrawInfoScreen(Graphics g)
 		{
 			if(this.type_ == 24)
 			{
@@ -840,7 +840,7 @@ namespace form
 					}
 					GameView.AddTouch(2);
 				} else {
-					this._draw3(g);
+					this.DrawListScreen(g);
 				}
 			}
 		}

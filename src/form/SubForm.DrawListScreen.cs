@@ -16,7 +16,7 @@ namespace form
 		/// errLine_ records how far the resident-list branch got and is reset to -1 when that
 		/// branch finishes.
 		/// </summary>
-		private void  _draw3(kairo.unity.ui.Graphics g)
+		private void  DrawListScreen(kairo.unity.ui.Graphics g)
 		{
 			if (type_ == 21 || type_ == TYPE_RESIDENTS_LVUP || type_ == TYPE_EXPLORE_MEMBER || type_ == TYPE_ALREADY_CANVASS || type_ == TYPE_YET_CANVAS)
 			{

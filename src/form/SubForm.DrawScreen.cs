@@ -17,7 +17,7 @@ using form;
 
 namespace form {
     public partial class SubForm : MyFormBase {
-        private void _draw(kairo.unity.ui.Graphics g) {
+        private void DrawScreen(kairo.unity.ui.Graphics g) {
             if (untilActiveHide_ || wait_ > 0) return;
             if (!IsMenu() && !apdat_.IsTopForm(this)) {
                 kairo.unity.form.FormBase form;
@@ -836,7 +836,7 @@ namespace form {
                 rect = DrawCommand(g, "発動", win[5]-20, y, kairo.unity.ui.PaintConstants.RIGHT, true, 5, true);
                 surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.SELECT, rect[0], rect[1], rect[2], rect[3]);
             } else {
-                _draw2(g);
+                DrawInfoScreen(g);
             }
         }
     }

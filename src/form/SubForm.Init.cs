@@ -882,11 +882,11 @@ namespace form
 			g.SetOrigin(tx, ty);
 			try
 			{
-				_draw(g);
+				DrawScreen(g);
 			}
 			finally
 			{
-				// The origin is reset in finally so a failing _draw cannot shift later drawing.
+				// The origin is reset in finally so a failing DrawScreen cannot shift later drawing.
 				g.SetOrigin(0, 0);
 				if (touchInvalidTime_ != 0)
 				{

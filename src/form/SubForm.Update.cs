@@ -4,7 +4,7 @@ namespace form
     {
         /// <summary>
         /// Per-frame input handler for every SubForm screen, dispatched on type_; a return inside a
-        /// branch skips the shared Update2 call at the end, so only branches that fall through
+        /// branch skips the UpdateListScreen call at the end, so only branches that fall through
         /// reach it.
         /// </summary>
         public override bool Update()
@@ -1435,8 +1435,8 @@ namespace form
                     return base.Pop();
                 }
             }
-            // Shared per-frame processing, reached only by branches that did not return earlier.
-            return Update2();
+            // The other screens' per-frame processing, reached only by branches that did not return earlier.
+            return UpdateListScreen();
         }
     }
 }

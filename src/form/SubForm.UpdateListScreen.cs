@@ -14,7 +14,7 @@ namespace form {
 		/// Per-frame input handler for the screen selected by type_; each branch reads keys, may
 		/// push a child form or pop itself, and otherwise falls through to return true.
 		/// </summary>
-		bool Update2() {
+		bool UpdateListScreen() {
 			if ( type_ == 21 ) {
 				if ( dialog_ != null ) {
 					// A child dialog whose result_ is 0 closes this list too; any other result
