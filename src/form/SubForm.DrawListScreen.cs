@@ -18,7 +18,7 @@ namespace form
 		/// </summary>
 		private void  DrawListScreen(kairo.unity.ui.Graphics g)
 		{
-			if (type_ == 21 || type_ == TYPE_RESIDENTS_LVUP || type_ == TYPE_EXPLORE_MEMBER || type_ == TYPE_ALREADY_CANVASS || type_ == TYPE_YET_CANVAS)
+			if (type_ == 21 || type_ == TYPE_RESIDENTS_LVUP || type_ == TYPE_EXPLORE_MEMBER || type_ == TYPE_ALREADY_CANVASS || type_ == TYPE_YET_CANVASS)
 			{
 				errLine_ = 0;
 				
@@ -39,7 +39,7 @@ namespace form
 				{
 					title = LT("勧誘済みの住民");
 				}
-				else if (type_ == TYPE_YET_CANVAS)
+				else if (type_ == TYPE_YET_CANVASS)
 				{
 					title = LT("未勧誘の住民");
 				}
@@ -152,7 +152,7 @@ namespace form
 				{
 					g.DrawString("探索隊に参加する隊員を選択します", 120, uy, 2);
 				}
-				else if (type_ == TYPE_YET_CANVAS)
+				else if (type_ == TYPE_YET_CANVASS)
 				{
 					g.DrawString("まだ勧誘をしていない住民です", 120, uy, 2);
 				}

@@ -35,11 +35,11 @@ namespace form {
             }
             Font f;
             f = g.GetFont(null);
-            if (type_ == TYPE_CONFIRM || type_ == TYPE_HOMECONFIRM || type_ == TYPE_BATTLEEND) {
+            if (type_ == TYPE_CONFIRM || type_ == TYPE_SAVE || type_ == TYPE_BATTLEEND) {
                 apdat_.DrawWindow(g, 210, 110, 0, "メッセージ");
                 apdat_.DrawBox(g, 26, 90, 213, 148);
                 kairo.unity.ui.TextLayout.Draw(g, text_, 26, 105, 187, 32, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 6, kairo.unity.ui.TextLayout.BASE_BASE);
-                if (type_ != TYPE_HOMECONFIRM || (int)(saveState_) == (int)(2)) {
+                if (type_ != TYPE_SAVE || (int)(saveState_) == (int)(2)) {
                     float w;
                     int i;
                     float fw;
@@ -69,7 +69,7 @@ namespace form {
                         }
                     }
                 }
-            } else if (type_ == TYPE_SETTLE) {
+            } else if (type_ == TYPE_MAIN_MENU) {
                 DrawMenu(g, 0);
                 int research;
                 research = -1;
@@ -88,25 +88,25 @@ namespace form {
                     g.DrawString(LF("10,,+1"), item.name_ + " " + apdat_.GetResearchRatio() + "%", 170 + (view_.GetGameWidth() <= 240 ? 0 : 15), y, kairo.unity.ui.PaintConstants.HCENTER);
                 }
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_STOCK) {
+            } else if (type_ == TYPE_RESIDENT_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_SHIP) {
+            } else if (type_ == TYPE_DEVELOP_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_MATERIAL_ORDER) {
+            } else if (type_ == TYPE_INFO_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_SORT_PRODUCTION) {
+            } else if (type_ == TYPE_SYSTEM_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
             } else if (type_ == TYPE_SORT_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_EXTRACT) {
+            } else if (type_ == TYPE_SLOT_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_DISPATCH) {
+            } else if (type_ == TYPE_TALK) {
                 data.Character character;
                 character = apdat_.characters_[humanCharaIndex_];
                 apdat_.DrawWindow(g, 204, 132, 0, "会話ウィンドウ");
@@ -322,7 +322,7 @@ namespace form {
                     textLay_.Draw(g, 53-extraWidth/2, 70);
                 }
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.SELECT), kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.SELECT_BACK)));
-            } else if (type_ == TYPE_REVIEW) {
+            } else if (type_ == TYPE_NEWS) {
                 apdat_.DrawWindow(g, 180, 180, 0, LT("アストロ通信 ")+(Jp() ? "" : " ")+(page_+1)+"/"+pagesNum_+"");
                 if (pagesNum_ > 1) {
                     surface.GameView.AddTouch(g, 1, 16-frame_%20/5, 55, apdat_.resCom_.seb[9], 3, 16);
@@ -337,7 +337,7 @@ namespace form {
                 apdat_.resCom_.seb[17].DrawFrame(g, 175, 72, apdat_.resCom_.img, 1, -1);
                 textLay_.Draw(g, 47, 85, page_*18*6);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.SELECT), kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.SELECT_BACK)));
-            } else if (type_ == TYPE_SLEEP) {
+            } else if (type_ == TYPE_WAIT) {
             } else if (type_ == TYPE_POINT) {
                 apdat_.DrawWindow(g, 228, 166, 11, "クリアポイント");
                 int q;

@@ -1294,7 +1294,7 @@ namespace form
                         {
                             return base.Push(MakeDialog("未勧誘の人はいません"));
                         }
-                        SubForm form = new SubForm(TYPE_YET_CANVAS);
+                        SubForm form = new SubForm(TYPE_YET_CANVASS);
                         form.planet_ = pd;
                         form.list1_ = apdat_.IntegerVectorToIntAry(charas);
                         return base.Push(form);

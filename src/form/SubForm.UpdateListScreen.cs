@@ -759,7 +759,7 @@ namespace form {
 					return Push( form );
 				}
 			}
-			else if ( type_ == TYPE_ALREADY_CANVASS || type_ == TYPE_YET_CANVAS ) {
+			else if ( type_ == TYPE_ALREADY_CANVASS || type_ == TYPE_YET_CANVASS ) {
 				frame_ = ( frame_ + 1 ) % 20;
 				apdat_.resCom_.seb[1].Frame();
 				

@@ -17,30 +17,30 @@ namespace form {
 	/// </summary>
 	public partial class SubForm : MyFormBase {
 		// Screen types.
-		public const int TYPE_DISPATCH = 0;			// talk (MakeTalkForm)
+		public const int TYPE_TALK = 0;				// MakeTalkForm
 		public const int TYPE_CONFIRM = 1;			// dialog (MakeDialog)
-		public const int TYPE_SETTLE = 2;			// main menu
-		public const int TYPE_STOCK = 3;			// residents menu
-		public const int TYPE_SHIP = 4;				// develop menu
-		public const int TYPE_MATERIAL_ORDER = 5;	// info menu
-		public const int TYPE_SORT_PRODUCTION = 6;	// system menu
+		public const int TYPE_MAIN_MENU = 2;
+		public const int TYPE_RESIDENT_MENU = 3;
+		public const int TYPE_DEVELOP_MENU = 4;
+		public const int TYPE_INFO_MENU = 5;
+		public const int TYPE_SYSTEM_MENU = 6;
 		public const int TYPE_EVENT = 7;			// event message pages (MakeEvent)
 		public const int TYPE_CONFIG = 8;
 		public const int TYPE_MANUAL = 9;
-		public const int TYPE_HOMECONFIRM = 10;		// save
-		public const int TYPE_REVIEW = 11;			// news (MakeNews)
-		public const int TYPE_SLEEP = 12;			// wait (MakeWait)
+		public const int TYPE_SAVE = 10;
+		public const int TYPE_NEWS = 11;			// MakeNews
+		public const int TYPE_WAIT = 12;			// MakeWait
 		public const int TYPE_POINT = 13;			// clear points
 		public const int TYPE_COMPACT = 14;
 		public const int TYPE_BATTLEEND = 15;		// dialog whose first choice opens the site
-		public const int TYPE_EXTRACT = 16;			// title save-slot menu
+		public const int TYPE_SLOT_MENU = 16;		// title save-slot menu
 		public const int TYPE_BUILD = 17;
 		public const int TYPE_SUBWINDOW = 18;
 		public const int TYPE_CHIPMAP = 19;
 		public const int TYPE_TECHNIQUE = 22;
 		public const int TYPE_POWER = 23;
 		public const int TYPE_PLANET_INFO = 31;
-		public const int TYPE_YET_CANVAS = 32;
+		public const int TYPE_YET_CANVASS = 32;
 		public const int TYPE_SKILL_CHANGE = 33;
 		public const int TYPE_RESIDENT_LVUP = 34;
 		public const int TYPE_CANVASS_RESIDENT = 35;
@@ -119,7 +119,7 @@ namespace form {
 		public ChipModel chipModel_;
 		public SkillData skill_;
 
-		public SubForm() : this(TYPE_DISPATCH) {
+		public SubForm() : this(TYPE_TALK) {
 		}
 
 		public SubForm(int type) : this(type, 0, 0) {
@@ -138,14 +138,14 @@ namespace form {
 				d[i] = new int[] { AppData.SOFT_NONE, AppData.SOFT_MODORU, 0 };
 			}
 			// Screens left by confirm or by themselves have no back key.
-			foreach (int i in new int[] { TYPE_DISPATCH, TYPE_EVENT, TYPE_SLEEP, TYPE_POINT, TYPE_COMPACT, TYPE_SUBWINDOW, 27, 29, TYPE_NEW_RESIDENT, TYPE_NEW_BUILD, TYPE_NEW_PLANET, TYPE_PAY }) {
+			foreach (int i in new int[] { TYPE_TALK, TYPE_EVENT, TYPE_WAIT, TYPE_POINT, TYPE_COMPACT, TYPE_SUBWINDOW, 27, 29, TYPE_NEW_RESIDENT, TYPE_NEW_BUILD, TYPE_NEW_PLANET, TYPE_PAY }) {
 				d[i][1] = AppData.SOFT_NONE;
 			}
-			foreach (int i in new int[] { 21, TYPE_YET_CANVAS, TYPE_EXPLORE_MEMBER, TYPE_ALREADY_CANVASS, TYPE_RESIDENTS_LVUP }) {
+			foreach (int i in new int[] { 21, TYPE_YET_CANVASS, TYPE_EXPLORE_MEMBER, TYPE_ALREADY_CANVASS, TYPE_RESIDENTS_LVUP }) {
 				d[i][0] = AppData.SOFT_SORT;
 			}
-			d[TYPE_SETTLE][0] = AppData.SOFT_SAVE;
-			d[TYPE_SORT_PRODUCTION][0] = AppData.SOFT_SITE;
+			d[TYPE_MAIN_MENU][0] = AppData.SOFT_SAVE;
+			d[TYPE_SYSTEM_MENU][0] = AppData.SOFT_SITE;
 			d[TYPE_EXPLORE_GROUP][0] = AppData.SOFT_INIT;
 			d[TYPE_EXPLORE_MEMBER][1] = AppData.SOFT_KETTEI;
 			return d;
@@ -197,7 +197,7 @@ namespace form {
 			if (chara == -1) {
 				chara = AppData.GetInstance().save_.ints[27];
 			}
-			SubForm form = new SubForm(TYPE_DISPATCH);
+			SubForm form = new SubForm(TYPE_TALK);
 			form.humanCharaIndex_ = chara == -1 ? 0 : chara;
 			form.nextIndex_ = next;
 			form.textAry_ = pages;
@@ -211,7 +211,7 @@ namespace form {
 		}
 
 		public static SubForm MakeWait(int frames) {
-			SubForm form = new SubForm(TYPE_SLEEP);
+			SubForm form = new SubForm(TYPE_WAIT);
 			form.value1_ = frames;
 			return form;
 		}
@@ -223,7 +223,7 @@ namespace form {
 			if (arg != null) {
 				text = StringUtil.Replace(text, arg);
 			}
-			SubForm form = new SubForm(TYPE_REVIEW);
+			SubForm form = new SubForm(TYPE_NEWS);
 			form.textLay_ = new TextLayout();
 			form.textLay_.SetSize(150, 108);
 			form.textLay_.SetLineSpace(6);
@@ -268,7 +268,7 @@ namespace form {
 		}
 
 		public bool IsMenu() {
-			return (type_ >= TYPE_SETTLE && type_ <= TYPE_SORT_PRODUCTION) || type_ == TYPE_EXTRACT || type_ == TYPE_SORT_MENU;
+			return (type_ >= TYPE_MAIN_MENU && type_ <= TYPE_SYSTEM_MENU) || type_ == TYPE_SLOT_MENU || type_ == TYPE_SORT_MENU;
 		}
 
 		// enabled 0 marks an item that FrameMenu() does not accept.
