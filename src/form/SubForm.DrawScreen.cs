@@ -5,7 +5,6 @@ using kairo.unity.ui;
 using kairo.unity;
 using data;
 using surface;
-using data;
 using kairo.common.cfg;
 using kairo.common;
 using java.lang;
@@ -13,7 +12,6 @@ using java.util;
 using kairo.unity.surface;
 using kairo.unity.util;
 using kairo.unity.form;
-using form;
 
 namespace form {
     public partial class SubForm : MyFormBase {
@@ -25,7 +23,7 @@ namespace form {
                 if (form.GetId() != Config.FORM_SUB) return;
                 SubForm sub;
                 sub = (SubForm)form;
-                if (!sub.IsMenu() && (int)(sub.type_) != (int)(type_)) return;
+                if (!sub.IsMenu() && sub.type_ != type_) return;
                 int i;
                 for (i = formMan_.GetFormsNum() - 2; i >= 0; --i) {
                     form = formMan_.GetForm(i);
@@ -39,7 +37,7 @@ namespace form {
                 apdat_.DrawWindow(g, 210, 110, 0, "メッセージ");
                 apdat_.DrawBox(g, 26, 90, 213, 148);
                 kairo.unity.ui.TextLayout.Draw(g, text_, 26, 105, 187, 32, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 6, kairo.unity.ui.TextLayout.BASE_BASE);
-                if (type_ != TYPE_SAVE || (int)(saveState_) == (int)(2)) {
+                if (type_ != TYPE_SAVE || saveState_ == 2) {
                     float w;
                     int i;
                     float fw;
@@ -74,7 +72,7 @@ namespace form {
                 int research;
                 research = -1;
                 for (int i = 0; i < menus_.Length; ++i) {
-                    if ((int)(menus_[i][0]) == 15) {
+                    if (menus_[i][0] == 15) {
                         research = i;
                     }
                 }
@@ -240,11 +238,11 @@ namespace form {
                                 g.FillRect(region[0]+(region[1]-region[0])/2-26-1, rowY-1, 54, 14);
                             }
                             g.SetColor(30, 30, 30);
-                            if (i == CONFIG_SPEED && j == 0 && (int)(apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED]) == 0) {
+                            if (i == CONFIG_SPEED && j == 0 && apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED] == 0) {
                                 g.SetColor(128, 128, 128);
                             }
                             g.DrawString(CONFIG_VALUE_NAMES[i][j], region[0]+(region[1]-region[0])/2, rowY, kairo.unity.ui.PaintConstants.HCENTER);
-                            if (i == CONFIG_SPEED && j == 0 && (int)(apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED]) == 0) {
+                            if (i == CONFIG_SPEED && j == 0 && apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED] == 0) {
                                 continue;
                             }
                             int touchValue;
@@ -272,24 +270,24 @@ namespace form {
                     rowY += rowHeight;
                 }
                 rowY = GetBoxFooterY(win[6]);
-                if ((int)(select_) == CONFIG_QUALITY) {
+                if (select_ == CONFIG_QUALITY) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("速度優先にすると一部の演出や", win[7]+15, rowY, 17);
                     g.DrawString("表示が削除されます", win[7]+15, rowY+18, 17);
-                } else if ((int)(select_) == CONFIG_SPEED) {
+                } else if (select_ == CONFIG_SPEED) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("ゲームの動作速度を変更します", win[7]+15, rowY, 17);
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(200, 0, 0));
                     g.DrawString("ｹﾞｰﾑをｸﾘｱすると変更できます", win[7]+15, rowY+18);
-                } else if ((int)(select_) == CONFIG_BGM || (int)(select_) == CONFIG_SE) {
+                } else if (select_ == CONFIG_BGM || select_ == CONFIG_SE) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("ゲーム中のボリュームを", win[7]+15, rowY, 17);
                     g.DrawString("設定します", win[7]+15, rowY+18, 17);
-                } else if ((int)(select_) == CONFIG_CURRENCY) {
+                } else if (select_ == CONFIG_CURRENCY) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("お金の表記を変更できます", win[7]+15, rowY, 17);
                     g.DrawString("\\100 = $1というレートです", win[7]+15, rowY+18, 17);
-                } else if ((int)(select_) == CONFIG_ORIENTATION) {
+                } else if (select_ == CONFIG_ORIENTATION) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("本体の向きに合わせて", win[7]+15, rowY, 17);
                     g.DrawString("画面を回転するか設定します", win[7]+15, rowY+18, 17);
@@ -415,7 +413,7 @@ namespace form {
                     hasNew = false;
                     for (int j = 0; j < apdat_.newChipModels_.Length; ++j) {
                         if (!apdat_.newChipModels_[j]) continue;
-                        if ((int)(apdat_.chipModels_[j].category_) == (int)(tabCategories[i])) {
+                        if (apdat_.chipModels_[j].category_ == tabCategories[i]) {
                             hasNew = true;
                             break;
                         }
@@ -441,10 +439,10 @@ namespace form {
                     g.DrawRect(w+68+cellW*x, 52+cellH*y, (cellW-4)*frame_/steps, (cellH-3)*frame_/steps);
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(24, 56, 79));
                     g.FillRect(w+69+cellW*x, 53+cellH*y, (cellW-5)*frame_/steps, (cellH-4)*frame_/steps);
-                    if ((int)(select_) == (int)(scrollValue_*2+i)) {
+                    if (select_ == scrollValue_*2+i) {
                         apdat_.resCom_.DrawSeb(g, w+69+cellW*x, 53+cellH*y, 92);
                     }
-                    surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.ON, w+66+cellW*x, 50+cellH*y, (cellW+1)*frame_/3, (cellH+2)*frame_/steps, kairo.unity.surface.TouchConstants.RECT | (int)(scrollValue_*2+i), kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_LEFT)).Margin(x != 0 ? 0 : 10, 0, 0, 0));
+                    surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.ON, w+66+cellW*x, 50+cellH*y, (cellW+1)*frame_/3, (cellH+2)*frame_/steps, kairo.unity.surface.TouchConstants.RECT | (scrollValue_*2+i), kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_LEFT)).Margin(x != 0 ? 0 : 10, 0, 0, 0));
                     int k;
                     k = scrollValue_*2+i;
                     if (k < buildList_[buildCategory_].Length) {
@@ -454,18 +452,18 @@ namespace form {
                         iconY = 53+cellH*y+MOVE_POS-2-25;
                         int[] id;
                         id = buildList_[buildCategory_][k];
-                        if ((int)(id[0]) == -1) {
+                        if (id[0] == -1) {
                             apdat_.resGame_.seb[2].Draw(g, iconX, iconY, apdat_.resGame_.img, -1);
                         } else {
                             data.ChipModel model;
                             model = apdat_.chipModels_[id[1]];
                             kairo.unity.ui.ResourceManager res;
                             res = apdat_.resChip_;
-                            if ((int)(model.seb_) >= 100) {
+                            if (model.seb_ >= 100) {
                                 res = apdat_.resChipSeason_;
                             }
                             res.seb[(model.seb_)%100].DrawFrame(g, iconX, iconY, res.img, model.frame_, -1);
-                            if (apdat_.newChipModels_[(int)(model.id_)]) {
+                            if (apdat_.newChipModels_[model.id_]) {
                                 apdat_.resCom_.DrawSeb(g, w+69+cellW*x+2, 53+cellH*(i/2)+3, 99);
                             }
                             if (model.Check(8)) {
@@ -499,7 +497,7 @@ namespace form {
                 int barWidth;
                 barWidth = main.AppData.ClampMin(view_.GetGameWidth(), 240+view_.GetSideSoftWidth()*2);
                 g = apdat_.BeginTempRender(g);
-                apdat_.DrawSebScale(g, barX, view_.GetGameHeight()-22-configData_[(int)(type_)][2], apdat_.resCom_.seb[84], 0, barWidth-view_.GetSideSoftWidth()*2, -1);
+                apdat_.DrawSebScale(g, barX, view_.GetGameHeight()-22-configData_[type_][2], apdat_.resCom_.seb[84], 0, barWidth-view_.GetSideSoftWidth()*2, -1);
                 if (select_ < buildList_[buildCategory_].Length) {
                     int[] id;
                     id = buildList_[buildCategory_][select_];
@@ -509,7 +507,7 @@ namespace form {
                     price = -1;
                     int upkeep;
                     upkeep = -1;
-                    if ((int)(id[0]) == -1) {
+                    if (id[0] == -1) {
                         name = "撤去";
                     } else {
                         name = apdat_.chipModels_[id[1]].name_;
@@ -517,20 +515,20 @@ namespace form {
                         upkeep = apdat_.chipModels_[id[1]].upkeep_;
                     }
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
-                    g.DrawString(LF("10,,+1"), name, barX+8, view_.GetGameHeight()-17+1-configData_[(int)(type_)][2]);
+                    g.DrawString(LF("10,,+1"), name, barX+8, view_.GetGameHeight()-17+1-configData_[type_][2]);
                     if (price != -1) {
                         int rowY;
                         rowY = view_.GetGameHeight()-17+1;
                         if (Jp()) {
                             g.DrawString("維持", barX+88+6-12, rowY);
-                            g.DrawString(YEN("万", (long)(upkeep)), 148, rowY, kairo.unity.ui.PaintConstants.RIGHT);
+                            g.DrawString(YEN("万", upkeep), 148, rowY, kairo.unity.ui.PaintConstants.RIGHT);
                             g.DrawString("建設", barX+160, rowY);
                             if (price > apdat_.save_.lngs[AppData.SAVEL_MONEY]) {
                                 g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(200, 0, 0));
                             } else {
                                 g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(0, 0, 200));
                             }
-                            g.DrawString(YEN("万", (long)(price)), barX+232, rowY, kairo.unity.ui.PaintConstants.RIGHT);
+                            g.DrawString(YEN("万", price), barX+232, rowY, kairo.unity.ui.PaintConstants.RIGHT);
                         } else {
                             System.String color;
                             if (price > apdat_.save_.lngs[AppData.SAVEL_MONEY]) {
@@ -539,7 +537,7 @@ namespace form {
                                 color = "<co=0000C8>";
                             }
                             System.String text;
-                            text = LT("維持") + "  " + YEN("万", (long)upkeep) + "   " + LT("建設") + "  " + color + YEN("万", (long)price) + "</co>";
+                            text = LT("維持") + "  " + YEN("万", upkeep) + "   " + LT("建設") + "  " + color + YEN("万", price) + "</co>";
                             kairo.unity.ui.TextLayout.Draw(LF("10,,+1"), g, text, barX+232, rowY, -1, -1, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 2, 4);
                         }
                     }
@@ -582,7 +580,7 @@ namespace form {
                     g.DrawString(LF("10,-16,+1"), "維持費", labelX, y);
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     System.String text;
-                    text = StringUtil.Replace(LT("<0>/月"), "<0>", YEN("万", (long)upkeep));
+                    text = StringUtil.Replace(LT("<0>/月"), "<0>", YEN("万", upkeep));
                     g.DrawString(LF("10,+5,+1"), text, win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                     y += 16;
                 }
@@ -615,9 +613,9 @@ namespace form {
                     if (item != -1) {
                         if (Jp()) {
                             g.DrawString(LF("10,,+1"), apdat_.itemData_[item].name_, labelX+12, y);
-                            g.DrawString(LF("10,,+1"), YEN("万", (long)(apdat_.itemData_[item].price_)), win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
+                            g.DrawString(LF("10,,+1"), YEN("万", apdat_.itemData_[item].price_), win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                         } else {
-                            kairo.unity.ui.TextLayout.Draw(LF("10,+5,+1"), g, apdat_.itemData_[item].name_ + "  " + YEN("万", (long)(apdat_.itemData_[item].price_)), win[5]-10, y, -1, -1, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 2, 4);
+                            kairo.unity.ui.TextLayout.Draw(LF("10,+5,+1"), g, apdat_.itemData_[item].name_ + "  " + YEN("万", apdat_.itemData_[item].price_), win[5]-10, y, -1, -1, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 2, 4);
                         }
                     } else {
                         g.DrawString(LF("10,,+1"), "----------", labelX+12, y);
@@ -631,7 +629,7 @@ namespace form {
                     System.String amount;
                     amount = "<0>/<1>" + (Jp() ? "個" : "");
                     amount = StringUtil.Replace(amount, "<0>", stock);
-                    amount = StringUtil.Replace(amount, "<1>", (System.String)("" + model.capacity_));
+                    amount = StringUtil.Replace(amount, "<1>", "" + model.capacity_);
                     g.DrawString(LF("10,+5,+1"), amount, win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                     y += 16;
                 }
@@ -686,7 +684,7 @@ namespace form {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
                     g.DrawString(LF("10,,+1"), "利用料", labelX, y);
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
-                    g.DrawString(LF("10,+5,+1"), YEN("万", (long)model.data_[1]), win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
+                    g.DrawString(LF("10,+5,+1"), YEN("万", model.data_[1]), win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                     y += 16;
                 }
                 int iconX;

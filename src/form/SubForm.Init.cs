@@ -44,7 +44,7 @@ namespace form
 				
 				// The entry for menu 13 appears only when at least one model of kind 12 is on the
 				// map.
-				if (((Vector) apdat_.map_.modelTable_[12]).Size() > 0)
+				if (apdat_.map_.modelTable_[12].Size() > 0)
 				{
 					AddMenu(13, 1);
 				}
@@ -321,7 +321,7 @@ namespace form
 				{
 					// Skipped models add nothing; value1_ and value2_ are only added to, so they
 					// hold the building count and total upkeep only if they start at zero.
-					if (apdat_.chipModels_[i] == null || ((Vector) apdat_.map_.modelTable_[i]).Size() == 0 || apdat_.chipModels_[i].upkeep_ == 0)
+					if (apdat_.chipModels_[i] == null || apdat_.map_.modelTable_[i].Size() == 0 || apdat_.chipModels_[i].upkeep_ == 0)
 					{
 						continue;
 					}
@@ -329,11 +329,11 @@ namespace form
 					// reported under chip model 7's entry and cost, not their own.
 					if (apdat_.chipModels_[i].Check(32768))
 					{
-						num[7] += ((Vector) apdat_.map_.modelTable_[i]).Size();
+						num[7] += apdat_.map_.modelTable_[i].Size();
 					}
 					else
 					{
-						num[i] += ((Vector) apdat_.map_.modelTable_[i]).Size();
+						num[i] += apdat_.map_.modelTable_[i].Size();
 					}
 				}
 				ary1_ = new Vector();
@@ -403,7 +403,7 @@ namespace form
 						{
 							// With flag 8, built copies count against the owned amount, so what is
 							// left is owned minus placed on the map, never below zero.
-							have = AppData.ClampMin(have - ((Vector) apdat_.map_.modelTable_[modelId]).Size(), 0);
+							have = AppData.ClampMin(have - apdat_.map_.modelTable_[modelId].Size(), 0);
 						}
 						buildList_[i][j + offset] = new int[]{have, modelId};
 					}

@@ -1009,7 +1009,7 @@ namespace form
                             int price = model.price_;
                             // Models with flag 8 are limited: building is refused once the map
                             // already holds as many as haveChipModels_ allows.
-                            if (model.Check(8) && apdat_.haveChipModels_[model.id_] <= ((java.util.Vector)apdat_.map_.modelTable_[model.id_]).Size())
+                            if (model.Check(8) && apdat_.haveChipModels_[model.id_] <= apdat_.map_.modelTable_[model.id_].Size())
                             {
                                 return base.Push(MakeDialog("これ以上建てられません\n既存の建物を撤去してください"));
                             }
@@ -1063,17 +1063,17 @@ namespace form
                     {
                         if (mapchip_.Check(32768))
                         {
-                            if (((java.util.Vector)mapchip_.humans_).Size() == 0)
+                            if (mapchip_.humans_.Size() == 0)
                             {
                                 return base.Push(MakeDialog("住民がいません"));
                             }
                             dialog_ = new SubForm(25);
-                            dialog_.human_ = (game.Human)((java.util.Vector)mapchip_.humans_).FirstElement();
+                            dialog_.human_ = (game.Human)mapchip_.humans_.FirstElement();
                             return base.Push(dialog_);
                         }
                         else if (mapchip_.Check(1048576))
                         {
-                            if (((java.util.Vector)apdat_.dispatchTeam_).Size() > 0)
+                            if (apdat_.dispatchTeam_.Size() > 0)
                             {
                                 return base.Push(MakeDialog("探索隊は一隊だけ組織出来ます"));
                             }
@@ -1087,9 +1087,9 @@ namespace form
                             if (!apdat_.CheckAlreadyEvent(129))
                             {
                                 game.Human select = null;
-                                for (int i = 0; i < ((java.util.Vector)apdat_.humans_).Size(); i++)
+                                for (int i = 0; i < apdat_.humans_.Size(); i++)
                                 {
-                                    game.Human h = (game.Human)((java.util.Vector)apdat_.humans_).ElementAt(i);
+                                    game.Human h = (game.Human)apdat_.humans_.ElementAt(i);
                                     // A strict greater-than keeps the first human found when HP
                                     // values are equal.
                                     if (select == null || h.GetCharacter().GetHP() > select.GetCharacter().GetHP())
@@ -1215,7 +1215,7 @@ namespace form
                 frame_ = (frame_ + 1) % 20;
                 if (canvas_.CheckKeyPulse(1048576))
                 {
-                    if (((java.util.Vector)apdat_.dispatchTeam_).Size() > 0)
+                    if (apdat_.dispatchTeam_.Size() > 0)
                     {
                         return base.Push(MakeDialog("探索隊は一隊だけ組織出来ます"));
                     }
@@ -1301,12 +1301,12 @@ namespace form
                     }
                     else if (select_ == 1 || pd.state_ == 1)
                     {
-                        if (((java.util.Vector)apdat_.dispatchTeam_).Size() > 0)
+                        if (apdat_.dispatchTeam_.Size() > 0)
                         {
                             return base.Push(MakeDialog("探索隊は一隊だけ組織出来ます"));
                         }
                         // An expedition needs at least one building of chip model 12 on the map.
-                        if (((java.util.Vector)apdat_.map_.modelTable_[12]).Size() == 0)
+                        if (apdat_.map_.modelTable_[12].Size() == 0)
                         {
                             return base.Push(MakeDialog(kairo.unity.util.StringUtil.Replace("<0>が必要です", "<0>", apdat_.chipModels_[12].name_)));
                         }
