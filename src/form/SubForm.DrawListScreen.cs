@@ -298,17 +298,17 @@ namespace form
 					style |= 0x3;
 				}
 
-				int cmdHMember = -1;
-				int cmdHOthers = 0;
+				int cmdHDescent = -1;
+				int cmdHMember = 0;
 				int cmdHExit = 1;
 				// The start-point command row only appears for a type 0 exploration that has
 				// already made progress. When it does, it takes index 0 and the member and depart
-				// commands move down to 1 and 2. Otherwise cmdHMember stays -1, so select_ can
+				// commands move down to 1 and 2. Otherwise cmdHDescent stays -1, so select_ can
 				// never highlight it.
 				if (explore_.type_ == 0 && explore_.exploreProgress_ > 0)
 				{
-					cmdHMember = 0;
-					cmdHOthers = 1;
+					cmdHDescent = 0;
+					cmdHMember = 1;
 					cmdHExit = 2;
 				}
 
@@ -408,7 +408,7 @@ namespace form
 				// Start progress follows the chosen start point: -1 means from the beginning (0),
 				// -2 means continue from the saved progress, and any other value is an
 				// exploreData_ index.
-				if (cmdHMember == 0)
+				if (cmdHDescent == 0)
 				{
 					// value1_ must be a valid index into list1_ whenever the start-point row is
 					// present.
@@ -493,7 +493,7 @@ namespace form
 				int tn;
 				System.String text;
 
-				if (cmdHMember == 0)
+				if (cmdHDescent == 0)
 				{
 					int area = list1_[value1_];
 					text = System.String.Empty;
@@ -513,8 +513,8 @@ namespace form
 						tn = apdat_.exploreData_[area].research_;
 					}
 					g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
-					int[] er = apdat_.DrawCommand(g, text, 120, cy, 2, select_ == cmdHMember, 4, select_ == cmdHMember, this, loopCounter_, LF("10,,+1"));
-					surface.GameView.AddTouch(g, 3, er[0], (er[1] - 10), er[2], er[3] + 20, 131072 | cmdHMember);
+					int[] er = apdat_.DrawCommand(g, text, 120, cy, 2, select_ == cmdHDescent, 4, select_ == cmdHDescent, this, loopCounter_, LF("10,,+1"));
+					surface.GameView.AddTouch(g, 3, er[0], (er[1] - 10), er[2], er[3] + 20, 131072 | cmdHDescent);
 				}
 				else
 				{
@@ -543,8 +543,8 @@ namespace form
 				text = LT("<0>/<1>人");
 				text = StringUtil.Replace(text, "<0>", string.Empty + list2_.Length);
 				text = StringUtil.Replace(text, "<1>", string.Empty + explore_.GetHumanNum());
-				int[] ec = DrawCommand(g, text, r[5] - 34, cy, 4, select_ == cmdHOthers, 1, select_ == cmdHOthers);
-				surface.GameView.AddTouch(g, 3, ec[0] - 40, ec[1] - 10, ec[2] + 60, ec[3] + 30, 131072 | cmdHOthers);
+				int[] ec = DrawCommand(g, text, r[5] - 34, cy, 4, select_ == cmdHMember, 1, select_ == cmdHMember);
+				surface.GameView.AddTouch(g, 3, ec[0] - 40, ec[1] - 10, ec[2] + 60, ec[3] + 30, 131072 | cmdHMember);
 				cx = wl + 4 + 8;
 				cy = wb - 5;
 

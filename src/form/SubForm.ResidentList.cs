@@ -187,16 +187,16 @@ namespace form
 				}
 				else if (infoType == 3 || infoType == 4)
 				{
-					int baSeb;
+					int baItem;
 					int baNum;
 					if (infoType == 3)
 					{
-						baSeb = gaCh.weapon_;
+						baItem = gaCh.weapon_;
 						baNum = gaCh.GetOffence();
 					}
 					else
 					{
-						baSeb = gaCh.armor_;
+						baItem = gaCh.armor_;
 						baNum = gaCh.GetDefense();
 					}
 					// Residents lacking flag 8 cannot equip gear, yet their attack or defense
@@ -209,13 +209,13 @@ namespace form
 					else
 					{
 						String baName = "----------";
-						if (baSeb == -1)
+						if (baItem == -1)
 						{
 							g.SetColor(Graphics.GetColorOfRGB(128, 128, 128));
 						}
 						else
 						{
-							baName = apdat_.itemData_[baSeb].name_;
+							baName = apdat_.itemData_[baItem].name_;
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 						}
 						g.DrawString(LF("10,,+1"), baName, begX + 100, begY,2);

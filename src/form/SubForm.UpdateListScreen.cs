@@ -179,12 +179,11 @@ namespace form {
 					}
 				}
 				
-				// Local indices of the three selectable rows in the type 25 detail view;
-				// TYPE_STATUS_SKILL (3) serves as the row count for wrapping.
-				int TYPE_STATUS_ELM = 0;
-				int TYPE_STATUS_WEAPON = 1;
-				int TYPE_STATUS_ARMOR = 2;
-				int TYPE_STATUS_SKILL = 3;
+				// Local indices of the three selectable rows in the type 25 detail view, and their count.
+				int STATUS_WEAPON = 0;
+				int STATUS_ARMOR = 1;
+				int STATUS_SKILL = 2;
+				int STATUS_ROWS = 3;
 				
 				// Modulo int.MaxValue lets the counter run without wrapping to a negative value.
 				frame_ = ( frame_ + 1 ) % int.MaxValue;
@@ -205,10 +204,10 @@ namespace form {
 				
 				if ( type_ == 25 ) {
 					if ( canvas_.CheckKeyRepeat( 131072 ) ) {
-						select_ = ( select_ - 1 + TYPE_STATUS_SKILL ) % TYPE_STATUS_SKILL;
+						select_ = ( select_ - 1 + STATUS_ROWS ) % STATUS_ROWS;
 					}
 					if ( canvas_.CheckKeyRepeat( 524288 ) ) {
-						select_ = ( select_ + 1 ) % TYPE_STATUS_SKILL;
+						select_ = ( select_ + 1 ) % STATUS_ROWS;
 					}
 					
 					Human human = apdat_.SearchHuman( character.id_ );
@@ -226,18 +225,18 @@ namespace form {
 					Human human = apdat_.SearchHuman( character.id_ );
 
 					if ( type_ == 25 ) {
-						if ( select_ == TYPE_STATUS_ELM || select_ == TYPE_STATUS_WEAPON ) {
+						if ( select_ == STATUS_WEAPON || select_ == STATUS_ARMOR ) {
 							int id = -1;
-							if ( select_ == TYPE_STATUS_ELM ) {
+							if ( select_ == STATUS_WEAPON ) {
 								id = 3;
 							}
-							else if ( select_ == TYPE_STATUS_WEAPON ) {
+							else if ( select_ == STATUS_ARMOR ) {
 								id = 4;
 							}
 							
 							return OpenEquipWindow( id, human );
 						}
-						else if ( select_ == TYPE_STATUS_ARMOR ) {
+						else if ( select_ == STATUS_SKILL ) {
 							SubForm form = new SubForm( TYPE_SKILL );
 							form.chara_ = character;
 							// GetSkill returns -1 when there is no skill, and then the skill form
@@ -902,20 +901,20 @@ namespace form {
 				
 				int num = 0 + 2;
 				
-				int descentIndex = 0;
+				int memberIndex = 0;
 				int executeIndex = 0 + 1;
-				int exitIndex = -1;
+				int descentIndex = -1;
 				
 				// The descent row is added only for type 0 explorations with progress; without it
 				// the rows are members (0) and start (1).
-				bool discent = explore_.type_ == 0 && explore_.exploreProgress_ > 0L;
-				if ( discent ) {
+				bool descent = explore_.type_ == 0 && explore_.exploreProgress_ > 0L;
+				if ( descent ) {
 					num = 0 + 3;
 					
-					// With descent, index 0 is named exitIndex but opens the descent dialog and
-					// descentIndex opens the members; the rows shift to 0..2.
-					exitIndex = 0;
-					descentIndex = 0 + 1;
+					// With descent, index 0 opens the descent dialog and the member and start rows
+					// shift to 1 and 2.
+					descentIndex = 0;
+					memberIndex = 0 + 1;
 					executeIndex = 0 + 2;
 				}
 				
@@ -927,7 +926,7 @@ namespace form {
 				}
 				
 				if ( canvas_.CheckKeyPulse( 1048576 ) ) {
-					if ( select_ == descentIndex ) {
+					if ( select_ == memberIndex ) {
 						dialog_ = new SubForm( TYPE_EXPLORE_MEMBER );
 						dialog_.explore_ = explore_;
 						
@@ -952,7 +951,7 @@ namespace form {
 						
 						return Push( dialog_ );
 					}
-					else if ( select_ == exitIndex ) {
+					else if ( select_ == descentIndex ) {
 						dialog_ = new SubForm( TYPE_EXPLORE_DESCENT );
 						dialog_.explore_ = explore_;
 						dialog_.list1_ = list1_;
