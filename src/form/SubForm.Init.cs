@@ -843,17 +843,17 @@ namespace form
 				ty += configData_[type_][2];
 			}
 			// The layout is built for a 240x240 area. Larger screens center it, except game-form
-			// menus, which stay put, and the form with id 1, which moves 40 pixels down when the
+			// menus, which stay put, and the title form, which moves 40 pixels down when the
 			// screen is taller than 240. For a 480x320 screen the shift is 120 by 40.
 			if (view_.GetGameWidth() > 240 || view_.GetGameHeight() > 240)
 			{
 				FormBase form = formMan_.GetForm(0);
 				int formId = form.GetId();
-				if (formId == 2 && IsMenu() && type_ != TYPE_SORT_MENU)
+				if (formId == AppData.FORMID_GAME && IsMenu() && type_ != TYPE_SORT_MENU)
 				{
 					
 				}
-				else if (formId == 1 && view_.GetGameHeight() > 240)
+				else if (formId == AppData.FORMID_TITLE && view_.GetGameHeight() > 240)
 				{
 					ty += 40;
 				}

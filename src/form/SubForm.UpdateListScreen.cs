@@ -813,7 +813,7 @@ namespace form {
 						str = LT( "材料研究" );
 					}
 
-					// A tile with SPECIAL_18 closes the list on confirm without a change.
+					// A tile with flag 128 (a fixed product) closes the list on confirm without a change.
 					if ( mapchip_.Check( 128 ) ) {
 						return Pop();
 					}
