@@ -5,7 +5,6 @@ using kairo.unity.ui;
 using kairo.unity;
 using data;
 using surface;
-using data;
 using kairo.common.cfg;
 using kairo.common;
 using java.lang;
@@ -13,11 +12,10 @@ using java.util;
 using kairo.unity.surface;
 using kairo.unity.util;
 using kairo.unity.form;
-using form;
 
 namespace form {
     public partial class SubForm : MyFormBase {
-        private void _draw(kairo.unity.ui.Graphics g) {
+        private void DrawScreen(kairo.unity.ui.Graphics g) {
             if (untilActiveHide_ || wait_ > 0) return;
             if (!IsMenu() && !apdat_.IsTopForm(this)) {
                 kairo.unity.form.FormBase form;
@@ -25,7 +23,7 @@ namespace form {
                 if (form.GetId() != Config.FORM_SUB) return;
                 SubForm sub;
                 sub = (SubForm)form;
-                if (!sub.IsMenu() && (int)(sub.type_) != (int)(type_)) return;
+                if (!sub.IsMenu() && sub.type_ != type_) return;
                 int i;
                 for (i = formMan_.GetFormsNum() - 2; i >= 0; --i) {
                     form = formMan_.GetForm(i);
@@ -35,11 +33,11 @@ namespace form {
             }
             Font f;
             f = g.GetFont(null);
-            if (type_ == TYPE_CONFIRM || type_ == TYPE_HOMECONFIRM || type_ == TYPE_BATTLEEND) {
+            if (type_ == TYPE_CONFIRM || type_ == TYPE_SAVE || type_ == TYPE_BATTLEEND) {
                 apdat_.DrawWindow(g, 210, 110, 0, "メッセージ");
                 apdat_.DrawBox(g, 26, 90, 213, 148);
                 kairo.unity.ui.TextLayout.Draw(g, text_, 26, 105, 187, 32, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 6, kairo.unity.ui.TextLayout.BASE_BASE);
-                if (type_ != TYPE_HOMECONFIRM || (int)(saveState_) == (int)(2)) {
+                if (type_ != TYPE_SAVE || saveState_ == 2) {
                     float w;
                     int i;
                     float fw;
@@ -69,12 +67,12 @@ namespace form {
                         }
                     }
                 }
-            } else if (type_ == TYPE_SETTLE) {
+            } else if (type_ == TYPE_MAIN_MENU) {
                 DrawMenu(g, 0);
                 int research;
                 research = -1;
                 for (int i = 0; i < menus_.Length; ++i) {
-                    if ((int)(menus_[i][0]) == 15) {
+                    if (menus_[i][0] == 15) {
                         research = i;
                     }
                 }
@@ -88,25 +86,25 @@ namespace form {
                     g.DrawString(LF("10,,+1"), item.name_ + " " + apdat_.GetResearchRatio() + "%", 170 + (view_.GetGameWidth() <= 240 ? 0 : 15), y, kairo.unity.ui.PaintConstants.HCENTER);
                 }
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_STOCK) {
+            } else if (type_ == TYPE_RESIDENT_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_SHIP) {
+            } else if (type_ == TYPE_DEVELOP_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_MATERIAL_ORDER) {
+            } else if (type_ == TYPE_INFO_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_SORT_PRODUCTION) {
+            } else if (type_ == TYPE_SYSTEM_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
             } else if (type_ == TYPE_SORT_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_EXTRACT) {
+            } else if (type_ == TYPE_SLOT_MENU) {
                 DrawMenu(g, 1);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.PUSH), 22, kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_STAY)));
-            } else if (type_ == TYPE_DISPATCH) {
+            } else if (type_ == TYPE_TALK) {
                 data.Character character;
                 character = apdat_.characters_[humanCharaIndex_];
                 apdat_.DrawWindow(g, 204, 132, 0, "会話ウィンドウ");
@@ -240,11 +238,11 @@ namespace form {
                                 g.FillRect(region[0]+(region[1]-region[0])/2-26-1, rowY-1, 54, 14);
                             }
                             g.SetColor(30, 30, 30);
-                            if (i == CONFIG_SPEED && j == 0 && (int)(apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED]) == 0) {
+                            if (i == CONFIG_SPEED && j == 0 && apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED] == 0) {
                                 g.SetColor(128, 128, 128);
                             }
                             g.DrawString(CONFIG_VALUE_NAMES[i][j], region[0]+(region[1]-region[0])/2, rowY, kairo.unity.ui.PaintConstants.HCENTER);
-                            if (i == CONFIG_SPEED && j == 0 && (int)(apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED]) == 0) {
+                            if (i == CONFIG_SPEED && j == 0 && apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED] == 0) {
                                 continue;
                             }
                             int touchValue;
@@ -272,24 +270,24 @@ namespace form {
                     rowY += rowHeight;
                 }
                 rowY = GetBoxFooterY(win[6]);
-                if ((int)(select_) == CONFIG_QUALITY) {
+                if (select_ == CONFIG_QUALITY) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("速度優先にすると一部の演出や", win[7]+15, rowY, 17);
                     g.DrawString("表示が削除されます", win[7]+15, rowY+18, 17);
-                } else if ((int)(select_) == CONFIG_SPEED) {
+                } else if (select_ == CONFIG_SPEED) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("ゲームの動作速度を変更します", win[7]+15, rowY, 17);
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(200, 0, 0));
                     g.DrawString("ｹﾞｰﾑをｸﾘｱすると変更できます", win[7]+15, rowY+18);
-                } else if ((int)(select_) == CONFIG_BGM || (int)(select_) == CONFIG_SE) {
+                } else if (select_ == CONFIG_BGM || select_ == CONFIG_SE) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("ゲーム中のボリュームを", win[7]+15, rowY, 17);
                     g.DrawString("設定します", win[7]+15, rowY+18, 17);
-                } else if ((int)(select_) == CONFIG_CURRENCY) {
+                } else if (select_ == CONFIG_CURRENCY) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("お金の表記を変更できます", win[7]+15, rowY, 17);
                     g.DrawString("\\100 = $1というレートです", win[7]+15, rowY+18, 17);
-                } else if ((int)(select_) == CONFIG_ORIENTATION) {
+                } else if (select_ == CONFIG_ORIENTATION) {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString("本体の向きに合わせて", win[7]+15, rowY, 17);
                     g.DrawString("画面を回転するか設定します", win[7]+15, rowY+18, 17);
@@ -322,7 +320,7 @@ namespace form {
                     textLay_.Draw(g, 53-extraWidth/2, 70);
                 }
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.SELECT), kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.SELECT_BACK)));
-            } else if (type_ == TYPE_REVIEW) {
+            } else if (type_ == TYPE_NEWS) {
                 apdat_.DrawWindow(g, 180, 180, 0, LT("アストロ通信 ")+(Jp() ? "" : " ")+(page_+1)+"/"+pagesNum_+"");
                 if (pagesNum_ > 1) {
                     surface.GameView.AddTouch(g, 1, 16-frame_%20/5, 55, apdat_.resCom_.seb[9], 3, 16);
@@ -337,7 +335,7 @@ namespace form {
                 apdat_.resCom_.seb[17].DrawFrame(g, 175, 72, apdat_.resCom_.img, 1, -1);
                 textLay_.Draw(g, 47, 85, page_*18*6);
                 surface.GameView.AddTouch((kairo.unity.surface.TouchConstants.SELECT), kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.SELECT_BACK)));
-            } else if (type_ == TYPE_SLEEP) {
+            } else if (type_ == TYPE_WAIT) {
             } else if (type_ == TYPE_POINT) {
                 apdat_.DrawWindow(g, 228, 166, 11, "クリアポイント");
                 int q;
@@ -415,7 +413,7 @@ namespace form {
                     hasNew = false;
                     for (int j = 0; j < apdat_.newChipModels_.Length; ++j) {
                         if (!apdat_.newChipModels_[j]) continue;
-                        if ((int)(apdat_.chipModels_[j].category_) == (int)(tabCategories[i])) {
+                        if (apdat_.chipModels_[j].category_ == tabCategories[i]) {
                             hasNew = true;
                             break;
                         }
@@ -441,10 +439,10 @@ namespace form {
                     g.DrawRect(w+68+cellW*x, 52+cellH*y, (cellW-4)*frame_/steps, (cellH-3)*frame_/steps);
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(24, 56, 79));
                     g.FillRect(w+69+cellW*x, 53+cellH*y, (cellW-5)*frame_/steps, (cellH-4)*frame_/steps);
-                    if ((int)(select_) == (int)(scrollValue_*2+i)) {
+                    if (select_ == scrollValue_*2+i) {
                         apdat_.resCom_.DrawSeb(g, w+69+cellW*x, 53+cellH*y, 92);
                     }
-                    surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.ON, w+66+cellW*x, 50+cellH*y, (cellW+1)*frame_/3, (cellH+2)*frame_/steps, kairo.unity.surface.TouchConstants.RECT | (int)(scrollValue_*2+i), kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_LEFT)).Margin(x != 0 ? 0 : 10, 0, 0, 0));
+                    surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.ON, w+66+cellW*x, 50+cellH*y, (cellW+1)*frame_/3, (cellH+2)*frame_/steps, kairo.unity.surface.TouchConstants.RECT | (scrollValue_*2+i), kairo.unity.surface.TouchOption.Create((kairo.unity.surface.TouchConstants.PUSH_LEFT)).Margin(x != 0 ? 0 : 10, 0, 0, 0));
                     int k;
                     k = scrollValue_*2+i;
                     if (k < buildList_[buildCategory_].Length) {
@@ -454,18 +452,18 @@ namespace form {
                         iconY = 53+cellH*y+MOVE_POS-2-25;
                         int[] id;
                         id = buildList_[buildCategory_][k];
-                        if ((int)(id[0]) == -1) {
+                        if (id[0] == -1) {
                             apdat_.resGame_.seb[2].Draw(g, iconX, iconY, apdat_.resGame_.img, -1);
                         } else {
                             data.ChipModel model;
                             model = apdat_.chipModels_[id[1]];
                             kairo.unity.ui.ResourceManager res;
                             res = apdat_.resChip_;
-                            if ((int)(model.seb_) >= 100) {
+                            if (model.seb_ >= 100) {
                                 res = apdat_.resChipSeason_;
                             }
                             res.seb[(model.seb_)%100].DrawFrame(g, iconX, iconY, res.img, model.frame_, -1);
-                            if (apdat_.newChipModels_[(int)(model.id_)]) {
+                            if (apdat_.newChipModels_[model.id_]) {
                                 apdat_.resCom_.DrawSeb(g, w+69+cellW*x+2, 53+cellH*(i/2)+3, 99);
                             }
                             if (model.Check(8)) {
@@ -499,7 +497,7 @@ namespace form {
                 int barWidth;
                 barWidth = main.AppData.ClampMin(view_.GetGameWidth(), 240+view_.GetSideSoftWidth()*2);
                 g = apdat_.BeginTempRender(g);
-                apdat_.DrawSebScale(g, barX, view_.GetGameHeight()-22-configData_[(int)(type_)][2], apdat_.resCom_.seb[84], 0, barWidth-view_.GetSideSoftWidth()*2, -1);
+                apdat_.DrawSebScale(g, barX, view_.GetGameHeight()-22-configData_[type_][2], apdat_.resCom_.seb[84], 0, barWidth-view_.GetSideSoftWidth()*2, -1);
                 if (select_ < buildList_[buildCategory_].Length) {
                     int[] id;
                     id = buildList_[buildCategory_][select_];
@@ -509,7 +507,7 @@ namespace form {
                     price = -1;
                     int upkeep;
                     upkeep = -1;
-                    if ((int)(id[0]) == -1) {
+                    if (id[0] == -1) {
                         name = "撤去";
                     } else {
                         name = apdat_.chipModels_[id[1]].name_;
@@ -517,20 +515,20 @@ namespace form {
                         upkeep = apdat_.chipModels_[id[1]].upkeep_;
                     }
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
-                    g.DrawString(LF("10,,+1"), name, barX+8, view_.GetGameHeight()-17+1-configData_[(int)(type_)][2]);
+                    g.DrawString(LF("10,,+1"), name, barX+8, view_.GetGameHeight()-17+1-configData_[type_][2]);
                     if (price != -1) {
                         int rowY;
                         rowY = view_.GetGameHeight()-17+1;
                         if (Jp()) {
                             g.DrawString("維持", barX+88+6-12, rowY);
-                            g.DrawString(YEN("万", (long)(upkeep)), 148, rowY, kairo.unity.ui.PaintConstants.RIGHT);
+                            g.DrawString(YEN("万", upkeep), 148, rowY, kairo.unity.ui.PaintConstants.RIGHT);
                             g.DrawString("建設", barX+160, rowY);
                             if (price > apdat_.save_.lngs[AppData.SAVEL_MONEY]) {
                                 g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(200, 0, 0));
                             } else {
                                 g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(0, 0, 200));
                             }
-                            g.DrawString(YEN("万", (long)(price)), barX+232, rowY, kairo.unity.ui.PaintConstants.RIGHT);
+                            g.DrawString(YEN("万", price), barX+232, rowY, kairo.unity.ui.PaintConstants.RIGHT);
                         } else {
                             System.String color;
                             if (price > apdat_.save_.lngs[AppData.SAVEL_MONEY]) {
@@ -539,7 +537,7 @@ namespace form {
                                 color = "<co=0000C8>";
                             }
                             System.String text;
-                            text = LT("維持") + "  " + YEN("万", (long)upkeep) + "   " + LT("建設") + "  " + color + YEN("万", (long)price) + "</co>";
+                            text = LT("維持") + "  " + YEN("万", upkeep) + "   " + LT("建設") + "  " + color + YEN("万", price) + "</co>";
                             kairo.unity.ui.TextLayout.Draw(LF("10,,+1"), g, text, barX+232, rowY, -1, -1, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 2, 4);
                         }
                     }
@@ -582,7 +580,7 @@ namespace form {
                     g.DrawString(LF("10,-16,+1"), "維持費", labelX, y);
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
                     System.String text;
-                    text = StringUtil.Replace(LT("<0>/月"), "<0>", YEN("万", (long)upkeep));
+                    text = StringUtil.Replace(LT("<0>/月"), "<0>", YEN("万", upkeep));
                     g.DrawString(LF("10,+5,+1"), text, win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                     y += 16;
                 }
@@ -615,9 +613,9 @@ namespace form {
                     if (item != -1) {
                         if (Jp()) {
                             g.DrawString(LF("10,,+1"), apdat_.itemData_[item].name_, labelX+12, y);
-                            g.DrawString(LF("10,,+1"), YEN("万", (long)(apdat_.itemData_[item].price_)), win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
+                            g.DrawString(LF("10,,+1"), YEN("万", apdat_.itemData_[item].price_), win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                         } else {
-                            kairo.unity.ui.TextLayout.Draw(LF("10,+5,+1"), g, apdat_.itemData_[item].name_ + "  " + YEN("万", (long)(apdat_.itemData_[item].price_)), win[5]-10, y, -1, -1, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 2, 4);
+                            kairo.unity.ui.TextLayout.Draw(LF("10,+5,+1"), g, apdat_.itemData_[item].name_ + "  " + YEN("万", apdat_.itemData_[item].price_), win[5]-10, y, -1, -1, kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30), 2, 4);
                         }
                     } else {
                         g.DrawString(LF("10,,+1"), "----------", labelX+12, y);
@@ -631,7 +629,7 @@ namespace form {
                     System.String amount;
                     amount = "<0>/<1>" + (Jp() ? "個" : "");
                     amount = StringUtil.Replace(amount, "<0>", stock);
-                    amount = StringUtil.Replace(amount, "<1>", (System.String)("" + model.capacity_));
+                    amount = StringUtil.Replace(amount, "<1>", "" + model.capacity_);
                     g.DrawString(LF("10,+5,+1"), amount, win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                     y += 16;
                 }
@@ -686,7 +684,7 @@ namespace form {
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
                     g.DrawString(LF("10,,+1"), "利用料", labelX, y);
                     g.SetColor(kairo.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
-                    g.DrawString(LF("10,+5,+1"), YEN("万", (long)model.data_[1]), win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
+                    g.DrawString(LF("10,+5,+1"), YEN("万", model.data_[1]), win[5]-10, y, kairo.unity.ui.PaintConstants.RIGHT);
                     y += 16;
                 }
                 int iconX;
@@ -836,7 +834,7 @@ namespace form {
                 rect = DrawCommand(g, "発動", win[5]-20, y, kairo.unity.ui.PaintConstants.RIGHT, true, 5, true);
                 surface.GameView.AddTouch(g, kairo.unity.surface.TouchConstants.SELECT, rect[0], rect[1], rect[2], rect[3]);
             } else {
-                _draw2(g);
+                DrawInfoScreen(g);
             }
         }
     }

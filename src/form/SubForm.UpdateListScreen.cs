@@ -14,7 +14,7 @@ namespace form {
 		/// Per-frame input handler for the screen selected by type_; each branch reads keys, may
 		/// push a child form or pop itself, and otherwise falls through to return true.
 		/// </summary>
-		bool Update2() {
+		bool UpdateListScreen() {
 			if ( type_ == 21 ) {
 				if ( dialog_ != null ) {
 					// A child dialog whose result_ is 0 closes this list too; any other result
@@ -66,7 +66,7 @@ namespace form {
 				else if ( apdat_.IsPushSoftLabel( 3 ) ) {
 					return Pop();
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_BUILD ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_SORT ) ) {
 					// The sort menu receives the same list1_ and selectList_ arrays, so the sort
 					// it applies is seen here without copying back.
 					SubForm form = new SubForm( TYPE_SORT_MENU );
@@ -119,7 +119,7 @@ namespace form {
 				else if ( apdat_.IsPushSoftLabel( 3 ) ) {
 					return Pop();
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_BUILD ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_SORT ) ) {
 					SubForm form = new SubForm( TYPE_SORT_MENU );
 					form.list1_ = list1_;
 					form.selectList_ = selectList_;
@@ -179,12 +179,11 @@ namespace form {
 					}
 				}
 				
-				// Local indices of the three selectable rows in the type 25 detail view;
-				// TYPE_STATUS_SKILL (3) serves as the row count for wrapping.
-				int TYPE_STATUS_ELM = 0;
-				int TYPE_STATUS_WEAPON = 1;
-				int TYPE_STATUS_ARMOR = 2;
-				int TYPE_STATUS_SKILL = 3;
+				// Local indices of the three selectable rows in the type 25 detail view, and their count.
+				int STATUS_WEAPON = 0;
+				int STATUS_ARMOR = 1;
+				int STATUS_SKILL = 2;
+				int STATUS_ROWS = 3;
 				
 				// Modulo int.MaxValue lets the counter run without wrapping to a negative value.
 				frame_ = ( frame_ + 1 ) % int.MaxValue;
@@ -205,17 +204,17 @@ namespace form {
 				
 				if ( type_ == 25 ) {
 					if ( canvas_.CheckKeyRepeat( 131072 ) ) {
-						select_ = ( select_ - 1 + TYPE_STATUS_SKILL ) % TYPE_STATUS_SKILL;
+						select_ = ( select_ - 1 + STATUS_ROWS ) % STATUS_ROWS;
 					}
 					if ( canvas_.CheckKeyRepeat( 524288 ) ) {
-						select_ = ( select_ + 1 ) % TYPE_STATUS_SKILL;
+						select_ = ( select_ + 1 ) % STATUS_ROWS;
 					}
 					
 					Human human = apdat_.SearchHuman( character.id_ );
 					// The "go to home" soft label is only offered on the main game state when the
 					// resident has a home; the handler below checks the state again.
 					if ( apdat_.frmGame_.state_ == 0 && human != null && human.home_ != null ) {
-						SetSoftLabel( AppData.softLabels_[ TYPE_NEW_PLANET ], AppData.softLabels_[configData_[ type_ ][1]], null, null );
+						SetSoftLabel( AppData.softLabels_[ 42 ], AppData.softLabels_[configData_[ type_ ][1]], null, null );
 					}
 					else {
 						SetSoftLabel( AppData.softLabels_[configData_[ type_ ][0]], AppData.softLabels_[configData_[ type_ ][1]], null, null );
@@ -226,18 +225,18 @@ namespace form {
 					Human human = apdat_.SearchHuman( character.id_ );
 
 					if ( type_ == 25 ) {
-						if ( select_ == TYPE_STATUS_ELM || select_ == TYPE_STATUS_WEAPON ) {
+						if ( select_ == STATUS_WEAPON || select_ == STATUS_ARMOR ) {
 							int id = -1;
-							if ( select_ == TYPE_STATUS_ELM ) {
+							if ( select_ == STATUS_WEAPON ) {
 								id = 3;
 							}
-							else if ( select_ == TYPE_STATUS_WEAPON ) {
+							else if ( select_ == STATUS_ARMOR ) {
 								id = 4;
 							}
 							
 							return OpenEquipWindow( id, human );
 						}
-						else if ( select_ == TYPE_STATUS_ARMOR ) {
+						else if ( select_ == STATUS_SKILL ) {
 							SubForm form = new SubForm( TYPE_SKILL );
 							form.chara_ = character;
 							// GetSkill returns -1 when there is no skill, and then the skill form
@@ -301,7 +300,7 @@ namespace form {
 						}
 					}
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_PLANET ) ) {
+				else if ( apdat_.IsPushSoftLabel( 42 ) ) {
 					if ( apdat_.frmGame_.state_ == 0 ) {
 						Human human = apdat_.SearchHuman( character.id_ );
 						
@@ -448,8 +447,7 @@ namespace form {
 					}
 				}
 				else if ( trainingMode_ == 1 ) {
-					// TYPE_REPORT serves here as the frame count for phase 1.
-					if ( frame_ >= TYPE_REPORT ) {
+					if ( frame_ >= 49 ) {
 						trainingMode_ = 2;
 						frame_ = 0;
 					}
@@ -611,7 +609,7 @@ namespace form {
 						
 						ItemData item = apdat_.itemData_[samples[0]];
 						if ( item.category_ == 2 && item.execsScript_[0][0] == 17 ) {
-							time = TYPE_YET_CANVAS;
+							time = 32;
 						}
 						else {
 							time = 16;
@@ -753,14 +751,14 @@ namespace form {
 				else if ( apdat_.IsPushSoftLabel( 1 ) ) {
 					return Pop();
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_BUILD ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_SORT ) ) {
 					SubForm form = new SubForm( TYPE_SORT_MENU );
 					form.list1_ = list1_;
 					form.selectList_ = selectList_;
 					return Push( form );
 				}
 			}
-			else if ( type_ == TYPE_ALREADY_CANVASS || type_ == TYPE_YET_CANVAS ) {
+			else if ( type_ == TYPE_ALREADY_CANVASS || type_ == TYPE_YET_CANVASS ) {
 				frame_ = ( frame_ + 1 ) % 20;
 				apdat_.resCom_.seb[1].Frame();
 				
@@ -775,7 +773,7 @@ namespace form {
 				if ( apdat_.IsPushSoftLabel( 3 ) ) {
 					return Pop();
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_NEW_BUILD ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_SORT ) ) {
 					SubForm form = new SubForm( TYPE_SORT_MENU );
 					form.list1_ = list1_;
 					form.selectList_ = selectList_;
@@ -815,7 +813,7 @@ namespace form {
 						str = LT( "材料研究" );
 					}
 
-					// A tile with SPECIAL_18 closes the list on confirm without a change.
+					// A tile with flag 128 (a fixed product) closes the list on confirm without a change.
 					if ( mapchip_.Check( 128 ) ) {
 						return Pop();
 					}
@@ -903,20 +901,20 @@ namespace form {
 				
 				int num = 0 + 2;
 				
-				int descentIndex = 0;
+				int memberIndex = 0;
 				int executeIndex = 0 + 1;
-				int exitIndex = -1;
+				int descentIndex = -1;
 				
 				// The descent row is added only for type 0 explorations with progress; without it
 				// the rows are members (0) and start (1).
-				bool discent = explore_.type_ == 0 && explore_.exploreProgress_ > 0L;
-				if ( discent ) {
+				bool descent = explore_.type_ == 0 && explore_.exploreProgress_ > 0L;
+				if ( descent ) {
 					num = 0 + 3;
 					
-					// With descent, index 0 is named exitIndex but opens the descent dialog and
-					// descentIndex opens the members; the rows shift to 0..2.
-					exitIndex = 0;
-					descentIndex = 0 + 1;
+					// With descent, index 0 opens the descent dialog and the member and start rows
+					// shift to 1 and 2.
+					descentIndex = 0;
+					memberIndex = 0 + 1;
 					executeIndex = 0 + 2;
 				}
 				
@@ -928,7 +926,7 @@ namespace form {
 				}
 				
 				if ( canvas_.CheckKeyPulse( 1048576 ) ) {
-					if ( select_ == descentIndex ) {
+					if ( select_ == memberIndex ) {
 						dialog_ = new SubForm( TYPE_EXPLORE_MEMBER );
 						dialog_.explore_ = explore_;
 						
@@ -953,7 +951,7 @@ namespace form {
 						
 						return Push( dialog_ );
 					}
-					else if ( select_ == exitIndex ) {
+					else if ( select_ == descentIndex ) {
 						dialog_ = new SubForm( TYPE_EXPLORE_DESCENT );
 						dialog_.explore_ = explore_;
 						dialog_.list1_ = list1_;
@@ -985,7 +983,7 @@ namespace form {
 						return Push( dialog_ );
 					}
 				}
-				else if ( apdat_.IsPushSoftLabel( TYPE_SORT_MENU ) ) {
+				else if ( apdat_.IsPushSoftLabel( AppData.SOFT_INIT ) ) {
 					// This soft label clears the chosen members.
 					list2_ = new int[0];
 				}
