@@ -325,7 +325,7 @@ namespace form
 			if( scale!=scale_ ) {
 				SetScale( scale );
 			}
-			_draw( g );
+			DrawScreen( g );
 			if( Config.DEBUG && Config.SHOW_FPS && Config.SHOW_DEBUG && !formMan_.IsPause() ) {
 				g.SetColor( Graphics.GetColorOfRGB(255,0,0) );
 			}

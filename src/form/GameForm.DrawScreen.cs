@@ -13,7 +13,7 @@ namespace form
 {
 public partial class GameForm : MyFormBase
 {
-public void _draw(kairo.unity.ui.Graphics g){
+public void DrawScreen(kairo.unity.ui.Graphics g){
 int[] cur;bool outMap;int i;int price;string tmp;
 cur = GetCurCellLocation();
 outMap = false;

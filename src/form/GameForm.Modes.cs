@@ -438,7 +438,7 @@ namespace form
 		/// <summary>
 		/// Writes the soldiers' HP back to the members' map humans (0 for the fallen). Endless
 		/// shaft win: the floor goes up and DLGID_INFINITY_CONTINUE asks whether to go on (its
-		/// handler in _update restores the map). Otherwise the map comes back; a loss (or retreat)
+		/// handler in UpdateFrame restores the map). Otherwise the map comes back; a loss (or retreat)
 		/// runs event 116 and sends the team home; a win runs event 117 (118 with every member
 		/// standing) and the event's battleWinScript_, and the exploration goes on.
 		/// </summary>

@@ -430,7 +430,7 @@ namespace form
 				{
 					// Every extra frame runs the full update, so frameRate 2 doubles game speed
 					// rather than interpolating.
-					_update(frame);
+					UpdateFrame(frame);
 				}
 
 				// オートセーブ

@@ -25,7 +25,7 @@ namespace form {
 		/** 更新
 		  @param frameCount 1フレームで複数回更新する場合、最初の更新は0、2回目は1、…となる
 		  @return 描画が必要なら true */
-		private bool _update(int frameCount) {
+		private bool UpdateFrame(int frameCount) {
 			VIEW_W = view_.GetGameWidth();
 			VIEW_H = view_.GetGameHeight() - VIEW_Y;
 
