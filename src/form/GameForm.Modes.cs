@@ -377,8 +377,8 @@ namespace form
 			}
 			// Up to three per line leaves room for Arrange's pairs in the 4 columns.
 			ranksLines_ = AppData.Clamp((apdat_.soldiers_.Size() + 2) / 3, 1, 4);
-			apdat_.soldierForce_ = MakeAutoForcies(apdat_.soldiers_, 0, ranksLines_);
-			apdat_.enemyForce_ = MakeAutoForcies(apdat_.enemies_, 1, ranksLines_);
+			apdat_.soldierForce_ = MakeAutoForces(apdat_.soldiers_, 0, ranksLines_);
+			apdat_.enemyForce_ = MakeAutoForces(apdat_.enemies_, 1, ranksLines_);
 			ranksEdit_ = JTool.MakeArray<Human[][]>(new int[] { ranksLines_, 4 });
 			for (int i = 0; i < apdat_.soldierForce_.Size(); i++) {
 				Force f = (Force)apdat_.soldierForce_.ElementAt(i);
@@ -419,7 +419,7 @@ namespace form
 				}
 			}
 			apdat_.soldierForce_ = forces;
-			apdat_.enemyForce_ = MakeAutoForcies(apdat_.enemies_, ranksEdit_);
+			apdat_.enemyForce_ = MakeAutoForces(apdat_.enemies_, ranksEdit_);
 			Vector[] sides = { apdat_.soldierForce_, apdat_.enemyForce_ };
 			for (int s = 0; s < sides.Length; s++) {
 				for (int i = 0; i < sides[s].Size(); i++) {
@@ -502,7 +502,7 @@ namespace form
 		/// list keeps Arrange's order and yi_ counts down from the end, so list element Size-1-i
 		/// stands on row i (the order the auto-formation in RanksEditUpdate reads).
 		/// </summary>
-		public Vector MakeAutoForcies(Vector humans, int forceType, int lines) {
+		public Vector MakeAutoForces(Vector humans, int forceType, int lines) {
 			Vector[] lineVector = apdat_.Arrange(humans, lines);
 			Vector forces = new Vector();
 			for (int i = lineVector.Length - 1; i >= 0; i--) {
@@ -517,7 +517,7 @@ namespace form
 		/// Enemy forces facing the given formation: the enemies are arranged into as many lines as
 		/// ranks has occupied rows (all rows if none), line k taking the k-th occupied row.
 		/// </summary>
-		public Vector MakeAutoForcies(Vector humans, Human[][] ranks) {
+		public Vector MakeAutoForces(Vector humans, Human[][] ranks) {
 			Vector rows = new Vector();
 			for (int i = 0; i < ranks.Length; i++) {
 				for (int j = 0; j < ranks[i].Length; j++) {
@@ -600,7 +600,7 @@ namespace form
 				}
 				apdat_.ExecuteScript(script, false, ed.GetPlaceName(), 0);
 			}
-			// The rocket lands its recruits itself (GameForm.8); a ground team's recruits walk
+			// The rocket lands its recruits itself (ProgressTime); a ground team's recruits walk
 			// home from where the leader is: a free house (flag 32768), else they camp out.
 			if (team.type_ != 1) {
 				Human leader = apdat_.SearchHuman(team.leader_);

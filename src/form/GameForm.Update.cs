@@ -200,8 +200,8 @@ namespace form
 					else if (apdat_.IsPushSoftLabel(39))
 					{
 						// 自動編成
-						apdat_.soldierForce_ = MakeAutoForcies(apdat_.soldiers_, 0, ranksLines_);
-						apdat_.enemyForce_ = MakeAutoForcies(apdat_.enemies_, 1, ranksLines_);
+						apdat_.soldierForce_ = MakeAutoForces(apdat_.soldiers_, 0, ranksLines_);
+						apdat_.enemyForce_ = MakeAutoForces(apdat_.enemies_, 1, ranksLines_);
 
 						// 味方の1行目に人が寄っていないので調整
 						ranksEdit_ = JTool.MakeArray<Human[][]>(new int[]{ranksLines_, 4});
@@ -228,7 +228,7 @@ namespace form
 						ranksEnemyX_ = ranksEnemyY_ = 0;
 						// Enemies are recomputed from the current own formation, so the enemy view
 						// always reflects the latest edits.
-						apdat_.enemyForce_ = MakeAutoForcies(apdat_.enemies_, ranksEdit_);
+						apdat_.enemyForce_ = MakeAutoForces(apdat_.enemies_, ranksEdit_);
 
 						// 敵編成の生成
 						int  humanC = 0;
