@@ -147,7 +147,7 @@ namespace form
 		// 戦局（事後処理系）
 		private game.DispatchTeam battleTeam_;	// 派遣艦隊
 		private BattleFieldData battleField_;	// 戦局
-		private int battleResouce_;
+		private int battleResource_;
 		private int battleExplore_;
 		private int battleResultFrame_;
 		private int battleLogFrame_;
@@ -242,12 +242,12 @@ namespace form
 		// 拡大縮小率
 		public	int scale_;
 		public	int pinchScaleValue_;
-		public const int PINCH_SACLE_PADDING = 40;
+		public const int PINCH_SCALE_PADDING = 40;
 
 		private bool resetOffscreen_;
 
 		public bool buildTrackX_;
-		public bool buildTrachY_;
+		public bool buildTrackY_;
 		public bool isBuildTrack_;
 		public int buildDownX_;
 		public int buildDownY_;
