@@ -114,8 +114,8 @@ namespace form {
 				}
 
 
-				err = GOBJTYPE_BULLET;
-				err = GOBJTYPE_HUMAN_LAYER;
+				err = 10;
+				err = 11;
 
 				if (state_ == 6 || state_ == 7 || state_ == 8) {
 					apdat_.DrawSebScale (g, -120, 46, 480, 100, apdat_.resBattleField_.seb [ 0 ], 0, 0, 50, -1, 50);
@@ -221,17 +221,17 @@ namespace form {
 						bex += be;
 					}
 				}
-				err = GOBJTYPE_SHADOW;
+				err = 12;
 
 				// Clears any clip left by the background draws before units are drawn.
 				Seb.ClearClip ();
 				g.ClearClip ();
 
-				err = GOBJTYPE_BLOCKRESEARCH;
+				err = 13;
 				// The z-sort list is rebuilt from scratch on every draw. Objects added by earlier
 				// frames must not remain in it.
 				ClearZSortObjects ();
-				err = GOBJTYPE_CHARA;
+				err = 14;
 				if (state_ == 3) {
 
 
@@ -338,7 +338,7 @@ namespace form {
 								// 全て上層
 								err = 23;
 								InsertGameObject (1, i, dy + wyo - 2, seb, sf, dx + wxo, dy + wyo);
-								err = VIEW_Y;
+								err = 24;
 							} else {
 								err = 25;
 								// 中層あり

@@ -122,14 +122,14 @@ namespace form
 						bullet.vh_ -= 0.35f;
 					}
 
-					debugId = GOBJTYPE_BULLET;
+					debugId = 10;
 					if (bullet.x_ < -240.0f || 240.0f < bullet.x_)
 					{
 						apdat_.bullets_.RemoveElementAt(idx);
 						continue;
 					}
 
-					debugId = GOBJTYPE_HUMAN_LAYER;
+					debugId = 11;
 					// Bullets with no damage left stay visible but skip hit checks. An exploding
 					// bullet can end up here once it has spent its damage.
 					if (bullet.damage_ == 0)
@@ -137,7 +137,7 @@ namespace form
 						continue;
 					}
 
-					debugId = GOBJTYPE_SHADOW;
+					debugId = 12;
 					// hitWait never goes below 0. An explosion sets it to 3, so it deals damage on
 					// every third frame at most.
 					bullet.hitWait = main.AppData.ClampMin(bullet.hitWait - 1, 0);
@@ -146,7 +146,7 @@ namespace form
 						continue;
 					}
 
-					debugId = GOBJTYPE_BLOCKRESEARCH;
+					debugId = 13;
 					// The target side is the opposite of fromType_, and only the hostile force on
 					// the same row (yi_) is checked.
 					int hostileForceType = 1;
@@ -155,7 +155,7 @@ namespace form
 						hostileForceType = 0;
 					}
 
-					debugId = GOBJTYPE_CHARA;
+					debugId = 14;
 					game.Force hostileForce = apdat_.SearchForce(hostileForceType, 0, bullet.yi_);
 					if (hostileForce != null)
 					{
@@ -254,7 +254,7 @@ namespace form
 					debugId = 23;
 				}
 
-				debugId = VIEW_Y;
+				debugId = 24;
 				java.util.Vector[] forces = new java.util.Vector[]{ apdat_.soldierForce_, apdat_.enemyForce_ };
 
 				debugId = 25;

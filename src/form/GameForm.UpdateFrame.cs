@@ -275,17 +275,17 @@ namespace form {
 			errLine_ = 9;
 
 			if (state_ == 0) {
-				errLine_ = GOBJTYPE_BULLET;
+				errLine_ = 10;
 				Script();
 
-				errLine_ = GOBJTYPE_HUMAN_LAYER;
+				errLine_ = 11;
 				// A running script or a state change made by Script() takes this update over, so
 				// normal processing waits.
 				if (0 < script_.Size() || state_ != 0) {
 					return true;
 				}
 
-				errLine_ = GOBJTYPE_SHADOW;
+				errLine_ = 12;
 				//通常の処理
 
 
@@ -317,7 +317,7 @@ namespace form {
 					}
 				}
 
-				errLine_ = GOBJTYPE_BLOCKRESEARCH;
+				errLine_ = 13;
 
 				//海のアニメーション
 				if (frameCount == 0) {
@@ -331,7 +331,7 @@ namespace form {
 
 				ProgressTime(span, frameCount);
 
-				errLine_ = GOBJTYPE_CHARA;
+				errLine_ = 14;
 
 				//体験版の期限に到達したら終了
 				if (Config.TRIAL_VERSION &&
@@ -853,7 +853,7 @@ namespace form {
 			}
 			errLine_ = 23;
 			apdat_.UpdatePopupMessage();
-			errLine_ = VIEW_Y;
+			errLine_ = 24;
 			return true;
 		}
 
