@@ -444,12 +444,12 @@ namespace form
 						// 戦闘に勝利して終了
 						if (apdat_.enemyForce_.Size() == 0)
 						{
-							apdat_.PlayJingle(GOBJTYPE_BLOCKRESEARCH);
+							apdat_.PlayJingle(main.AppData.RESSOUND_SND_WIN);
 						}
 						else
 						{
 							// 戦闘に敗北して終了
-							apdat_.PlayJingle(GOBJTYPE_CHARA);
+							apdat_.PlayJingle(main.AppData.RESSOUND_SND_LOSE);
 						}
 					}
 					battleResultFrame_++;

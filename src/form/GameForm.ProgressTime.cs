@@ -31,9 +31,7 @@ namespace form{
 				if(apdat_.save_.ints[2] >= 4) {
 					apdat_.save_.ints[2] = 0;
 					apdat_.save_.ints[1]++;
-					// The month count wraps at the value of GOBJTYPE_SHADOW, which is used here as
-					// months per year.
-					if(apdat_.save_.ints[1] >= GOBJTYPE_SHADOW) {
+					if(apdat_.save_.ints[1] >= 12) {
 						apdat_.save_.ints[1] = 0;
 						apdat_.save_.ints[0]++;
 					}

@@ -35,7 +35,7 @@ namespace form {
 			apdat_.scriptArgExploreEvent_ = -1;
 			apdat_.scriptArgIsExplore_ = 0;
 			if (state_ == 3) {
-				apdat_.PlayBgm(GOBJTYPE_SHADOW);
+				apdat_.PlayBgm(AppData.RESSOUND_SND_BATTLE);
 			} else {
 				apdat_.PlayBgm(apdat_.GetMainBGM());
 			}
@@ -355,10 +355,10 @@ namespace form {
 					apdat_.save_.ints[3] + span >= 24 * 3600
 				) {
 					apdat_.save_.ints[35] = 1;
-					apdat_.sysSave_.ints[GOBJTYPE_CHARA] = 1;
+					apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED] = 1;
 					apdat_.SaveSystem();
 					apdat_.ExecEvent(152, apdat_.save_.strs[0]+"\t"+15);
-					return base.Push(new SubForm(GOBJTYPE_BLOCKRESEARCH));
+					return base.Push(new SubForm(13));
 				}
 
 				errLine_ = 15;
@@ -524,8 +524,8 @@ namespace form {
 						//キー操作のとき
 						focus_ = null;
 						trackingFocus_ = false;
-						int cx = apdat_.save_.ints[GOBJTYPE_CHARA];
-						int cy = apdat_.save_.ints[15];
+						int cx = apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
+						int cy = apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 						for (int i = 0; i < humans.Size(); i++) {
 							Human human = (Human)humans.ElementAt(i);
 							Character chara=human.GetCharacter();
@@ -543,8 +543,8 @@ namespace form {
 						}
 					}else if (!trackingFocus_ && 0 < cursorHideWait_) {
 						Human nexthuman = null;
-						int cx = apdat_.save_.ints[GOBJTYPE_CHARA];
-						int cy = apdat_.save_.ints[15];
+						int cx = apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
+						int cy = apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 						for (int i = 0; i < humans.Size(); i++) {
 							Human human = (Human)humans.ElementAt(i);
 							Character chara=human.GetCharacter();
@@ -588,7 +588,7 @@ namespace form {
 								return base.Push(subf);
 							}
 							else if (bi == 1) {
-								SubForm subf = new SubForm(VIEW_Y);
+								SubForm subf = new SubForm(24);
 								// A block covers 3 x 3 cells, so the cell coordinates are divided
 								// by 3.
 								subf.mapchip_ = apdat_.map_.GetMapChipFromBlock(cell[0] / 3, cell[1] / 3);
