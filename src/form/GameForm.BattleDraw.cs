@@ -363,7 +363,7 @@ namespace form {
 							// cleared. The timer advances here in drawing, so its duration follows
 							// the draw rate, not game logic.
 							if (h.useSkill_ != -1) {
-								InsertGameObject (7, h.useSkillTime_, dy + wyo + 5, GOBJTYPE_HUMAN_LAYER, apdat_.skillData_ [ h.useSkill_ ].type_, dx + wxo, dy - 25 - ( int )(h.h_) + wyo);
+								InsertGameObject (7, h.useSkillTime_, dy + wyo + 5, 11, apdat_.skillData_ [ h.useSkill_ ].type_, dx + wxo, dy - 25 - ( int )(h.h_) + wyo);
 								++h.useSkillTime_;
 							
 								if (h.useSkillTime_ > 16) {
@@ -467,8 +467,8 @@ namespace form {
 
 					err = 36;
 					if (VIEW_W > AROUNDWND_WIDTH) {
-						apdat_.resBattle_.DrawSeb (g, -160, -46, GOBJTYPE_SHADOW, 0);
-						apdat_.resBattle_.DrawSeb (g, 240, -46, GOBJTYPE_SHADOW, 1);
+						apdat_.resBattle_.DrawSeb (g, -160, -46, 12, 0);
+						apdat_.resBattle_.DrawSeb (g, 240, -46, 12, 1);
 
 					}
 
@@ -526,8 +526,8 @@ namespace form {
 					DrawZSortObjects (g);
 
 					if (VIEW_W > AROUNDWND_WIDTH) {
-						apdat_.resBattle_.DrawSeb (g, -160, -46, GOBJTYPE_SHADOW, 0);
-						apdat_.resBattle_.DrawSeb (g, 240, -46, GOBJTYPE_SHADOW, 1);
+						apdat_.resBattle_.DrawSeb (g, -160, -46, 12, 0);
+						apdat_.resBattle_.DrawSeb (g, 240, -46, 12, 1);
 					}
 
 					err = 39;
@@ -696,8 +696,8 @@ namespace form {
 
 					err = 45;
 					if (VIEW_W > AROUNDWND_WIDTH) {
-						apdat_.resBattle_.DrawSeb (g, -160, -46, GOBJTYPE_SHADOW, 0);
-						apdat_.resBattle_.DrawSeb (g, 240, -46, GOBJTYPE_SHADOW, 1);
+						apdat_.resBattle_.DrawSeb (g, -160, -46, 12, 0);
+						apdat_.resBattle_.DrawSeb (g, 240, -46, 12, 1);
 					}
 
 					int p1x = xofs2 + (ranksEnemyY_ * xofs + ranksEnemyX_ * 50);
@@ -779,8 +779,8 @@ namespace form {
 
 				} else if (state_ == 9) {
 					if (VIEW_W > AROUNDWND_WIDTH) {
-						apdat_.resBattle_.DrawSeb (g, -160, -46, GOBJTYPE_SHADOW, 0);
-						apdat_.resBattle_.DrawSeb (g, 240, -46, GOBJTYPE_SHADOW, 1);
+						apdat_.resBattle_.DrawSeb (g, -160, -46, 12, 0);
+						apdat_.resBattle_.DrawSeb (g, 240, -46, 12, 1);
 					}
 
 				}

@@ -118,19 +118,19 @@ int h = VIEW_H - 22;
 // An edge arrow appears when the last touch lies within VIEW_Y pixels of that edge.
 if ( ly < VIEW_Y + 24 ) {
 apdat_.DrawSebScale( g, 0, VIEW_Y, apdat_.resGame_.seb[23], 0, w, - 1 );
-apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w / 2 ), ( Single )( VIEW_Y + 0 ), VIEW_Y, 0 );
+apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w / 2 ), ( Single )( VIEW_Y + 0 ), 24, 0 );
 }
 if ( lx > 0 + w - VIEW_Y ) {
 apdat_.DrawSebScale( g, 0 + w, VIEW_Y, apdat_.resGame_.seb[23], 1, - 1, h );
-apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w ), ( Single )( VIEW_Y + h / 2 ), VIEW_Y, 1 );
+apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w ), ( Single )( VIEW_Y + h / 2 ), 24, 1 );
 }
 if ( ly > VIEW_Y + h - VIEW_Y ) {
 apdat_.DrawSebScale( g, 0, VIEW_Y + h, apdat_.resGame_.seb[23], 2, w, - 1 );
-apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w / 2 ), ( Single )( VIEW_Y + h ), VIEW_Y, 2 );
+apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w / 2 ), ( Single )( VIEW_Y + h ), 24, 2 );
 }
 if ( lx < VIEW_Y ) {
 apdat_.DrawSebScale( g, 0, VIEW_Y, apdat_.resGame_.seb[23], 3, - 1, h );
-apdat_.resGame_.DrawSeb( g, ( Single )( 0 ), ( Single )( VIEW_Y + h / 2 ), VIEW_Y, 3 );
+apdat_.resGame_.DrawSeb( g, ( Single )( 0 ), ( Single )( VIEW_Y + h / 2 ), 24, 3 );
 }
 }
 }

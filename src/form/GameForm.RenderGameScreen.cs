@@ -322,7 +322,7 @@ public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
                     //この拡張の適用場合は相互にアウトライン
                     if (outlineModel.Check(4227072)) {
                         if (withdrawChip != chip &&  withdrawChip.CheckPass(chip.xi_, chip.yi_)) {
-                            InsertGameObject(3, biy * 100 + bix, dy + 10 + 1, GOBJTYPE_CHARA, 0, dx, dy);
+                            InsertGameObject(3, biy * 100 + bix, dy + 10 + 1, 14, 0, dx, dy);
                         }
 
                         bool checkNeighbor1 = outlineModel.Check(32768) && chip.Check(131072);
@@ -335,7 +335,7 @@ public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
                         }
                     } else if (outlineModel.Check(50595968)) {
                         if (withdrawChip != chip && withdrawChip.CheckPass(chip.xi_, chip.yi_)) {
-                            InsertGameObject(3, biy * 100 + bix, dy + 10 + 1, GOBJTYPE_CHARA, 0, dx, dy);
+                            InsertGameObject(3, biy * 100 + bix, dy + 10 + 1, 14, 0, dx, dy);
                         }
 
                         bool checkNeighbor2 = outlineModel.Check(2048) && chip.Check(4194304);
@@ -886,7 +886,7 @@ public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
                     }
                 }
 
-                apdat_.resCom_.DrawSeb(g, apdat_.save_.ints[14] + offX, apdat_.save_.ints[15] + offY, AROUNDWND_HEIGHT, pats);
+                apdat_.resCom_.DrawSeb(g, apdat_.save_.ints[14] + offX, apdat_.save_.ints[15] + offY, 70, pats);
             }
         }
 

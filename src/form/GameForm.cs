@@ -392,14 +392,12 @@ namespace form
                     // 0, are skipped. The loop still steps on, so the spacing stays fixed.
                     if (batX > LEFT + VIEW_W * 5 ) continue;
                     if (batX + 720 < 0 ) continue;
-                    int type = GOBJTYPE_HUMAN_LAYER;
-                    int seb  = GOBJTYPE_SHADOW;
                     // Each 120 by 240 source is drawn twice as large, 240 by 480, with the second
                     // image stacked right below the first.
-                    g.DrawScaledImage(apdat_.resGame_.img[type], batX, batY, 
+                    g.DrawScaledImage(apdat_.resGame_.img[11], batX, batY, 
                       AROUNDWND_WIDTH, AROUNDWND_WIDTH*2,
                       0,0, 120, 240);
-                    g.DrawScaledImage(apdat_.resGame_.img[seb], batX, batY + AROUNDWND_WIDTH*2, 
+                    g.DrawScaledImage(apdat_.resGame_.img[12], batX, batY + AROUNDWND_WIDTH*2, 
                       AROUNDWND_WIDTH, AROUNDWND_WIDTH*2,
                       0,0, 120, 240);
                 }
