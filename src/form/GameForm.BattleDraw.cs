@@ -39,8 +39,8 @@ namespace form {
 				g.SetColor (Graphics.GetColorOfRGB (34, 94, 141));
 				g.FillRect (0, 0, VIEW_W, VIEW_H / 2);
 
-				int ww = ( view_.GetGameWidth () - AROUNDWND_WIDTH ) / 2;
-				int wh = ( view_.GetGameHeight () - AROUNDWND_WIDTH ) / 2;
+				int ww = ( view_.GetGameWidth () - 240 ) / 2;
+				int wh = ( view_.GetGameHeight () - 240 ) / 2;
 				// Backgrounds are drawn with only a vertical offset so they span the full width.
 				// The origin is then centred horizontally for the game area at the later SetOrigin
 				// call.
@@ -49,9 +49,9 @@ namespace form {
 				// [2012/5/4] 描画領域拡張
 				apdat_.DrawSebScale (g, 0, 0, VIEW_W, -1, apdat_.resBattle_.seb [ 2 ], 0, -1, -1, -1, -1);
 				apdat_.resBattle_.DrawSeb (g, 0, 146, 2, 1);
-				if (VIEW_W > AROUNDWND_WIDTH) {
-					apdat_.resBattle_.DrawSeb (g, VIEW_W - AROUNDWND_WIDTH, 146, 2, 1);
-					apdat_.DrawSebScale (g, GOBJTYPE_SHADOW, 146, VIEW_W - VIEW_Y, -1, apdat_.resBattle_.seb [ 2 ], 1, 0, GOBJTYPE_SHADOW, -1, 108, -1);
+				if (VIEW_W > 240) {
+					apdat_.resBattle_.DrawSeb (g, VIEW_W - 240, 146, 2, 1);
+					apdat_.DrawSebScale (g, 12, 146, VIEW_W - 24, -1, apdat_.resBattle_.seb [ 2 ], 1, 0, 12, -1, 108, -1);
 				}
 
 				g.SetOrigin (ww, wh);
@@ -107,7 +107,7 @@ namespace form {
 							continue;
 						}
 						g.SetColor (Graphics.GetColorOfRGB (255, 255, 255));
-						g.DrawString2 (LF ("10,,+1"), ( string )apdat_.battleLog_.ElementAt (ofs), 120, 176 + i * GOBJTYPE_CHARA, 2);
+						g.DrawString2 (LF ("10,,+1"), ( string )apdat_.battleLog_.ElementAt (ofs), 120, 176 + i * 14, 2);
 					
 					}
 					err = 9;
@@ -124,7 +124,7 @@ namespace form {
 
 					// The fade-out alpha grows with frame_ and is capped at 255, the opaque limit
 					// for the render mode.
-					int a = frame_ * GOBJTYPE_SHADOW;
+					int a = frame_ * 12;
 					if (a > 255) {
 						a = 255;
 					}
@@ -138,7 +138,7 @@ namespace form {
 					apdat_.resBattleField_.DrawSeb (g, 0, 46, 0);
 					// The fade-in overlay is drawn only while alpha is still positive; after that
 					// the field shows unmasked.
-					int a = 255 - frame_ * GOBJTYPE_SHADOW;
+					int a = 255 - frame_ * 12;
 					if (a > 0) {
 						g.SetColor (Graphics.GetColorOfRGB (4, 23, 60));
 						g.SetRenderMode (1, a, 255 - a);
@@ -147,12 +147,12 @@ namespace form {
 					}
 				
 				}
-				if (VIEW_W > AROUNDWND_WIDTH) {
+				if (VIEW_W > 240) {
 					// On screens wider than the base window, the field image is repeated outward.
 					// The first loop tiles to the left, the second to the right, until half of the
 					// extra width (end) is covered. be is the tile step: 480 for the scaled field,
-					// AROUNDWND_WIDTH in battle.
-					int be = ( state_ != 3 ? 480 : AROUNDWND_WIDTH );
+					// 240 in battle.
+					int be = ( state_ != 3 ? 480 : 240 );
 					int end = ( VIEW_W - be ) / 2;
 					int bx = 0;
 					int bex = ( state_ != 3 ? -600 : -240 );
@@ -163,7 +163,7 @@ namespace form {
 						} else if (state_ == 9) {
 							apdat_.DrawSebScale (g, bex, 46, 480, 100, apdat_.resBattleField_.seb [ 0 ], 0, 0, 50, -1, 50);
 
-							int a = frame_ * GOBJTYPE_SHADOW;
+							int a = frame_ * 12;
 							if (a > 255) {
 								a = 255;
 							}
@@ -175,7 +175,7 @@ namespace form {
 
 						} else if (state_ == 3) {
 							apdat_.resBattleField_.DrawSeb (g, bex, 46, 0);
-							int a = 255 - frame_ * GOBJTYPE_SHADOW;
+							int a = 255 - frame_ * 12;
 							if (a > 0) {
 								g.SetColor (Graphics.GetColorOfRGB (4, 23, 60));
 								g.SetRenderMode (1, a, 255 - a);
@@ -189,14 +189,14 @@ namespace form {
 					
 					}
 					bx = 0;
-					bex = ( state_ != 3 ? 480 - 240 / 2 : AROUNDWND_WIDTH );
+					bex = ( state_ != 3 ? 480 - 240 / 2 : 240 );
 					while (bx < end) {
 						if (state_ == 6 || state_ == 7 || state_ == 8) {
 							apdat_.DrawSebScale (g, bex, 46, 480, 100, apdat_.resBattleField_.seb [ 0 ], 0, 0, 50, -1, 50);
 						} else if (state_ == 9) {
 							apdat_.DrawSebScale (g, bex, 46, 480, 100, apdat_.resBattleField_.seb [ 0 ], 0, 0, 50, -1, 50);
 
-							int a = frame_ * GOBJTYPE_SHADOW;
+							int a = frame_ * 12;
 							if (a > 255) {
 								a = 255;
 							}
@@ -208,7 +208,7 @@ namespace form {
 
 						} else if (state_ == 3) {
 							apdat_.resBattleField_.DrawSeb (g, bex, 46, 0);
-							int a = 255 - frame_ * GOBJTYPE_SHADOW;
+							int a = 255 - frame_ * 12;
 							if (a > 0) {
 								g.SetColor (Graphics.GetColorOfRGB (4, 23, 60));
 								g.SetRenderMode (1, a, 255 - a);
@@ -331,7 +331,7 @@ namespace form {
 						// skipped too. The horizontal limits are shifted by -ww because the origin
 						// was moved to (ww, wh).
 						if (0 - ww <= brect [ 0 ] + brect [ 2 ] && 0 <= brect [ 1 ] + brect [ 3 ]
-							&& 0 - ww + VIEW_W >= brect [ 0 ] && AROUNDWND_WIDTH >= brect [ 1 ]) {
+							&& 0 - ww + VIEW_W >= brect [ 0 ] && 240 >= brect [ 1 ]) {
 							// 画面外なら描画しない
 
 							if (fm == sd.Length) {
@@ -345,7 +345,7 @@ namespace form {
 
 								// 下層と中層を入れる
 								InsertGameObject (GOBJTYPE_HUMAN_LAYER, i, dy + wyo - 2, 0 | ( fm << 16 ) | seb, sf, dx + wxo, dy + wyo);
-								InsertGameObject (GOBJTYPE_HUMAN_LAYER, i, dy + wyo + 3, ( fm << VIEW_Y ) | ( sd.Length - fm ) << 16 | seb, sf, dx + wxo, dy + wyo);
+								InsertGameObject (GOBJTYPE_HUMAN_LAYER, i, dy + wyo + 3, ( fm << 24 ) | ( sd.Length - fm ) << 16 | seb, sf, dx + wxo, dy + wyo);
 								err = 26;
 							}
 							err = 27;
@@ -458,7 +458,7 @@ namespace form {
 					
 						// The banner is steady before frame 20 and from frame 40 on. In between it
 						// blinks, showing only in the first 5 frames of each cycle.
-						if (battleResultFrame_ < 20 || battleResultFrame_ >= 40 || ( battleResultFrame_ % GOBJTYPE_BULLET ) < 5) {
+						if (battleResultFrame_ < 20 || battleResultFrame_ >= 40 || ( battleResultFrame_ % 10 ) < 5) {
 
 							apdat_.resGame_.DrawSeb (g, 120, gy, 15, wt);
 						}
@@ -466,7 +466,7 @@ namespace form {
 					}
 
 					err = 36;
-					if (VIEW_W > AROUNDWND_WIDTH) {
+					if (VIEW_W > 240) {
 						apdat_.resBattle_.DrawSeb (g, -160, -46, 12, 0);
 						apdat_.resBattle_.DrawSeb (g, 240, -46, 12, 1);
 
@@ -476,7 +476,7 @@ namespace form {
 			if (state_ == 6 || state_ == 7) {
 				
 					int xofs = 15;
-					int label2x = 175 + ranksEdit_.Length * GOBJTYPE_BULLET;
+					int label2x = 175 + ranksEdit_.Length * 10;
 
 					err = 37;
 
@@ -485,7 +485,7 @@ namespace form {
 							// Each row is shifted 15 px and each column 50 px, leftward from
 							// label2x. Example: row 1, column 2 sits at label2x - 115.
 							int px = label2x - (i * xofs + j * 50);
-							int py = BATTLE_OFS_Y - i * VIEW_Y - 5;
+							int py = BATTLE_OFS_Y - i * 24 - 5;
 
 							int[] attackColors = null;
 							if (ranksEditX_ == j && ranksEditY_ == i) {
@@ -525,7 +525,7 @@ namespace form {
 					Zsort (0);
 					DrawZSortObjects (g);
 
-					if (VIEW_W > AROUNDWND_WIDTH) {
+					if (VIEW_W > 240) {
 						apdat_.resBattle_.DrawSeb (g, -160, -46, 12, 0);
 						apdat_.resBattle_.DrawSeb (g, 240, -46, 12, 1);
 					}
@@ -533,7 +533,7 @@ namespace form {
 					err = 39;
 					if (ranksEditDrag_ != null) {
 						int px = label2x - (ranksEditDrag_ [ 1 ] * xofs + ranksEditDrag_ [ 0 ] * 50);
-						int py = BATTLE_OFS_Y - ranksEditDrag_ [ 1 ] * VIEW_Y - 20 + GOBJTYPE_BULLET;
+						int py = BATTLE_OFS_Y - ranksEditDrag_ [ 1 ] * 24 - 20 + 10;
 						apdat_.resCom_.DrawSeb (g, px, py, 75);
 					}
 					err = 40;
@@ -543,7 +543,7 @@ namespace form {
 					// test that value.
 					if (ranksEditY_ < ranksEdit_.Length) {
 						int px = label2x - (ranksEditY_ * xofs + ranksEditX_ * 50);
-						int py = BATTLE_OFS_Y - ranksEditY_ * VIEW_Y - 20 + frame_ / 2 % 8;
+						int py = BATTLE_OFS_Y - ranksEditY_ * 24 - 20 + frame_ / 2 % 8;
 						apdat_.resCom_.DrawSeb (g, px, py, 75);
 					}
 
@@ -586,7 +586,7 @@ namespace form {
 						g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 						g.DrawString (LF ("10,-16,+1"), "名前", stx1, sty);
 						g.SetColor (Graphics.GetColorOfRGB (255, 255, 255));
-						g.DrawString (LF ("10,-10,+1"), c.name_, stx1 + VIEW_Y + 6, sty);
+						g.DrawString (LF ("10,-10,+1"), c.name_, stx1 + 24 + 6, sty);
 
 						g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 						g.DrawString (LF ("10,-8,+1"), "体力", stx3, sty);
@@ -602,7 +602,7 @@ namespace form {
 							skill = apdat_.skillData_ [ c.GetSkill () ].name_;
 						}
 						g.SetColor (Graphics.GetColorOfRGB (255, 255, 255));
-						g.DrawString (LF ("10,-10,+1"), skill, stx1 + VIEW_Y + 6, sty);
+						g.DrawString (LF ("10,-10,+1"), skill, stx1 + 24 + 6, sty);
 
 						g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 						g.DrawString (LF ("10,-8,+1"), "攻撃", stx3, sty);
@@ -618,7 +618,7 @@ namespace form {
 							g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 							g.DrawString (LF ("10,-16,+1"), "捕獲", stx1 + 3, sty);
 							g.SetColor (Graphics.GetColorOfRGB (60, 200, 100));
-							g.DrawString (LF ("10,,+1"), !c.captured_ ? "未使用" : "使用済み", stx1 + VIEW_Y + 6, sty);
+							g.DrawString (LF ("10,,+1"), !c.captured_ ? "未使用" : "使用済み", stx1 + 24 + 6, sty);
 						}
 
 						g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
@@ -648,12 +648,12 @@ namespace form {
 					for (int i = 0; i < ranksEnemy_.Length; i++) {
 						for (int j = 0; j < ranksEnemy_ [ i ].Length; j++) {
 							int px = xofs2 + (i * xofs + j * 50);
-							int py = BATTLE_OFS_Y - i * VIEW_Y - 5;
+							int py = BATTLE_OFS_Y - i * 24 - 5;
 
 							// The touch value packs row i into bits 8 and up and column j into the
 							// low byte. j must stay below 256 so it does not spill into the row
 							// bits.
-							surface.GameView.AddTouch (g, 6, px - 25, py - 22, 50, VIEW_Y, 131072 | ( i << 8 ) | j);
+							surface.GameView.AddTouch (g, 6, px - 25, py - 22, 50, 24, 131072 | ( i << 8 ) | j);
 
 							int[] attackColors = null;
 
@@ -695,13 +695,13 @@ namespace form {
 					DrawZSortObjects (g);
 
 					err = 45;
-					if (VIEW_W > AROUNDWND_WIDTH) {
+					if (VIEW_W > 240) {
 						apdat_.resBattle_.DrawSeb (g, -160, -46, 12, 0);
 						apdat_.resBattle_.DrawSeb (g, 240, -46, 12, 1);
 					}
 
 					int p1x = xofs2 + (ranksEnemyY_ * xofs + ranksEnemyX_ * 50);
-					int p1y = BATTLE_OFS_Y - ranksEnemyY_ * VIEW_Y - 20 + frame_ / 2 % 8 - 5;
+					int p1y = BATTLE_OFS_Y - ranksEnemyY_ * 24 - 20 + frame_ / 2 % 8 - 5;
 					apdat_.resCom_.DrawSeb (g, p1x, p1y, 75);
 
 					// ステータス描画
@@ -720,7 +720,7 @@ namespace form {
 						g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 						g.DrawString (LF ("10,-16,+1"), "名前", stx1, sty);
 						g.SetColor (Graphics.GetColorOfRGB (255, 255, 255));
-						g.DrawString (LF ("10,-10,+1"), c.name_, stx1 + VIEW_Y + 6, sty);
+						g.DrawString (LF ("10,-10,+1"), c.name_, stx1 + 24 + 6, sty);
 
 						g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 						g.DrawString (LF ("10,-8,+1"), "体力", stx3, sty);
@@ -736,7 +736,7 @@ namespace form {
 							skill = apdat_.skillData_ [ c.GetSkill () ].name_;
 						}
 						g.SetColor (Graphics.GetColorOfRGB (255, 255, 255));
-						g.DrawString (LF ("10,-10,+1"), skill, stx1 + VIEW_Y + 6, sty);
+						g.DrawString (LF ("10,-10,+1"), skill, stx1 + 24 + 6, sty);
 
 						g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 						g.DrawString (LF ("10,-8,+1"), "攻撃", stx3, sty);
@@ -758,7 +758,7 @@ namespace form {
 							string[] dt = new string[]{ "小型", "大型" };
 							g.SetColor (Graphics.GetColorOfRGB (255, 255, 255));
 							// size_ indexes a two-entry table, so it must be 0 or 1.
-							g.DrawString (LF ("10,-10,+1"), dt [ c.size_ ], stx1 + VIEW_Y + 6, sty);
+							g.DrawString (LF ("10,-10,+1"), dt [ c.size_ ], stx1 + 24 + 6, sty);
 						}
 						g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 						g.DrawString (LF ("10,-8,+1"), "防御", stx3, sty);
@@ -778,7 +778,7 @@ namespace form {
 					g.SetOrigin (xofs3, yofs3);
 
 				} else if (state_ == 9) {
-					if (VIEW_W > AROUNDWND_WIDTH) {
+					if (VIEW_W > 240) {
 						apdat_.resBattle_.DrawSeb (g, -160, -46, 12, 0);
 						apdat_.resBattle_.DrawSeb (g, 240, -46, 12, 1);
 					}

@@ -21,13 +21,13 @@ namespace form
 				debugId = 1;
 
 				debugId = 2;
-				// A log line that stays unchanged for more than GOBJTYPE_BULLET frames gets an
+				// A log line that stays unchanged for more than 10 frames gets an
 				// empty entry pushed after it, so old lines scroll away even when nothing new is
 				// logged.
 				if (apdat_.battleLog_.Size() == battleLogSize_)
 				{
 					battleLogFrame_++;
-					if (battleLogFrame_ > GOBJTYPE_BULLET)
+					if (battleLogFrame_ > 10)
 					{
 						apdat_.battleLog_.AddElement(string.Empty);
 					}

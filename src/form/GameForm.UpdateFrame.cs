@@ -533,7 +533,7 @@ namespace form {
 							// using a hit box above the figure that follows its height h_.
 							if (human.Visible() &&
 							    chara.state_==3 &&
-								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - GOBJTYPE_SHADOW, (int)(human.y_ - 22 - human.h_), VIEW_Y, 30)) {
+								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - 12, (int)(human.y_ - 22 - human.h_), 24, 30)) {
 								focus_ = human;
 								break;
 							}
@@ -550,7 +550,7 @@ namespace form {
 							Character chara=human.GetCharacter();
 							if (human.Visible() &&
 							    chara.state_==3 &&
-								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - GOBJTYPE_SHADOW, (int)(human.y_ - 22 - human.h_), VIEW_Y, 30)) {
+								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - 12, (int)(human.y_ - 22 - human.h_), 24, 30)) {
 								nexthuman = human;
 								break;
 							}

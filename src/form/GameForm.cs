@@ -312,8 +312,7 @@ namespace form
 			canvas_.DecideKeyState();
 
 			scale_ = 100;
-			// The pinch value starts at BATTLE_OFS_X, which is 120.
-			pinchScaleValue_ = BATTLE_OFS_X;
+			pinchScaleValue_ = 120;
 
 			menu_  = new SubForm(2, 5, 25);
 
@@ -386,8 +385,8 @@ namespace form
                 int batX = -620, batY = -300;
                 batX = AppData.ClampMax(batX,LEFT);
                 batY = AppData.ClampMax(batY,TOP);
-                // Panels are laid every AROUNDWND_WIDTH pixels until x passes VIEW_W plus 1200.
-                for (   ; batX < VIEW_W + 1200; batX += AROUNDWND_WIDTH ) {
+                // Panels are laid every 240 pixels until x passes VIEW_W plus 1200.
+                for (   ; batX < VIEW_W + 1200; batX += 240 ) {
                     // Panels starting past five view widths, or whose 720-pixel span ends left of
                     // 0, are skipped. The loop still steps on, so the spacing stays fixed.
                     if (batX > LEFT + VIEW_W * 5 ) continue;
@@ -395,10 +394,10 @@ namespace form
                     // Each 120 by 240 source is drawn twice as large, 240 by 480, with the second
                     // image stacked right below the first.
                     g.DrawScaledImage(apdat_.resGame_.img[11], batX, batY, 
-                      AROUNDWND_WIDTH, AROUNDWND_WIDTH*2,
+                      240, 240*2,
                       0,0, 120, 240);
-                    g.DrawScaledImage(apdat_.resGame_.img[12], batX, batY + AROUNDWND_WIDTH*2, 
-                      AROUNDWND_WIDTH, AROUNDWND_WIDTH*2,
+                    g.DrawScaledImage(apdat_.resGame_.img[12], batX, batY + 240*2, 
+                      240, 240*2,
                       0,0, 120, 240);
                 }
 			}
