@@ -121,7 +121,7 @@ namespace form
 					// The hide timer is restarted once inertia has stopped. While it is still
 					// moving in the main state or state 5, the timer is cleared.
 					if( touchCameraSpeed_.GetX()==0f && touchCameraSpeed_.GetZ()==0f ) {
-						cursorHideWait_ = 40;
+						cursorHideWait_ = CURSOR_HIDE_WAIT;
 					} else if( state_==STATE_MAIN || state_==5 ) {
 						cursorHideWait_ = 0;
 					}
@@ -149,7 +149,7 @@ namespace form
 			}
 			bool moved = prevX!=apdat_.save_.ints[AppData.SAVEI_CURSOR_X] || prevY!=apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 			if( moved ) {
-				cursorHideWait_ = 40;
+				cursorHideWait_ = CURSOR_HIDE_WAIT;
 				return moved;
 			}
 			// The hide countdown runs down by one on every frame without movement and never goes

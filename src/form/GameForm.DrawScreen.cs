@@ -561,7 +561,7 @@ var arg2 = placeName + "\t" + chara.name_;
 apdat_.ExecuteScript( explore.successScript_, false, arg2, 0 );
 apdat_.ExecEvent( 107, arg2 );
 dialog_ = new SubForm( 35 );
-dialog_.dialogId_ = 100;
+dialog_.dialogId_ = DLGID_CANVASS;
 dialog_.chara_ = chara;
 dialog_.arg1_ = explore.id_;
 dialog_.team_ = team;

@@ -448,7 +448,7 @@ namespace form{
 								string text = LT("<0>を支払い\n探索を続行します");
 								text = StringUtil.Replace(text, "<0>", YEN("万円", cost));
 								dialog_ = SubForm.MakeDialog(text, "はい\tいいえ");
-								dialog_.dialogId_ = 102;
+								dialog_.dialogId_ = DLGID_EXPLORE_CONTINUE;
 								Push(dialog_);
 							} else {
 								apdat_.ExecEvent(164, AppData.CommaSeparate((int)cost));

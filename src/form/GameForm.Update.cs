@@ -372,7 +372,7 @@ namespace form
 				}
 
 				// 高速化スイッチ
-				if (canvas_.CheckKeyPulse(4) && apdat_.sysSave_.ints[14]== 1)
+				if (canvas_.CheckKeyPulse(4) && apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED]== 1)
 				{
 					apdat_.save_.ints[32] = (apdat_.save_.ints[32] + 1) % 2;
 				}

@@ -52,7 +52,7 @@ namespace form {
 				}
 				try {
 					int dlgId = dialog_.dialogId_;
-					if (dlgId == 100) {
+					if (dlgId == DLGID_CANVASS) {
 						if (dialog_.result_ == 0) {
 							dialog_.team_.ReturnHome();
 							return true;
@@ -258,7 +258,7 @@ namespace form {
 				x = Graph.Easing(catchStartCursorX_, x, 5, catchFrame_);
 				y = Graph.Easing(catchStartCursorY_, y, 5, catchFrame_);
 				SetCursor(x, y);
-				cursorHideWait_ = 40;
+				cursorHideWait_ = CURSOR_HIDE_WAIT;
 				if ((++catchFrame_) >= 6) {
 					if (state_ == 5) {
 						ChangeState(0);

@@ -280,7 +280,7 @@ namespace form
 		/// <summary>
 		/// The constructor only fetches the shared singletons; screen state is set up in Init.
 		/// </summary>
-		public GameForm() : base(2)
+		public GameForm() : base(AppData.FORMID_GAME)
 		{
 			apdat_ = AppData.GetInstance();
 			canvas_ = Canvas.GetInstance();
