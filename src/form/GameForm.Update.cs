@@ -272,19 +272,19 @@ namespace form
 			{
 				// Each command is an int array whose first element is its kind: 0 event, 1 wait, 2
 				// scene, 3 capture, 4 battle, 5 special.
-				script_.AddElement(new int[]{1, wait});
+				script_.AddElement(new int[]{SCR_WAIT, wait});
 			}
 			public void  AddCommandEvent(int evtId)
 			{
-				script_.AddElement(new int[]{0, evtId});
+				script_.AddElement(new int[]{SCR_EVENT, evtId});
 			}
 			public void  AddCommandScene(int on)
 			{
-				script_.AddElement(new int[]{2, on});
+				script_.AddElement(new int[]{SCR_SCENE, on});
 			}
 			public void  AddCommandCatchMapChip(int x, int y)
 			{
-				script_.AddElement(new int[]{3, x, y});
+				script_.AddElement(new int[]{SCR_CATCH_MAPCHIP, x, y});
 			}
 			public void  AddCommandBattle(int battleField)
 			{
@@ -292,13 +292,13 @@ namespace form
 			}
 			public void  AddCommandBattle(int battleField, int exploreEvent)
 			{
-				script_.AddElement(new int[]{4, battleField, exploreEvent});
+				script_.AddElement(new int[]{SCR_BATTLE, battleField, exploreEvent});
 			}
 			public void  AddCommandSpecial(int[] arg)
 			{
 				if (arg== null) arg = new int[0];
 					int[]  p = new int[arg.Length+ 1];
-						p[0]=5;
+						p[0]=SCR_SPECIAL;
 					if (arg.Length > 0) JSystem.Arraycopy(arg, 0, p, 1, arg.Length);
 				script_.AddElement(p);
 			}
@@ -313,37 +313,37 @@ namespace form
 					switch(p[0])
 					{
 						// WAIT
-						case 1:
+						case SCR_WAIT:
 							Push(SubForm.MakeWait(p[1]));
 							script_.RemoveElementAt(0);
 							break;
 
 						// イベント
-						case 0:
+						case SCR_EVENT:
 							apdat_.ExecEvent(p[1], apdat_.save_.strs[0]);
 							script_.RemoveElementAt(0);
 					break;
 
 						// シーンモード
-						case 2:
+						case SCR_SCENE:
 							sceneMode_ = p[1]== 1;
 							script_.RemoveElementAt(0);
 							continue;
 
 						// マップチップを捕獲
-						case 3:
+						case SCR_CATCH_MAPCHIP:
 							StartCatch(apdat_.map_.mapchips_[p[2]][p[1]]);
 							script_.RemoveElementAt(0);
 					break;
 
 						// バトルモード
-						case 4:
+						case SCR_BATTLE:
 							BattleMode(p[1], p[2]);
 							script_.RemoveElementAt(0);
 					break;
 
 						// special
-						case 5:
+						case SCR_SPECIAL:
 							script_.RemoveElementAt(0);
 							break;
 				}
