@@ -791,9 +791,7 @@ namespace form {
 				// The new exception carries the original only as text, together with the last step
 				// reached. Callers therefore see this wrapper type, not the original exception
 				// type.
-				System.Exception e2 = new System.Exception( "(DRAW EXCEPTION=" + e + ",err=" + err + ")" );
-				
-				throw e2;
+				throw new System.Exception( "(DRAW EXCEPTION=" + e + ",err=" + err + ")" );
 			
 			}finally{
 				VIEW_W = oldGameWidth;

@@ -490,8 +490,7 @@ namespace form
 			}
 			catch (Exception e)
 			{
-				Exception throwError = new Exception("(UPD EXCEPTION=" + e.ToString() + ",err=" + debugId + ")");
- 				throw throwError;
+				throw new Exception("(UPD EXCEPTION=" + e.ToString() + ",err=" + debugId + ")");
 			}
 		}
 	}

@@ -445,9 +445,7 @@ errLine_ = 36;
 }
 
 public override bool Resume(){
-bool ret;
-ret = base.Resume();
-return ret;
+return base.Resume();
 }
 
 public override bool Finish(){
@@ -490,7 +488,6 @@ public void DrawPlainInfo(kairo.unity.ui.Graphics g){
 int barHeight = 14;
 g.SetColor( Graphics.GetColorOfRGB( 255, 255, 255 ) );
 g.FillRect( 0, 240 - barHeight, 240, barHeight );
-var cur = formMan_.GetTopForm();
 }
 
 /// <summary>

@@ -444,14 +444,14 @@ namespace form{
 							apdat_.save_.ints[27] = team.leader_;
 							apdat_.ExecEvent(112, team.GetExploreData().GetPlaceName() + "\t" + apdat_.characters_[team.leader_].name_);
 							if(cost <= apdat_.save_.lngs[0]) {
-								apdat_.ExecEvent(163, AppData.CommaSeparate((int)cost));
+								apdat_.ExecEvent(163, AppData.CommaSeparate(cost));
 								string text = LT("<0>を支払い\n探索を続行します");
 								text = StringUtil.Replace(text, "<0>", YEN("万円", cost));
 								dialog_ = SubForm.MakeDialog(text, "はい\tいいえ");
 								dialog_.dialogId_ = DLGID_EXPLORE_CONTINUE;
 								Push(dialog_);
 							} else {
-								apdat_.ExecEvent(164, AppData.CommaSeparate((int)cost));
+								apdat_.ExecEvent(164, AppData.CommaSeparate(cost));
 								team.ReturnHome();
 							}
 						}

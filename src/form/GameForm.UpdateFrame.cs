@@ -93,7 +93,7 @@ namespace form {
 									if (exploreData.GetExploreMax() <= rndProgress)break;
 									// The candidate is turned into a whole percent of the route.
 									// For example, a progress of 250 with a max of 1000 gives 25.
-									long percent = (long)rndProgress * 100 / exploreData.GetExploreMax();
+									long percent = rndProgress * 100 / exploreData.GetExploreMax();
 									bool accept = true;
 									// A candidate is dropped if its percent matches a stored event
 									// value or a child's research_ value, so two events never fire
