@@ -21,8 +21,8 @@ outMap = false;
 // cur[1] then cur[0], are never read out of range.
 if ( cur[0] < 0 || apdat_.map_.GetWidthNum() <= cur[0] ) {outMap = true;}
 if ( cur[1] < 0 || apdat_.map_.GetHeightNum() <= cur[1] ) {outMap = true;}
-bool topForm;
-topForm = !sceneMode_;
+bool drawPopup;
+drawPopup = !sceneMode_;
 // Battle states draw only the battle screen and return here, so state 3 in the list below never
 // reaches that block.
 if ( state_ == 3 || state_ == 6 || state_ == 7 || state_ == 8 || state_ == 9 ) {
@@ -431,7 +431,7 @@ g.EndLocalCoordination();
 g.PopMatrix();
 }
 if ( apdat_.IsTopForm( this ) ) {
-if ( topForm ) {
+if ( drawPopup ) {
 // In build states the popup area also stops above the 22-pixel status bar.
 if ( state_ == 1 || state_ == 4 || state_ == 2 ) {
 y = view_.GetGameHeight() - 22;

@@ -335,14 +335,14 @@ namespace form{
 									}
 									// The flag is true when the id is absent. The child is kept
 									// only if it has not already occurred for this team.
-									bool already_occured = true;
+									bool is_new = true;
 									for(int j = 0; j < team.occurdRandomEvent_.Size(); j++) {
-										int onece = ((JInteger)team.occurdRandomEvent_.ElementAt(j)).IntValue();
-										if(onece == child.id_) {
-											already_occured = false;
+										int occurred_id = ((JInteger)team.occurdRandomEvent_.ElementAt(j)).IntValue();
+										if(occurred_id == child.id_) {
+											is_new = false;
 										}
 									}
-									if(!already_occured) {
+									if(!is_new) {
 										continue;
 									}
 									ok_childs.AddElement(child);

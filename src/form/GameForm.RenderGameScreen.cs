@@ -29,9 +29,9 @@ public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
      // The upper bound is GetScaleMax() + 40, so the scale may sit up to 40 above the nominal
      // maximum before it is pulled back; SetScale runs only when the clamp actually changed the
      // value.
-     int res2 = main.AppData.Clamp(scale_, GetScaleMin(), GetScaleMax() + 40);
-    if (res2 != scale_) {
-        SetScale(res2);
+     int scale = main.AppData.Clamp(scale_, GetScaleMin(), GetScaleMax() + 40);
+    if (scale != scale_) {
+        SetScale(scale);
     }
 
     // This early return comes after the scale clamp, so scale is corrected even for frames that
@@ -418,8 +418,8 @@ public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
                         human.hideCount_ = oldHideCount + 1;
                         if (human.hideCount_ > 2) {
                             if (KairoMath.CheckHitRect(0, VIEW_Y, VIEW_W, VIEW_H, offs[0] + offX, offs[1] + offY - 7, 12, 12)) {
-                                data.Character hodm = human.GetCharacter();
-                                InsertGameObject(8, hi, offs[1] + offY + 20 + 10, hodm.GetDefaultMotionSeb(9), 0, offs[0] + offX, offs[1] + offY - 7);
+                                data.Character chara = human.GetCharacter();
+                                InsertGameObject(8, hi, offs[1] + offY + 20 + 10, chara.GetDefaultMotionSeb(9), 0, offs[0] + offX, offs[1] + offY - 7);
                             }
                         }
                     }
@@ -522,11 +522,11 @@ public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
                     int btY = (res3[1] | 0) * 10 + (res3[0] | 0) * 10;
                     int bt2x = bt2 + offX;
                     int bt2y = btY + offY;
-                    data.ChipModel diggingTechipModel = apdat_.chipModels_[buildNo_];
+                    data.ChipModel buildModel = apdat_.chipModels_[buildNo_];
 
                     //プレイヤーが建設中の場所を示すやつ
                     InsertGameObject(2, res3[1] * 100 + res3[0], bt2y + 10,
-                        diggingTechipModel.seb_, diggingTechipModel.frame_, bt2x, bt2y);
+                        buildModel.seb_, buildModel.frame_, bt2x, bt2y);
                 }
             }
         }
@@ -709,11 +709,11 @@ public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
             int bt2x = bt2 + offX;
             int bt2y = btY + offY;
 
-            data.ChipModel diggingTechipModel = apdat_.chipModels_[buildNo_];
+            data.ChipModel buildModel = apdat_.chipModels_[buildNo_];
             // Stock equals owned count minus the number already placed on the map.
-            int stockNum = apdat_.haveChipModels_[diggingTechipModel.id_] - ((Vector) apdat_.map_.modelTable_[diggingTechipModel.id_]).Size();
+            int stockNum = apdat_.haveChipModels_[buildModel.id_] - ((Vector) apdat_.map_.modelTable_[buildModel.id_]).Size();
 
-            if (diggingTechipModel.Check(8)) {
+            if (buildModel.Check(8)) {
                 apdat_.DrawNumImage(g, 93, "<" + stockNum, bt2x + 40 + 11, bt2y - 14, 2, 4);
             }
         }
@@ -796,7 +796,7 @@ public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
                         //家
                         Human masterHuman = apdat_.GetHuman(withdrawChip.xi_, withdrawChip.yi_, 4, 6);
                         if (masterHuman != null) {
-                            data.PlanetData pies = apdat_.planetData_[masterHuman.GetCharacter().hometown_];
+                            data.PlanetData hometown = apdat_.planetData_[masterHuman.GetCharacter().hometown_];
                             int drawBarX = drawLocalX - 12;
                             int drawBarY = drawLocalY - 2;
 
@@ -805,7 +805,7 @@ public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
                                 g.SetColor(gr.GetColorOfRGB(27, 255, 115));
                                 // The same 20-pixel scale applies here. Example: friendship 250 of
                                 // max 5 gives 250*20/500 = 10.
-                                g.FillRect(drawBarX + 2, drawBarY + 2, (pies.decimalFriendship_ * 20) / (pies.GetFriendshipDecimalMax() * 100), 2);
+                                g.FillRect(drawBarX + 2, drawBarY + 2, (hometown.decimalFriendship_ * 20) / (hometown.GetFriendshipDecimalMax() * 100), 2);
                             }
                         }
                     }
