@@ -233,7 +233,6 @@ namespace form
 		/// every chip, resetting draw_ and drawing the ones whose block info is non-zero.
 		/// </summary>
 		public void DrawMapChip( Graphics g, int cx, int cy, int cw, int ch ) {
-			bool areaFlag = apdat_.save_.ints[AppData.SAVEI_QUALITY2]==1;
 			MapChip[][] chips = apdat_.map_.mapchips_;
 			int startX = (apdat_.map_.bbViewOffsetX_+cx)/20;
 			int startY = (apdat_.map_.bbViewOffsetY_+cy-VIEW_Y)/20;

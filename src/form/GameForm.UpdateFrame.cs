@@ -210,8 +210,7 @@ namespace form {
 				return false;
 			}
 
-			int spdRatio = 1;
-			seaWaveFrame_ = (seaWaveFrame_ + spdRatio) % 40;
+			seaWaveFrame_ = (seaWaveFrame_ + 1) % 40;
 
 			apdat_.UpdateEffect();
 
