@@ -147,7 +147,7 @@ namespace form
 		// 戦局（事後処理系）
 		private game.DispatchTeam battleTeam_;	// 派遣艦隊
 		private BattleFieldData battleField_;	// 戦局
-		private int battleResouce_;
+		private int battleResource_;
 		private int battleExplore_;
 		private int battleResultFrame_;
 		private int battleLogFrame_;
@@ -242,12 +242,12 @@ namespace form
 		// 拡大縮小率
 		public	int scale_;
 		public	int pinchScaleValue_;
-		public const int PINCH_SACLE_PADDING = 40;
+		public const int PINCH_SCALE_PADDING = 40;
 
 		private bool resetOffscreen_;
 
 		public bool buildTrackX_;
-		public bool buildTrachY_;
+		public bool buildTrackY_;
 		public bool isBuildTrack_;
 		public int buildDownX_;
 		public int buildDownY_;
@@ -280,7 +280,7 @@ namespace form
 		/// <summary>
 		/// The constructor only fetches the shared singletons; screen state is set up in Init.
 		/// </summary>
-		public GameForm() : base(2)
+		public GameForm() : base(AppData.FORMID_GAME)
 		{
 			apdat_ = AppData.GetInstance();
 			canvas_ = Canvas.GetInstance();
@@ -312,8 +312,7 @@ namespace form
 			canvas_.DecideKeyState();
 
 			scale_ = 100;
-			// The pinch value starts at BATTLE_OFS_X, which is 120.
-			pinchScaleValue_ = BATTLE_OFS_X;
+			pinchScaleValue_ = 120;
 
 			menu_  = new SubForm(2, 5, 25);
 
@@ -386,21 +385,19 @@ namespace form
                 int batX = -620, batY = -300;
                 batX = AppData.ClampMax(batX,LEFT);
                 batY = AppData.ClampMax(batY,TOP);
-                // Panels are laid every AROUNDWND_WIDTH pixels until x passes VIEW_W plus 1200.
-                for (   ; batX < VIEW_W + 1200; batX += AROUNDWND_WIDTH ) {
+                // Panels are laid every 240 pixels until x passes VIEW_W plus 1200.
+                for (   ; batX < VIEW_W + 1200; batX += 240 ) {
                     // Panels starting past five view widths, or whose 720-pixel span ends left of
                     // 0, are skipped. The loop still steps on, so the spacing stays fixed.
                     if (batX > LEFT + VIEW_W * 5 ) continue;
                     if (batX + 720 < 0 ) continue;
-                    int type = GOBJTYPE_HUMAN_LAYER;
-                    int seb  = GOBJTYPE_SHADOW;
                     // Each 120 by 240 source is drawn twice as large, 240 by 480, with the second
                     // image stacked right below the first.
-                    g.DrawScaledImage(apdat_.resGame_.img[type], batX, batY, 
-                      AROUNDWND_WIDTH, AROUNDWND_WIDTH*2,
+                    g.DrawScaledImage(apdat_.resGame_.img[11], batX, batY, 
+                      240, 240*2,
                       0,0, 120, 240);
-                    g.DrawScaledImage(apdat_.resGame_.img[seb], batX, batY + AROUNDWND_WIDTH*2, 
-                      AROUNDWND_WIDTH, AROUNDWND_WIDTH*2,
+                    g.DrawScaledImage(apdat_.resGame_.img[12], batX, batY + 240*2, 
+                      240, 240*2,
                       0,0, 120, 240);
                 }
 			}

@@ -25,7 +25,7 @@ namespace form {
 		/** 更新
 		  @param frameCount 1フレームで複数回更新する場合、最初の更新は0、2回目は1、…となる
 		  @return 描画が必要なら true */
-		private bool _update(int frameCount) {
+		private bool UpdateFrame(int frameCount) {
 			VIEW_W = view_.GetGameWidth();
 			VIEW_H = view_.GetGameHeight() - VIEW_Y;
 
@@ -35,7 +35,7 @@ namespace form {
 			apdat_.scriptArgExploreEvent_ = -1;
 			apdat_.scriptArgIsExplore_ = 0;
 			if (state_ == 3) {
-				apdat_.PlayBgm(GOBJTYPE_SHADOW);
+				apdat_.PlayBgm(AppData.RESSOUND_SND_BATTLE);
 			} else {
 				apdat_.PlayBgm(apdat_.GetMainBGM());
 			}
@@ -52,7 +52,7 @@ namespace form {
 				}
 				try {
 					int dlgId = dialog_.dialogId_;
-					if (dlgId == 100) {
+					if (dlgId == DLGID_CANVASS) {
 						if (dialog_.result_ == 0) {
 							dialog_.team_.ReturnHome();
 							return true;
@@ -93,7 +93,7 @@ namespace form {
 									if (exploreData.GetExploreMax() <= rndProgress)break;
 									// The candidate is turned into a whole percent of the route.
 									// For example, a progress of 250 with a max of 1000 gives 25.
-									long percent = (long)rndProgress * 100 / exploreData.GetExploreMax();
+									long percent = rndProgress * 100 / exploreData.GetExploreMax();
 									bool accept = true;
 									// A candidate is dropped if its percent matches a stored event
 									// value or a child's research_ value, so two events never fire
@@ -210,8 +210,7 @@ namespace form {
 				return false;
 			}
 
-			int spdRatio = 1;
-			seaWaveFrame_ = (seaWaveFrame_ + spdRatio) % 40;
+			seaWaveFrame_ = (seaWaveFrame_ + 1) % 40;
 
 			apdat_.UpdateEffect();
 
@@ -258,7 +257,7 @@ namespace form {
 				x = Graph.Easing(catchStartCursorX_, x, 5, catchFrame_);
 				y = Graph.Easing(catchStartCursorY_, y, 5, catchFrame_);
 				SetCursor(x, y);
-				cursorHideWait_ = 40;
+				cursorHideWait_ = CURSOR_HIDE_WAIT;
 				if ((++catchFrame_) >= 6) {
 					if (state_ == 5) {
 						ChangeState(0);
@@ -275,17 +274,17 @@ namespace form {
 			errLine_ = 9;
 
 			if (state_ == 0) {
-				errLine_ = GOBJTYPE_BULLET;
+				errLine_ = 10;
 				Script();
 
-				errLine_ = GOBJTYPE_HUMAN_LAYER;
+				errLine_ = 11;
 				// A running script or a state change made by Script() takes this update over, so
 				// normal processing waits.
 				if (0 < script_.Size() || state_ != 0) {
 					return true;
 				}
 
-				errLine_ = GOBJTYPE_SHADOW;
+				errLine_ = 12;
 				//通常の処理
 
 
@@ -317,7 +316,7 @@ namespace form {
 					}
 				}
 
-				errLine_ = GOBJTYPE_BLOCKRESEARCH;
+				errLine_ = 13;
 
 				//海のアニメーション
 				if (frameCount == 0) {
@@ -331,7 +330,7 @@ namespace form {
 
 				ProgressTime(span, frameCount);
 
-				errLine_ = GOBJTYPE_CHARA;
+				errLine_ = 14;
 
 				//体験版の期限に到達したら終了
 				if (Config.TRIAL_VERSION &&
@@ -355,10 +354,10 @@ namespace form {
 					apdat_.save_.ints[3] + span >= 24 * 3600
 				) {
 					apdat_.save_.ints[35] = 1;
-					apdat_.sysSave_.ints[GOBJTYPE_CHARA] = 1;
+					apdat_.sysSave_.ints[AppData.SYSSAVEI_OPEN_HIGHSPEED] = 1;
 					apdat_.SaveSystem();
 					apdat_.ExecEvent(152, apdat_.save_.strs[0]+"\t"+15);
-					return base.Push(new SubForm(GOBJTYPE_BLOCKRESEARCH));
+					return base.Push(new SubForm(13));
 				}
 
 				errLine_ = 15;
@@ -524,8 +523,8 @@ namespace form {
 						//キー操作のとき
 						focus_ = null;
 						trackingFocus_ = false;
-						int cx = apdat_.save_.ints[GOBJTYPE_CHARA];
-						int cy = apdat_.save_.ints[15];
+						int cx = apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
+						int cy = apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 						for (int i = 0; i < humans.Size(); i++) {
 							Human human = (Human)humans.ElementAt(i);
 							Character chara=human.GetCharacter();
@@ -533,7 +532,7 @@ namespace form {
 							// using a hit box above the figure that follows its height h_.
 							if (human.Visible() &&
 							    chara.state_==3 &&
-								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - GOBJTYPE_SHADOW, (int)(human.y_ - 22 - human.h_), VIEW_Y, 30)) {
+								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - 12, (int)(human.y_ - 22 - human.h_), 24, 30)) {
 								focus_ = human;
 								break;
 							}
@@ -543,14 +542,14 @@ namespace form {
 						}
 					}else if (!trackingFocus_ && 0 < cursorHideWait_) {
 						Human nexthuman = null;
-						int cx = apdat_.save_.ints[GOBJTYPE_CHARA];
-						int cy = apdat_.save_.ints[15];
+						int cx = apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
+						int cy = apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 						for (int i = 0; i < humans.Size(); i++) {
 							Human human = (Human)humans.ElementAt(i);
 							Character chara=human.GetCharacter();
 							if (human.Visible() &&
 							    chara.state_==3 &&
-								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - GOBJTYPE_SHADOW, (int)(human.y_ - 22 - human.h_), VIEW_Y, 30)) {
+								KairoMath.CheckHitPointRect(cx, cy, (int)human.x_ - 12, (int)(human.y_ - 22 - human.h_), 24, 30)) {
 								nexthuman = human;
 								break;
 							}
@@ -588,7 +587,7 @@ namespace form {
 								return base.Push(subf);
 							}
 							else if (bi == 1) {
-								SubForm subf = new SubForm(VIEW_Y);
+								SubForm subf = new SubForm(24);
 								// A block covers 3 x 3 cells, so the cell coordinates are divided
 								// by 3.
 								subf.mapchip_ = apdat_.map_.GetMapChipFromBlock(cell[0] / 3, cell[1] / 3);
@@ -853,7 +852,7 @@ namespace form {
 			}
 			errLine_ = 23;
 			apdat_.UpdatePopupMessage();
-			errLine_ = VIEW_Y;
+			errLine_ = 24;
 			return true;
 		}
 

@@ -13,7 +13,7 @@ namespace form
 {
 public partial class GameForm : MyFormBase
 {
-public void _draw(kairo.unity.ui.Graphics g){
+public void DrawScreen(kairo.unity.ui.Graphics g){
 int[] cur;bool outMap;int i;int price;string tmp;
 cur = GetCurCellLocation();
 outMap = false;
@@ -21,8 +21,8 @@ outMap = false;
 // cur[1] then cur[0], are never read out of range.
 if ( cur[0] < 0 || apdat_.map_.GetWidthNum() <= cur[0] ) {outMap = true;}
 if ( cur[1] < 0 || apdat_.map_.GetHeightNum() <= cur[1] ) {outMap = true;}
-bool topForm;
-topForm = !sceneMode_;
+bool drawPopup;
+drawPopup = !sceneMode_;
 // Battle states draw only the battle screen and return here, so state 3 in the list below never
 // reaches that block.
 if ( state_ == 3 || state_ == 6 || state_ == 7 || state_ == 8 || state_ == 9 ) {
@@ -118,19 +118,19 @@ int h = VIEW_H - 22;
 // An edge arrow appears when the last touch lies within VIEW_Y pixels of that edge.
 if ( ly < VIEW_Y + 24 ) {
 apdat_.DrawSebScale( g, 0, VIEW_Y, apdat_.resGame_.seb[23], 0, w, - 1 );
-apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w / 2 ), ( Single )( VIEW_Y + 0 ), VIEW_Y, 0 );
+apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w / 2 ), ( Single )( VIEW_Y + 0 ), 24, 0 );
 }
 if ( lx > 0 + w - VIEW_Y ) {
 apdat_.DrawSebScale( g, 0 + w, VIEW_Y, apdat_.resGame_.seb[23], 1, - 1, h );
-apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w ), ( Single )( VIEW_Y + h / 2 ), VIEW_Y, 1 );
+apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w ), ( Single )( VIEW_Y + h / 2 ), 24, 1 );
 }
 if ( ly > VIEW_Y + h - VIEW_Y ) {
 apdat_.DrawSebScale( g, 0, VIEW_Y + h, apdat_.resGame_.seb[23], 2, w, - 1 );
-apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w / 2 ), ( Single )( VIEW_Y + h ), VIEW_Y, 2 );
+apdat_.resGame_.DrawSeb( g, ( Single )( 0 + w / 2 ), ( Single )( VIEW_Y + h ), 24, 2 );
 }
 if ( lx < VIEW_Y ) {
 apdat_.DrawSebScale( g, 0, VIEW_Y, apdat_.resGame_.seb[23], 3, - 1, h );
-apdat_.resGame_.DrawSeb( g, ( Single )( 0 ), ( Single )( VIEW_Y + h / 2 ), VIEW_Y, 3 );
+apdat_.resGame_.DrawSeb( g, ( Single )( 0 ), ( Single )( VIEW_Y + h / 2 ), 24, 3 );
 }
 }
 }
@@ -431,7 +431,7 @@ g.EndLocalCoordination();
 g.PopMatrix();
 }
 if ( apdat_.IsTopForm( this ) ) {
-if ( topForm ) {
+if ( drawPopup ) {
 // In build states the popup area also stops above the 22-pixel status bar.
 if ( state_ == 1 || state_ == 4 || state_ == 2 ) {
 y = view_.GetGameHeight() - 22;
@@ -445,9 +445,7 @@ errLine_ = 36;
 }
 
 public override bool Resume(){
-bool ret;
-ret = base.Resume();
-return ret;
+return base.Resume();
 }
 
 public override bool Finish(){
@@ -490,7 +488,6 @@ public void DrawPlainInfo(kairo.unity.ui.Graphics g){
 int barHeight = 14;
 g.SetColor( Graphics.GetColorOfRGB( 255, 255, 255 ) );
 g.FillRect( 0, 240 - barHeight, 240, barHeight );
-var cur = formMan_.GetTopForm();
 }
 
 /// <summary>
@@ -561,7 +558,7 @@ var arg2 = placeName + "\t" + chara.name_;
 apdat_.ExecuteScript( explore.successScript_, false, arg2, 0 );
 apdat_.ExecEvent( 107, arg2 );
 dialog_ = new SubForm( 35 );
-dialog_.dialogId_ = 100;
+dialog_.dialogId_ = DLGID_CANVASS;
 dialog_.chara_ = chara;
 dialog_.arg1_ = explore.id_;
 dialog_.team_ = team;

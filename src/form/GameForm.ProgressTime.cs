@@ -31,9 +31,7 @@ namespace form{
 				if(apdat_.save_.ints[2] >= 4) {
 					apdat_.save_.ints[2] = 0;
 					apdat_.save_.ints[1]++;
-					// The month count wraps at the value of GOBJTYPE_SHADOW, which is used here as
-					// months per year.
-					if(apdat_.save_.ints[1] >= GOBJTYPE_SHADOW) {
+					if(apdat_.save_.ints[1] >= 12) {
 						apdat_.save_.ints[1] = 0;
 						apdat_.save_.ints[0]++;
 					}
@@ -337,14 +335,14 @@ namespace form{
 									}
 									// The flag is true when the id is absent. The child is kept
 									// only if it has not already occurred for this team.
-									bool already_occured = true;
+									bool isNew = true;
 									for(int j = 0; j < team.occurredRandomEvent_.Size(); j++) {
-										int onece = ((JInteger)team.occurredRandomEvent_.ElementAt(j)).IntValue();
-										if(onece == child.id_) {
-											already_occured = false;
+										int occurredId = ((JInteger)team.occurredRandomEvent_.ElementAt(j)).IntValue();
+										if(occurredId == child.id_) {
+											isNew = false;
 										}
 									}
-									if(!already_occured) {
+									if(!isNew) {
 										continue;
 									}
 									ok_childs.AddElement(child);
@@ -446,14 +444,14 @@ namespace form{
 							apdat_.save_.ints[27] = team.leader_;
 							apdat_.ExecEvent(112, team.GetExploreData().GetPlaceName() + "\t" + apdat_.characters_[team.leader_].name_);
 							if(cost <= apdat_.save_.lngs[0]) {
-								apdat_.ExecEvent(163, AppData.CommaSeparate((int)cost));
+								apdat_.ExecEvent(163, AppData.CommaSeparate(cost));
 								string text = LT("<0>を支払い\n探索を続行します");
 								text = StringUtil.Replace(text, "<0>", YEN("万円", cost));
 								dialog_ = SubForm.MakeDialog(text, "はい\tいいえ");
-								dialog_.dialogId_ = 102;
+								dialog_.dialogId_ = DLGID_EXPLORE_CONTINUE;
 								Push(dialog_);
 							} else {
-								apdat_.ExecEvent(164, AppData.CommaSeparate((int)cost));
+								apdat_.ExecEvent(164, AppData.CommaSeparate(cost));
 								team.ReturnHome();
 							}
 						}

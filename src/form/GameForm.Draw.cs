@@ -121,7 +121,7 @@ namespace form
 					// The hide timer is restarted once inertia has stopped. While it is still
 					// moving in the main state or state 5, the timer is cleared.
 					if( touchCameraSpeed_.GetX()==0f && touchCameraSpeed_.GetZ()==0f ) {
-						cursorHideWait_ = 40;
+						cursorHideWait_ = CURSOR_HIDE_WAIT;
 					} else if( state_==STATE_MAIN || state_==5 ) {
 						cursorHideWait_ = 0;
 					}
@@ -149,7 +149,7 @@ namespace form
 			}
 			bool moved = prevX!=apdat_.save_.ints[AppData.SAVEI_CURSOR_X] || prevY!=apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 			if( moved ) {
-				cursorHideWait_ = 40;
+				cursorHideWait_ = CURSOR_HIDE_WAIT;
 				return moved;
 			}
 			// The hide countdown runs down by one on every frame without movement and never goes
@@ -233,7 +233,6 @@ namespace form
 		/// every chip, resetting draw_ and drawing the ones whose block info is non-zero.
 		/// </summary>
 		public void DrawMapChip( Graphics g, int cx, int cy, int cw, int ch ) {
-			bool areaFlag = apdat_.save_.ints[AppData.SAVEI_QUALITY2]==1;
 			MapChip[][] chips = apdat_.map_.mapchips_;
 			int startX = (apdat_.map_.bbViewOffsetX_+cx)/20;
 			int startY = (apdat_.map_.bbViewOffsetY_+cy-VIEW_Y)/20;
@@ -325,7 +324,7 @@ namespace form
 			if( scale!=scale_ ) {
 				SetScale( scale );
 			}
-			_draw( g );
+			DrawScreen( g );
 			if( Config.DEBUG && Config.SHOW_FPS && Config.SHOW_DEBUG && !formMan_.IsPause() ) {
 				g.SetColor( Graphics.GetColorOfRGB(255,0,0) );
 			}
