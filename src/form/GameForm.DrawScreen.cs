@@ -295,17 +295,17 @@ if ( apdat_.dispatchTeam_.Size() > 0 && state_ == 0 ) {
 // m picks what the strip shows; -1 leaves it undrawn and y keeps the view bottom.
 int m = -1;
 var team = ((DispatchTeam)(apdat_.dispatchTeam_.FirstElement()));
-if ( team.type_ == 1 && team.mode_ == 2 ) {
+if ( team.type_ == DispatchTeam.TYPE_PLANET && team.mode_ == DispatchTeam.MODE_GO ) {
 if ( apdat_.save_.ints[10] == 2 ) {
 m = 0;
 }
 }
-else if ( team.type_ == 1 && team.mode_ == 4 ) {
+else if ( team.type_ == DispatchTeam.TYPE_PLANET && team.mode_ == DispatchTeam.MODE_RETURN ) {
 if ( apdat_.save_.ints[10] == 2 ) {
 m = 1;
 }
 }
-else if ( team.mode_ == 3 ) {
+else if ( team.mode_ == DispatchTeam.MODE_EXEC ) {
 m = 2;
 }
 if ( m != -1 ) {

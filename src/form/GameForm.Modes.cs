@@ -602,7 +602,7 @@ namespace form
 			}
 			// The rocket lands its recruits itself (ProgressTime); a ground team's recruits walk
 			// home from where the leader is: a free house (flag 32768), else they camp out.
-			if (team.type_ != 1) {
+			if (team.type_ != DispatchTeam.TYPE_PLANET) {
 				Human leader = apdat_.SearchHuman(team.leader_);
 				MapChip[] houses = apdat_.map_.GetMapChips(32768);
 				for (int i = 0; i < team.result_.Size(); i++) {

@@ -83,7 +83,7 @@ namespace form{
 			int[] ints = apdat_.save_.ints;
 			// A rocket team (type 1) in mode 1 launches only when every member still found has
 			// reached state 10. Members that SearchHuman cannot find do not block the launch.
-			if(team != null && team.type_ == 1 && team.mode_ == 1) {
+			if(team != null && team.type_ == DispatchTeam.TYPE_PLANET && team.mode_ == DispatchTeam.MODE_READY) {
 				bool all_safed = true;
 				for(int i = 0; i < team.member_.Size(); i++) {
 					int member_id = ((JInteger)team.member_.ElementAt(i)).IntValue();
@@ -94,7 +94,7 @@ namespace form{
 				}
 				if(all_safed) {
 					apdat_.StartRocket();
-					team.mode_ = 2;
+					team.mode_ = DispatchTeam.MODE_GO;
 				}
 			}
 			// ints[10] is the rocket phase: 1 ascending, 2 away, 3 descending, 4 landed and
@@ -107,7 +107,7 @@ namespace form{
 				// rocket team.
 				if(ints[5] - ints[6] < -1200000) {
 					ints[10] = 2;
-					team.mode_ = 2;
+					team.mode_ = DispatchTeam.MODE_GO;
 					apdat_.AddPopupMessage(0, "探索隊が出発しました");
 				}
 				ints[9]++;
@@ -162,7 +162,7 @@ namespace form{
 							wait += 10;
 						}
 					}
-					if(team.type_ == 1) {
+					if(team.type_ == DispatchTeam.TYPE_PLANET) {
 						for(int i = 0; i < team.result_.Size(); i++) {
 							int[] ex_data = (int[])team.result_.ElementAt(i);
 							// A result id of -1 has no explore entry and is skipped. A settler is
@@ -216,8 +216,8 @@ namespace form{
 			if(team != null) {
 				// Ground teams (types 0 and 2) move to exploring once every member still found is
 				// in state 13.
-				if(team.type_ == 0 || team.type_ == 2) {
-					if(team.mode_ == 1) {
+				if(team.type_ == DispatchTeam.TYPE_BLOCK || team.type_ == DispatchTeam.TYPE_MAPCHIP) {
+					if(team.mode_ == DispatchTeam.MODE_READY) {
 						bool all_safed = true;
 						for(int i = 0; i < team.member_.Size(); i++) {
 							int member_id = ((JInteger)team.member_.ElementAt(i)).IntValue();
@@ -227,22 +227,22 @@ namespace form{
 							}
 						}
 						if(all_safed) {
-							team.mode_ = 3;
+							team.mode_ = DispatchTeam.MODE_EXEC;
 						}
 					}
 				}
 				if(team.exploreState_ == 0) {
-					if(team.mode_ == 2) {
+					if(team.mode_ == DispatchTeam.MODE_GO) {
 						// A rocket team waits 21600 ticks in mode 2 before exploring, and only
 						// while the rocket is away.
-						if(team.type_ == 1 && ints[10] == 2) {
+						if(team.type_ == DispatchTeam.TYPE_PLANET && ints[10] == 2) {
 							team.time_ += add;
 							if(21600 <= team.time_) {
-								team.mode_ = 3;
+								team.mode_ = DispatchTeam.MODE_EXEC;
 								team.time_ = 0;
 							}
 						}
-					} else if(team.mode_ == 3) {
+					} else if(team.mode_ == DispatchTeam.MODE_EXEC) {
 						team.time_ += add;
 						team.totalTime_ += add;
 						ExploreData ex = team.GetExploreData();
@@ -370,7 +370,7 @@ namespace form{
 						// still runs before the team returns.
 						if(team.exploreState_ == 0 && team.exploreProgress_ == ex.GetExploreMax()) {
 							team.ReturnHome();
-							if(team.type_ == 0) {
+							if(team.type_ == DispatchTeam.TYPE_BLOCK) {
 								ExploreData e = team.GetExploreData();
 								apdat_.map_.OpenBlock(team.toX_, team.toY_);
 								apdat_.map_.UpdateFindMapChips();
@@ -404,13 +404,13 @@ namespace form{
 									}
 								}
 								RecalcSelectNodeMap();
-							} else if(team.type_ == 2) {
+							} else if(team.type_ == DispatchTeam.TYPE_MAPCHIP) {
 								apdat_.map_.Destruct(apdat_.map_.mapchips_[team.toY_][team.toX_]);
 								if(!apdat_.CheckAlreadyEvent(139)) {
 									apdat_.ExecEvent(139, team.GetExploreData().GetPlaceName());
 								}
 							}
-							if(team.type_ == 0 || team.type_ == 2) {
+							if(team.type_ == DispatchTeam.TYPE_BLOCK || team.type_ == DispatchTeam.TYPE_MAPCHIP) {
 								BattleFieldData bf = ex.GetLastBattleField();
 								if(bf != null) {
 									for(int j = 0; j < apdat_.battleFieldData_.Length; j++) {
@@ -455,9 +455,9 @@ namespace form{
 								team.ReturnHome();
 							}
 						}
-					} else if(team.mode_ == 4) {
+					} else if(team.mode_ == DispatchTeam.MODE_RETURN) {
 						bool rocket_return = false;
-						if(team.type_ == 1) {
+						if(team.type_ == DispatchTeam.TYPE_PLANET) {
 							if(ints[10] == 2) {
 								team.time_ += add;
 								if(21600 <= team.time_) {
@@ -511,7 +511,7 @@ namespace form{
 					// Plots with no plant get bubble 10. The second group gets bubble 6 when no
 					// neighbour in DIRECT1 has flag 0x4000.
 					if(seed_mapchips[i].GetPlantItem() == -1) {
-						seed_mapchips[i].fukidashiNo_ = 10;
+						seed_mapchips[i].fukidashiNo_ = AppData.FUKIDASHI_MISETTEI;
 						seed_mapchips[i].fukidashiTime_ = 80;
 					}
 				}
@@ -533,7 +533,7 @@ namespace form{
 						}
 					}
 					if(!find) {
-						seed_mapchips[i].fukidashiNo_ = 6;
+						seed_mapchips[i].fukidashiNo_ = AppData.FUKIDASHI_MICHIGANAI;
 						seed_mapchips[i].fukidashiTime_ = 40;
 					}
 				}
