@@ -284,7 +284,7 @@ namespace main {
 			return null;
 		}
 		private void StartExploreGroupAfter(DispatchTeam team, long startPoint) {
-			team.mode_ = 1;
+			team.mode_ = DispatchTeam.MODE_READY;
 			int maxPower = 0;
 			int cost = 0;
 			for (int i = 0; i < team.member_.Size(); i++) {
@@ -373,7 +373,7 @@ namespace main {
 		}
 		public void StartPlanetExplorer(PlanetData colony, int[] list, long startPoint) {
 			DispatchTeam team = new DispatchTeam();
-			team.type_ = 1;
+			team.type_ = DispatchTeam.TYPE_PLANET;
 			team.toId_ = colony.id_;
 			// The planet is no longer flagged as new once a team is sent there.
 			this.newPlanets_[colony.id_] = false;
@@ -401,7 +401,7 @@ namespace main {
 		}
 		public void StartBlockExplorer(int xi, int yi, int[] list, long startPoint) {
 			DispatchTeam team = new DispatchTeam();
-			team.type_ = 0;
+			team.type_ = DispatchTeam.TYPE_BLOCK;
 			// Packs block coordinates the same way as SearchExploreData(type, blockX, blockY).
 			// This holds only while yi fits in 8 bits.
 			team.toId_ = xi << 8 | yi;
@@ -431,7 +431,7 @@ namespace main {
 		}
 		public void StartMapChipExplorer(int xi, int yi, int[] list, long startPoint) {
 			DispatchTeam team = new DispatchTeam();
-			team.type_ = 2;
+			team.type_ = DispatchTeam.TYPE_MAPCHIP;
 			team.toId_ = this.map_.mapchips_[yi][xi].GetModelId();
 			team.toX_ = xi;
 			team.toY_ = yi;
