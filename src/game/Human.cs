@@ -499,8 +499,8 @@ namespace game {
 				if (!ap.CheckPlantMaterial(ws, data)) {
 					ws.fukidashiNo_ = AppData.FUKIDASHI_ZAIRYOUBUSOKU;
 					ws.fukidashiTime_ = 20;
-					if (!ap.CheckAlreadyEvent(AppData.EVENT_RACK_MATERIAL)) {
-						ap.ExecEvent(AppData.EVENT_RACK_MATERIAL, null);
+					if (!ap.CheckAlreadyEvent(AppData.EVENT_LACK_MATERIAL)) {
+						ap.ExecEvent(AppData.EVENT_LACK_MATERIAL, null);
 					}
 					return;
 				}

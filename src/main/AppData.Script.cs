@@ -542,9 +542,9 @@ namespace main {
                 }
                 human.ChangeState(1);
                 human.Campout();
-                human.fukidashiNo_ = 5;
+                human.fukidashiNo_ = FUKIDASHI_YOISYO;
                 // Only the second value takes effect.
-                human.fukidashiNo_ = 20;
+                human.fukidashiNo_ = FUKIDASHI_AKIYA;
               }
               subForm = new SubForm(40);
               subForm.chara_ = chara;
@@ -640,8 +640,8 @@ namespace main {
               break;
             }
           case 25: {   //　探索レベル伸ばす
-              save_.ints[12] += s[1];
-              ExecEvent(EVENT_ROCKET_CAPACITY_UP, JString.ValueOf(save_.ints[12]));
+              save_.ints[SAVEI_ROCKET_CAPACITY] += s[1];
+              ExecEvent(EVENT_ROCKET_CAPACITY_UP, JString.ValueOf(save_.ints[SAVEI_ROCKET_CAPACITY]));
               break;
             }
           // These cases dereference team without a null check. They assume a dispatch team exists,

@@ -131,7 +131,7 @@ namespace main{
         public const int	RESCOM_SEB_MINI_ARW			= 22;		// 矢印　下
         public const int	RESCOM_SEB_NUM4				= 23;		// 画像なし(ボタン下地)
         public const int	RESCOM_SEB_NUM9				= 24;		// 画像なし
-        public const int	RESCOM_SEB_CALENDER			= 25;		// カレンダー14
+        public const int	RESCOM_SEB_CALENDAR			= 25;		// カレンダー14
         public const int	RESCOM_SEB_DAMAGE			= 26;		// ダメージ
         public const int	RESCOM_SEB_MENU				= 27;		// メニュー
         public const int	RESCOM_SEB_AMPM				= 28;		// AM/PM
@@ -321,7 +321,7 @@ namespace main{
 		public const int	RESGAME_SEB_RALE				= 26;		//だいたいの路線図
 
     	// 吹き出し定数
-    	public const int	FUKIDASHI_ANGLY			= 0;
+    	public const int	FUKIDASHI_ANGRY			= 0;
     	public const int	FUKIDASHI_NOTE			= 1;
     	public const int	FUKIDASHI_SAD			= 2;
     	public const int	FUKIDASHI_HAPPY			= 3;
@@ -807,7 +807,7 @@ namespace main{
 		public const int	EVENT_JAM_SPACEPORT				= 158;
 		public const int	EVENT_JAM_HOTEL					= 159;
 		public const int	EVENT_FIRST_TECHNIQUE			= 160;
-		public const int	EVENT_RACK_MATERIAL				= 161;
+		public const int	EVENT_LACK_MATERIAL				= 161;
 		public const int	EVENT_FIRST_REBUILDING			= 162;
 		public const int	EVENT_EXPLORE_CONTINUE_ASK		= 163;
 		public const int	EVENT_EXPLORE_CONTINUE_ASK_NG	= 164;
