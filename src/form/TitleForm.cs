@@ -873,72 +873,72 @@ namespace form
 			}
 			if (state_ == STATE_NEWGAME)
 			{
-				int WINDOW_W = 0;
+				int EXTRA_H = 0;
 				if (apdat_.sysSave_.ints[AppData.SYSSAVEI_OMAKE_ON] == 1)
 				{
-					WINDOW_W = 16;
+					EXTRA_H = 16;
 				}
-				int WINDOW_X = 0;
 				int WINDOW_Y = 0;
-				apdat_.DrawWindow(g, 210, 128 + WINDOW_W, WINDOW_X, "ﾆｭｰｹﾞｰﾑ");
-				int windowY = WINDOW_Y + 23;
-				int windowX = WINDOW_X + (80 - WINDOW_W / 2);
-				int BOX_H = 194;
-				int BOX_W = 85;
-				apdat_.DrawBox(g, windowY, windowX, windowY + BOX_H, windowX + BOX_W);
+				int WINDOW_X = 0;
+				apdat_.DrawWindow(g, 210, 128 + EXTRA_H, WINDOW_Y, "ﾆｭｰｹﾞｰﾑ");
+				int windowX = WINDOW_X + 23;
+				int windowY = WINDOW_Y + (80 - EXTRA_H / 2);
+				int BOX_W = 194;
+				int BOX_H = 85;
+				apdat_.DrawBox(g, windowX, windowY, windowX + BOX_W, windowY + BOX_H);
 				int TOP_Y = 12;
 				int newOffset = Jp() ? 0 : 10;
 				// 惑星の名前
 				g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-				g.DrawString(LF("10,+10,+1"), "惑星の名前", windowY + 10, windowX + TOP_Y);
+				g.DrawString(LF("10,+10,+1"), "惑星の名前", windowX + 10, windowY + TOP_Y);
 				if (newGameSelect_ == 0)
 				{
 					int w = g.GetFont(null).StringWidth(newGameName_) + 2;
 					g.SetColor(Graphics.GetColorOfRGB(200 + 0, 200 + 0, 255 + 0));
-					g.FillRect(windowY + 130 - w / 2 + newOffset, windowX + TOP_Y - 1, w, 14);
-					apdat_.resCom_.seb[0].Draw(g, windowY + 130 + w / 2 + 10 + newOffset, windowX + TOP_Y + 6, apdat_.resCom_.img, -1);
+					g.FillRect(windowX + 130 - w / 2 + newOffset, windowY + TOP_Y - 1, w, 14);
+					apdat_.resCom_.seb[0].Draw(g, windowX + 130 + w / 2 + 10 + newOffset, windowY + TOP_Y + 6, apdat_.resCom_.img, -1);
 				}
-				GameView.AddTouch(g, 3, 100, windowX + TOP_Y - 10, 120, 30, 2 << 16);
+				GameView.AddTouch(g, 3, 100, windowY + TOP_Y - 10, 120, 30, 2 << 16);
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-				g.DrawString(LF("10,+10,+1"), newGameName_, windowY + 130, windowX + TOP_Y, 2);
+				g.DrawString(LF("10,+10,+1"), newGameName_, windowX + 130, windowY + TOP_Y, 2);
 				TOP_Y += 18;
 				// 住人の名前
 				g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-				g.DrawString(LF("10,+10,+1"), "最初の住人", windowY + 10, windowX + TOP_Y);
+				g.DrawString(LF("10,+10,+1"), "最初の住人", windowX + 10, windowY + TOP_Y);
 				TOP_Y += 16;
-				int NAME_X = windowY + 10 + 30 + 6;
+				int NAME_X = windowX + 10 + 30 + 6;
 				// takeoverList_ is non-empty whenever this state is shown, so indexing with
 				// firstResidentChara_ is in range.
 				Character target = apdat_.characters_[takeoverList_[firstResidentChara_]];
 				g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-				g.DrawString(LF("10,,+1"), "  名前", NAME_X, windowX + TOP_Y);
+				g.DrawString(LF("10,,+1"), "  名前", NAME_X, windowY + TOP_Y);
 				if (newGameSelect_ == 1)
 				{
 					int w = 74;
 					g.SetColor(Graphics.GetColorOfRGB(200 + 0, 200 + 0, 255 + 0));
-					g.FillRect(windowY + 130 - w / 2 + newOffset, windowX + TOP_Y - 1, w, 14);
-					apdat_.resCom_.seb[0].Draw(g, windowY + 130 + w / 2 + 10 + newOffset, windowX + TOP_Y + 6, apdat_.resCom_.img, -1);
+					g.FillRect(windowX + 130 - w / 2 + newOffset, windowY + TOP_Y - 1, w, 14);
+					apdat_.resCom_.seb[0].Draw(g, windowX + 130 + w / 2 + 10 + newOffset, windowY + TOP_Y + 6, apdat_.resCom_.img, -1);
 				}
-				GameView.AddTouch(g, 3, 100, windowX + TOP_Y - 10, 120, 30, (2 << 16) | 1);
+				GameView.AddTouch(g, 3, 100, windowY + TOP_Y - 10, 120, 30, (2 << 16) | 1);
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-				g.DrawString(LF("10,+10,+1"), firstResidentName_, windowY + 130, windowX + TOP_Y, 2);
+				g.DrawString(LF("10,+10,+1"), firstResidentName_, windowX + 130, windowY + TOP_Y, 2);
 				TOP_Y += 16;
 				// 引き継ぎキャラ
 				g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-				g.DrawString(LF("10,,+1"), "ｺﾋﾟｰ元", NAME_X, windowX + TOP_Y);
+				g.DrawString(LF("10,,+1"), "ｺﾋﾟｰ元", NAME_X, windowY + TOP_Y);
 				if (newGameSelect_ == 2)
 				{
 					int w = 74;
 					g.SetColor(Graphics.GetColorOfRGB(200 + 0, 200 + 0, 255 + 0));
-					g.FillRect(windowY + 130 - w / 2 + newOffset, windowX + TOP_Y - 1, w, 14);
-					apdat_.resCom_.seb[0].Draw(g, windowY + 130 + w / 2 + 10 + newOffset, windowX + TOP_Y + 6, apdat_.resCom_.img, -1);
+					g.FillRect(windowX + 130 - w / 2 + newOffset, windowY + TOP_Y - 1, w, 14);
+					apdat_.resCom_.seb[0].Draw(g, windowX + 130 + w / 2 + 10 + newOffset, windowY + TOP_Y + 6, apdat_.resCom_.img, -1);
 				}
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-				g.DrawString(LF("10,+10,+1"), target.name_, windowY + 130, windowX + TOP_Y, 2);
-				GameView.AddTouch(g, 3, 100, windowX + TOP_Y - 10, 120, 30, (2 << 16) | 2);
+				g.DrawString(LF("10,+10,+1"), target.name_, windowX + 130, windowY + TOP_Y, 2);
+				GameView.AddTouch(g, 3, 100, windowY + TOP_Y - 10, 120, 30, (2 << 16) | 2);
 				int seb = target.GetDefaultMotionSeb(11);
-				apdat_.DrawHuman(g, windowY + 10 + 15, windowX + TOP_Y + 12, seb, newGameFrame2_ % apdat_.resBBody_.seb[seb].GetMaxFrame(), 0, target);
-				TOP_Y = BOX_W + windowX + 3;
+				apdat_.DrawHuman(g, windowX + 10 + 15, windowY + TOP_Y + 12, seb, newGameFrame2_ % apdat_.resBBody_.seb[seb].GetMaxFrame(), 0, target);
+				TOP_Y = BOX_H + windowY + 3;
 				if (newGameSelect_ == 3)
 				{
 					g.SetColor(Graphics.GetColorOfRGB(200 + 0, 200 + 0, 255 + 0));
@@ -964,14 +964,14 @@ namespace form
 			}
 			else if (state_ == STATE_SAVESLOT)
 			{
-				int WINDOW_X = 0;
-				apdat_.DrawWindow(g, 198, 146, WINDOW_X, LT("セーブスロット ") + (Jp() ? "" : " ") + (selectSave_ + 1) + "/2");
+				int WINDOW_Y = 0;
+				apdat_.DrawWindow(g, 198, 146, WINDOW_Y, LT("セーブスロット ") + (Jp() ? "" : " ") + (selectSave_ + 1) + "/2");
 				if (Active())
 				{
 					GameView.AddTouch(g, 1, 34 - loopCounter_ % 20 / 5, 54, apdat_.resCom_.seb[9], 3, 16);
 					GameView.AddTouch(g, 1, 203 + loopCounter_ % 20 / 5, 54, apdat_.resCom_.seb[9], 1, 18);
 				}
-				int TOP_Y = WINDOW_X + 74 + 6;
+				int TOP_Y = WINDOW_Y + 74 + 6;
 				g.SetColor(60, 100, 200);
 				if (selectSaveType_ == 0)
 				{
@@ -1052,31 +1052,31 @@ namespace form
 			}
 			else if (state_ == STATE_CHARA)
 			{
-				int WINDOW_X = 0;
 				int WINDOW_Y = 0;
-				apdat_.DrawWindow(g, 210, 128, WINDOW_X, LT("ｺﾋﾟｰするｷｬﾗｸﾀ ") + (Jp() ? "" : " ") + (copyCharaSelect_ + 1) + "/" + takeoverList_.Length);
+				int WINDOW_X = 0;
+				apdat_.DrawWindow(g, 210, 128, WINDOW_Y, LT("ｺﾋﾟｰするｷｬﾗｸﾀ ") + (Jp() ? "" : " ") + (copyCharaSelect_ + 1) + "/" + takeoverList_.Length);
 				GameView.AddTouch(g, 1, 44 - loopCounter_ % 20 / 5, 63, apdat_.resCom_.seb[9], 3, 16);
 				GameView.AddTouch(g, 1, 193 + loopCounter_ % 20 / 5, 63, apdat_.resCom_.seb[9], 1, 18);
-				int BOX_Y = WINDOW_Y + 23;
-				int BOX_X = WINDOW_X + 80;
+				int BOX_X = WINDOW_X + 23;
+				int BOX_Y = WINDOW_Y + 80;
 				int BOX_W = 194;
 				int BOX_H = 85;
-				apdat_.DrawBox(g, BOX_Y, BOX_X, BOX_Y + BOX_W, BOX_X + BOX_H);
-				int TOP_X = BOX_X + 12;
+				apdat_.DrawBox(g, BOX_X, BOX_Y, BOX_X + BOX_W, BOX_Y + BOX_H);
+				int TOP_Y = BOX_Y + 12;
 				Character chara = apdat_.characters_[takeoverList_[copyCharaSelect_]];
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 				if (Jp())
 				{
-					g.DrawString(chara.name_, BOX_Y + 10 + 36, TOP_X + 16 + 2, 2);
+					g.DrawString(chara.name_, BOX_X + 10 + 36, TOP_Y + 16 + 2, 2);
 				}
 				else
 				{
-					g.DrawString(LF("10"), chara.name_, BOX_Y + 10, TOP_X + 2 + 2, 1);
+					g.DrawString(LF("10"), chara.name_, BOX_X + 10, TOP_Y + 2 + 2, 1);
 				}
-				apdat_.resCom_.DrawSeb(g, BOX_Y + BOX_W - 10 - 38, TOP_X, 97);
-				apdat_.DrawNumImage(g, 24, JString.ValueOf(chara.level_), BOX_Y + BOX_W - 10, TOP_X - 1, 0, 4);
-				TOP_X += 16;
-				TOP_X += 2;
+				apdat_.resCom_.DrawSeb(g, BOX_X + BOX_W - 10 - 38, TOP_Y, 97);
+				apdat_.DrawNumImage(g, 24, JString.ValueOf(chara.level_), BOX_X + BOX_W - 10, TOP_Y - 1, 0, 4);
+				TOP_Y += 16;
+				TOP_Y += 2;
 				string[] statStr = { "体力", "労働", "熟練", "探索", };
 				string[] statOffset = { "9,-16,+1", "9,-15,+1", "9,-16,+1", "9,-15,+1" };
 				string[] baseStatOffset = { "9,-12,+1", "9,+6,+1", "9,-12,+1", "9,+6,+1" };
@@ -1086,36 +1086,36 @@ namespace form
 					statStr[2] = "攻撃";
 					baseStat[2] = chara.baseOffence_;
 				}
-				int GT = 6;
-				int g2l = BOX_Y + 10 + 70 + 10;
-				int g2w = (BOX_Y + BOX_W - 10 - g2l - GT * 1) / 2;
+				int GAP = 6;
+				int statLeft = BOX_X + 10 + 70 + 10;
+				int statWidth = (BOX_X + BOX_W - 10 - statLeft - GAP * 1) / 2;
 				for (int i = 0; i < statStr.Length; ++i)
 				{
 					g.SetColor(Graphics.GetColorOfRGB(60 + 0, 100 + 0, 200 + 0));
-					g.DrawString(LF(statOffset[i]), statStr[i], g2l + (i % 2) * (g2w + GT), TOP_X + (i / 2) * 16);
+					g.DrawString(LF(statOffset[i]), statStr[i], statLeft + (i % 2) * (statWidth + GAP), TOP_Y + (i / 2) * 16);
 					g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-					g.DrawString(LF(baseStatOffset[i]), JString.ValueOf(baseStat[i]), g2l + (i % 2) * (g2w + GT) + g2w, TOP_X + (i / 2) * 16, 4);
+					g.DrawString(LF(baseStatOffset[i]), JString.ValueOf(baseStat[i]), statLeft + (i % 2) * (statWidth + GAP) + statWidth, TOP_Y + (i / 2) * 16, 4);
 				}
-				TOP_X += 16;
-				TOP_X += 16;
+				TOP_Y += 16;
+				TOP_Y += 16;
 				g.SetColor(Graphics.GetColorOfRGB(60 + 0, 100 + 0, 200 + 0));
-				g.DrawString(LF("9,-16,+1"), "ｽｷﾙ", g2l, TOP_X);
+				g.DrawString(LF("9,-16,+1"), "ｽｷﾙ", statLeft, TOP_Y);
 				string skill = "----------";
 				if (chara.GetSkill() != -1)
 				{
 					skill = apdat_.skillData_[chara.GetSkill()].name_;
 				}
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-				g.DrawString(LF("9,-12,+1"), skill, g2l + 24 + (BOX_Y + BOX_W - 10 - (g2l + 24)) / 2, TOP_X, 2);
+				g.DrawString(LF("9,-12,+1"), skill, statLeft + 24 + (BOX_X + BOX_W - 10 - (statLeft + 24)) / 2, TOP_Y, 2);
 				int seb = chara.GetDefaultMotionSeb(11);
-				apdat_.DrawHuman(g, BOX_Y + 10 + 15 + 20 + (Jp() ? 0 : -5), TOP_X + 12, seb, newGameFrame2_ % apdat_.resBBody_.seb[seb].GetMaxFrame(), 0, chara);
-				TOP_X = BOX_H + BOX_X + 3;
+				apdat_.DrawHuman(g, BOX_X + 10 + 15 + 20 + (Jp() ? 0 : -5), TOP_Y + 12, seb, newGameFrame2_ % apdat_.resBBody_.seb[seb].GetMaxFrame(), 0, chara);
+				TOP_Y = BOX_H + BOX_Y + 3;
 				g.SetColor(Graphics.GetColorOfRGB(200 + 0, 200 + 0, 255 + 0));
-				g.FillRect(75 + 2, TOP_X - 1, 86, 14);
-				apdat_.resCom_.seb[0].Draw(g, 150 + 2 + 20 + 1, TOP_X + 6, apdat_.resCom_.img, -1);
+				g.FillRect(75 + 2, TOP_Y - 1, 86, 14);
+				apdat_.resCom_.seb[0].Draw(g, 150 + 2 + 20 + 1, TOP_Y + 6, apdat_.resCom_.img, -1);
 				g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-				g.DrawString("決定", 120, TOP_X, 2);
-				GameView.AddTouch(g, 2, 60, TOP_X - 20, 120, 50, (2 << 16) | 1);
+				g.DrawString("決定", 120, TOP_Y, 2);
+				GameView.AddTouch(g, 2, 60, TOP_Y - 20, 120, 50, (2 << 16) | 1);
 			}
 			if (Config.TRIAL_VERSION)
 			{
