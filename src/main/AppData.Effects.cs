@@ -46,143 +46,143 @@ namespace main
                     // The digit text depends on sysSave_.ints[19] and the language. If it is 1 the
                     // value is divided by 10; otherwise the raw value is shown in Japanese and
                     // value*10 elsewhere. So 25 shows as 2, 25 or 250.
-                    bool flag = this.sysSave_.ints[19] == 1;
-                    string text;
-                    if (!flag)
+                    bool dollars = this.sysSave_.ints[19] == 1;
+                    string digits;
+                    if (!dollars)
                     {
                         if (Language.Japanese())
                         {
-                            text = JString.ValueOf(obj[3]);
+                            digits = JString.ValueOf(obj[3]);
                         }
                         else
                         {
-                            text = JString.ValueOf(obj[3] * 10);
+                            digits = JString.ValueOf(obj[3] * 10);
                         }
                     }
                     else
                     {
-                        text = JString.ValueOf(obj[3] / 10);
+                        digits = JString.ValueOf(obj[3] / 10);
                     }
                     // Centres the 7 px glyphs. For "123" the first digit starts 3*7/2+6 = 16 px
-                    // left of obj[1]. After the loop, num sits just past the last digit.
-                    int num = obj[1] - (StringEx.Length(text) * 7) / 2 - 6;
+                    // left of obj[1]. After the loop, glyphX sits just past the last digit.
+                    int glyphX = obj[1] - (StringEx.Length(digits) * 7) / 2 - 6;
                     // The rise follows the timer t in obj[4]: ((t-10)^2-100)/10 is 0 at t=0, -10
                     // (10 px up) at t=10 and 0 again at t=20. UpdateEffect drops the entry once t
                     // passes 20.
                     int y = obj[2] + (((obj[4] - 10) * (obj[4] - 10)) - 100) / 10;
-                    for (int j = 0; j < StringEx.Length(text); ++j)
+                    for (int j = 0; j < StringEx.Length(digits); ++j)
                     {
-                        char c = StringEx.CharAt(text, j);
+                        char c = StringEx.CharAt(digits, j);
                         // The frame is the character minus '0', so only digits land on frames 0-9.
                         // A '-' from a negative value would give frame -3.
-                        this.resCom_.seb[12].DrawFrame(g, (float)(num - camX), (float)(y - camY), this.resCom_.img, c - 0x30, -1);
-                        num += 7;
+                        this.resCom_.seb[12].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, c - 0x30, -1);
+                        glyphX += 7;
                     }
                     if (Language.Japanese())
                     {
-                        if (!flag)
+                        if (!dollars)
                         {
-                            this.resCom_.seb[12].DrawFrame(g, (float)(num - camX), (float)(y - camY), this.resCom_.img, 10, -1);
+                            this.resCom_.seb[12].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 10, -1);
                         }
                         else
                         {
-                            this.resCom_.seb[12].DrawFrame(g, (float)(num - camX), (float)(y - camY), this.resCom_.img, 11, -1);
+                            this.resCom_.seb[12].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 11, -1);
                             // The leading glyph goes one 7 px cell left of where the digits
                             // started.
-                            num = (obj[1] - (StringEx.Length(text) * 7) / 2 - 6) - 7;
-                            this.resCom_.seb[12].DrawFrame(g, (float)(num - camX), (float)(y - camY), this.resCom_.img, 13, -1);
+                            glyphX = (obj[1] - (StringEx.Length(digits) * 7) / 2 - 6) - 7;
+                            this.resCom_.seb[12].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 13, -1);
                         }
                     }
-                    else if (!flag)
+                    else if (!dollars)
                     {
-                        this.resCom_.seb[12].DrawFrame(g, (float)(num - camX), (float)(y - camY), this.resCom_.img, 11, -1);
-                        num = (obj[1] - (StringEx.Length(text) * 7) / 2 - 6) - 7;
-                        this.resCom_.seb[12].DrawFrame(g, (float)(num - camX), (float)(y - camY), this.resCom_.img, 12, -1);
+                        this.resCom_.seb[12].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 11, -1);
+                        glyphX = (obj[1] - (StringEx.Length(digits) * 7) / 2 - 6) - 7;
+                        this.resCom_.seb[12].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 12, -1);
                     }
                     else
                     {
-                        this.resCom_.seb[12].DrawFrame(g, (float)(num - camX), (float)(y - camY), this.resCom_.img, 11, -1);
-                        num = (obj[1] - (StringEx.Length(text) * 7) / 2 - 6) - 7;
-                        this.resCom_.seb[12].DrawFrame(g, (float)(num - camX), (float)(y - camY), this.resCom_.img, 13, -1);
+                        this.resCom_.seb[12].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 11, -1);
+                        glyphX = (obj[1] - (StringEx.Length(digits) * 7) / 2 - 6) - 7;
+                        this.resCom_.seb[12].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 13, -1);
                     }
                 }
                 else if (obj[0] == 1)
                 {
-                    bool flag2 = this.sysSave_.ints[19] == 1;
-                    string text2;
-                    if (!flag2)
+                    bool dollars = this.sysSave_.ints[19] == 1;
+                    string digits;
+                    if (!dollars)
                     {
                         if (Language.Japanese())
                         {
-                            text2 = JString.ValueOf(obj[3]);
+                            digits = JString.ValueOf(obj[3]);
                         }
                         else
                         {
-                            text2 = JString.ValueOf(obj[3] * 10);
+                            digits = JString.ValueOf(obj[3] * 10);
                         }
                     }
                     else
                     {
-                        text2 = JString.ValueOf(obj[3] / 10);
+                        digits = JString.ValueOf(obj[3] / 10);
                     }
-                    int num2 = obj[1] - (StringEx.Length(text2) * 7) / 2 - 6;
-                    int y2 = obj[2] + (((obj[4] - 10) * (obj[4] - 10)) - 100) / 10;
-                    for (int k = 0; k < StringEx.Length(text2); ++k)
+                    int glyphX = obj[1] - (StringEx.Length(digits) * 7) / 2 - 6;
+                    int y = obj[2] + (((obj[4] - 10) * (obj[4] - 10)) - 100) / 10;
+                    for (int k = 0; k < StringEx.Length(digits); ++k)
                     {
-                        char c2 = StringEx.CharAt(text2, k);
-                        this.resCom_.seb[88].DrawFrame(g, (float)(num2 - camX), (float)(y2 - camY), this.resCom_.img, c2 - 0x30, -1);
-                        num2 += 7;
+                        char c = StringEx.CharAt(digits, k);
+                        this.resCom_.seb[88].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, c - 0x30, -1);
+                        glyphX += 7;
                     }
                     // Unlike kind 0, this always draws frame 10 after the digits, before the
                     // language-dependent glyphs.
-                    this.resCom_.seb[88].DrawFrame(g, (float)(num2 - camX), (float)(y2 - camY), this.resCom_.img, 10, -1);
+                    this.resCom_.seb[88].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 10, -1);
                     if (Language.Japanese())
                     {
-                        if (!flag2)
+                        if (!dollars)
                         {
-                            this.resCom_.seb[88].DrawFrame(g, (float)(num2 - camX), (float)(y2 - camY), this.resCom_.img, 10, -1);
+                            this.resCom_.seb[88].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 10, -1);
                         }
                         else
                         {
-                            this.resCom_.seb[88].DrawFrame(g, (float)(num2 - camX), (float)(y2 - camY), this.resCom_.img, 11, -1);
-                            num2 = (obj[1] - (StringEx.Length(text2) * 7) / 2 - 6) - 7;
-                            this.resCom_.seb[88].DrawFrame(g, (float)(num2 - camX), (float)(y2 - camY), this.resCom_.img, 13, -1);
+                            this.resCom_.seb[88].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 11, -1);
+                            glyphX = (obj[1] - (StringEx.Length(digits) * 7) / 2 - 6) - 7;
+                            this.resCom_.seb[88].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 13, -1);
                         }
                     }
-                    else if (!flag2)
+                    else if (!dollars)
                     {
-                        this.resCom_.seb[88].DrawFrame(g, (float)(num2 - camX), (float)(y2 - camY), this.resCom_.img, 11, -1);
-                        num2 = (obj[1] - (StringEx.Length(text2) * 7) / 2 - 6) - 7;
-                        this.resCom_.seb[88].DrawFrame(g, (float)(num2 - camX), (float)(y2 - camY), this.resCom_.img, 12, -1);
+                        this.resCom_.seb[88].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 11, -1);
+                        glyphX = (obj[1] - (StringEx.Length(digits) * 7) / 2 - 6) - 7;
+                        this.resCom_.seb[88].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 12, -1);
                     }
                     else
                     {
-                        this.resCom_.seb[88].DrawFrame(g, (float)(num2 - camX), (float)(y2 - camY), this.resCom_.img, 11, -1);
-                        num2 = (obj[1] - (StringEx.Length(text2) * 7) / 2 - 6) - 7;
-                        this.resCom_.seb[88].DrawFrame(g, (float)(num2 - camX), (float)(y2 - camY), this.resCom_.img, 13, -1);
+                        this.resCom_.seb[88].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 11, -1);
+                        glyphX = (obj[1] - (StringEx.Length(digits) * 7) / 2 - 6) - 7;
+                        this.resCom_.seb[88].DrawFrame(g, (float)(glyphX - camX), (float)(y - camY), this.resCom_.img, 13, -1);
                     }
                 }
                 else if (obj[0] == 2)
                 {
                     int x = obj[1] - camX;
                     int y3 = (obj[2] - camY) - obj[3];
-                    int num3 = 255;
+                    int alpha = 255;
                     // Rises 1 px per tick of obj[3] and blends for its last two ticks: weight 0x80
                     // at 8 and 0x40 at 9. UpdateEffect drops it once the counter passes 8.
                     if (obj[3] == 8)
                     {
-                        num3 = 0x80;
+                        alpha = 0x80;
                     }
                     if (obj[3] == 9)
                     {
-                        num3 = 0x40;
+                        alpha = 0x40;
                     }
-                    if (num3 != 255)
+                    if (alpha != 255)
                     {
-                        g.SetRenderMode(1, num3, 255 - num3);
+                        g.SetRenderMode(1, alpha, 255 - alpha);
                     }
                     this.DrawNumImage(g, 0x27, JString.ValueOf(obj[4]), x + 5, y3, 0, 4);
-                    if (num3 != 255)
+                    if (alpha != 255)
                     {
                         // Restores the default render mode; otherwise every later draw would keep
                         // the blend.
@@ -198,7 +198,7 @@ namespace main
                     // although UpdateEffect still advances its frame.
                     if (obj[5] != -1)
                     {
-                        bool flag3 = false;
+                        bool found = false;
                         for (int l = 0; l < this.humans_.Size(); ++l)
                         {
                             Human human = (Human)this.humans_.ElementAt(l);
@@ -208,10 +208,10 @@ namespace main
                             }
                             x2 += (int)human.x_;
                             y5 += (int)human.y_;
-                            flag3 = true;
+                            found = true;
                             break;
                         }
-                        if (!flag3)
+                        if (!found)
                         {
                             continue;
                         }
@@ -462,8 +462,8 @@ namespace main
             int[] array = new int[this.itemData_.Length];
             for (int i = 0; i < num; ++i)
             {
-                int num2 = StreamUtil.ReadByte(stream);
-                array[num2] = StreamUtil.ReadShort(stream);
+                int index = StreamUtil.ReadByte(stream);
+                array[index] = StreamUtil.ReadShort(stream);
             }
             return array;
         }
@@ -714,33 +714,33 @@ namespace main
             instance3.SetTime(new JDate(JSystem.CurrentTimeMillis()));
             // Builds a yyyy.MM.dd_HH.mm.ss stamp, padding each field to two digits. The month
             // field counts from zero, hence the +1.
-            string text2 = string.Empty + instance3.Get(1);
-            string text3 = string.Empty + (instance3.Get(2) + 1);
-            if (StringEx.Length(text3) == 1)
+            string year = string.Empty + instance3.Get(1);
+            string month = string.Empty + (instance3.Get(2) + 1);
+            if (StringEx.Length(month) == 1)
             {
-                text3 = "0" + text3;
+                month = "0" + month;
             }
-            string text4 = string.Empty + instance3.Get(5);
-            if (StringEx.Length(text4) == 1)
+            string day = string.Empty + instance3.Get(5);
+            if (StringEx.Length(day) == 1)
             {
-                text4 = "0" + text4;
+                day = "0" + day;
             }
-            string text5 = string.Empty + instance3.Get(11);
-            if (StringEx.Length(text5) == 1)
+            string hour = string.Empty + instance3.Get(11);
+            if (StringEx.Length(hour) == 1)
             {
-                text5 = "0" + text5;
+                hour = "0" + hour;
             }
-            string text6 = string.Empty + instance3.Get(12);
-            if (StringEx.Length(text6) == 1)
+            string minute = string.Empty + instance3.Get(12);
+            if (StringEx.Length(minute) == 1)
             {
-                text6 = "0" + text6;
+                minute = "0" + minute;
             }
-            string text7 = string.Empty + instance3.Get(13);
-            if (StringEx.Length(text7) == 1)
+            string second = string.Empty + instance3.Get(13);
+            if (StringEx.Length(second) == 1)
             {
-                text7 = "0" + text7;
+                second = "0" + second;
             }
-            string date = string.Empty + text2 + "." + text3 + "." + text4 + "_" + text5 + "." + text6 + "." + text7 + string.Empty;
+            string date = string.Empty + year + "." + month + "." + day + "_" + hour + "." + minute + "." + second + string.Empty;
             bool flag = false;
             // State 0 waits on the prompt screen for key pulse 0x100000, and state 1 performs the
             // upload. Draw() also checks that pulse in state 0.
@@ -771,11 +771,11 @@ namespace main
                         else if (type == 2)
                         {
                             text = text + "\nall-scratchpad";
-                            byte[] array = ScratchPad.ReadByteArray(0, 0, ScratchPad.GetSPSize(0));
-                            byte[] array2 = ScratchPad.ReadByteArray(1, 0, ScratchPad.GetSPSize(1));
-                            data = new byte[array.Length + array2.Length];
-                            JSystem.Arraycopy(array, 0, data, 0, array.Length);
-                            JSystem.Arraycopy(array2, 0, data, array.Length, array2.Length);
+                            byte[] area0 = ScratchPad.ReadByteArray(0, 0, ScratchPad.GetSPSize(0));
+                            byte[] area1 = ScratchPad.ReadByteArray(1, 0, ScratchPad.GetSPSize(1));
+                            data = new byte[area0.Length + area1.Length];
+                            JSystem.Arraycopy(area0, 0, data, 0, area0.Length);
+                            JSystem.Arraycopy(area1, 0, data, area0.Length, area1.Length);
                         }
                         else if (type == 0)
                         {
@@ -804,46 +804,46 @@ namespace main
                             }
                         }
                         string url = AppData.URL + "save.php?uid=NULLGWDOCOMO&gm=19&ver=" + APPLI_VERSION;
-                        int num = 0xc800;
+                        int chunkSize = 0xc800;
                         // Part 0 holds the text header. The data follows in chunks of 0xc800
                         // (51200) bytes. For example, 120000 bytes makes (120000+51199)/51200 = 3
                         // chunks of 51200, 51200 and 17600, so 4 parts in all. Empty data sends
                         // only the header part.
-                        byte[][] array3 = new byte[(data.Length + num - 1) / num + 1][];
-                        string[] array4 = new string[array3.Length];
-                        string[] array5 = new string[array4.Length];
+                        byte[][] parts = new byte[(data.Length + chunkSize - 1) / chunkSize + 1][];
+                        string[] files = new string[parts.Length];
+                        string[] indexes = new string[files.Length];
                         // The header part starts with save_.strs[0], or an empty line when no save
                         // is loaded.
-                        array3[0] = StringEx.GetBytes(((this.save_ == null) ? string.Empty : this.save_.strs[0]) + "\n" + text);
-                        array4[0] = "info";
-                        array5[0] = "0";
-                        int num2 = 0;
-                        for (int i = 0; i < array3.Length - 1; ++i)
+                        parts[0] = StringEx.GetBytes(((this.save_ == null) ? string.Empty : this.save_.strs[0]) + "\n" + text);
+                        files[0] = "info";
+                        indexes[0] = "0";
+                        int offset = 0;
+                        for (int i = 0; i < parts.Length - 1; ++i)
                         {
-                            int num3 = data.Length - num2;
-                            if (num3 > num)
+                            int size = data.Length - offset;
+                            if (size > chunkSize)
                             {
-                                num3 = num;
+                                size = chunkSize;
                             }
-                            int num4 = i + 1;
-                            array3[num4] = new byte[num3];
-                            JSystem.Arraycopy(data, num2, array3[num4], 0, num3);
-                            array4[num4] = "save";
-                            array5[num4] = JString.ValueOf(i);
-                            num2 += num3;
+                            int part = i + 1;
+                            parts[part] = new byte[size];
+                            JSystem.Arraycopy(data, offset, parts[part], 0, size);
+                            files[part] = "save";
+                            indexes[part] = JString.ValueOf(i);
+                            offset += size;
                         }
-                        int num5 = 0;
+                        int next = 0;
                         bool cancelled = false;
-                        // num5 moves on only after a Post succeeds, so a failed part is resent
+                        // next moves on only after a Post succeeds, so a failed part is resent
                         // from the same index and earlier parts are not repeated. A dialog result
                         // of 8 abandons the whole upload.
-                        while (num5 < array3.Length)
+                        while (next < parts.Length)
                         {
                             this.Draw();
                             try
                             {
-                                this.Post(url, array4[num5], array5[num5], date, array3[num5]);
-                                num5++;
+                                this.Post(url, files[next], indexes[next], date, parts[next]);
+                                next++;
                             }
                             catch (Exception)
                             {
@@ -935,35 +935,35 @@ namespace main
             // Finds a corner of the rectangle the two points span in top view. With side true it
             // combines point 2's top-view x with point 1's y; with false, point 1's x with point
             // 2's y. The corner is then mapped back to isometric.
-            int num = this.TransformTopViewX(x1, y1);
-            int num2 = this.TransformTopViewY(x1, y1);
-            int num3 = this.TransformTopViewX(x2, y2);
-            int num4 = this.TransformTopViewY(x2, y2);
+            int topX1 = this.TransformTopViewX(x1, y1);
+            int topY1 = this.TransformTopViewY(x1, y1);
+            int topX2 = this.TransformTopViewX(x2, y2);
+            int topY2 = this.TransformTopViewY(x2, y2);
             if (side)
             {
-                this.crossPointTmp_[0] = this.TransformIsometricViewX(num3, num2);
-                this.crossPointTmp_[1] = this.TransformIsometricViewY(num3, num2);
+                this.crossPointTmp_[0] = this.TransformIsometricViewX(topX2, topY1);
+                this.crossPointTmp_[1] = this.TransformIsometricViewY(topX2, topY1);
             }
             else
             {
-                this.crossPointTmp_[0] = this.TransformIsometricViewX(num, num4);
-                this.crossPointTmp_[1] = this.TransformIsometricViewY(num, num4);
+                this.crossPointTmp_[0] = this.TransformIsometricViewX(topX1, topY2);
+                this.crossPointTmp_[1] = this.TransformIsometricViewY(topX1, topY2);
             }
             return this.crossPointTmp_;
         }
         
         public int[][] GetCrossPoint(int x1, int y1, int x2, int y2)
         {
-            int num = this.TransformTopViewX(x1, y1);
-            int num2 = this.TransformTopViewY(x1, y1);
-            int num3 = this.TransformTopViewX(x2, y2);
-            int num4 = this.TransformTopViewY(x2, y2);
+            int topX1 = this.TransformTopViewX(x1, y1);
+            int topY1 = this.TransformTopViewY(x1, y1);
+            int topX2 = this.TransformTopViewX(x2, y2);
+            int topY2 = this.TransformTopViewY(x2, y2);
             // [0] is the side=true corner and [1] the side=false corner of the single-result
             // overload.
-            this.crossPoint2Tmp_[0][0] = this.TransformIsometricViewX(num3, num2);
-            this.crossPoint2Tmp_[0][1] = this.TransformIsometricViewY(num3, num2);
-            this.crossPoint2Tmp_[1][0] = this.TransformIsometricViewX(num, num4);
-            this.crossPoint2Tmp_[1][1] = this.TransformIsometricViewY(num, num4);
+            this.crossPoint2Tmp_[0][0] = this.TransformIsometricViewX(topX2, topY1);
+            this.crossPoint2Tmp_[0][1] = this.TransformIsometricViewY(topX2, topY1);
+            this.crossPoint2Tmp_[1][0] = this.TransformIsometricViewX(topX1, topY2);
+            this.crossPoint2Tmp_[1][1] = this.TransformIsometricViewY(topX1, topY2);
             return this.crossPoint2Tmp_;
         }
         
@@ -1092,29 +1092,29 @@ namespace main
         
         public int[] GetNearNeighborNode(int[][][] nodeMap, int x, int y, int[] priority)
         {
-            int num = 0x7fffffff;
+            int bestCost = 0x7fffffff;
             int[] result = null;
             for (int i = 0; i < AppData.DIRECT1.Length; ++i)
             {
-                int num2 = x + AppData.DIRECT1[i][0];
-                int num3 = y + AppData.DIRECT1[i][1];
+                int nx = x + AppData.DIRECT1[i][0];
+                int ny = y + AppData.DIRECT1[i][1];
                 // The width comes from row 0, so nodeMap must be rectangular. Neighbours outside
                 // the grid are skipped, and the result is null when none is inside.
-                if (num3 >= 0 && nodeMap.Length > num3 && num2 >= 0 && nodeMap[0].Length > num2)
+                if (ny >= 0 && nodeMap.Length > ny && nx >= 0 && nodeMap[0].Length > nx)
                 {
-                    int[] array = nodeMap[num3][num2];
+                    int[] array = nodeMap[ny][nx];
                     // priority is matched by reference, and an in-bounds neighbour that is that
                     // array wins at once, before any cost comparison.
                     if (priority != null && array == priority)
                     {
                         return priority;
                     }
-                    int num4 = array[0];
+                    int cost = array[0];
                     // The lowest element 0 wins. Strict < keeps the earlier DIRECT1 direction on
                     // ties.
-                    if (num4 < num)
+                    if (cost < bestCost)
                     {
-                        num = num4;
+                        bestCost = cost;
                         result = array;
                     }
                 }
