@@ -46,7 +46,7 @@ namespace main
                     // The digit text depends on sysSave_.ints[19] and the language. If it is 1 the
                     // value is divided by 10; otherwise the raw value is shown in Japanese and
                     // value*10 elsewhere. So 25 shows as 2, 25 or 250.
-                    bool dollars = this.sysSave_.ints[19] == 1;
+                    bool dollars = this.sysSave_.ints[SYSSAVEI_CURRENCY] == 1;
                     string digits;
                     if (!dollars)
                     {
@@ -108,7 +108,7 @@ namespace main
                 }
                 else if (obj[0] == 1)
                 {
-                    bool dollars = this.sysSave_.ints[19] == 1;
+                    bool dollars = this.sysSave_.ints[SYSSAVEI_CURRENCY] == 1;
                     string digits;
                     if (!dollars)
                     {
