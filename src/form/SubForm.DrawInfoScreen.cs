@@ -18,164 +18,164 @@ namespace form
 		{
 			if(this.type_ == 24)
 			{
-				int t1x = this.mapchip_.xi_ / 3;
-				int t2x = this.mapchip_.yi_ / 3;
-				int t2 = this.apdat_.map_.blockInfo_[t2x][t1x];
-				DispatchTeam dt3 = this.apdat_.SearchDispatchTeamPos(t1x,t2x);
-				int[] t3 = this.DrawWindow(g,218,174,"地域情報",8,24,21,0,4);
-				int t4,t5,t6,t6x;
-				t6 = this.GetBoxHeaderY(t3[4]);
-				String t7 = this.apdat_.map_.blockName_[t2x][t1x];
+				int bx = this.mapchip_.xi_ / 3;
+				int by = this.mapchip_.yi_ / 3;
+				int blockInfo = this.apdat_.map_.blockInfo_[by][bx];
+				DispatchTeam team = this.apdat_.SearchDispatchTeamPos(bx,by);
+				int[] win = this.DrawWindow(g,218,174,"地域情報",8,24,21,0,4);
+				int left,chipX,y,chipY;
+				y = this.GetBoxHeaderY(win[4]);
+				String name = this.apdat_.map_.blockName_[by][bx];
 				g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-				g.DrawString(t7,120f,t6,2);
-				t4 = t3[7] + 10;
-				t6 = t3[4] + 7;
-				g.SetClip(t4 - 6,t6,122,87);
-				if(t2 == 1){
+				g.DrawString(name,120f,y,2);
+				left = win[7] + 10;
+				y = win[4] + 7;
+				g.SetClip(left - 6,y,122,87);
+				if(blockInfo == 1){
 					g.SetRenderMode(0,128,0);
 				}
-				for(int t8 = 0; t8 < 3; t8++)
+				for(int i = 0; i < 3; i++)
 				{
-					for(int t9 = 0; t9 < 3; t9++)
+					for(int j = 0; j < 3; j++)
 					{
-						MapChip t10 = this.apdat_.map_.mapchips_[this.mapchip_.yi_ + t8][this.mapchip_.xi_ + t9];
-						t5 = t4 + ((t9-t8) * 20 + 35);
-						t6x = t6 + ((t9+t8) * 10 + 10);
-						ResourceManager t11 = t10.GetResource();
-						t11.DrawSeb(g,t5,t6x,(t10.GetModel().seb_ % 100),t10.GetFrame());
-						if(t8 == 2 || t9 == 2)
+						MapChip chip = this.apdat_.map_.mapchips_[this.mapchip_.yi_ + i][this.mapchip_.xi_ + j];
+						chipX = left + ((j-i) * 20 + 35);
+						chipY = y + ((j+i) * 10 + 10);
+						ResourceManager resource = chip.GetResource();
+						resource.DrawSeb(g,chipX,chipY,(chip.GetModel().seb_ % 100),chip.GetFrame());
+						if(i == 2 || j == 2)
 						{
-							this.apdat_.resGame_.seb[4].DrawFrame(g,t5,t6x,this.apdat_.resGame_.img,0,-1);
+							this.apdat_.resGame_.seb[4].DrawFrame(g,chipX,chipY,this.apdat_.resGame_.img,0,-1);
 						}
 					}
 				}
-				if(t2 == 1){
+				if(blockInfo == 1){
 					g.SetRenderMode(0,255,0);
 				}
 				g.ClearClip();
-				data.ExploreData t12 = this.apdat_.SearchExploreData(1,t1x,t2x);
+				data.ExploreData explore = this.apdat_.SearchExploreData(1,bx,by);
 				g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-				g.DrawString(LF("10,-38,+1"),"探索率",t4+120,t6);
+				g.DrawString(LF("10,-38,+1"),"探索率",left+120,y);
 				g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-				g.DrawString(LF("10,+4,+1"),""+t12.GetAchievementRatio()+"%",t3[5]-10,t6,4);
+				g.DrawString(LF("10,+4,+1"),""+explore.GetAchievementRatio()+"%",win[5]-10,y,4);
 				
-				t6 = t6 + 16;
+				y = y + 16;
 				g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-				g.DrawString(LF("10,,+1"),"探索難度",t4+120,t6);
-				t6 = t6 + 16;
-				for(int t13=0;t13 < 5;t13++){
-					int t14 = 0;
-					if(t13 <= t12.difficulty_){
-						t14 = 1;
+				g.DrawString(LF("10,,+1"),"探索難度",left+120,y);
+				y = y + 16;
+				for(int i=0;i < 5;i++){
+					int starFrame = 0;
+					if(i <= explore.difficulty_){
+						starFrame = 1;
 					} else {
 						break;
 					}
-					this.apdat_.resCom_.DrawSeb(g,t3[5]-10-12-t13*13,t6-1,39,t14);
+					this.apdat_.resCom_.DrawSeb(g,win[5]-10-12-i*13,y-1,39,starFrame);
 				}
-				t6 = t6 + 16;
+				y = y + 16;
 				
-				data.BattleFieldData t15 = t12.GetLastBattleField();
-				if(t15 != null && t15.breed_ != 0)
+				data.BattleFieldData battleField = explore.GetLastBattleField();
+				if(battleField != null && battleField.breed_ != 0)
 				{
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,,+1"),"危険度",t4+120,t6);
+					g.DrawString(LF("10,,+1"),"危険度",left+120,y);
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-					g.DrawString(LF("10,+4,+1"),""+(10+AppData.ClampMax(t15.breedCount_ * 90 / t15.breed_,100))+"%",t3[5]-10,t6,4);
+					g.DrawString(LF("10,+4,+1"),""+(10+AppData.ClampMax(battleField.breedCount_ * 90 / battleField.breed_,100))+"%",win[5]-10,y,4);
 				
-					t6 = t6 + 16;
+					y = y + 16;
 				}
 				
-				t6 = t3[6] + 4;
+				y = win[6] + 4;
 				g.SetColor(Graphics.GetColorOfRGB(0,0,0));
 				if(this.apdat_.dispatchTeam_.Size() > 0){
 					g.SetColor(Graphics.GetColorOfRGB(128,128,128));
 				}
-				int[] t16 = DrawCommand(g,("探索隊を向かわせる"),120,t6,2,true,5,true);
-				GameView.AddTouch(g,2,t16[0],t16[1]-10,t16[2],t16[3]+40);
+				int[] rect = DrawCommand(g,("探索隊を向かわせる"),120,y,2,true,5,true);
+				GameView.AddTouch(g,2,rect[0],rect[1]-10,rect[2],rect[3]+40);
 			}
 			else if(this.type_ == 30)
 			{
-				int t2 = 4;
+				int style = 4;
 				if(this.list1_.Length > 1){
-					t2 = t2 | 3;
+					style = style | 3;
 				}
-				int[] t3 = this.DrawWindow(g,218,137,""+LT("惑星情報 ")+((!Jp())?(" "):(""))+(this.page_ + 1)+"/"+this.list1_.Length,8,24,21,80,t2);
-				int t4,t6;
-				t6 = this.GetBoxHeaderY(t3[4]);
-				data.PlanetData t7 = this.apdat_.planetData_[this.list1_[this.page_]];
+				int[] win = this.DrawWindow(g,218,137,""+LT("惑星情報 ")+((!Jp())?(" "):(""))+(this.page_ + 1)+"/"+this.list1_.Length,8,24,21,80,style);
+				int left,y;
+				y = this.GetBoxHeaderY(win[4]);
+				data.PlanetData planet = this.apdat_.planetData_[this.list1_[this.page_]];
 				g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-				g.DrawString(t7.name_,120f,t6,2);
-				t4 = t3[7] + 10;
-				t6 = t3[4] + 7;
-				this.apdat_.resPlanet_.DrawSeb(g,t4,t6,0,t7.resource_);
-				if(this.apdat_.newPlanets_[t7.id_]){
-					this.apdat_.resCom_.DrawSeb(g,t4+2,t6+2,99);
+				g.DrawString(planet.name_,120f,y,2);
+				left = win[7] + 10;
+				y = win[4] + 7;
+				this.apdat_.resPlanet_.DrawSeb(g,left,y,0,planet.resource_);
+				if(this.apdat_.newPlanets_[planet.id_]){
+					this.apdat_.resCom_.DrawSeb(g,left+2,y+2,99);
 				}
-				t6 += 2;
-				this.list3_[t7.id_] = 1;
-				if(t7.state_ == 1)
+				y += 2;
+				this.list3_[planet.id_] = 1;
+				if(planet.state_ == 1)
 				{
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString2(LF("10,-16,+1"),"海賊達がいるため\n交流がありません\n\n探索隊で倒せれば\n観光客が来れます",t4+80,t6);
+					g.DrawString2(LF("10,-16,+1"),"海賊達がいるため\n交流がありません\n\n探索隊で倒せれば\n観光客が来れます",left+80,y);
 				} else {
-					int t8 = t7.GetFriendshipRank();
+					int rank = planet.GetFriendshipRank();
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-12,+1"),"親交",t4+80,t6);
-					g.SetColor(PlanetData.FRIENDSHIP_COLOR[t8]);
-					g.DrawString(PlanetData.FRIENDSHIP_NAME[t8],t3[5]-10,t6,4);
-					t6 += 16;
+					g.DrawString(LF("10,-12,+1"),"親交",left+80,y);
+					g.SetColor(PlanetData.FRIENDSHIP_COLOR[rank]);
+					g.DrawString(PlanetData.FRIENDSHIP_NAME[rank],win[5]-10,y,4);
+					y += 16;
 					g.SetColor(Graphics.GetColorOfRGB(255,128,0));
-					g.FillRect(t4+80+1,t6+6-2,t7.friendship_ * 58 / t7.GetFriendshipMax(),5);
+					g.FillRect(left+80+1,y+6-2,planet.friendship_ * 58 / planet.GetFriendshipMax(),5);
 					g.SetColor(Graphics.GetColorOfRGB(0,0,0));
-					g.FillRect(t4+80,t6+6,60,1);
-					g.FillRect(t4+80,t6+6-2,1,5);
-					g.FillRect(t4+80+59,t6+6-2,1,5);
-					for(int t9=1;t9 < PlanetData.FRIENDSHIP_NAME.Length-1;t9++)
+					g.FillRect(left+80,y+6,60,1);
+					g.FillRect(left+80,y+6-2,1,5);
+					g.FillRect(left+80+59,y+6-2,1,5);
+					for(int i=1;i < PlanetData.FRIENDSHIP_NAME.Length-1;i++)
 					{
-						int t10 = t7.GetFriendRankRatio(t9);
-						int t11 = t4+80+t10*59/100;
-						g.FillRect(t11,t6+6-1,1,3);
+						int ratio = planet.GetFriendRankRatio(i);
+						int tickX = left+80+ratio*59/100;
+						g.FillRect(tickX,y+6-1,1,3);
 					}
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-					g.DrawString(""+t7.friendship_,t3[5]-10,t6,4);
-					t6 += 16;
+					g.DrawString(""+planet.friendship_,win[5]-10,y,4);
+					y += 16;
 						
-					data.ExploreData t12 = this.apdat_.SearchExploreData(0,t7.id_);
-					int t13 = 0;
+					data.ExploreData explore = this.apdat_.SearchExploreData(0,planet.id_);
+					int uninvited = 0;
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-12,+1"),"探索率",t4+80,t6);
+					g.DrawString(LF("10,-12,+1"),"探索率",left+80,y);
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-					g.DrawString(""+t12.GetExploreRatio(t12.exploreProgress_)+"% ",t3[5]-10,t6,4);
-					t6 += 16;
+					g.DrawString(""+explore.GetExploreRatio(explore.exploreProgress_)+"% ",win[5]-10,y,4);
+					y += 16;
 					
-					t13 = 0;
-					for(int t13x2=0;t13x2 < t12.children_.Size();t13x2++)
+					uninvited = 0;
+					for(int i=0;i < explore.children_.Size();i++)
 					{
-						data.ExploreData t14 = (data.ExploreData)t12.children_.ElementAt(t13x2);
-						if(t14.chara_ != -1 && t14.executeCount_ == 0 && t14.find_)
+						data.ExploreData child = (data.ExploreData)explore.children_.ElementAt(i);
+						if(child.chara_ != -1 && child.executeCount_ == 0 && child.find_)
 						{
-							t13++;
+							uninvited++;
 						}
 					}
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-12,+1"),"未勧誘",t4+80,t6);
+					g.DrawString(LF("10,-12,+1"),"未勧誘",left+80,y);
 					if(select_ == 0)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(175,175,255));
-						g.FillRect(t3[5]-10-40-1,t6-1,42,14);
+						g.FillRect(win[5]-10-40-1,y-1,42,14);
 					}
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-					int[] t15 = DrawCommand(g,LT("<0>人").Replace("<0>",""+t13),t3[5]-10,t6,4,false,(select_==0));
-					GameView.AddTouch(g,3,t4+80,t6-10,120,t15[3]+20,(131072 | 0));
+					int[] countRect = DrawCommand(g,LT("<0>人").Replace("<0>",""+uninvited),win[5]-10,y,4,false,(select_==0));
+					GameView.AddTouch(g,3,left+80,y-10,120,countRect[3]+20,(131072 | 0));
 				}
-				t6 = t3[6] + 4;
+				y = win[6] + 4;
 				g.SetColor(Graphics.GetColorOfRGB(0,0,0));
 				if(this.apdat_.dispatchTeam_.Size() > 0){
 					g.SetColor(Graphics.GetColorOfRGB(128,128,128));
 				}
-				bool t16 = (t7.state_ == 1 || this.select_ == 1);
-				int[] t17 = DrawCommand(g,("探索隊を向かわせる"),120,t6,2,t16,5,t16);
-				GameView.AddTouch(g,3,t17[0]-20,t17[1]-10,t17[2]+40,t17[3]+34,(131072 | 1));
+				bool selected = (planet.state_ == 1 || this.select_ == 1);
+				int[] rect = DrawCommand(g,("探索隊を向かわせる"),120,y,2,selected,5,selected);
+				GameView.AddTouch(g,3,rect[0]-20,rect[1]-10,rect[2]+40,rect[3]+34,(131072 | 1));
 			}
 			else
 			{
