@@ -179,399 +179,399 @@ namespace form
 			}
 			else
 			{
-				int t2,t3,t4;
-				String t5;
-				data.Character t6;
-				game.Human t7;
-				int t8;
-				int[] t11;
-				int t12,t13,t14,t15,t16;
-				ChipModel t17,t18;
-				int t19;
-				int t28;
-				int[] t29;
-				int t30,t31,t32;
-				data.Character t33;
-				int t35;
-				data.ItemData t36;
-				int t37;
-				data.ItemData t38;
-				int[] t39;
-				int t41;
-				int[] t42;
-				int t43,t44;
-				String[] t45,t46;
-				int[] t47;
-				int t48,t49,t50;
-				String t51,t52;
-				int t53;
+				int weaponRow,armorRow,skillRow;
+				String title;
+				data.Character chara;
+				game.Human human;
+				int style;
+				int[] win;
+				int x,y,labelX,homeX,homeY;
+				ChipModel homeModel,houseModel;
+				int moveSeb;
+				int equipStyle;
+				int[] equipWin;
+				int equipX,equipY,equippedId;
+				data.Character humanChara;
+				int equipItemId;
+				data.ItemData equipItem;
+				int equipStock;
+				data.ItemData selectedEquipItem;
+				int[] equipData;
+				int trainingStyle;
+				int[] trainingWin;
+				int trainingX,trainingY;
+				String[] statNames,statFormats;
+				int[] statValues;
+				int stat,statValue,statFrame;
+				String upText,message;
+				int messageFrame;
 				data.CategoryData t82;
 				int t84;
-				int t87;
+				int commandWidth;
 				data.ItemData t99;
 				data.ItemData t100;
 				data.ItemData t101;
 				if(this.type_ == 25 || this.type_ == TYPE_RESIDENT_LVUP || this.type_ == TYPE_CANVASS_RESIDENT){
-					t2 = 0;
-					t3 = 1;
-					t4 = 2;
-					t6 = this.apdat_.characters_[this.list1_[this.page_]];
-					t7 = this.apdat_.SearchHuman(t6.id_);
+					weaponRow = 0;
+					armorRow = 1;
+					skillRow = 2;
+					chara = this.apdat_.characters_[this.list1_[this.page_]];
+					human = this.apdat_.SearchHuman(chara.id_);
 					if(this.type_ == TYPE_CANVASS_RESIDENT){
-						t5 = LT("住民を勧誘");
+						title = LT("住民を勧誘");
 					} else if(this.type_ == TYPE_RESIDENT_LVUP){
-						t5 = LT("住民のレベルアップ");
+						title = LT("住民のレベルアップ");
 					} else {
-						t5 = LT("住民の情報");
+						title = LT("住民の情報");
 					}
-					t8 = 4;
+					style = 4;
 					if(this.type_ == 25 || this.type_ == TYPE_RESIDENT_LVUP){
 						if(this.list1_.Length > 1){
-							t8 = t8 | 3;
+							style = style | 3;
 							if(this.list1_.Length > 1){
-								t5 = t5 + " " + (page_+1) + "/" + list1_.Length;
+								title = title + " " + (page_+1) + "/" + list1_.Length;
 							}
 						}
 					}
-					int t9x2 = 200;
+					int height = 200;
 					if(this.type_ == TYPE_RESIDENT_LVUP || this.type_ == TYPE_CANVASS_RESIDENT){
-						t9x2 -= 32;
+						height -= 32;
 					}
-					t11 = this.DrawWindow(g,218,t9x2,t5,8,10,21,80,t8);
-					t12 = t11[7] + 10;
-					t13 = this.GetBoxHeaderY(t11[4]);
-					t13 = t11[4] + 7;
-					t14 = t12 + 120;
-					t15 = t11[7] + 28;
-					t16 = t11[4] + 35;
+					win = this.DrawWindow(g,218,height,title,8,10,21,80,style);
+					x = win[7] + 10;
+					y = this.GetBoxHeaderY(win[4]);
+					y = win[4] + 7;
+					labelX = x + 120;
+					homeX = win[7] + 28;
+					homeY = win[4] + 35;
 					if(this.type_ == 25 || this.type_ == TYPE_RESIDENT_LVUP){
-						if(t7.home_ != null){
-							t17 = t7.home_.GetModel();
-							this.apdat_.resChip_.DrawSeb(g,t15-20,t16-19,t17.seb_);
+						if(human.home_ != null){
+							homeModel = human.home_.GetModel();
+							this.apdat_.resChip_.DrawSeb(g,homeX-20,homeY-19,homeModel.seb_);
 						} else {
-							t18 = this.apdat_.chipModels_[7];
+							houseModel = this.apdat_.chipModels_[7];
 							g.SetColor(Graphics.GetColorOfRGB(200,60,60));
-							g.DrawString(LF("10,-3,+1"),"野宿中",t15,t16-18,2);
+							g.DrawString(LF("10,-3,+1"),"野宿中",homeX,homeY-18,2);
 						}
 					}
-					t19 = t6.GetBattleMoveSeb();
-					this.apdat_.DrawHuman(g,t15+30,t16-5,t19,frame_ % this.apdat_.resBBody_.seb[t19].GetMaxFrame(),0,t6);
+					moveSeb = chara.GetBattleMoveSeb();
+					this.apdat_.DrawHuman(g,homeX+30,homeY-5,moveSeb,frame_ % this.apdat_.resBBody_.seb[moveSeb].GetMaxFrame(),0,chara);
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-					g.DrawString(LF("10,+2,+1"),t6.name_,130f,t13+12,2);
-					this.apdat_.resCom_.DrawSeb(g,t11[5]-34,t13+12-1,97);
-					if(t6.level_ >= 100){
-						this.apdat_.DrawNumImage(g,24,""+t6.level_,t11[5]-3,t13+12-1,1,4);
+					g.DrawString(LF("10,+2,+1"),chara.name_,130f,y+12,2);
+					this.apdat_.resCom_.DrawSeb(g,win[5]-34,y+12-1,97);
+					if(chara.level_ >= 100){
+						this.apdat_.DrawNumImage(g,24,""+chara.level_,win[5]-3,y+12-1,1,4);
 					} else {
-						this.apdat_.DrawNumImage(g,24,""+t6.level_,t11[5]-10,t13+12-1,1,4);
+						this.apdat_.DrawNumImage(g,24,""+chara.level_,win[5]-10,y+12-1,1,4);
 					}
 					g.SetColor(Graphics.GetColorOfRGB(193,230,245));
-					g.FillRect(t11[7]+6,t11[4]+38,190,52);
+					g.FillRect(win[7]+6,win[4]+38,190,52);
 					g.SetColor(Graphics.GetColorOfRGB(252,253,254));
-					g.FillRect(t11[7]+7,t11[4]+40,188,32);
-					g.FillRect(t11[7]+7,t11[4]+73,188,17);
-					t12 = t11[7] + 7;
-					t13 = t11[4] + 40 + 2;
+					g.FillRect(win[7]+7,win[4]+40,188,32);
+					g.FillRect(win[7]+7,win[4]+73,188,17);
+					x = win[7] + 7;
+					y = win[4] + 40 + 2;
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-10,+1"),"体力",t12+25,t13);
+					g.DrawString(LF("10,-10,+1"),"体力",x+25,y);
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-					g.DrawString(""+t6.hp_,t12+25+60,t13,4);
+					g.DrawString(""+chara.hp_,x+25+60,y,4);
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-10,+1"),"熟練",t12+108,t13);
+					g.DrawString(LF("10,-10,+1"),"熟練",x+108,y);
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-					g.DrawString(""+t6.fightingPower_,t12+108+60+((!Jp())?10:0),t13,4);
-					t13 += 16;
+					g.DrawString(""+chara.fightingPower_,x+108+60+((!Jp())?10:0),y,4);
+					y += 16;
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-10,+1"),"労働",t12+25,t13);
+					g.DrawString(LF("10,-10,+1"),"労働",x+25,y);
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-					g.DrawString(""+t6.workingPower_,t12+25+60,t13,4);
+					g.DrawString(""+chara.workingPower_,x+25+60,y,4);
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-10,+1"),"探索",t12+108,t13);
+					g.DrawString(LF("10,-10,+1"),"探索",x+108,y);
 					g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-					g.DrawString(""+t6.explorePower_,t12+108+60+((!Jp())?10:0),t13,4);
-					t13 = t11[4] + 73 + 3;
+					g.DrawString(""+chara.explorePower_,x+108+60+((!Jp())?10:0),y,4);
+					y = win[4] + 73 + 3;
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-10,+1"),"攻撃",t12+25,t13);
-					this.apdat_.DrawNumImage(g,24,""+t6.GetOffence(),t12+25+60,t13-1,1,4);
+					g.DrawString(LF("10,-10,+1"),"攻撃",x+25,y);
+					this.apdat_.DrawNumImage(g,24,""+chara.GetOffence(),x+25+60,y-1,1,4);
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-10,+1"),"防御",t12+108,t13);
-					this.apdat_.DrawNumImage(g,24,""+t6.GetDefense(),t12+108+60+((!Jp())?10:0),t13-1,1,4);
-					t13 += 24;
+					g.DrawString(LF("10,-10,+1"),"防御",x+108,y);
+					this.apdat_.DrawNumImage(g,24,""+chara.GetDefense(),x+108+60+((!Jp())?10:0),y-1,1,4);
+					y += 24;
 					if(this.type_ == 25){
-						t12 = t11[7] + 49;
+						x = win[7] + 49;
 						g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-						g.DrawString(LF(",-20"),"武器",t12,t13);
-						if(t6.Check(8) == false){
+						g.DrawString(LF(",-20"),"武器",x,y);
+						if(chara.Check(8) == false){
 							g.SetColor(Graphics.GetColorOfRGB(128,128,128));
-							this.apdat_.DrawCommand(g,"不可",t12+90,t13,70,2,(this.select_==t2),(this.select_==t2),this,loopCounter_);
+							this.apdat_.DrawCommand(g,"不可",x+90,y,70,2,(this.select_==weaponRow),(this.select_==weaponRow),this,loopCounter_);
 						} else {
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							this.apdat_.DrawCommand(g,((t6.weapon_ != -1)?this.apdat_.itemData_[t6.weapon_].name_:"----------"),t12+90,t13,70+((!Jp())?32:0),2,(this.select_==t2),(this.select_==t2),this,loopCounter_);
+							this.apdat_.DrawCommand(g,((chara.weapon_ != -1)?this.apdat_.itemData_[chara.weapon_].name_:"----------"),x+90,y,70+((!Jp())?32:0),2,(this.select_==weaponRow),(this.select_==weaponRow),this,loopCounter_);
 						}
-						t84 = t12+49+((!Jp())?(-16):0);
-						t87 = 90+((!Jp())?32:0);
-						GameView.AddTouch(g,3,t84-10,t13-1-5,t87+20,24,(131072 | 0));
-						t13 += 16;
+						t84 = x+49+((!Jp())?(-16):0);
+						commandWidth = 90+((!Jp())?32:0);
+						GameView.AddTouch(g,3,t84-10,y-1-5,commandWidth+20,24,(131072 | 0));
+						y += 16;
 						g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-						g.DrawString(LF(",-20"),"ｱｰﾏｰ",t12,t13);
-						if(t6.Check(8) == false){
+						g.DrawString(LF(",-20"),"ｱｰﾏｰ",x,y);
+						if(chara.Check(8) == false){
 							g.SetColor(Graphics.GetColorOfRGB(128,128,128));
-							this.apdat_.DrawCommand(g,"不可",t12+90,t13,70,2,(this.select_==t3),(this.select_==t3),this,loopCounter_);
+							this.apdat_.DrawCommand(g,"不可",x+90,y,70,2,(this.select_==armorRow),(this.select_==armorRow),this,loopCounter_);
 						} else {
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							this.apdat_.DrawCommand(g,((t6.armor_ != -1)?this.apdat_.itemData_[t6.armor_].name_:"----------"),t12+90,t13,70+((!Jp())?32:0),2,(this.select_==t3),(this.select_==t3),this,loopCounter_);
+							this.apdat_.DrawCommand(g,((chara.armor_ != -1)?this.apdat_.itemData_[chara.armor_].name_:"----------"),x+90,y,70+((!Jp())?32:0),2,(this.select_==armorRow),(this.select_==armorRow),this,loopCounter_);
 						}
-						GameView.AddTouch(g,3,t84-10,t13-1-5,t87+20,24,(131072 | 1));
-						t13 += 16;
+						GameView.AddTouch(g,3,t84-10,y-1-5,commandWidth+20,24,(131072 | 1));
+						y += 16;
 						g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-						g.DrawString(LF(",-20"),"ｽｷﾙ",t12,t13);
+						g.DrawString(LF(",-20"),"ｽｷﾙ",x,y);
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						this.apdat_.DrawCommand(g,((t6.GetSkill() != -1)?this.apdat_.skillData_[t6.GetSkill()].name_:"----------"),t12+90,t13,70+((!Jp())?32:0),2,(this.select_==t4),(this.select_==t4),this,loopCounter_);
-						GameView.AddTouch(g,3,t84-10,t13-1,t87+20,24,(131072 | 2));
+						this.apdat_.DrawCommand(g,((chara.GetSkill() != -1)?this.apdat_.skillData_[chara.GetSkill()].name_:"----------"),x+90,y,70+((!Jp())?32:0),2,(this.select_==skillRow),(this.select_==skillRow),this,loopCounter_);
+						GameView.AddTouch(g,3,t84-10,y-1,commandWidth+20,24,(131072 | 2));
 					} else if(this.type_ == TYPE_RESIDENT_LVUP){
-						int t22x = t6.GetLevelUpCost();
-						if(t22x == -1){
+						int cost = chara.GetLevelUpCost();
+						if(cost == -1){
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("最大レベルに達しています",120f,t13,2);
+							g.DrawString("最大レベルに達しています",120f,y,2);
 						} else {
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("費用",t11[7]+34,t13);
-							if(this.apdat_.save_.lngs[0] < t22x){
+							g.DrawString("費用",win[7]+34,y);
+							if(this.apdat_.save_.lngs[0] < cost){
 								g.SetColor(Graphics.GetColorOfRGB(200,0,0));
 							}
-							g.DrawString(YEN("万円",t22x),t11[5]-34,t13,4);
+							g.DrawString(YEN("万円",cost),win[5]-34,y,4);
 						}
 					} else if(this.type_ == TYPE_CANVASS_RESIDENT){
-						t12 = t11[7] + 90;
-						int t22x = t6.inviteCulturePoint_;
-						String t23x = ""+t22x;
-						this.apdat_.resCom_.DrawSeb(g,t12-5 - t23x.Length*10-20,t13-3,15,6);
-						this.apdat_.DrawNumImage(g,85,t23x,t12-5,t13,0,4);
-						g.DrawString("消費して勧誘",t12,t13);
+						x = win[7] + 90;
+						int cost = chara.inviteCulturePoint_;
+						String costText = ""+cost;
+						this.apdat_.resCom_.DrawSeb(g,x-5 - costText.Length*10-20,y-3,15,6);
+						this.apdat_.DrawNumImage(g,85,costText,x-5,y,0,4);
+						g.DrawString("消費して勧誘",x,y);
 					}
-					t13 = this.GetBoxFooterY(t11[6]);
+					y = this.GetBoxFooterY(win[6]);
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
 					if(this.type_ == 25){
-						t12 = t11[7] + 5;
-						String t25x = "";
-						if(this.select_ == t2){
-							t25x = "タッチで武器を変更します";
-						} else if(this.select_ == t3){
-							t25x = "タッチでｱｰﾏｰを変更します";
-						} else if(this.select_ == t4){
-							t25x = "タッチでｽｷﾙを確認します";
+						x = win[7] + 5;
+						String hint = "";
+						if(this.select_ == weaponRow){
+							hint = "タッチで武器を変更します";
+						} else if(this.select_ == armorRow){
+							hint = "タッチでｱｰﾏｰを変更します";
+						} else if(this.select_ == skillRow){
+							hint = "タッチでｽｷﾙを確認します";
 						}
-						g.DrawString(t25x,120f,t13,2);
+						g.DrawString(hint,120f,y,2);
 					} else if(this.type_ == TYPE_RESIDENT_LVUP){
-						if(t6.CheckMaxLevel() == true){
+						if(chara.CheckMaxLevel() == true){
 						} else {
-							int[] t26x = DrawCommand(g,"レベルアップする",120,t13,2,true,10,true);
-							GameView.AddTouch(g,2,t26x[0],t26x[1]-10,t26x[2],t26x[3]+20);
+							int[] rect = DrawCommand(g,"レベルアップする",120,y,2,true,10,true);
+							GameView.AddTouch(g,2,rect[0],rect[1]-10,rect[2],rect[3]+20);
 						}
 					} else if(this.type_ == TYPE_CANVASS_RESIDENT){
-						int[] t27x = DrawCommand(g,"勧誘する",120,t13,2,true,10,true);
-						GameView.AddTouch(g,2,t27x[0]-20,t27x[1]-10,t27x[2]+40,t27x[3]+30);
+						int[] rect = DrawCommand(g,"勧誘する",120,y,2,true,10,true);
+						GameView.AddTouch(g,2,rect[0]-20,rect[1]-10,rect[2]+40,rect[3]+30);
 					}
 				}
 				else if(this.type_ == 26)
 				{
-					t28 = 4;
-					t29 = this.DrawWindow(g,218,186,"装備変更",8,24,21,80,t28);
-					t30 = t29[7] + 10;
-					t31 = this.GetBoxHeaderY(t29[4]);
-					t32 = -1;
-					t33 = this.human_.GetCharacter();
+					equipStyle = 4;
+					equipWin = this.DrawWindow(g,218,186,"装備変更",8,24,21,80,equipStyle);
+					equipX = equipWin[7] + 10;
+					equipY = this.GetBoxHeaderY(equipWin[4]);
+					equippedId = -1;
+					humanChara = this.human_.GetCharacter();
 					if(this.arg1_ == 3){
-						t32 = t33.weapon_;
+						equippedId = humanChara.weapon_;
 					}
 					else if(this.arg1_ == 4){
-						t32 = t33.armor_;
+						equippedId = humanChara.armor_;
 					}
 					
-					this.DrawScroll(g,t29,this.list1_.Length,5,0,(131072 | 0));
+					this.DrawScroll(g,equipWin,this.list1_.Length,5,0,(131072 | 0));
 					
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString("数量",t29[5]-10,t31,4);
+					g.DrawString("数量",equipWin[5]-10,equipY,4);
 					if(this.arg1_ == 3){
-						g.DrawString("攻撃力",t29[5]-46,t31,4);
+						g.DrawString("攻撃力",equipWin[5]-46,equipY,4);
 					}
 					else if(this.arg1_ == 4){
-						g.DrawString("防御力",t29[5]-46,t31,4);
+						g.DrawString("防御力",equipWin[5]-46,equipY,4);
 					}
-					t31 = t29[4] + 7;
-					for(int t34x = this.scrollValue_ ; t34x < this.scrollValue_ + 5 ; t34x++){
-						if(t34x >= this.list1_.Length){
+					equipY = equipWin[4] + 7;
+					for(int i = this.scrollValue_ ; i < this.scrollValue_ + 5 ; i++){
+						if(i >= this.list1_.Length){
 							break;
 						}
-						t35 = this.list1_[t34x];
-						t36 = this.apdat_.itemData_[t35];
-						if(this.select_ == t34x){
+						equipItemId = this.list1_[i];
+						equipItem = this.apdat_.itemData_[equipItemId];
+						if(this.select_ == i){
 							g.SetColor(Graphics.GetColorOfRGB(200,200,255));
-							g.FillRect(t30-1,t31-1,t29[5]-10-t30+1,14);
+							g.FillRect(equipX-1,equipY-1,equipWin[5]-10-equipX+1,14);
 						}
-						GameView.AddTouch(g,11,t30-1,t31-1,t29[5]-10-t30+1,14,(131072 | 0 | t34x),TouchOption.Create(16));
-						if(t32 == t35){
+						GameView.AddTouch(g,11,equipX-1,equipY-1,equipWin[5]-10-equipX+1,14,(131072 | 0 | i),TouchOption.Create(16));
+						if(equippedId == equipItemId){
 							g.SetColor(Graphics.GetColorOfRGB(0,0,255));
-							g.DrawString("E",t30,t31);
+							g.DrawString("E",equipX,equipY);
 						}
-						t37 = this.apdat_.stock_[t35];
-						this.apdat_.DrawIcon(g,t30+10,t31 - 2,t36.icon_);
+						equipStock = this.apdat_.stock_[equipItemId];
+						this.apdat_.DrawIcon(g,equipX+10,equipY - 2,equipItem.icon_);
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						if(t37 == 0){
+						if(equipStock == 0){
 							g.SetColor(Graphics.GetColorOfRGB(128,128,128));
 						}
-						g.DrawString(t36.name_,t30+10+20,t31);
+						g.DrawString(equipItem.name_,equipX+10+20,equipY);
 						if(this.arg1_ == 3){
-							g.DrawString(""+t36.data_[4],t29[5]-46,t31,4);
+							g.DrawString(""+equipItem.data_[4],equipWin[5]-46,equipY,4);
 						}
 						else if(this.arg1_ == 4){
-							g.DrawString(""+t36.data_[1],t29[5]-46,t31,4);
+							g.DrawString(""+equipItem.data_[1],equipWin[5]-46,equipY,4);
 						}
-						g.DrawString(LT("<0>個").Replace("<0>",""+t37),t29[5]-10,t31,4);
-						if(this.select_ == t34x){
-							this.apdat_.resCom_.seb[1].Draw(g,t30-10,t31+6,this.apdat_.resCom_.img);
+						g.DrawString(LT("<0>個").Replace("<0>",""+equipStock),equipWin[5]-10,equipY,4);
+						if(this.select_ == i){
+							this.apdat_.resCom_.seb[1].Draw(g,equipX-10,equipY+6,this.apdat_.resCom_.img);
 						}
-						t31 = t31 + 16;
+						equipY = equipY + 16;
 					}
-					t31 = t29[6] - 37;
+					equipY = equipWin[6] - 37;
 					g.SetColor(Graphics.GetColorOfRGB(128,184,255));
-					g.DrawLine(t29[7]+2,t31,t29[5]-3,t31);
-					t31 += 4;
+					g.DrawLine(equipWin[7]+2,equipY,equipWin[5]-3,equipY);
+					equipY += 4;
 					if(this.list1_.Length > 0){
-						t38 = this.apdat_.itemData_[this.list1_[this.select_]];
-						t39 = t38.data_;
-						if(t38.category_ == 3){
+						selectedEquipItem = this.apdat_.itemData_[this.list1_[this.select_]];
+						equipData = selectedEquipItem.data_;
+						if(selectedEquipItem.category_ == 3){
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("射程",t30,t31);
+							g.DrawString("射程",equipX,equipY);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString((t39[5]!=1)?"遠距離":"近接",115f,t31,4);
+							g.DrawString((equipData[5]!=1)?"遠距離":"近接",115f,equipY,4);
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("攻撃",125f,t31);
+							g.DrawString("攻撃",125f,equipY);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(""+t33.GetOffence(t38.id_,t33.armor_),t29[5]-10,t31,4);
-							t31 += 16;
-							if(t39[5] > 1){
-								this.apdat_.DrawIcon(g,t29[7]+49 - 20,t31-3,12);
+							g.DrawString(""+humanChara.GetOffence(selectedEquipItem.id_,humanChara.armor_),equipWin[5]-10,equipY,4);
+							equipY += 16;
+							if(equipData[5] > 1){
+								this.apdat_.DrawIcon(g,equipWin[7]+49 - 20,equipY-3,12);
 								g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-								g.DrawString(LF("10,,+1"),"2列目からでも攻撃可能",t29[7]+49,t31);
+								g.DrawString(LF("10,,+1"),"2列目からでも攻撃可能",equipWin[7]+49,equipY);
 							}
 						} else {
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("防御",t30,t31+((!Jp())?(-3):0));
+							g.DrawString("防御",equipX,equipY+((!Jp())?(-3):0));
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(""+t33.GetDefense(t33.weapon_,t38.id_),110f,t31+((!Jp())?(-3):0),4);
-							t31 += 16;
-							if(t39[3] > 0){
+							g.DrawString(""+humanChara.GetDefense(humanChara.weapon_,selectedEquipItem.id_),110f,equipY+((!Jp())?(-3):0),4);
+							equipY += 16;
+							if(equipData[3] > 0){
 								g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-								if(t39[3] == 1){
+								if(equipData[3] == 1){
 									if(Jp()){
-										g.DrawString("小敵を1回の探索で1体近接で捕獲",120f,t31,2);
+										g.DrawString("小敵を1回の探索で1体近接で捕獲",120f,equipY,2);
 									} else {
-										TextLayout.Draw(LF("10,,+1"),g,"小敵を1回の探索で1体近接で捕獲",t29[7]+2,t31-8,t29[5]-t29[7]-4,24,Graphics.GetColorOfRGB(60,100,200),1,2);
+										TextLayout.Draw(LF("10,,+1"),g,"小敵を1回の探索で1体近接で捕獲",equipWin[7]+2,equipY-8,equipWin[5]-equipWin[7]-4,24,Graphics.GetColorOfRGB(60,100,200),1,2);
 									}
 								}
-								if(t39[3] == 2){
+								if(equipData[3] == 2){
 									if(Jp()){
-										g.DrawString("全敵を1回の探索で1体近接で捕獲",120f,t31,2);
+										g.DrawString("全敵を1回の探索で1体近接で捕獲",120f,equipY,2);
 									} else {
-										TextLayout.Draw(LF("10,,+1"),g,"全敵を1回の探索で1体近接で捕獲",t29[7]+2,t31-8,t29[5]-t29[7]-4,24,Graphics.GetColorOfRGB(60,100,200),1,2);
+										TextLayout.Draw(LF("10,,+1"),g,"全敵を1回の探索で1体近接で捕獲",equipWin[7]+2,equipY-8,equipWin[5]-equipWin[7]-4,24,Graphics.GetColorOfRGB(60,100,200),1,2);
 									}
 								}
 							}
 						}
 					}
-					t30 = t29[7] + 5;
-					t31 = this.GetBoxFooterY(t29[6]);
+					equipX = equipWin[7] + 5;
+					equipY = this.GetBoxFooterY(equipWin[6]);
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					if(this.list1_.Length > 0 && t32 == this.list1_[this.select_]){
-						g.DrawString("タッチで装備を外します",120f,t31,2);
+					if(this.list1_.Length > 0 && equippedId == this.list1_[this.select_]){
+						g.DrawString("タッチで装備を外します",120f,equipY,2);
 					} else {
-						g.DrawString("タッチで装備します",120f,t31,2);
+						g.DrawString("タッチで装備します",120f,equipY,2);
 					}
 				}
 				else if(this.type_ == 27)
 				{
-					t33 = this.human_.GetCharacter();
-					t41 = 4;
-					t42 = this.DrawWindow(g,218,168,"ﾚﾍﾞﾙｱｯﾌﾟ",8,24,21,80,t41);
-					t43 = t42[7] + 10;
-					t44 = this.GetBoxHeaderY(t42[4]);
+					humanChara = this.human_.GetCharacter();
+					trainingStyle = 4;
+					trainingWin = this.DrawWindow(g,218,168,"ﾚﾍﾞﾙｱｯﾌﾟ",8,24,21,80,trainingStyle);
+					trainingX = trainingWin[7] + 10;
+					trainingY = this.GetBoxHeaderY(trainingWin[4]);
 					g.SetColor(Graphics.GetColorOfRGB(0,0,0));
-					g.DrawString(LF("10,,+1"),t33.name_,120f,t44,2);
-					t44 = t42[4] + 7;
-					this.resTraining_.DrawSeb(g,70f,t44,0);
+					g.DrawString(LF("10,,+1"),humanChara.name_,120f,trainingY,2);
+					trainingY = trainingWin[4] + 7;
+					this.resTraining_.DrawSeb(g,70f,trainingY,0);
 					if(this.trainingMode_ == 0){
-						apdat_.DrawHuman(g,65,t44+60,t33.GetDefaultMotionSeb(11),0,0,t33);
+						apdat_.DrawHuman(g,65,trainingY+60,humanChara.GetDefaultMotionSeb(11),0,0,humanChara);
 					} else if(this.trainingMode_ == 1){
-						apdat_.DrawHuman(g,65,t44+60,t33.GetDefaultMotionSeb(13),frame_ % apdat_.resBBody_.seb[t33.GetDefaultMotionSeb(13)].GetMaxFrame(),0,t33);
+						apdat_.DrawHuman(g,65,trainingY+60,humanChara.GetDefaultMotionSeb(13),frame_ % apdat_.resBBody_.seb[humanChara.GetDefaultMotionSeb(13)].GetMaxFrame(),0,humanChara);
 					} else if(this.trainingMode_ == 2){
-						apdat_.DrawHuman(g,65,t44+60,t33.GetDefaultMotionSeb(11),0,0,t33);
-						apdat_.resGame_.DrawSeb(g,65f,t44+60-20,8,17);
+						apdat_.DrawHuman(g,65,trainingY+60,humanChara.GetDefaultMotionSeb(11),0,0,humanChara);
+						apdat_.resGame_.DrawSeb(g,65f,trainingY+60-20,8,17);
 					}
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(LF("10,-6,+1"),"レベル",120f,t44);
-					apdat_.DrawNumImage(g,24,""+t33.level_,t42[5]-18,t44,0,4);
-					t44 += 16;
+					g.DrawString(LF("10,-6,+1"),"レベル",120f,trainingY);
+					apdat_.DrawNumImage(g,24,""+humanChara.level_,trainingWin[5]-18,trainingY,0,4);
+					trainingY += 16;
 					
-					t45 = new String[]{"体力","熟練","労働","探索"};
-					t46 = new String[]{"10,-6,+1","10,-6,+1","10,-6,+1","10,-6,+1"};
-					t47 = new int[]{t33.GetHP(),t33.GetFightingPower(),t33.GetWorkingPower(),t33.GetExplorePower()};
-					for(t48 = 0; t48 < t45.Length; t48++)
+					statNames = new String[]{"体力","熟練","労働","探索"};
+					statFormats = new String[]{"10,-6,+1","10,-6,+1","10,-6,+1","10,-6,+1"};
+					statValues = new int[]{humanChara.GetHP(),humanChara.GetFightingPower(),humanChara.GetWorkingPower(),humanChara.GetExplorePower()};
+					for(stat = 0; stat < statNames.Length; stat++)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-						g.DrawString(LF(t46[t48]),t45[t48],120f,t44);
-						t49 = t47[t48];
+						g.DrawString(LF(statFormats[stat]),statNames[stat],120f,trainingY);
+						statValue = statValues[stat];
 						if(this.trainingMode_ == 1 || this.trainingMode_ == 2)
 						{
-							t50 = this.frame_;
+							statFrame = this.frame_;
 							if(this.trainingMode_ == 2)
 							{
-								t50 = 100;
+								statFrame = 100;
 							}
-							g.SetClip(0,t44,240,14);
+							g.SetClip(0,trainingY,240,14);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							if(this.trainingUpStatus_[t48] > 0)
+							if(this.trainingUpStatus_[stat] > 0)
 							{
 								g.SetColor(Graphics.GetColorOfRGB(0,0,200));
 							}
-							t51 = ""+this.trainingUpStatus_[t48];
-							if(this.trainingUpStatus_[t48] >= 0)
+							upText = ""+this.trainingUpStatus_[stat];
+							if(this.trainingUpStatus_[stat] >= 0)
 							{
-								t51 = "+"+t51;
+								upText = "+"+upText;
 							}
-							g.DrawString(LF(",+10"),t51,t42[5]-40+5,Graph.Easing(t44-14,t44,8,t50-t48*9-1,-50));
+							g.DrawString(LF(",+10"),upText,trainingWin[5]-40+5,Graph.Easing(trainingY-14,trainingY,8,statFrame-stat*9-1,-50));
 							g.ClearClip();
 						}
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						g.DrawString(LF(",+10"),""+t49,t42[5]-40,t44,4);
-						t44 += 16;
+						g.DrawString(LF(",+10"),""+statValue,trainingWin[5]-40,trainingY,4);
+						trainingY += 16;
 					}
-					t52 = "";
+					message = "";
 					if(this.trainingMode_ == 1 || this.trainingMode_ == 2)
 					{
-						t53 = this.frame_;
+						messageFrame = this.frame_;
 						if(this.trainingMode_ == 2)
 						{
-							t53 = 100;
+							messageFrame = 100;
 						}
 						if(this.value1_ != this.value2_)
 						{
-							t52 = LT("<0> <co=000000>を習得しました!!</co>");
-							t52 = t52.Replace("<po=m>","");
-							t52 = t52.Replace("<0>", this.apdat_.skillData_[this.value2_].name_);
+							message = LT("<0> <co=000000>を習得しました!!</co>");
+							message = message.Replace("<po=m>","");
+							message = message.Replace("<0>", this.apdat_.skillData_[this.value2_].name_);
 						} else {
-							t52 = "能力値が上昇しました!!";
+							message = "能力値が上昇しました!!";
 						}
-						g.SetClip(0,t44,240,14);
+						g.SetClip(0,trainingY,240,14);
 						g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-						g.DrawString2(t52,120f,Graph.Easing(t44-14,t44,8,t53-39-1,-50),2);
+						g.DrawString2(message,120f,Graph.Easing(trainingY-14,trainingY,8,messageFrame-39-1,-50),2);
 						g.ClearClip();
 					}
-					t44 += 4;
-					t43 = t42[7] + 5;
-					t44 = this.GetBoxFooterY(t42[6]);
+					trainingY += 4;
+					trainingX = trainingWin[7] + 5;
+					trainingY = this.GetBoxFooterY(trainingWin[6]);
 					if(trainingMode_ == 2 && frame_ >= 5)
 					{
-						DrawCommand(g,"了解",120,t44,2,true,12,true);
+						DrawCommand(g,"了解",120,trainingY,2,true,12,true);
 					}
 					GameView.AddTouch(2);
 				} 
