@@ -205,12 +205,12 @@ namespace form
 				int stat,statValue,statFrame;
 				String upText,message;
 				int messageFrame;
-				data.CategoryData t82;
+				data.CategoryData category;
 				int t84;
 				int commandWidth;
-				data.ItemData t99;
-				data.ItemData t100;
-				data.ItemData t101;
+				data.ItemData stockItem;
+				data.ItemData devItem;
+				data.ItemData selectedDevItem;
 				if(this.type_ == 25 || this.type_ == TYPE_RESIDENT_LVUP || this.type_ == TYPE_CANVASS_RESIDENT){
 					weaponRow = 0;
 					armorRow = 1;
@@ -576,267 +576,267 @@ namespace form
 					GameView.AddTouch(2);
 				} 
 				else if(this.type_ == 20){
-					int t55x = 4;
+					int stockStyle = 4;
 					if(this.ary1_.Size() > 1){
-						t55x |= 3;
+						stockStyle |= 3;
 					}
-					int[] t60x = this.DrawWindow(g,218,184,LT("所持品 ")+(page_+1)+"/"+ary1_.Size(),8,24,21,80,t55x);
-					int t70x = 70;
-					int t71x = t60x[7] + 10;
-					int t72x = this.GetBoxHeaderY(t60x[4]);
-					int t73x = t60x[5] - (t60x[7] + t70x) - 10;
-					int[] t74x = (int[])this.ary1_.ElementAt(this.page_);
-					this.DrawScroll(g,t60x,t74x.Length,4,0,(131072 | 0));
-					String[] t75x = new String[]{"武器","アーマー"};
+					int[] stockWin = this.DrawWindow(g,218,184,LT("所持品 ")+(page_+1)+"/"+ary1_.Size(),8,24,21,80,stockStyle);
+					int countWidth = 70;
+					int stockX = stockWin[7] + 10;
+					int stockY = this.GetBoxHeaderY(stockWin[4]);
+					int nameWidth = stockWin[5] - (stockWin[7] + countWidth) - 10;
+					int[] itemIds = (int[])this.ary1_.ElementAt(this.page_);
+					this.DrawScroll(g,stockWin,itemIds.Length,4,0,(131072 | 0));
+					String[] pageNames = new String[]{"武器","アーマー"};
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(t75x[this.page_],t60x[7]+5,t72x);
-					g.DrawString("数量",t60x[5]-5,t72x,4);
-					t72x = t60x[4] + 7;
-					for(int t75x2 = this.scrollValue_ ; t75x2 < this.scrollValue_ + 4 ; t75x2++){
-						if(t75x2 >= t74x.Length){
+					g.DrawString(pageNames[this.page_],stockWin[7]+5,stockY);
+					g.DrawString("数量",stockWin[5]-5,stockY,4);
+					stockY = stockWin[4] + 7;
+					for(int i = this.scrollValue_ ; i < this.scrollValue_ + 4 ; i++){
+						if(i >= itemIds.Length){
 							break;
 						}
-						int t76x = t74x[t75x2];
-						t99 = this.apdat_.itemData_[t76x];
-						if(this.select_ == t75x2){
+						int itemId = itemIds[i];
+						stockItem = this.apdat_.itemData_[itemId];
+						if(this.select_ == i){
 							g.SetColor(Graphics.GetColorOfRGB(200,200,255));
-							g.FillRect(t71x-1,t72x-1,t60x[5]-10-t71x+1,14);
+							g.FillRect(stockX-1,stockY-1,stockWin[5]-10-stockX+1,14);
 						}
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						g.DrawString(t99.name_,t71x,t72x);
+						g.DrawString(stockItem.name_,stockX,stockY);
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						g.DrawString(LT("<0>個").Replace("<0>",""+this.apdat_.stock_[t76x]),t60x[5]-10,t72x,4);
-						if(this.select_ == t75x2){
-							this.apdat_.resCom_.seb[1].Draw(g,t71x-10,t72x+6,this.apdat_.resCom_.img);
+						g.DrawString(LT("<0>個").Replace("<0>",""+this.apdat_.stock_[itemId]),stockWin[5]-10,stockY,4);
+						if(this.select_ == i){
+							this.apdat_.resCom_.seb[1].Draw(g,stockX-10,stockY+6,this.apdat_.resCom_.img);
 						}
-						t72x = t72x + 16;
+						stockY = stockY + 16;
 					}
-					t72x = t60x[6] - 52;
+					stockY = stockWin[6] - 52;
 					g.SetColor(Graphics.GetColorOfRGB(128,184,255));
-					g.DrawLine(t60x[7]+2,t72x,t60x[5]-3,t72x);
-					t72x += 4;
-					t71x = t60x[7]+5;
-					t72x = this.GetBoxFooterY(t60x[6]);
+					g.DrawLine(stockWin[7]+2,stockY,stockWin[5]-3,stockY);
+					stockY += 4;
+					stockX = stockWin[7]+5;
+					stockY = this.GetBoxFooterY(stockWin[6]);
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
 					GameView.AddTouch(2);
 				} else if(this.type_ == 28){
-					int t76x = 4;
+					int devStyle = 4;
 					if(this.ary1_.Size() > 1){
-						t76x |= 3;
+						devStyle |= 3;
 					}
-					int[] t77x = this.DrawWindow(g,218,184,LT("開発 ")+((!Jp())?(" "):(""))+(this.page_+1)+"/"+ary1_.Size(),8,24,21,80,t76x);
-					int t78x = t77x[7] + 10;
-					int t79x = this.GetBoxHeaderY(t77x[4]);
-					int[] t80x = (int[])this.ary1_.ElementAt(this.page_);
-					this.DrawScroll(g,t77x,t80x.Length,5,0,(131072 | 0));
-					String[] t81x = new String[]{"特殊","武器","アーマー"};
-					int[] t82x = new int[]{10,11,13};
+					int[] devWin = this.DrawWindow(g,218,184,LT("開発 ")+((!Jp())?(" "):(""))+(this.page_+1)+"/"+ary1_.Size(),8,24,21,80,devStyle);
+					int devX = devWin[7] + 10;
+					int devY = this.GetBoxHeaderY(devWin[4]);
+					int[] itemIds = (int[])this.ary1_.ElementAt(this.page_);
+					this.DrawScroll(g,devWin,itemIds.Length,5,0,(131072 | 0));
+					String[] pageNames = new String[]{"特殊","武器","アーマー"};
+					int[] pageIcons = new int[]{10,11,13};
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					this.apdat_.resCom_.DrawSeb(g,t77x[7]+10,t79x-2,15,t82x[page_]);
-					g.DrawString(t81x[page_],t77x[7]+30,t79x);
-					g.DrawString("費用",t77x[5]-10,t79x,4);
+					this.apdat_.resCom_.DrawSeb(g,devWin[7]+10,devY-2,15,pageIcons[page_]);
+					g.DrawString(pageNames[page_],devWin[7]+30,devY);
+					g.DrawString("費用",devWin[5]-10,devY,4);
 					if(page_ == 1){
-						g.DrawString("攻撃",t77x[5]-64,t79x,4);
+						g.DrawString("攻撃",devWin[5]-64,devY,4);
 					}
 					if(page_ == 2){
-						g.DrawString("防御",t77x[5]-64,t79x,4);
+						g.DrawString("防御",devWin[5]-64,devY,4);
 					}
-					t79x = t77x[4] + 7;
-					for(int t83x = this.scrollValue_ ; t83x < this.scrollValue_ + 5 ; t83x++){
-						if(t83x >= t80x.Length){
+					devY = devWin[4] + 7;
+					for(int i = this.scrollValue_ ; i < this.scrollValue_ + 5 ; i++){
+						if(i >= itemIds.Length){
 							break;
 						}
-						t84 = t80x[t83x];
-						t100 = this.apdat_.itemData_[t84];
-						if(this.select_ == t83x){
+						t84 = itemIds[i];
+						devItem = this.apdat_.itemData_[t84];
+						if(this.select_ == i){
 							g.SetColor(Graphics.GetColorOfRGB(200,200,255));
-							g.FillRect(t78x-1,t79x-1,t77x[5]-10-t78x+1+5,14);
+							g.FillRect(devX-1,devY-1,devWin[5]-10-devX+1+5,14);
 						}
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						g.DrawString(LF("10,-7,+1,"),t100.GetDevelopName(),t78x+10,t79x);
-						GameView.AddTouch(g,11,t78x-1,t79x-1,t77x[5]-10-t78x+1,14,(131072 | 0 | t83x),TouchOption.Create(16));
-						if(this.apdat_.newDevelops_[t100.id_])
+						g.DrawString(LF("10,-7,+1,"),devItem.GetDevelopName(),devX+10,devY);
+						GameView.AddTouch(g,11,devX-1,devY-1,devWin[5]-10-devX+1,14,(131072 | 0 | i),TouchOption.Create(16));
+						if(this.apdat_.newDevelops_[devItem.id_])
 						{
-							this.apdat_.resCom_.DrawSeb(g,t78x-14+((!Jp())?(-3):0),t79x+2,99);
+							this.apdat_.resCom_.DrawSeb(g,devX-14+((!Jp())?(-3):0),devY+2,99);
 						}
-						this.list3_[t100.id_] = 1;
+						this.list3_[devItem.id_] = 1;
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						if(this.apdat_.save_.lngs[0] < t100.GetDevelopCost())
+						if(this.apdat_.save_.lngs[0] < devItem.GetDevelopCost())
 						{
 							g.SetColor(Graphics.GetColorOfRGB(200,0,0));
 						}
-						g.DrawString(LF("10,+3,+1,"),YEN("万",t100.GetDevelopCost()),t77x[5]-10,t79x,4);
+						g.DrawString(LF("10,+3,+1,"),YEN("万",devItem.GetDevelopCost()),devWin[5]-10,devY,4);
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
 						if(this.page_ == 0)
 						{
-							this.apdat_.DrawIcon(g,t77x[5]-90+((!Jp())?14:0),t79x - 3,t100.icon_);
+							this.apdat_.DrawIcon(g,devWin[5]-90+((!Jp())?14:0),devY - 3,devItem.icon_);
 						}
 						if(this.page_ == 1)
 						{
-							if(t100.data_[5] > 1){
-								this.apdat_.DrawIcon(g,t77x[5]-110+((!Jp())?10:0),t79x - 3,12);
+							if(devItem.data_[5] > 1){
+								this.apdat_.DrawIcon(g,devWin[5]-110+((!Jp())?10:0),devY - 3,12);
 							}
-							g.DrawString(LF("10,-1,+1,"),""+t100.data_[4],t77x[5]-64,t79x,4);
+							g.DrawString(LF("10,-1,+1,"),""+devItem.data_[4],devWin[5]-64,devY,4);
 						}
 						if(this.page_ == 2)
 						{
-							g.DrawString(LF("10,-1,+1,"),""+t100.data_[1],t77x[5]-64,t79x,4);
+							g.DrawString(LF("10,-1,+1,"),""+devItem.data_[1],devWin[5]-64,devY,4);
 						}
-						if(this.select_ == t83x)
+						if(this.select_ == i)
 						{
-							this.apdat_.resCom_.seb[1].Draw(g,t78x-10,t79x+6,this.apdat_.resCom_.img);
+							this.apdat_.resCom_.seb[1].Draw(g,devX-10,devY+6,this.apdat_.resCom_.img);
 						}
-						t79x += 16;
+						devY += 16;
 					}
-					if(t80x.Length == 0)
+					if(itemIds.Length == 0)
 					{
 						g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-						g.DrawString("開発出来る物はありません",120f,t79x+32,18);
+						g.DrawString("開発出来る物はありません",120f,devY+32,18);
 					}
-					t79x = t77x[6] - 21 - 16;
+					devY = devWin[6] - 21 - 16;
 					g.SetColor(Graphics.GetColorOfRGB(128,184,255));
-					g.DrawLine(t77x[7]+2,t79x,t77x[5]-3,t79x);
-					t79x += 4;
-					t101 = null;
-					t82 = null;
-					if(this.select_ < t80x.Length){
-						t101 = this.apdat_.itemData_[t80x[this.select_]];
-						t82 = t101.GetCategoryData();
+					g.DrawLine(devWin[7]+2,devY,devWin[5]-3,devY);
+					devY += 4;
+					selectedDevItem = null;
+					category = null;
+					if(this.select_ < itemIds.Length){
+						selectedDevItem = this.apdat_.itemData_[itemIds[this.select_]];
+						category = selectedDevItem.GetCategoryData();
 					}
-					if(t101 != null){
-						if(t82.Check(1) == true){
+					if(selectedDevItem != null){
+						if(category.Check(1) == true){
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString(LF("10,-6,+1,"),"材料",t78x,t79x);
-							int t85x = t77x[5]-10;
+							g.DrawString(LF("10,-6,+1,"),"材料",devX,devY);
+							int materialX = devWin[5]-10;
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							for(int t86x = t101.materials_.Length - 1;t86x >= 0;t86x--){
-								g.DrawString(LF("10,+8,+1,"),""+this.apdat_.itemData_[t101.materials_[t86x][0]].name_,t85x-24-((!Jp() && t86x == 0 && t101.materials_.Length > 1)?8:0),t79x,4);
-								g.DrawString(LF("10,,+1,"),LT("<0>個").Replace("<0>",""+t101.materials_[t86x][1]),t85x-((!Jp() && t86x == 0 && t101.materials_.Length > 1)?8:0),t79x,4);
+							for(int i = selectedDevItem.materials_.Length - 1;i >= 0;i--){
+								g.DrawString(LF("10,+8,+1,"),""+this.apdat_.itemData_[selectedDevItem.materials_[i][0]].name_,materialX-24-((!Jp() && i == 0 && selectedDevItem.materials_.Length > 1)?8:0),devY,4);
+								g.DrawString(LF("10,,+1,"),LT("<0>個").Replace("<0>",""+selectedDevItem.materials_[i][1]),materialX-((!Jp() && i == 0 && selectedDevItem.materials_.Length > 1)?8:0),devY,4);
 								if(Jp()){
-									t85x -= 84;
+									materialX -= 84;
 								} else {
-									t85x -= 64;
+									materialX -= 64;
 								}
 							}
-							t79x = t79x + 16;
+							devY = devY + 16;
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString(LF("10,-6,+1,"),"価格",t78x,t79x);
+							g.DrawString(LF("10,-6,+1,"),"価格",devX,devY);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(LF("10,,+1,"),YEN("万円",t101.price_),t77x[5]-10,t79x,4);
+							g.DrawString(LF("10,,+1,"),YEN("万円",selectedDevItem.price_),devWin[5]-10,devY,4);
 						}
-						else if(t82.id_ == 3){
-							int[] t86x = t101.data_;
+						else if(category.id_ == 3){
+							int[] devData = selectedDevItem.data_;
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("攻撃",t78x,t79x);
+							g.DrawString("攻撃",devX,devY);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(""+t86x[4],115f,t79x,4);
+							g.DrawString(""+devData[4],115f,devY,4);
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("所有",125f,t79x);
+							g.DrawString("所有",125f,devY);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(LT("<0>個").Replace("<0>",""+this.apdat_.stock_[t101.id_]),t77x[5]-10,t79x,4);
-							t79x = t79x + 16;
-							if(t86x[5] > 1){
-								this.apdat_.DrawIcon(g,t77x[7]+49 - 20 - ((!Jp())?20:0),t79x - 3,12);
+							g.DrawString(LT("<0>個").Replace("<0>",""+this.apdat_.stock_[selectedDevItem.id_]),devWin[5]-10,devY,4);
+							devY = devY + 16;
+							if(devData[5] > 1){
+								this.apdat_.DrawIcon(g,devWin[7]+49 - 20 - ((!Jp())?20:0),devY - 3,12);
 								g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-								g.DrawString("2列目からでも攻撃可能",t77x[7] + 49 - ((!Jp())?20:0),t79x);
+								g.DrawString("2列目からでも攻撃可能",devWin[7] + 49 - ((!Jp())?20:0),devY);
 							}
 						}
-						else if(t82.id_ == 4){
-							int[] t86x = t101.data_;
+						else if(category.id_ == 4){
+							int[] devData = selectedDevItem.data_;
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("防御",t78x,t79x);
+							g.DrawString("防御",devX,devY);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(""+t86x[1],115f,t79x,4);
+							g.DrawString(""+devData[1],115f,devY,4);
 							g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-							g.DrawString("所有",125f,t79x);
+							g.DrawString("所有",125f,devY);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(LT("<0>個").Replace("<0>",""+this.apdat_.stock_[t101.id_]),t77x[5]-10,t79x,4);
+							g.DrawString(LT("<0>個").Replace("<0>",""+this.apdat_.stock_[selectedDevItem.id_]),devWin[5]-10,devY,4);
 						}
 						else {
-							TextLayout.Draw(LF("8,,+4,"),g,t101.explain_,t77x[7] + 10,t79x,t77x[5]-t77x[7]-20,32,Graphics.GetColorOfRGB(30,30,30),4,0);
+							TextLayout.Draw(LF("8,,+4,"),g,selectedDevItem.explain_,devWin[7] + 10,devY,devWin[5]-devWin[7]-20,32,Graphics.GetColorOfRGB(30,30,30),4,0);
 						}
 					}
-					t78x = t77x[7]+5;
-					t79x = this.GetBoxFooterY(t77x[6]);
+					devX = devWin[7]+5;
+					devY = this.GetBoxFooterY(devWin[6]);
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString("タッチで開発を開始します",120f,t79x,2);
+					g.DrawString("タッチで開発を開始します",120f,devY,2);
 				}
 				else if(this.type_ == 29)
 				{
-					int t95 = 4;
-					int[] t82x = this.DrawWindow(g,190,116,"戦利品",8,24,21,80,t95);
-					int t83x = t82x[7] + 10;
-					int t84x = this.GetBoxHeaderY(t82x[4]);
+					int lootStyle = 4;
+					int[] lootWin = this.DrawWindow(g,190,116,"戦利品",8,24,21,80,lootStyle);
+					int lootX = lootWin[7] + 10;
+					int lootY = this.GetBoxHeaderY(lootWin[4]);
 					g.SetColor(Graphics.GetColorOfRGB(60,100,200));
-					g.DrawString(this.explore_.GetPlaceName(),120f,t84x,2);
-					this.resEvents_[0].DrawSeb(g,30f,t84x+15-65,0,this.eventAnim_[0]);
+					g.DrawString(this.explore_.GetPlaceName(),120f,lootY,2);
+					this.resEvents_[0].DrawSeb(g,30f,lootY+15-65,0,this.eventAnim_[0]);
 					this.eventAnim_[0] = (this.eventAnim_[0] + 1) % this.resEvents_[0].seb[0].GetMaxFrame();
-					t84x = t82x[4] + 7 + 6;
+					lootY = lootWin[4] + 7 + 6;
 					if(this.page_ == 0){
-						for(int t85x = 0; t85x < this.ary1_.Size(); t85x++){
-							int[] t86x = (int[])this.ary1_.ElementAt(t85x);
-							int t87x = t86x[0];
-							String t88x1,t88x2;
-							if(t87x == -1){
-								t88x1 = "お金";
-								t88x2 = YEN("万円",t86x[1]);
+						for(int i = 0; i < this.ary1_.Size(); i++){
+							int[] entry = (int[])this.ary1_.ElementAt(i);
+							int itemId = entry[0];
+							String name,amount;
+							if(itemId == -1){
+								name = "お金";
+								amount = YEN("万円",entry[1]);
 							}
-							else if(t87x == -2){
-								t88x1 = "研究ﾎﾟｲﾝﾄ";
-								t88x2 = LT("<0>ﾎﾟｲﾝﾄ").Replace("<0>",""+t86x[1]);
+							else if(itemId == -2){
+								name = "研究ﾎﾟｲﾝﾄ";
+								amount = LT("<0>ﾎﾟｲﾝﾄ").Replace("<0>",""+entry[1]);
 							} else {
-								data.ItemData t88x = this.apdat_.itemData_[t87x];
-								t88x1 = t88x.name_;
-								t88x2 = LT("<0>個").Replace("<0>",""+t86x[1]);
+								data.ItemData item = this.apdat_.itemData_[itemId];
+								name = item.name_;
+								amount = LT("<0>個").Replace("<0>",""+entry[1]);
 							}
-							g.SetClip(0,t84x-1,240,14);
+							g.SetClip(0,lootY-1,240,14);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(t88x1,t83x,t84x+AppData.ClampMin(16+ t85x*16 - frame_,0));
+							g.DrawString(name,lootX,lootY+AppData.ClampMin(16+ i*16 - frame_,0));
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(t88x2,t82x[5]-10,t84x+AppData.ClampMin(16 + t85x*16 - frame_,0),4);
+							g.DrawString(amount,lootWin[5]-10,lootY+AppData.ClampMin(16 + i*16 - frame_,0),4);
 							g.ClearClip();
-							t84x = t84x + 16;
+							lootY = lootY + 16;
 						}
 					} else {
-						int[] t85x = (int[])this.ary2_.ElementAt(this.page_-1);
-						data.ItemData t86x = this.apdat_.itemData_[t85x[0]];
-						if(t86x.category_ == 2 && t86x.execsScript_[0][0] == 17)
+						int[] entry = (int[])this.ary2_.ElementAt(this.page_-1);
+						data.ItemData item = this.apdat_.itemData_[entry[0]];
+						if(item.category_ == 2 && item.execsScript_[0][0] == 17)
 						{
-							ChipModel t87x = apdat_.chipModels_[t86x.execsScript_[0][1]];
-							g.SetClip(0,0,240,t84x+32-5+2);
-							this.apdat_.resChip_.DrawSeb(g,t83x-20+30+((!Jp())?-8:0),t84x-19+32-8+AppData.ClampMin(28-frame_*2,0),t87x.seb_,AppData.ClampMin(t87x.frame_,0));
+							ChipModel model = apdat_.chipModels_[item.execsScript_[0][1]];
+							g.SetClip(0,0,240,lootY+32-5+2);
+							this.apdat_.resChip_.DrawSeb(g,lootX-20+30+((!Jp())?-8:0),lootY-19+32-8+AppData.ClampMin(28-frame_*2,0),model.seb_,AppData.ClampMin(model.frame_,0));
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(LF("10,-16,-4"),t87x.name_,t83x+68,t84x+AppData.ClampMin(60-frame_*2,0));
-							g.DrawString(LF("10,-16,-4"),LT("が開発出来ます"),t83x+68,t84x+16+AppData.ClampMin(60-frame_*2,0));
+							g.DrawString(LF("10,-16,-4"),model.name_,lootX+68,lootY+AppData.ClampMin(60-frame_*2,0));
+							g.DrawString(LF("10,-16,-4"),LT("が開発出来ます"),lootX+68,lootY+16+AppData.ClampMin(60-frame_*2,0));
 							g.ClearClip();
 						} else {
-							g.SetClip(0,t84x-1,240,14);
+							g.SetClip(0,lootY-1,240,14);
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(t86x.name_,t83x,t84x+AppData.ClampMin(16-frame_,0));
+							g.DrawString(item.name_,lootX,lootY+AppData.ClampMin(16-frame_,0));
 							g.SetColor(Graphics.GetColorOfRGB(30,30,30));
-							g.DrawString(LT("<0>個").Replace("<0>",""+t85x[1]),t82x[5]-10,t84x+AppData.ClampMin(16-frame_,0),4);
+							g.DrawString(LT("<0>個").Replace("<0>",""+entry[1]),lootWin[5]-10,lootY+AppData.ClampMin(16-frame_,0),4);
 							g.ClearClip();
 						}
 					}
-					t83x = t82x[7] + 5;
-					t84x = this.GetBoxFooterY(t82x[6]);
-					int t90x = 0;
+					lootX = lootWin[7] + 5;
+					lootY = this.GetBoxFooterY(lootWin[6]);
+					int showFrame = 0;
 					if(this.page_ == 0){
-						t90x = 16 * this.ary1_.Size();
+						showFrame = 16 * this.ary1_.Size();
 					} else {
-						int[] t86x = (int[])this.ary2_.ElementAt(this.page_-1);
-						data.ItemData t87x = this.apdat_.itemData_[t86x[0]];
-						if(t87x.category_ == 2 && t87x.execsScript_[0][0] == 17)
+						int[] entry = (int[])this.ary2_.ElementAt(this.page_-1);
+						data.ItemData item = this.apdat_.itemData_[entry[0]];
+						if(item.category_ == 2 && item.execsScript_[0][0] == 17)
 						{
-							t90x = 30;
+							showFrame = 30;
 						} else {
-							t90x = 16;
+							showFrame = 16;
 						}
 					}
-					t90x += 6;
-					if(t90x <= this.frame_){
+					showFrame += 6;
+					if(showFrame <= this.frame_){
 						g.SetColor(Graphics.GetColorOfRGB(0,0,0));
-						this.DrawCommand(g,"了解",120,t84x,2,true,20,true);
+						this.DrawCommand(g,"了解",120,lootY,2,true,20,true);
 					}
 					GameView.AddTouch(2);
 				} else {
